@@ -1,0 +1,8 @@
+using Foundation;
+using AppKit;
+using CoreGraphics;
+
+
+namespace BarCode
+{
+}

@@ -111,7 +111,7 @@ namespace ZenleRex.Graphics
         /// Starts from the first child's box and widens it with each later child. With no children,
         /// pt1 and pt2 keep the values passed in.
         /// </summary>
-        public override void Bbox(ref ZenleRex.TaxEngine.STPoint pt1, ref ZenleRex.TaxEngine.STPoint pt2)
+        public override void Bbox(ref STPoint pt1, ref STPoint pt2)
         {
             bool flag = true;
             foreach (TaxFormComponent component in this._elements)
@@ -122,8 +122,8 @@ namespace ZenleRex.Graphics
                     flag = false;
                     continue;
                 }
-                ZenleRex.TaxEngine.STPoint pt3 = new ZenleRex.TaxEngine.STPoint(0, 0);
-                ZenleRex.TaxEngine.STPoint point2 = new ZenleRex.TaxEngine.STPoint(0, 0);
+                STPoint pt3 = new STPoint(0, 0);
+                STPoint point2 = new STPoint(0, 0);
                 component.Bbox(ref pt3, ref point2);
                 this.ExpandBbox(pt3, point2, ref pt1, ref pt2);
             }
@@ -181,10 +181,10 @@ namespace ZenleRex.Graphics
         /// Measures to a single corner of the group box, built from the larger X and the smaller Y.
         /// Example: the box (10,20)-(50,80) uses (50,20).
         /// </summary>
-        public override int DistanceTo(ZenleRex.TaxEngine.STPoint pt)
+        public override int DistanceTo(STPoint pt)
         {
-            ZenleRex.TaxEngine.STPoint pt1 = new ZenleRex.TaxEngine.STPoint(0, 0);
-            ZenleRex.TaxEngine.STPoint pt2 = new ZenleRex.TaxEngine.STPoint(0, 0);
+            STPoint pt1 = new STPoint(0, 0);
+            STPoint pt2 = new STPoint(0, 0);
             this.Bbox(ref pt1, ref pt2);
             int x = pt1.X;
             int y = pt1.Y;
@@ -203,15 +203,15 @@ namespace ZenleRex.Graphics
         /// Uses the combined box, so the group counts as within only when every child's extent
         /// fits.
         /// </summary>
-        public override bool Within(ZenleRex.TaxEngine.STPoint pt1, ZenleRex.TaxEngine.STPoint pt2)
+        public override bool Within(STPoint pt1, STPoint pt2)
         {
-            ZenleRex.TaxEngine.STPoint point = new ZenleRex.TaxEngine.STPoint(0, 0);
-            ZenleRex.TaxEngine.STPoint point2 = new ZenleRex.TaxEngine.STPoint(0, 0);
+            STPoint point = new STPoint(0, 0);
+            STPoint point2 = new STPoint(0, 0);
             this.Bbox(ref point, ref point2);
             return ((((((point.X >= pt1.X) && (point.X <= pt2.X)) && ((point.Y >= pt1.Y) && (point.Y <= pt2.Y))) && ((point2.X >= pt1.X) && (point2.X <= pt2.X))) && ((point2.Y >= pt1.Y) && (point2.Y <= pt2.Y))) && ((point2.X >= pt1.X) && (point2.X <= pt2.X)));
         }
 
-        public override TaxFormComponent Clone(ZenleRex.TaxEngine.STPointF p) => 
+        public override TaxFormComponent Clone(STPointF p) => 
             this;
 
         public override void Draw(TaxFormDrawContext ctx)

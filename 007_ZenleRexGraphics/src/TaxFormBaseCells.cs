@@ -175,10 +175,10 @@ namespace ZenleRex.Graphics
             this.InitFields();
         }
 
-        public override void Bbox(ref ZenleRex.TaxEngine.STPoint pt1, ref ZenleRex.TaxEngine.STPoint pt2)
+        public override void Bbox(ref STPoint pt1, ref STPoint pt2)
         {
             pt1 = this.origin;
-            pt2 = new ZenleRex.TaxEngine.STPoint(pt1.X + this.width, pt1.Y + this.height);
+            pt2 = new STPoint(pt1.X + this.width, pt1.Y + this.height);
         }
 
         /// <summary>
@@ -303,9 +303,9 @@ namespace ZenleRex.Graphics
         /// distance is truncated to an int before the values are compared. The corners come from
         /// size, which Read sets from width and height.
         /// </summary>
-        public override int DistanceTo(ZenleRex.TaxEngine.STPoint pt)
+        public override int DistanceTo(STPoint pt)
         {
-            ZenleRex.TaxEngine.STPoint point = new ZenleRex.TaxEngine.STPoint(this.origin.X + this.size.Width, this.origin.Y + this.size.Height);
+            STPoint point = new STPoint(this.origin.X + this.size.Width, this.origin.Y + this.size.Height);
             int num = (int) Math.Sqrt((double) (((pt.X - this.origin.X) * (pt.X - this.origin.X)) + ((pt.Y - this.origin.Y) * (pt.Y - this.origin.Y))));
             int num2 = (int) Math.Sqrt((double) (((pt.X - point.X) * (pt.X - point.X)) + ((pt.Y - point.Y) * (pt.Y - point.Y))));
             int num3 = (int) Math.Sqrt((double) (((pt.X - point.X) * (pt.X - point.X)) + ((pt.Y - this.origin.Y) * (pt.Y - this.origin.Y))));
@@ -319,13 +319,13 @@ namespace ZenleRex.Graphics
         /// True only when both corners lie inside the selection, with edges inclusive. pt1 must be
         /// the top-left corner and pt2 the bottom-right.
         /// </summary>
-        public override bool Within(ZenleRex.TaxEngine.STPoint pt1, ZenleRex.TaxEngine.STPoint pt2)
+        public override bool Within(STPoint pt1, STPoint pt2)
         {
-            ZenleRex.TaxEngine.STPoint point = new ZenleRex.TaxEngine.STPoint(this.origin.X + this.size.Width, this.origin.Y + this.size.Height);
+            STPoint point = new STPoint(this.origin.X + this.size.Width, this.origin.Y + this.size.Height);
             return ((((((this.origin.X >= pt1.X) && (this.origin.X <= pt2.X)) && ((this.origin.Y >= pt1.Y) && (this.origin.Y <= pt2.Y))) && ((point.X >= pt1.X) && (point.X <= pt2.X))) && ((point.Y >= pt1.Y) && (point.Y <= pt2.Y))) && ((point.X >= pt1.X) && (point.X <= pt2.X)));
         }
 
-        public override TaxFormComponent Clone(ZenleRex.TaxEngine.STPointF pt1) => 
+        public override TaxFormComponent Clone(STPointF pt1) => 
             this;
         public override void Draw(TaxFormDrawContext ctx)
         {

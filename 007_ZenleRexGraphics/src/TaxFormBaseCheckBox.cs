@@ -56,10 +56,10 @@ namespace ZenleRex.Graphics
             this.Initialize();
         }
 
-        public override void Bbox(ref ZenleRex.TaxEngine.STPoint pt1, ref ZenleRex.TaxEngine.STPoint pt2)
+        public override void Bbox(ref STPoint pt1, ref STPoint pt2)
         {
             pt1 = this.origin;
-            pt2 = new ZenleRex.TaxEngine.STPoint(pt1.X + this.width, pt1.Y + this.height);
+            pt2 = new STPoint(pt1.X + this.width, pt1.Y + this.height);
         }
 
         protected void UpdateBaseValue(string val)
@@ -117,7 +117,7 @@ namespace ZenleRex.Graphics
         /// <summary>
         /// Measures to the origin corner only, not to the box.
         /// </summary>
-        public override int DistanceTo(ZenleRex.TaxEngine.STPoint pt)
+        public override int DistanceTo(STPoint pt)
         {
             return (int) Math.Sqrt((double) (((pt.X - this.origin.X) * (pt.X - this.origin.X)) + ((pt.Y - this.origin.Y) * (pt.Y - this.origin.Y))));
         }
@@ -125,9 +125,9 @@ namespace ZenleRex.Graphics
         /// <summary>
         /// Both corners must lie inside the selection, with edges inclusive.
         /// </summary>
-        public override bool Within(ZenleRex.TaxEngine.STPoint pt1, ZenleRex.TaxEngine.STPoint pt2)
+        public override bool Within(STPoint pt1, STPoint pt2)
         {
-            ZenleRex.TaxEngine.STPoint point = new ZenleRex.TaxEngine.STPoint(this.origin.X + this.width, this.origin.Y + this.height);
+            STPoint point = new STPoint(this.origin.X + this.width, this.origin.Y + this.height);
             return ((((((this.origin.X >= pt1.X) && (this.origin.X <= pt2.X)) && ((this.origin.Y >= pt1.Y) && (this.origin.Y <= pt2.Y))) && ((point.X >= pt1.X) && (point.X <= pt2.X))) && ((point.Y >= pt1.Y) && (point.Y <= pt2.Y))) && ((point.X >= pt1.X) && (point.X <= pt2.X)));
         }
 
@@ -144,7 +144,7 @@ namespace ZenleRex.Graphics
         {
         }
         
-        public override TaxFormComponent Clone(ZenleRex.TaxEngine.STPointF pt1) => 
+        public override TaxFormComponent Clone(STPointF pt1) => 
             this;
     }
 }

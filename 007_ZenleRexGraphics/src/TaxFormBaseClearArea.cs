@@ -58,10 +58,10 @@ namespace ZenleRex.Graphics
             base.Read(inFile);
         }
 
-        public override void Bbox(ref ZenleRex.TaxEngine.STPoint pt1, ref ZenleRex.TaxEngine.STPoint pt2)
+        public override void Bbox(ref STPoint pt1, ref STPoint pt2)
         {
-            pt1 = new ZenleRex.TaxEngine.STPoint(this.point1.X, this.point1.Y);
-            pt2 = new ZenleRex.TaxEngine.STPoint(this.point2.X, this.point2.Y);
+            pt1 = new STPoint(this.point1.X, this.point1.Y);
+            pt2 = new STPoint(this.point2.X, this.point2.Y);
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace ZenleRex.Graphics
         /// between point2.Y and point1.Y. Any other point gets the distance to the nearest of the
         /// four corners.
         /// </summary>
-        public override int DistanceTo(ZenleRex.TaxEngine.STPoint pt)
+        public override int DistanceTo(STPoint pt)
         {
             if (((pt.X > this.point1.X) && (pt.X < this.point2.X)) && ((pt.Y < this.point1.Y) && (pt.Y > this.point2.Y)))
             {
@@ -137,12 +137,12 @@ namespace ZenleRex.Graphics
         /// <summary>
         /// Both stored points must lie inside the selection, with edges inclusive.
         /// </summary>
-        public override bool Within(ZenleRex.TaxEngine.STPoint pt1, ZenleRex.TaxEngine.STPoint pt2)
+        public override bool Within(STPoint pt1, STPoint pt2)
         {
             return ((((((this.point1.X >= pt1.X) && (this.point1.X <= pt2.X)) && ((this.point1.Y >= pt1.Y) && (this.point1.Y <= pt2.Y))) && ((this.point2.X >= pt1.X) && (this.point2.X <= pt2.X))) && ((this.point2.Y >= pt1.Y) && (this.point2.Y <= pt2.Y))) && ((this.point2.X >= pt1.X) && (this.point2.X <= pt2.X)));
         }
 
-        public override TaxFormComponent Clone(ZenleRex.TaxEngine.STPointF pt1) => 
+        public override TaxFormComponent Clone(STPointF pt1) => 
             this;
         public override void Draw(TaxFormDrawContext ctx)
         {

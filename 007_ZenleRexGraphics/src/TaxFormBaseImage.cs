@@ -13,6 +13,7 @@ namespace ZenleRex.Graphics
 	{
 		protected int width, height;
 		protected CGPoint origin;
+		protected string name;
 		protected string fileName;
 		protected CGSize size;
 		protected object panel;

@@ -21,6 +21,7 @@ namespace ZenleRex.Graphics
 
 		protected object linkForm; // MAC
 		protected STPointF origin;
+		protected string name;
 		protected string label;
 		protected float size;
 		protected bool isBold;

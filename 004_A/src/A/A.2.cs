@@ -6,12 +6,8 @@ using Crownwood.Magic.Controls;
 using ZenleRex.TaxEngine;
 using System.Drawing;
 using System.IO;
-using TaxEngine;
 using System.Drawing.Text;
 using System.Collections.Generic;
-using ZenleRex.BU;
-using TaxFormsGraphics;
-using FormsManagerTaxFree;
 
 namespace A
 {

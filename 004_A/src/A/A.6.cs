@@ -1,15 +1,7 @@
-using A.A;
-using A.A.D;
-using A.B;
-using A.P;
-using A.S;
-using A.V;
 using Crownwood.Magic.Controls;
 using Crownwood.Magic.Docking;
 using PdfSharp.Drawing;
-using ZenleRex.A;
 using ZenleRex.TaxEngine;
-using ZenleRex.TaxEngine2016;
 using SeriousBit.Licensing;
 using System;
 using System.ComponentModel;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using TaxEngine;
 using ZenleRex.TaxEngine;
 
 namespace A
@@ -350,7 +349,7 @@ namespace A
                 }
 
                 wizard.Dispose();
-                GC.Collect();
+                System.GC.Collect();
                 return;
             }
 
@@ -358,7 +357,7 @@ namespace A
             // recalculated.
             StringCollection formsToCalculate = wizard.BR;
             wizard.Dispose();
-            GC.Collect();
+            System.GC.Collect();
 
             int newTaxpayer = Convert.ToInt32( this.OY.JU( OJ.V( 8146 ), OJ.V( 48511 ) ) );
             // A taxpayer id of 0 or an empty first or last name means nothing was set up, so the
@@ -611,7 +610,7 @@ namespace A
                     report.VP();
                     report.ZP();
                     report = null;
-                    GC.Collect();
+                    System.GC.Collect();
                 }
 
                 // Delete existing file...

@@ -8,6 +8,8 @@ using System.Xml;
 
 using PdfSharp.Pdf;
 using PdfSharp.Drawing;
+using PointF = PdfSharp.Drawing.XPoint;
+using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 
 namespace A
 {
@@ -133,9 +135,9 @@ namespace A
 
 			// draw header
 			XGraphics gfx = XGraphics.FromPdfPage(page);
-			XPen thinPen = new XPen(Color.Black);
-			XPen thickPen = new XPen(Color.Black,2);
-			XSolidBrush brush = new XSolidBrush(Color.Black);
+			XPen thinPen = new XPen(XColors.Black);
+			XPen thickPen = new XPen(XColors.Black,2);
+			XSolidBrush brush = new XSolidBrush(XColors.Black);
 
 			XFont regularFont = new XFont(OJ.V(10286),9,XFontStyle.Regular,new XPdfFontOptions(PdfFontEncoding.WinAnsi));
 			XFont boldFont = new XFont(OJ.V(10286),9,XFontStyle.Bold,new XPdfFontOptions(PdfFontEncoding.WinAnsi));
@@ -159,7 +161,7 @@ namespace A
 			// 20-point rows. It spans x 40 to 560, the width of four 130-point columns, and the
 			// grey label part is 195 wide.
 			XRect rectangle = new XRect(left, infoTop - 10, labelWidth - 5, 5 * rowHeight + 20);
-			gfx.DrawRectangle(new XSolidBrush(Color.LightGray), rectangle);
+			gfx.DrawRectangle(new XSolidBrush(XColors.LightGray), rectangle);
 
 			// box borders
 			gfx.DrawLine(thickPen, new PointF(left, infoTop - 10), new PointF(left + 4f * columnWidth, infoTop - 10));
@@ -220,7 +222,7 @@ namespace A
 			rowBottom += rowHeight + 10;
 			PointF headerBottomRight = new PointF(left + 4f * columnWidth, rowBottom - 10);
 			rectangle = new XRect(headerTopLeft.X, headerTopLeft.Y, headerBottomRight.X - headerTopLeft.X, headerBottomRight.Y - headerTopLeft.Y);
-			gfx.DrawRectangle(new XSolidBrush(Color.LightGray), rectangle);
+			gfx.DrawRectangle(new XSolidBrush(XColors.LightGray), rectangle);
 			gfx.DrawLine(thickPen, headerTopLeft, new PointF(left + 4f * columnWidth, tableStart - 10));
 			gfx.DrawLine(thickPen, new PointF(left, rowBottom - 10), headerBottomRight);
 
@@ -363,7 +365,7 @@ namespace A
 			rowBottom += rowHeight + 10;
 			headerBottomRight = new PointF(left + 4f * columnWidth, rowBottom - 10);
 			rectangle = new XRect(headerTopLeft.X, headerTopLeft.Y, headerBottomRight.X - headerTopLeft.X, headerBottomRight.Y - headerTopLeft.Y);
-			gfx.DrawRectangle(new XSolidBrush(Color.LightGray), rectangle);
+			gfx.DrawRectangle(new XSolidBrush(XColors.LightGray), rectangle);
 			gfx.DrawLine(thickPen, headerTopLeft, new PointF(left + 4f * columnWidth, tableStart - 10));
 			gfx.DrawLine(thickPen, new PointF(left, rowBottom - 10), headerBottomRight);
 
@@ -491,7 +493,7 @@ namespace A
 				ArrayList pages = RenderPages(document);
 
 				//Write the page number on each page
-				XSolidBrush brush = new XSolidBrush(Color.Black);
+				XSolidBrush brush = new XSolidBrush(XColors.Black);
 				XFont font = new XFont(OJ.V(10286), 9, XFontStyle.Regular, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
 				// Places the page number above the date, which is drawn at y = 40.
 				PointF position = new PointF(490, 25);

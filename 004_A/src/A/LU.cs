@@ -453,7 +453,7 @@ namespace A
 
 		private static void DrawOverlay(XGraphics xQ)
 		{
-			XSolidBrush xSolidBrush = new XSolidBrush(Color.Black);
+			XSolidBrush xSolidBrush = new XSolidBrush(XColors.Black);
 		}
 
 		/// <summary>

@@ -13,6 +13,7 @@ using System.Windows.Forms;
 using A;
 using Crownwood.Magic.Controls;
 using PdfSharp.Drawing;
+using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 using PdfSharp.Pdf;
 using ZenleRex;
 using ZenleRex.TaxEngine;
@@ -565,16 +566,16 @@ namespace A
                 }
                 graphics.RotateTransform(-50d);
                 XFont font = new XFont(OJ.V(10286), 35d, XFontStyle.Bold, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
-                XSolidBrush brush = new XSolidBrush(Color.LightGray);
+                XSolidBrush brush = new XSolidBrush(XColors.LightGray);
                 if (YFI.B == KJI.English)
                 {
                     position = new PointF(0f, 90f);
-                    graphics.DrawString(OJ.V(14157), font, brush, position);
+                    graphics.DrawString(OJ.V(14157), font, brush, new XPoint(position.X, position.Y));
                 }
                 else
                 {
                     position = new PointF(0f, 120f);
-                    graphics.DrawString(OJ.V(14359), font, brush, position);
+                    graphics.DrawString(OJ.V(14359), font, brush, new XPoint(position.X, position.Y));
                 }
                 graphics.Restore();
             }
@@ -1997,9 +1998,9 @@ namespace A
 
         private void DrawText(SC page, string text, float size, PointF location, bool bold)
         {
-            XSolidBrush brush = new XSolidBrush(Color.Black);
+            XSolidBrush brush = new XSolidBrush(XColors.Black);
             XFont font = new XFont(OJ.V(10286), size, bold ? XFontStyle.Bold : XFontStyle.Regular, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
-            page.P.DrawString(text, font, brush, location);
+            page.P.DrawString(text, font, brush, new XPoint(location.X, location.Y));
         }
 
         /// <summary>
@@ -2410,7 +2411,7 @@ namespace A
                                     graphics.Clear(Color.White);
                                     BZ.U((short)externalPageIndex, graphics, externalDocument, (short)dpi, (short)dpi);
                                     Rectangle bounds = new Rectangle(0, 0, (int)(double)pdfArgs.V.Width, (int)(double)pdfArgs.V.Height);
-                                    pdfArgs.P.DrawImage(XImage.FromGdiPlusImage(bitmap), bounds);
+                                    MemoryStream png = new MemoryStream(); bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png); pdfArgs.P.DrawImage(XImage.FromStream(png), bounds.X, bounds.Y, bounds.Width, bounds.Height);
                                 }
                             }
                             catch (Exception ex)

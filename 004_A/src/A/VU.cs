@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 using PdfSharp.Pdf;
 using PdfSharp.Drawing;
+using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 
 using ZenleRex.TaxEngine;
 
@@ -147,10 +148,10 @@ namespace A
 
         private static void DrawPageNumber(XGraphics graphics, string text, float size, PointF location)
         {
-            XSolidBrush xSolidBrush = new XSolidBrush(Color.Black);
+            XSolidBrush xSolidBrush = new XSolidBrush(XColors.Black);
             XFont xFont = new XFont("Microsoft Sans Serif", size, XFontStyle.Regular, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
 
-            graphics.DrawString(text, xFont, xSolidBrush, location);
+            graphics.DrawString(text, xFont, xSolidBrush, new XPoint(location.X, location.Y));
         }
 
         private static void SavePdf(String FPR)
@@ -430,27 +431,27 @@ namespace A
             string FilerPIN = YFI.NV.getKeyFormSchedule(DataSet.PREPARER, DataSet.FILER_DATE);
 
             XFont xFont = new XFont("Microsoft Sans Serif", 35.0, XFontStyle.Bold, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
-            XSolidBrush xSolidBrush = new XSolidBrush(Color.LightGray);
+            XSolidBrush xSolidBrush = new XSolidBrush(XColors.LightGray);
 
             if (YFI.B == ApplicationID.PersonalTax)
             {
                 if (DRAFT_type == "PDRAFT")
                 {
                     pointF = new PointF(0f, 90f);
-                    graphics.DrawString("PRINT DRAFT", xFont, xSolidBrush, pointF);
+                    graphics.DrawString("PRINT DRAFT", xFont, xSolidBrush, new XPoint(pointF.X, pointF.Y));
                 }
                 else if (DRAFT_type == "DRAFTTest")
                 {
                     pointF = new PointF(0f, 90f);
-                    graphics.DrawString("DRAFT - PIN: " + FilerPIN, xFont, xSolidBrush, pointF);
+                    graphics.DrawString("DRAFT - PIN: " + FilerPIN, xFont, xSolidBrush, new XPoint(pointF.X, pointF.Y));
                 }
                 else if (DRAFT_type == "Not Approved by IRS")
                 {
                     xFont = new XFont("Microsoft Sans Serif", 30.0, XFontStyle.Bold, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
                     pointF = new PointF(0f, 60f);
-                    graphics.DrawString("Not Approved", xFont, xSolidBrush, pointF);
+                    graphics.DrawString("Not Approved", xFont, xSolidBrush, new XPoint(pointF.X, pointF.Y));
                     pointF = new PointF(0f, 110f);
-                    graphics.DrawString(FilerPIN + "by IRS - PIN: ", xFont, xSolidBrush, pointF);
+                    graphics.DrawString(FilerPIN + "by IRS - PIN: ", xFont, xSolidBrush, new XPoint(pointF.X, pointF.Y));
                 }
                 
             }
@@ -459,23 +460,23 @@ namespace A
                 if (DRAFT_type == "PDRAFT")
                 {
                     pointF = new PointF(0f, 120f);
-                    graphics.DrawString("COPIA", xFont, xSolidBrush, pointF);
+                    graphics.DrawString("COPIA", xFont, xSolidBrush, new XPoint(pointF.X, pointF.Y));
                 }
                 else if (DRAFT_type == "DRAFTTest")
                 {
                     pointF = new PointF(20f, 90f);
-                    graphics.DrawString("PRUEBA" + " - PIN: " + FilerPIN, xFont, xSolidBrush, pointF);
+                    graphics.DrawString("PRUEBA" + " - PIN: " + FilerPIN, xFont, xSolidBrush, new XPoint(pointF.X, pointF.Y));
                 }
                 else if (DRAFT_type == "Not Approved by IRS")
                 {
                     xFont = new XFont("Microsoft Sans Serif", 30.0, XFontStyle.Bold, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
                     pointF = new PointF(30f, 90f);
-                    graphics.DrawString("No Aprobado", xFont, xSolidBrush, pointF);
+                    graphics.DrawString("No Aprobado", xFont, xSolidBrush, new XPoint(pointF.X, pointF.Y));
                     pointF = new PointF(30f, 140f);
-                    graphics.DrawString("por el IRS" + " - PIN: " + FilerPIN, xFont, xSolidBrush, pointF);
+                    graphics.DrawString("por el IRS" + " - PIN: " + FilerPIN, xFont, xSolidBrush, new XPoint(pointF.X, pointF.Y));
 
                     pointF = new PointF(30f, 190f);
-                    graphics.DrawString("Copia para Cliente", xFont, xSolidBrush, pointF);
+                    graphics.DrawString("Copia para Cliente", xFont, xSolidBrush, new XPoint(pointF.X, pointF.Y));
                 }
             }
 

@@ -12,8 +12,6 @@ using System.IO;
 using System.Threading;
 
 using Microsoft.Win32;
-using Microsoft.Web.Services3;
-using Microsoft.Web.Services3.Messaging;
 
 using ZenleRex.TaxEngine;
 

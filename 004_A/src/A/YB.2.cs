@@ -1,18 +1,14 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using NativeDatabase;
 using Crownwood.Magic.Controls;
 using Crownwood.Magic.Common;
 using Crownwood.Magic.Docking;
 using ZenleRex.TaxEngine;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
-using TaxFormGraphics;
 using System.Security.Cryptography;
 using System.Collections.Generic;
-using FormsManager;
-using SeriousBit.Sal.LicensingControl;
 
 namespace A
 {

@@ -1,16 +1,9 @@
 namespace A
 {
     using Crownwood.Magic.Controls;
-    using Microsoft.Web.Services3;
-    using Microsoft.Web.Services3.Design;
     using PdfSharp.Pdf;
     using PdfSharp.Pdf.AcroForms;
     using PdfSharp.Pdf.IO;
-    using RDBMSInterface;
-    using ZenleRex.CommonInfo;
-    using ZenleRex.FormsManager;
-    using ZenleRex.Miscelleneous;
-    using ZenleRex.PrintEngine;
     using ZenleRex.TaxEngine;
     using System;
     using System.Collections.Generic;
@@ -440,7 +433,7 @@ namespace A
         /// The second half takes a digit, a letter, then a digit, after which focus moves to PZ.
         /// "1C2" passes; "C12" is refused at the first key.
         /// </summary>
-        private void OJ(object O, KeyPressEventArgs P)
+        private void LJ(object O, KeyPressEventArgs P)
         {
             int length = this.QI.Text.Length;
             P.Handled = false;

@@ -9,7 +9,6 @@ using System.ComponentModel;
 using System.Globalization;
 using Microsoft.Win32;
 using Crownwood.Magic.Controls;
-using RDBMSInterface;
 
 
 namespace A
@@ -825,7 +824,7 @@ namespace A
 			this.Text = OJ.V(48268) + DFI.V;
 			// A new thread is a foreground thread by default, so the process stays alive until IL
 			// returns, even after the window closes.
-			Thread thread = new Thread(new ThreadStart(this.IL));
+			Thread thread = new Thread(new ThreadStart(IL));
 			thread.Start();
 		}
 		private void SE(object O, EventArgs P)

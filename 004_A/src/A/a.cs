@@ -13,7 +13,7 @@ namespace A
     {
         private static bool O;
         private static bool P;
-        private static bool V;
+        private bool V;
         public static bool Z;
         public static bool U;
         public static bool S;
@@ -475,7 +475,7 @@ namespace A
             UV.SelectedTab = JV;
         }
 
-        public static int WU { get { return JQY.WU; } set { JQY.WU = value; } }
+        public int WU { get { return JQY.WU; } set { JQY.WU = value; } }
 
         /// <summary>
         /// Closes the return with the given id. It does nothing when OZ() is 0. When DP has no
@@ -588,12 +588,12 @@ namespace A
                 // These early returns happen before the try, so the cursor change and KE in the
                 // finally block do not run for them.
                 wizard.Dispose();
-                GC.Collect();
+                System.GC.Collect();
                 return;
             }
             StringCollection formsToAdd = wizard.BR;
             wizard.Dispose();
-            GC.Collect();
+            System.GC.Collect();
 
             int returnId = Convert.ToInt32(OY.JU(OJ.V(8146), OJ.V(48511)));
 
@@ -889,7 +889,7 @@ namespace A
                 catch (Exception)
                 {
                 }
-                GC.Collect();
+                System.GC.Collect();
 
             }
 
@@ -934,7 +934,7 @@ namespace A
 
             MY(false);
             LP.HideAllContents();
-            GC.Collect();
+            System.GC.Collect();
         }
 
         /// <summary>

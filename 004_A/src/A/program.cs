@@ -8,8 +8,6 @@ using System.Net.Http;
 using System.Net.Mail;
 using System.Diagnostics;
 
-using RDBMSInterface;
-using RDBMSInterface.Source;
 using ZenleRex.TaxEngine;
 using Crownwood.Magic.Controls;
 
@@ -302,7 +300,7 @@ namespace A
             if ((R.HT))
             {
                 R.Dispose();
-                GC.Collect();
+                System.GC.Collect();
                 OY.JZ(OJ.V(71512));
 
                 // If the new value equals T or is GE's counterpart of it, the loaded return is
@@ -362,7 +360,7 @@ namespace A
             else
             {
                 R.Dispose();
-                GC.Collect();
+                System.GC.Collect();
             }
             if (BB != null)
             {

@@ -1,9 +1,9 @@
 using System;
 using System.Data;
-using DFI = OPS.DataFilterIndicators;
 
 namespace OPS
 {
+    using DFI = OPS.DataFilterIndicators;
     public partial class LINE_Y
     {
         /// <summary>

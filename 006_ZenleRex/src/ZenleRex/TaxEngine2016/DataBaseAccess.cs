@@ -4,9 +4,9 @@ using System.Linq;
 using System.Data;
 using System.Collections;
 using System.Collections.Specialized;
-using ZenleRex.TaxEngine2016;
+using ZenleRex.TaxEngine;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     internal class DataBaseAccess
     {

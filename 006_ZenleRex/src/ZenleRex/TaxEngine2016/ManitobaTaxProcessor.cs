@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Specialized;
 using System.Text;
-using TaxDataRep;
-using TaxBaseStandardForms;
+using static ZenleRex.TaxEngine.TaxDataRep;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public class ManitobaTaxProcessor : ProvincialTaxProcessor
     {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Specialized;
-namespace ZenleRex.TaxEngine2016 
+namespace ZenleRex.TaxEngine 
 {
 	public class NewfoundlandTaxProcessor:ProvincialTaxProcessor
 	{

@@ -3,7 +3,7 @@ using System.Collections.Specialized;
 using System.Data;
 using System.Text;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public class PEITaxProcessor : ProvincialTaxProcessor
     {

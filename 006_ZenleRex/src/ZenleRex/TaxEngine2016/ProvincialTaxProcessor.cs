@@ -2,9 +2,8 @@ using System;
 using System.Text;
 using System.Data;
 
-using ZenleRex.NativeDatabase;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public abstract class ProvincialTaxProcessor : TaxProcessor
     {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Specialized;
 using System.Data;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     /// <summary>
     /// TaxProcessor for Quebec

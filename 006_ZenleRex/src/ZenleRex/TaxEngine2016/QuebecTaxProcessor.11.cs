@@ -4,10 +4,10 @@ using System.Data;
 using System.Data.OleDb;
 using System.Linq;
 using System.Text;
-using ZenleRex.TaxEngine2016;
+using ZenleRex.TaxEngine;
 
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
 	public partial class QuebecTaxProcessor : ProvincialTaxProcessor
 	{
@@ -195,7 +195,7 @@ namespace ZenleRex.TaxEngine2016
 
 			TP_D.SN = SerialNumber;
 
-			if (TaxApplication.ProductVersion == ProductType.Tax)
+			if (TaxApplication.ProductVersion == ProductVersionType.Tax)
 			{
 				TP_D.AuthNum = "RQ16-TP20";
 			}

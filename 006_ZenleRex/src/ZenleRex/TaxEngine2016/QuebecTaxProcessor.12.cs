@@ -1,23 +1,10 @@
-using NativeDatabase;
 using System;
 using System.Data;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
-	public class QuebecTaxProcessor : ProvincialTaxProcessor
+	public partial class QuebecTaxProcessor : ProvincialTaxProcessor
 	{
-		private TaxQCDataRep _qcDataRep;
-
-		private TaxQCDataRep.TP_DRow TP_D;
-
-		private TaxQCDataRep.TP_GRRow TP_GR;
-
-		private DataTable _QcdtRL1;
-
-		private DataTable _QcdtRL1_O;
-
-		private static double Line201Max;
-
 		private double LINE148
 		{
 			get

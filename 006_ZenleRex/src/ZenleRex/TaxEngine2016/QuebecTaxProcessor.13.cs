@@ -5,7 +5,7 @@ using System.Management;
 using System.Security.Cryptography;
 
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
 	public partial class QuebecTaxProcessor : ProvincialTaxProcessor
 	{

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Specialized;
-using NativeDatabase;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public partial class QuebecTaxProcessor : ProvincialTaxProcessor
     {

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Collections.Specialized;  // StringCollection
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public partial class QuebecTaxProcessor: ProvincialTaxProcessor
     {

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Specialized;
 
-using ZenleRex.NativeDelegates;
-using ZenleRex.DTO;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
 	/// <summary>
 	/// This is a derived class of ProvincialTaxProcessor in NativeDelegates;
@@ -521,7 +519,7 @@ namespace ZenleRex.TaxEngine2016
 		private void DoSanityCheck(TaxQCDataRep.TP_JRow TP_J)
 		{
 			// **** Upper bound check for Jan to Dec for column 2 under Line 22 ****
-			if (!ZenleRex.TaxApplication.CurrentEngineManager.EntryTableName.Equals("TP_J"))
+			if (!TaxApplication.CurrentEngineManager.EntryTableName.Equals("TP_J"))
 			{
 				return;
 			}

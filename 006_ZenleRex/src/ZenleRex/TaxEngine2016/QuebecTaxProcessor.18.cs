@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Specialized;
 using System.Xml;
-using ZenleRex.Data;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public partial class QuebecTaxProcessor : ProvincialTaxProcessor
     {

@@ -1,6 +1,6 @@
 using System.Collections.Specialized;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     #region using
 

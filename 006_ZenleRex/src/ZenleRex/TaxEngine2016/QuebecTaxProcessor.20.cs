@@ -2,7 +2,7 @@ using System;
 using System.Collections.Specialized;
 using ZenleRex;
 
-namespace ZenleRex.TaxEngine2016 {
+namespace ZenleRex.TaxEngine {
 	public partial class QuebecTaxProcessor : ProvincialTaxProcessor {
 		private static Int32 ErrorsCount = 0;
 		private static String ErrorMessage = "";

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.Data;
 
-namespace ZenleRex.TaxEngine2016 
+namespace ZenleRex.TaxEngine 
 {
     public partial class QuebecTaxProcessor : ProvincialTaxProcessor
     {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Specialized;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
 	public partial class QuebecTaxProcessor : ProvincialTaxProcessor
 	{

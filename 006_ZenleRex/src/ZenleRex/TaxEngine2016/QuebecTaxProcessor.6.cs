@@ -1,8 +1,5 @@
 using System;
 using ZenleRex;
-using ZenleRex.Data;
-using System.Windows.Forms;
-using TaxEngine;
 using System.Data;
 using System.Drawing.Printing;
 using System.IO;
@@ -10,10 +7,10 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Xml.Xsl;
 using System.Text;
-using ZenleRex.TaxEngine2016.MRQXML;
-using ZenleRex.TaxEngine2016;
+using ZenleRex.TaxEngine.MRQXML;
+using ZenleRex.TaxEngine;
 
-namespace ZenleRex.TaxEngine2016 
+namespace ZenleRex.TaxEngine 
 {
     public partial class QuebecTaxProcessor : ProvincialTaxProcessor 
     {
@@ -51,7 +48,7 @@ namespace ZenleRex.TaxEngine2016
                 // DCN_Number counter, and the post-increment moves the counter forward on every
                 // call. Other product versions join the preparer number to DCN_Number2. The value
                 // is not used anywhere else in this method.
-                string DCN_Number2 = (ProductType.Studio != TaxApplication.ProductVersion) ? TaxApplication.QCPreparerNumber + TaxApplication.DCN_Number2 : "Z3002" + Convert.ToString(DCN_Number++);
+                string DCN_Number2 = (ProductVersionType.Studio != TaxApplication.ProductVersion) ? TaxApplication.QCPreparerNumber + TaxApplication.DCN_Number2 : "Z3002" + Convert.ToString(DCN_Number++);
 
                 TP1D tp1d = new TP1D();
                 TP1DDeclaration Declaration = new TP1DDeclaration();
@@ -74,7 +71,7 @@ namespace ZenleRex.TaxEngine2016
                 // The preparer number follows the same product split as CodeCertification and
                 // IdProduit below. Studio builds send "Z0000"; the other builds send the
                 // configured QC preparer number.
-                Declaration.InfoDeclaration.NoControleDecl.NoPrep = (ProductType.Studio != TaxApplication.ProductVersion) ? TaxApplication.QCPreparerNumber : "Z0000";
+                Declaration.InfoDeclaration.NoControleDecl.NoPrep = (ProductVersionType.Studio != TaxApplication.ProductVersion) ? TaxApplication.QCPreparerNumber : "Z0000";
                 // --------------------------------------------------------------------
                 // Declaration NoSerieLogcl = "SSI00001 003VOL, ..., SSI00001 999VOL" (All in capital letters)
                 // --------------------------------------------------------------------
@@ -87,7 +84,7 @@ namespace ZenleRex.TaxEngine2016
                 // Version No. is based on the program's current version number
                 // --------------------------------------------------------------------
                 // Certification Request Number
-                if (ProductType.Studio != TaxApplication.ProductVersion)
+                if (ProductVersionType.Studio != TaxApplication.ProductVersion)
                 {
                     Declaration.InfoDeclaration.CodeCertification = "RQ16-IP017";
                     Declaration.InfoDeclaration.IdProduit = "0000000000001633";
@@ -103,14 +100,14 @@ namespace ZenleRex.TaxEngine2016
                 Declaration.Formulaire_TP1D = new TP1DDeclarationFormulaire_TP1D();
                 Declaration.Formulaire_TP1D.TP1D_Particulier = new TP1DDeclarationFormulaire_TP1DTP1D_Particulier();
 
-                if (ProductType.Studio == TaxApplication.ProductVersion)
+                if (ProductVersionType.Studio == TaxApplication.ProductVersion)
                 {
                     // The email is sent only when its length is from 7 to 69 characters. A shorter
                     // or longer value is dropped quietly rather than failing validation.
                     if (!TP_D.IsemailNull() && TP_D.email.Length > 6 && TP_D.email.Length < 70) Declaration.Formulaire_TP1D.TP1D_Particulier.TP552 = TP_D.email;
                     if (!TP_D.IsL550Null() && TP_D.L550.Equals("Yes")) 
                     {
-                        Declaration.Formulaire_TP1D.TP1D_Particulier.TP550 = ZenleRex.TaxEngine2016.MRQXML.indicateur.Item1;
+                        Declaration.Formulaire_TP1D.TP1D_Particulier.TP550 = ZenleRex.TaxEngine.MRQXML.indicateur.Item1;
                         // Optional value-type elements are written by the XmlSerializer only when
                         // their matching ...Specified flag is true. Setting the value without the
                         // flag leaves the element out of the XML. The same pairing applies to
@@ -119,18 +116,18 @@ namespace ZenleRex.TaxEngine2016
                     }
                     if (!TP_D.IsL551Null() && TP_D.L551.Equals("Yes"))
                     {
-                        Declaration.Formulaire_TP1D.TP1D_Particulier.TP551 = ZenleRex.TaxEngine2016.MRQXML.indicateur.Item1;
+                        Declaration.Formulaire_TP1D.TP1D_Particulier.TP551 = ZenleRex.TaxEngine.MRQXML.indicateur.Item1;
                         Declaration.Formulaire_TP1D.TP1D_Particulier.TP551Specified = true;
                     }
                 }
-                if (ProductType.Studio != TaxApplication.ProductVersion)
+                if (ProductVersionType.Studio != TaxApplication.ProductVersion)
                 {
                     // The EfileInfo table must have at least one row in non-Studio builds, or this
                     // indexer throws. The row is not read again in this method.
                     DataRow efileInfo = engMgr.DataCache.EfileInfo.Rows[0];
 					if (!TP_D.IsL1815Null() && TP_D.L1815.Equals("Yes"))
                     {
-                        Declaration.Formulaire_TP1D.TP1D_Particulier.TP1815 = ZenleRex.TaxEngine2016.MRQXML.indicateur.Item1;
+                        Declaration.Formulaire_TP1D.TP1D_Particulier.TP1815 = ZenleRex.TaxEngine.MRQXML.indicateur.Item1;
                         Declaration.Formulaire_TP1D.TP1D_Particulier.TP1815Specified = true;
                     }
                 }
@@ -142,7 +139,7 @@ namespace ZenleRex.TaxEngine2016
 
                 if (GetString(TP_D, "PDE").Equals("1")) 
                 {
-                    Declaration.Formulaire_TP1D.TP1D_Particulier.TP3 = ZenleRex.TaxEngine2016.MRQXML.indicateur.Item1;
+                    Declaration.Formulaire_TP1D.TP1D_Particulier.TP3 = ZenleRex.TaxEngine.MRQXML.indicateur.Item1;
                     Declaration.Formulaire_TP1D.TP1D_Particulier.TP3Specified = true;
                     // TP5 and TP3 are set only when PDE is "1", and in that case TP10 is forced to
                     // "N". Otherwise TP10 comes from the QC_NETFILE AdrCh answer: anything
@@ -232,13 +229,13 @@ namespace ZenleRex.TaxEngine2016
                 {
                     if (TP_D.L4811 == 1)
                     {
-                        Declaration.Formulaire_TP1D.TP1D_Particulier.Informations_financieres.TP4811 = ZenleRex.TaxEngine2016.MRQXML.indicateur.Item1;
+                        Declaration.Formulaire_TP1D.TP1D_Particulier.Informations_financieres.TP4811 = ZenleRex.TaxEngine.MRQXML.indicateur.Item1;
                         Declaration.Formulaire_TP1D.TP1D_Particulier.Informations_financieres.TP4811Specified = true;
                         Declaration.Formulaire_TP1D.TP1D_Particulier.Informations_financieres.TP4813 = Convert.ToString(TP_D.L4813);
                     }
                     else
                     {
-                        Declaration.Formulaire_TP1D.TP1D_Particulier.Informations_financieres.TP4812 = ZenleRex.TaxEngine2016.MRQXML.indicateur.Item1;
+                        Declaration.Formulaire_TP1D.TP1D_Particulier.Informations_financieres.TP4812 = ZenleRex.TaxEngine.MRQXML.indicateur.Item1;
                         Declaration.Formulaire_TP1D.TP1D_Particulier.Informations_financieres.TP4812Specified = true;
                     }
                 }
@@ -643,7 +640,7 @@ namespace ZenleRex.TaxEngine2016
                 Declaration.Formulaire_TP1D.TP1D_Particulier.Informations_financieres = DeserializeObject(submittedXML, new XmlSerializer(typeof(TP1DDeclarationFormulaire_TP1DTP1D_ParticulierInformations_financieres))) as TP1DDeclarationFormulaire_TP1DTP1D_ParticulierInformations_financieres;
 
                 // Ajout Changement CX V002R7
-                if (Declaration.Formulaire_TP1D.TP1D_Particulier.Informations_financieres.F9917.Equals("7")) Declaration.Formulaire_TP1D.TP1D_Particulier.Informations_financieres.F9917 = ZenleRex.TaxEngine2016.MRQXML.indicateur.Item1;
+                if (Declaration.Formulaire_TP1D.TP1D_Particulier.Informations_financieres.F9917.Equals("7")) Declaration.Formulaire_TP1D.TP1D_Particulier.Informations_financieres.F9917 = ZenleRex.TaxEngine.MRQXML.indicateur.Item1;
 
                 // === 3. Spouse information ===
                 if (IsQcMaried)
@@ -668,7 +665,7 @@ namespace ZenleRex.TaxEngine2016
                     //Ralit: c'est sur la Schedule 14 OnLine
                     if (!userInfo.IsSpouseSelfEmployedNull() && userInfo.SpouseSelfEmployed.Equals("SpouseSelfEmpl"))
                     {
-                        Declaration.Formulaire_TP1D.TP1D_Conjoint.TP50 = ZenleRex.TaxEngine2016.MRQXML.indicateur.Item1;
+                        Declaration.Formulaire_TP1D.TP1D_Conjoint.TP50 = ZenleRex.TaxEngine.MRQXML.indicateur.Item1;
                     }
                     if (!TP_D.IsLine52Null() && TP_D.Line52.Length >= 2)
                     {

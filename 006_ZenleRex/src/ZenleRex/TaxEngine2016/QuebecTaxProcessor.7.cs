@@ -1,15 +1,11 @@
 using System;
 using System.Text;
-using ZenleRex.Holders.Federal;
-using ZenleRex.TaxEngine2016.Federal;
-using NativeDatabase;
 using System.Data;
-using ZenleRex.TaxEngine2016.MRQXML;
-using ZenleRex.TaxEngine2016.NDDXML;
+using ZenleRex.TaxEngine.MRQXML;
 using System.Xml.Serialization;
 
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public partial class QuebecTaxProcessor : ProvincialTaxProcessor
     {

@@ -5,8 +5,8 @@ using System.Resources;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml.Serialization;
 
-using ZenleRex.TaxEngine2016.MRQXML;
-namespace ZenleRex.TaxEngine2016
+using ZenleRex.TaxEngine.MRQXML;
+namespace ZenleRex.TaxEngine
 {
 	public partial class QuebecTaxProcessor : ProvincialTaxProcessor
 	{
@@ -56,7 +56,7 @@ namespace ZenleRex.TaxEngine2016
 				
 				if(processor != null && processor.HasSFDRecords)
 				{
-					MRQXML.TP1DDeclarationFormulaire_TP1DFederales f = new ZenleRex.TaxEngine2016.MRQXML.TP1DDeclarationFormulaire_TP1DFederales();
+					MRQXML.TP1DDeclarationFormulaire_TP1DFederales f = new ZenleRex.TaxEngine.MRQXML.TP1DDeclarationFormulaire_TP1DFederales();
 					childFormulaires[formulaireCounter++] = f;
 					processor.GenerateQCXMLNetfileSFD(f, folioNo++);					
 					progress.NewStep();
@@ -69,7 +69,7 @@ namespace ZenleRex.TaxEngine2016
 				
 				if(processor != null && processor.HasSFDRecords)
 				{
-					MRQXML.TP1DDeclarationFormulaire_TP1DFederales f = new ZenleRex.TaxEngine2016.MRQXML.TP1DDeclarationFormulaire_TP1DFederales();
+					MRQXML.TP1DDeclarationFormulaire_TP1DFederales f = new ZenleRex.TaxEngine.MRQXML.TP1DDeclarationFormulaire_TP1DFederales();
 					childFormulaires[formulaireCounter++] = f;
 
 					processor.GenerateQCXMLNetfileSFD(f, folioNo++);					
@@ -85,7 +85,7 @@ namespace ZenleRex.TaxEngine2016
 				
 				if(processor != null && processor.HasSFDRecords)
 				{
-					MRQXML.TP1DDeclarationFormulaire_TP1DTP_80 f = new ZenleRex.TaxEngine2016.MRQXML.TP1DDeclarationFormulaire_TP1DTP_80();
+					MRQXML.TP1DDeclarationFormulaire_TP1DTP_80 f = new ZenleRex.TaxEngine.MRQXML.TP1DDeclarationFormulaire_TP1DTP_80();
 
 					f = processor.GenerateQCXMLNetfileSFD(f, folioNo++);
 					childFormulaires[formulaireCounter++] = f;

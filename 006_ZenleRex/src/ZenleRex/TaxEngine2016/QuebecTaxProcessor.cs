@@ -1,9 +1,7 @@
 using System;
 using System.Data;
-using ZenleRex.Miscellaneous;
-using ZenleRex.DataRepository;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public partial class QuebecTaxProcessor : ProvincialTaxProcessor
     {
@@ -46,14 +44,6 @@ namespace ZenleRex.TaxEngine2016
         private bool runOnceTP_Q;
         private double SavedLine330_TP;
         private bool avoid_reentry;
-
-        public bool IsQcMaried
-        {
-            get
-            {
-              return IsMaried;
-            }
-        }
 
         // Properties
 

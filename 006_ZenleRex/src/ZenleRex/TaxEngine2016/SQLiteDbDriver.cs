@@ -8,7 +8,7 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SQLite;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
    /// <summary>
    /// Reads and writes one tax file. Return data uses two layouts: wide tables with one column per
@@ -208,7 +208,7 @@ namespace ZenleRex.TaxEngine2016
             // A file that cannot be read as a database reports NotADb, and that includes an
             // encrypted file opened with the wrong password. It becomes the bare message
             // "PASSWORD" for callers to match.
-            if (sqleex.ErrorCode == SQLiteErrorCode.NotADb)
+            if (sqleex.ResultCode == SQLiteErrorCode.NotADb)
             {
                throw new Exception("PASSWORD");
             }
@@ -673,7 +673,7 @@ namespace ZenleRex.TaxEngine2016
             // A constraint failure means the key is already stored, and tryUpdate tells the caller
             // to save through UpdateRow instead. Each column is its own insert, so columns written
             // before the failing one stay stored.
-            if (se2.ErrorCode == SQLiteErrorCode.Constraint) {
+            if (se2.ResultCode == SQLiteErrorCode.Constraint) {
               tryUpdate = true;              
               return;
             }

@@ -5,10 +5,10 @@ using System.Reflection;
 using System.Collections.Specialized;
 using System.Xml.Serialization;
 
-using ZenleRex.TaxEngine2016.MRQXML;
-using static ZenleRex.TaxEngine2016.TaxQCDataRep;
+using ZenleRex.TaxEngine.MRQXML;
+using static ZenleRex.TaxEngine.TaxQCDataRep;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public class TP128Processor : TaxFormT776Processor
     {

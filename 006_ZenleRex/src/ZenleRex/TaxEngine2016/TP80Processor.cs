@@ -8,7 +8,7 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Reflection;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
 	/// <summary>
 	/// Processor for one TP-80 statement instance, identified by the row index passed in; it reuses

@@ -5,7 +5,7 @@ using System.Data;
 using System.IO;
 using System.Management;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     /// <summary>
     /// Manages the data of a tax return.

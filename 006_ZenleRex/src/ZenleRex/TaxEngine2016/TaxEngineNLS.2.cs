@@ -1,5 +1,4 @@
-using ZenleRex.Messaging;
-namespace ZenleRex.TaxEngine2016 {
+namespace ZenleRex.TaxEngine {
     public partial class TaxEngineNLS {
 
         /// <summary>

@@ -6,10 +6,13 @@ using System;
 //**************************************************************************
 
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public partial class TaxEngineNLS
     {
+        private static System.Collections.ArrayList messages = new System.Collections.ArrayList();
+        private static bool isFrensh = ApplicationStorage.Language == TaxFormLanguage.French;
+
         private static void NewMsq(MSGID id, string en_msg, string fr_msg)
         {
             messages.Add(new MessageCatalogDef(id, en_msg, fr_msg));

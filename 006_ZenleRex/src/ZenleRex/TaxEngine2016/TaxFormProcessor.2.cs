@@ -9,7 +9,7 @@ using System.Xml.Serialization;
 
 using System.Security.Cryptography;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public abstract partial class TaxFormProcessor : NetfileEfileHandlerInterface
     {
@@ -20,7 +20,7 @@ namespace ZenleRex.TaxEngine2016
         {
             // Reads the current T1135 row by rowId, so rowId must index an existing row of the
             // cached T1135 table before this runs.
-            ZenleRex.TaxDataRep.T1135Row row = (ZenleRex.TaxDataRep.T1135Row)engMgr.DataCache.T1135.Rows[rowId];
+            TaxDataRep.T1135Row row = (TaxDataRep.T1135Row)engMgr.DataCache.T1135.Rows[rowId];
             var formLanguage = TaxApplication.taxFormLanguage;
 
             string m_software_id = "106M";
@@ -30,7 +30,7 @@ namespace ZenleRex.TaxEngine2016
             }
             // This check runs after the Mac check, so for the Standard product "106K" always wins,
             // even on a Mac.
-            if (TaxApplication.ProductVersion == Products.Standard)
+            if (TaxApplication.ProductVersion == ProductVersionType.Standard)
             {
                 m_software_id = "106K";
             }
@@ -219,7 +219,7 @@ namespace ZenleRex.TaxEngine2016
                     // empty slots.
                     if (row.L1Att == 1)
                     {
-                        foreach (ZenleRex.TaxDataRep.T1135_AT1Row attrow in engMgr.DataCache.T1135_AT1.Rows)
+                        foreach (TaxDataRep.T1135_AT1Row attrow in engMgr.DataCache.T1135_AT1.Rows)
                         {
                             // NzeroDol decides on Col1 alone, the same column the count must rely
                             // on.
@@ -246,7 +246,7 @@ namespace ZenleRex.TaxEngine2016
                     if ((int)row.L2_3_4 != 0) fpdet.NonResidentCorporationShare.NonResidentCorporationShareRecord[i++] = NonResidentCorporationShare(row, "4");
                     if (row.L2Att == 1)
                     {
-                        foreach (ZenleRex.TaxDataRep.T1135_AT2Row attrow in engMgr.DataCache.T1135_AT2.Rows)
+                        foreach (TaxDataRep.T1135_AT2Row attrow in engMgr.DataCache.T1135_AT2.Rows)
                         {
                             if (!attrow.IsCol1Null() && NzeroDol(attrow.Col1))
                                 fpdet.NonResidentCorporationShare.NonResidentCorporationShareRecord[i++] = NonResidentCorporationShare(attrow);
@@ -271,7 +271,7 @@ namespace ZenleRex.TaxEngine2016
                     if ((int)row.L3_3_4 != 0) fpdet.NonResidentIndebtedness.NonResidentIndebtednessRecord[i++] = NonResidentIndebtednessRecord(row, "4");
                     if (row.L3Att == 1)
                     {
-                        foreach (ZenleRex.TaxDataRep.T1135_AT3Row attrow in engMgr.DataCache.T1135_AT3.Rows)
+                        foreach (TaxDataRep.T1135_AT3Row attrow in engMgr.DataCache.T1135_AT3.Rows)
                         {
                             if (!attrow.IsCol1Null() && NzeroDol(attrow.Col1))
                                 fpdet.NonResidentIndebtedness.NonResidentIndebtednessRecord[i++] = NonResidentIndebtednessRecord(attrow);
@@ -300,7 +300,7 @@ namespace ZenleRex.TaxEngine2016
                     if ((int)row.L4_3_4 != 0) fpdet.NonResidentTrustInterest.NonResidentTrustInterestRecord[i++] = NonResidentTrustInterestRecord(row, "4");
                     if (row.L4Att == 1)
                     {
-                        foreach (ZenleRex.TaxDataRep.T1135_AT4Row attrow in engMgr.DataCache.T1135_AT4.Rows)
+                        foreach (TaxDataRep.T1135_AT4Row attrow in engMgr.DataCache.T1135_AT4.Rows)
                         {
                             if (!attrow.IsCol1Null() && NzeroDol(attrow.Col1))
                                 fpdet.NonResidentTrustInterest.NonResidentTrustInterestRecord[i++] = NonResidentTrustInterestRecord(attrow);
@@ -325,7 +325,7 @@ namespace ZenleRex.TaxEngine2016
                     if ((int)row.L5_3_4 != 0) fpdet.ForeignRealProperty.ForeignRealPropertyRecord[i++] = ForeignRealPropertyRecord(row, "4");
                     if (row.L5Att == 1)
                     {
-                        foreach (ZenleRex.TaxDataRep.T1135_AT5Row attrow in engMgr.DataCache.T1135_AT5.Rows)
+                        foreach (TaxDataRep.T1135_AT5Row attrow in engMgr.DataCache.T1135_AT5.Rows)
                         {
                             if (!attrow.IsCol1Null() && NzeroDol(attrow.Col1))
                                 fpdet.ForeignRealProperty.ForeignRealPropertyRecord[i++] = ForeignRealPropertyRecord(attrow);
@@ -350,7 +350,7 @@ namespace ZenleRex.TaxEngine2016
                     if ((int)row.L6_3_4 != 0) fpdet.OtherForeignProperty.OtherForeignPropertyRecord[i++] = OtherForeignPropertyRecord(row, "4");
                     if (row.L6Att == 1)
                     {
-                        foreach (ZenleRex.TaxDataRep.T1135_AT6Row attrow in engMgr.DataCache.T1135_AT6.Rows)
+                        foreach (TaxDataRep.T1135_AT6Row attrow in engMgr.DataCache.T1135_AT6.Rows)
                         {
                             if (!attrow.IsCol1Null() && NzeroDol(attrow.Col1))
                                 fpdet.OtherForeignProperty.OtherForeignPropertyRecord[i++] = OtherForeignPropertyRecord(attrow);
@@ -377,7 +377,7 @@ namespace ZenleRex.TaxEngine2016
                     if ((int)row.L7_3_4 != 0) fpdet.CanadianHeldForeignProperty.CanadianHeldForeignPropertyRecord[i++] = CanadianHeldForeignPropertyRecord(row, "4");
                     if (row.L7Att == 1)
                     {
-                        foreach (ZenleRex.TaxDataRep.T1135_AT7Row attrow in engMgr.DataCache.T1135_AT7.Rows)
+                        foreach (TaxDataRep.T1135_AT7Row attrow in engMgr.DataCache.T1135_AT7.Rows)
                         {
                             if (!attrow.IsCol1Null() && NzeroDol(attrow.Col1))
                                 fpdet.CanadianHeldForeignProperty.CanadianHeldForeignPropertyRecord[i++] = CanadianHeldForeignPropertyRecord(attrow);
@@ -530,7 +530,7 @@ namespace ZenleRex.TaxEngine2016
         /// read through GetValue on the T1135 table, not from the row argument, so both must refer
         /// to the same data.
         /// </summary>
-        private T1135XML.CanadianHeldForeignPropertyRecordType CanadianHeldForeignPropertyRecord(ZenleRex.TaxDataRep.T1135Row row, string idx)
+        private T1135XML.CanadianHeldForeignPropertyRecordType CanadianHeldForeignPropertyRecord(TaxDataRep.T1135Row row, string idx)
         {
             T1135XML.CanadianHeldForeignPropertyRecordType rec = new T1135XML.CanadianHeldForeignPropertyRecordType();
 

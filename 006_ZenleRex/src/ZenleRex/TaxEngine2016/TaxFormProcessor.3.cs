@@ -3,10 +3,10 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using System.Data;
-using ZenleRex.TaxEngine2016.T1135XML;
-using TaxDataRep;
+using ZenleRex.TaxEngine.T1135XML;
+using static ZenleRex.TaxEngine.TaxDataRep;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
 	public abstract partial class TaxFormProcessor : NetfileEfileHandlerInterface
     {

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
-using TaxDataRep;
+using static ZenleRex.TaxEngine.TaxDataRep;
 using System.Collections.Specialized;
-using NativeService;
 using System.Data;
-using engine2016;
-using ZenleRex.NativeService;
 using System.Management;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
      public abstract partial class TaxFormProcessor : NetfileEfileHandlerInterface
     {
@@ -438,7 +435,7 @@ namespace ZenleRex.TaxEngine2016
                 netfileErrorList.Add(TaxEngineNLS.ErrorMessage(MSGID.F5529_F5522));
 
             // Alternate-payment checks apply to every product version except Standard.
-            if (TaxApplication.ProductVersion != ProductVersion.Standard)
+            if (TaxApplication.ProductVersion != ProductVersionType.Standard)
             {
                 bool altPayMet = Nzero(GetValue("RC71", "L6507"));
                 string sAAAtype = GetString("EfileInfo", "AAA");

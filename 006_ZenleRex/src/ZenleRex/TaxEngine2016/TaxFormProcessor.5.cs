@@ -7,7 +7,7 @@ using System.Collections;
 using System.Collections.Specialized;
 using System.Xml.Schema;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     /// <summary>
     /// TaxFormProcessor is the based class of form process driver. It contains methods common to many forms

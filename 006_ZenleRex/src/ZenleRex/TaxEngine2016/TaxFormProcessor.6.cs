@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
 using System.Text;
-using ZenleRex.Data.Engine;
 using System.Data;
-using ZenleRex.Exchange;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public abstract partial class TaxFormProcessor: NetfileEfileHandlerInterface
     {

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Specialized;
 using System.Data;
-using NativeDatabase;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public abstract partial class TaxFormProcessor : NetfileEfileHandlerInterface
     {

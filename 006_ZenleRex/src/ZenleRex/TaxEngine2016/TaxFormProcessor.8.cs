@@ -1,6 +1,6 @@
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
-    using ZenleRex.TaxEngine2016.CRAXML;
+    using ZenleRex.TaxEngine.CRAXML;
     using System;
     using System.Data;
     using System.IO;
@@ -19,7 +19,7 @@ namespace ZenleRex.TaxEngine2016
         /// The value is rounded to two decimals and then cast to int, which drops the fraction
         /// toward zero. For example, 12.67 becomes "12" and -3.9 becomes "-3".
         /// </summary>
-        private CRAXML.GenericReturnLineType RTLine(string code, double val)
+        protected CRAXML.GenericReturnLineType RTLine(string code, double val)
         {
             return new CRAXML.GenericReturnLineType()
             {
@@ -284,7 +284,7 @@ namespace ZenleRex.TaxEngine2016
 
                 // The Diy product writes the efile envelope and every other product writes the
                 // netfile one. The same test below chooses which root tag gets its schemaLocation.
-                if (TaxApplication.ProductVersion == TaxApplication.ProductDefinition.Diy)
+                if (TaxApplication.ProductVersion == ProductVersionType.Diy)
                 {
                     ns.Add("ef", "http://www.cra-arc.gc.ca/xmlns/ef/2017/1-0-0");
                     ns.Add("efile", "http://www.cra-arc.gc.ca/xmlns/efile/2017/1-0-0");
@@ -319,7 +319,7 @@ namespace ZenleRex.TaxEngine2016
                 memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
                 // Bytes are decoded with the same encoding the writer used.
                 xmlString = encode.GetString(memoryStream.ToArray());
-                if (TaxApplication.ProductVersion == TaxApplication.ProductDefinition.Diy)
+                if (TaxApplication.ProductVersion == ProductVersionType.Diy)
                 {
                     // The schemaLocation is inserted as the root's first attribute by matching the
                     // literal start of the root tag. If the root element or its prefix changes,
@@ -362,7 +362,6 @@ namespace ZenleRex.TaxEngine2016
         private static int _currentEFMinorVersion = 11;
         private static int _currentEFtMinorMinorVersion = 2;
         protected static string assemblyName = System.Reflection.Assembly.GetExecutingAssembly().GetName().Name;
-        protected TaxDataRep.NETFILERow Netfile;
         private static int _numberOfDaysInYear = 0;
         private static string[] smallFields = new[] { "5033", "5034", "431", "5277", "5278", "5279", "308" };
         private static string[] negFields = new[] { "107","110","122","124","126","127","132","135","137","138","139","141","143","150","153","155","174","176","260","5355","5507","5530","6706","8519","9369","9899","9944","9946","9969" };

@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Xml;
 using System.Xml.Schema;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public abstract partial class TaxFormProcessor : NetfileEfileHandlerInterface {
 
@@ -52,7 +52,7 @@ namespace ZenleRex.TaxEngine2016
             {
                 return false;
             }
-            ArrayList arrayList = EligibleForNetfile(false);
+            StringCollection arrayList = EligibleForNetfile(false);
 
             if (arrayList.Count > 0)
             {
@@ -369,7 +369,7 @@ namespace ZenleRex.TaxEngine2016
 
                 // Only non-free products file as type "F". The discounter number is filled only
                 // when RC71 line 6507 is nonzero; otherwise it stays eight zeros.
-                if (TaxApplication.ProductVersion != ProductVersions.FreeZenleRex)
+                if (TaxApplication.ProductVersion != ProductVersionType.FreeZenleRex)
                 {
                     RetTypeG = "F";
 
@@ -654,7 +654,7 @@ namespace ZenleRex.TaxEngine2016
                 barCode = barCode + succrc;
                 // Death and bankruptcy flags are written only by non-free products. Each is
                 // followed by fixed zero fillers when absent, so the header width stays constant.
-                if (engMgr.IsDead && TaxApplication.ProductVersion != ProductVersions.FreeZenleRex)
+                if (engMgr.IsDead && TaxApplication.ProductVersion != ProductVersionType.FreeZenleRex)
                 {
                     barCode = barCode + "1";
                     barCode = barCode + userInfo.DateOfDeath;
@@ -665,7 +665,7 @@ namespace ZenleRex.TaxEngine2016
                     barCode = barCode + "00000000";
                 }
 
-                if (engMgr.IsBankrupt && TaxApplication.ProductVersion != ProductVersions.FreeZenleRex)
+                if (engMgr.IsBankrupt && TaxApplication.ProductVersion != ProductVersionType.FreeZenleRex)
                 {
                     barCode = barCode + "1";
                     string pbi9 = "000000000";
@@ -716,7 +716,7 @@ namespace ZenleRex.TaxEngine2016
 
                 // Non-free products put the LicKey property, or "Freeversion" when it is absent,
                 // into a 37-character field. Free builds send 37 blanks.
-                if (TaxApplication.ProductVersion != ProductVersions.FreeZenleRex)
+                if (TaxApplication.ProductVersion != ProductVersionType.FreeZenleRex)
                 {
                     string largeKey = ApplicationStorage.GetProperty("LicKey");
                     string providerInfo = (largeKey != null && !largeKey.Equals(string.Empty))
@@ -1053,7 +1053,7 @@ namespace ZenleRex.TaxEngine2016
                     }
                 }
 
-                if (TaxApplication.ProductVersion != ProductVersions.FreeZenleRex)
+                if (TaxApplication.ProductVersion != ProductVersionType.FreeZenleRex)
                 {
                     // discount key process
                     if (Nzero(GetValue("RC71", "L6507")))

@@ -12,11 +12,10 @@ using System.Xml.Serialization;
 
 
 using System.Collections;
-using ZenleRex.TaxEngine2016.CRAXML;
+using ZenleRex.TaxEngine.CRAXML;
 using System.Text;
 
-using SerializationFacility;
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
 	/// <summary>
 	/// Summary description for TaxFormProcessor_Netfile.
@@ -42,7 +41,7 @@ namespace ZenleRex.TaxEngine2016
             // tables must be marked before WriteXMLNetfileTable runs below.
             InitSnapShot();
 
-            bool onFrench = TaxApplication.taxFormLanguage == LanguageType.FR;
+            bool onFrench = TaxApplication.taxFormLanguage == TaxFormLanguage.FR;
             if (TaxApplication.ProductVersion != ProductVersionType.NORMAL)
                 efileInfoRow = (TaxDataRep.EfileInfoRow)engMgr.DataCache.EfileInfo.Rows[0];
             ResetSupportFieldSet();
@@ -85,7 +84,7 @@ namespace ZenleRex.TaxEngine2016
 
             // EFILE and EFILE_PLUS replace the platform software ID: one code for a refile and
             // another for an original filing.
-            if (TaxApplication.ProductVersion == ZenleRex.TaxEngine2016.ProductVersionType.EFILE || TaxApplication.ProductVersion == ZenleRex.TaxEngine2016.ProductVersionType.EFILE_PLUS)
+            if (TaxApplication.ProductVersion == ZenleRex.TaxEngine.ProductVersionType.EFILE || TaxApplication.ProductVersion == ZenleRex.TaxEngine.ProductVersionType.EFILE_PLUS)
             {
                 if (isRefile)
                     XMLSoftwareID = "106R";
@@ -97,20 +96,20 @@ namespace ZenleRex.TaxEngine2016
             #endregion
             #region About DCN AND operator PASSWORD
 
-            ZenleRex.TaxEngine2016.CRAXML.EfileType netFile = null;
+            ZenleRex.TaxEngine.CRAXML.EfileType netFile = null;
 
-            ZenleRex.TaxEngine2016.CRAXML.T1ReturnType t1Return=new ZenleRex.TaxEngine2016.CRAXML.T1ReturnType();
+            ZenleRex.TaxEngine.CRAXML.T1ReturnType t1Return=new ZenleRex.TaxEngine.CRAXML.T1ReturnType();
             if ((!TaxApplication.IsProductVersionNetfile))
             {
-                if (TaxApplication.ProductVersion == ZenleRex.TaxEngine2016.ProductVersionType.EFILE || TaxApplication.ProductVersion == ZenleRex.TaxEngine2016.ProductVersionType.EFILE_PLUS)
+                if (TaxApplication.ProductVersion == ZenleRex.TaxEngine.ProductVersionType.EFILE || TaxApplication.ProductVersion == ZenleRex.TaxEngine.ProductVersionType.EFILE_PLUS)
                 {
-                    netFile = new ZenleRex.TaxEngine2016.CRAXML.EfileType();
+                    netFile = new ZenleRex.TaxEngine.CRAXML.EfileType();
                     netFile.T1Return = t1Return;
                 }
-                ZenleRex.TaxEngine2016.CRAXML.EfileDataType efileData = new ZenleRex.TaxEngine2016.CRAXML.EfileDataType();
+                ZenleRex.TaxEngine.CRAXML.EfileDataType efileData = new ZenleRex.TaxEngine.CRAXML.EfileDataType();
                 netFile.EfileData = efileData;
 
-                efileData.DocumentControlNumber = new ZenleRex.TaxEngine2016.CRAXML.DocumentControlNumberType();
+                efileData.DocumentControlNumber = new ZenleRex.TaxEngine.CRAXML.DocumentControlNumberType();
                 efileData.DocumentControlNumber.TaxPreparerEfilerNumber = EFILER_NUMBER;
                 // The DCN on the efile row is used only when it has exactly 8 characters;
                 // otherwise DCN_Number2 is used.
@@ -161,9 +160,9 @@ namespace ZenleRex.TaxEngine2016
 
                 switch (TXPRPC)
                 {
-                    case "1": efileData.TaxPreparerPreAssessmentReviewContactCode = ZenleRex.TaxEngine2016.CRAXML.TaxPreparerPreAssessmentReviewContactCode.Item1; break;
-                    case "2": efileData.TaxPreparerPreAssessmentReviewContactCode = ZenleRex.TaxEngine2016.CRAXML.TaxPreparerPreAssessmentReviewContactCode.Item2; break;
-                    case "3": efileData.TaxPreparerPreAssessmentReviewContactCode = ZenleRex.TaxEngine2016.CRAXML.TaxPreparerPreAssessmentReviewContactCode.Item3; break;
+                    case "1": efileData.TaxPreparerPreAssessmentReviewContactCode = ZenleRex.TaxEngine.CRAXML.TaxPreparerPreAssessmentReviewContactCode.Item1; break;
+                    case "2": efileData.TaxPreparerPreAssessmentReviewContactCode = ZenleRex.TaxEngine.CRAXML.TaxPreparerPreAssessmentReviewContactCode.Item2; break;
+                    case "3": efileData.TaxPreparerPreAssessmentReviewContactCode = ZenleRex.TaxEngine.CRAXML.TaxPreparerPreAssessmentReviewContactCode.Item3; break;
                 }
 
                 String TXPREV = "3";
@@ -172,9 +171,9 @@ namespace ZenleRex.TaxEngine2016
 
                 switch (TXPREV)
                 {
-                    case "1": efileData.TaxPreparerPostAssessmentReviewContactCode = ZenleRex.TaxEngine2016.CRAXML.TaxPreparerPostAssessmentReviewContactCode.Item1; break;
-                    case "2": efileData.TaxPreparerPostAssessmentReviewContactCode = ZenleRex.TaxEngine2016.CRAXML.TaxPreparerPostAssessmentReviewContactCode.Item2; break;
-                    case "3": efileData.TaxPreparerPostAssessmentReviewContactCode = ZenleRex.TaxEngine2016.CRAXML.TaxPreparerPostAssessmentReviewContactCode.Item3; break;
+                    case "1": efileData.TaxPreparerPostAssessmentReviewContactCode = ZenleRex.TaxEngine.CRAXML.TaxPreparerPostAssessmentReviewContactCode.Item1; break;
+                    case "2": efileData.TaxPreparerPostAssessmentReviewContactCode = ZenleRex.TaxEngine.CRAXML.TaxPreparerPostAssessmentReviewContactCode.Item2; break;
+                    case "3": efileData.TaxPreparerPostAssessmentReviewContactCode = ZenleRex.TaxEngine.CRAXML.TaxPreparerPostAssessmentReviewContactCode.Item3; break;
                 }
 
                 //discounter
@@ -212,10 +211,10 @@ namespace ZenleRex.TaxEngine2016
             #endregion
             #endregion
             #region Taxpayer data
-                ZenleRex.TaxEngine2016.CRAXML.TaxpayerDataType TaxpayerData1 = new ZenleRex.TaxEngine2016.CRAXML.TaxpayerDataType();
+                ZenleRex.TaxEngine.CRAXML.TaxpayerDataType TaxpayerData1 = new ZenleRex.TaxEngine.CRAXML.TaxpayerDataType();
                 t1Return.TaxpayerData = TaxpayerData1;
             #region main info
-            TaxpayerData1.TaxpayerBasicData = new ZenleRex.TaxEngine2016.CRAXML.IndividualBasicDataType();
+            TaxpayerData1.TaxpayerBasicData = new ZenleRex.TaxEngine.CRAXML.IndividualBasicDataType();
             TaxpayerData1.TaxpayerBasicData.TaxpayerBirthDate = ToXmlDate(userInfo.DateOfBirth);
             TaxpayerData1.TaxpayerBasicData.TaxpayerMaritalStatusCode = XmlMaritalStatus;
             
@@ -234,11 +233,11 @@ namespace ZenleRex.TaxEngine2016
 
 
             TaxpayerData1.TaxpayerBasicData.TaxYear = TaxEngineManager.TAX_YEARST;
-            TaxpayerData1.TaxpayerContactData = new ZenleRex.TaxEngine2016.CRAXML.IndividualContactDataType();
+            TaxpayerData1.TaxpayerContactData = new ZenleRex.TaxEngine.CRAXML.IndividualContactDataType();
             // "English" maps to enum value 0 and every other language to 1.
-            TaxpayerData1.TaxpayerContactData.CorrespondenceLanguageCode = (ZenleRex.TaxEngine2016.CRAXML.CorrespondenceLanguageCode)(userInfo.Language.Equals("English") ? 0 : 1);
+            TaxpayerData1.TaxpayerContactData.CorrespondenceLanguageCode = (ZenleRex.TaxEngine.CRAXML.CorrespondenceLanguageCode)(userInfo.Language.Equals("English") ? 0 : 1);
 
-            TaxpayerData1.TaxpayerContactData.AlternateAddressAuthorizationCode = ZenleRex.TaxEngine2016.CRAXML.AlternateAddressAuthorizationCode.Item00;
+            TaxpayerData1.TaxpayerContactData.AlternateAddressAuthorizationCode = ZenleRex.TaxEngine.CRAXML.AlternateAddressAuthorizationCode.Item00;
 
             if (TaxApplication.ProductVersion != ProductVersionType.NORMAL)
             {
@@ -246,9 +245,9 @@ namespace ZenleRex.TaxEngine2016
                 // A name change answer of Y or NA maps to Item2; everything else, including empty,
                 // maps to Item1.
                 if (NameChange.StartsWith("Y") || NameChange.Equals("NA"))
-                    TaxpayerData1.TaxpayerContactData.NameChangeIndicator = ZenleRex.TaxEngine2016.CRAXML.NameChangeIndicator.Item2;
+                    TaxpayerData1.TaxpayerContactData.NameChangeIndicator = ZenleRex.TaxEngine.CRAXML.NameChangeIndicator.Item2;
                 else
-                    TaxpayerData1.TaxpayerContactData.NameChangeIndicator = ZenleRex.TaxEngine2016.CRAXML.NameChangeIndicator.Item1;
+                    TaxpayerData1.TaxpayerContactData.NameChangeIndicator = ZenleRex.TaxEngine.CRAXML.NameChangeIndicator.Item1;
 
                 TaxpayerData1.TaxpayerContactData.NameChangeIndicatorSpecified = true;
             }
@@ -284,7 +283,7 @@ namespace ZenleRex.TaxEngine2016
                 }
             }
             //new specification , A10 is optional
-            TaxpayerData1.TaxpayerContactData.TaxpayerMailingAddress = new ZenleRex.TaxEngine2016.CRAXML.MailingAddressType();
+            TaxpayerData1.TaxpayerContactData.TaxpayerMailingAddress = new ZenleRex.TaxEngine.CRAXML.MailingAddressType();
 
 
 
@@ -301,25 +300,25 @@ namespace ZenleRex.TaxEngine2016
             }
 
             // This assignment replaces the mailing address created above.
-            TaxpayerData1.TaxpayerContactData.TaxpayerMailingAddress = new ZenleRex.TaxEngine2016.CRAXML.MailingAddressType();
+            TaxpayerData1.TaxpayerContactData.TaxpayerMailingAddress = new ZenleRex.TaxEngine.CRAXML.MailingAddressType();
             if (co.Length != 0)
             {
-                TaxpayerData1.TaxpayerContactData.TaxpayerMailingAddress.AddressCareOfLineText = new ZenleRex.TaxEngine2016.CRAXML.AddressCareOfLineText();
+                TaxpayerData1.TaxpayerContactData.TaxpayerMailingAddress.AddressCareOfLineText = new ZenleRex.TaxEngine.CRAXML.AddressCareOfLineText();
                 TaxpayerData1.TaxpayerContactData.TaxpayerMailingAddress.AddressCareOfLineText.Value = MakeValidAddress(co);
             }
-            TaxpayerData1.TaxpayerContactData.TaxpayerMailingAddress.CanadianMailingAddress = new ZenleRex.TaxEngine2016.CRAXML.CanadianMailingAddressType();
-            TaxpayerData1.TaxpayerContactData.TaxpayerMailingAddress.CanadianMailingAddress.AddressMunicipalityName=new ZenleRex.TaxEngine2016.CRAXML.AddressMunicipalityName();
+            TaxpayerData1.TaxpayerContactData.TaxpayerMailingAddress.CanadianMailingAddress = new ZenleRex.TaxEngine.CRAXML.CanadianMailingAddressType();
+            TaxpayerData1.TaxpayerContactData.TaxpayerMailingAddress.CanadianMailingAddress.AddressMunicipalityName=new ZenleRex.TaxEngine.CRAXML.AddressMunicipalityName();
             TaxpayerData1.TaxpayerContactData.TaxpayerMailingAddress.CanadianMailingAddress.AddressMunicipalityName.Value = MakeValidAddress(userInfo.City,50);
             TaxpayerData1.TaxpayerContactData.TaxpayerMailingAddress.CanadianMailingAddress.AddressPostalCode = userInfo.PostalCode;
-            TaxpayerData1.TaxpayerContactData.TaxpayerMailingAddress.CanadianMailingAddress.AddressStreetText = new ZenleRex.TaxEngine2016.CRAXML.AddressStreetText();
+            TaxpayerData1.TaxpayerContactData.TaxpayerMailingAddress.CanadianMailingAddress.AddressStreetText = new ZenleRex.TaxEngine.CRAXML.AddressStreetText();
             TaxpayerData1.TaxpayerContactData.TaxpayerMailingAddress.CanadianMailingAddress.AddressProvinceCode = XmlProvCode(userInfo.ProvTerr);
             TaxpayerData1.TaxpayerContactData.TaxpayerMailingAddress.CanadianMailingAddress.AddressStreetText.Value = TaxpayerAddress;
             
             #region  Name
-            TaxpayerData1.TaxpayerContactData.TaxpayerName = new ZenleRex.TaxEngine2016.CRAXML.CompleteIndividualNameType();
+            TaxpayerData1.TaxpayerContactData.TaxpayerName = new ZenleRex.TaxEngine.CRAXML.CompleteIndividualNameType();
 
-            TaxpayerData1.TaxpayerContactData.TaxpayerName.FamilyName = new ZenleRex.TaxEngine2016.CRAXML.FamilyName1();
-            TaxpayerData1.TaxpayerContactData.TaxpayerName.GivenName = new ZenleRex.TaxEngine2016.CRAXML.GivenName1();
+            TaxpayerData1.TaxpayerContactData.TaxpayerName.FamilyName = new ZenleRex.TaxEngine.CRAXML.FamilyName1();
+            TaxpayerData1.TaxpayerContactData.TaxpayerName.GivenName = new ZenleRex.TaxEngine.CRAXML.GivenName1();
 
             // Names are filled only for versions other than NORMAL. For NORMAL the name elements
             // stay in place with no value.
@@ -346,7 +345,7 @@ namespace ZenleRex.TaxEngine2016
            
             
 
-            TaxpayerData1.TaxpayerResidenceData = new ZenleRex.TaxEngine2016.CRAXML.IndividualResidenceDataType();
+            TaxpayerData1.TaxpayerResidenceData = new ZenleRex.TaxEngine.CRAXML.IndividualResidenceDataType();
             String llicho = "0";
             string llichoText;
 
@@ -372,12 +371,12 @@ namespace ZenleRex.TaxEngine2016
                 {
                     //Yes =1         constant
                     // No  =2
-                    TaxpayerData1.TaxpayerResidenceData.AboriginalLandResidenceIndicator = (ZenleRex.TaxEngine2016.CRAXML.AboriginalLandResidenceIndicator)(llicho.Equals("1") ? 0 : 1);
+                    TaxpayerData1.TaxpayerResidenceData.AboriginalLandResidenceIndicator = (ZenleRex.TaxEngine.CRAXML.AboriginalLandResidenceIndicator)(llicho.Equals("1") ? 0 : 1);
                     TaxpayerData1.TaxpayerResidenceData.AboriginalLandResidenceIndicatorSpecified = true;
                 }
                 else if (ProvSymbol.Equals("YT") || ProvSymbol.Equals("BC"))
                 {
-                    TaxpayerData1.TaxpayerResidenceData.AboriginalLandResidenceIndicator = (ZenleRex.TaxEngine2016.CRAXML.AboriginalLandResidenceIndicator)(llicho.Equals("1") ? 0 : 1);
+                    TaxpayerData1.TaxpayerResidenceData.AboriginalLandResidenceIndicator = (ZenleRex.TaxEngine.CRAXML.AboriginalLandResidenceIndicator)(llicho.Equals("1") ? 0 : 1);
                     TaxpayerData1.TaxpayerResidenceData.AboriginalLandResidenceIndicatorSpecified = true;
                     // llicho is reused here for the second question, so it is reset to "0" before
                     // the Tlicho2 answer is read.
@@ -395,13 +394,13 @@ namespace ZenleRex.TaxEngine2016
                     }
                     if (!llicho.Equals("0"))
                     {
-                        TaxpayerData1.TaxpayerResidenceData.FirstNationIdentificationIndicator = (ZenleRex.TaxEngine2016.CRAXML.FirstNationIdentificationIndicator)(llicho.Equals("1") ? 0 : 1);
+                        TaxpayerData1.TaxpayerResidenceData.FirstNationIdentificationIndicator = (ZenleRex.TaxEngine.CRAXML.FirstNationIdentificationIndicator)(llicho.Equals("1") ? 0 : 1);
                         TaxpayerData1.TaxpayerResidenceData.FirstNationIdentificationIndicatorSpecified = true;
                     }
                 }
                 else if (ProvSymbol.Equals("NT"))
                 {
-                    TaxpayerData1.TaxpayerResidenceData.TlichoLandResidenceIndicator = (ZenleRex.TaxEngine2016.CRAXML.TlichoLandResidenceIndicator)(llicho.Equals("1") ? 0 : 1);
+                    TaxpayerData1.TaxpayerResidenceData.TlichoLandResidenceIndicator = (ZenleRex.TaxEngine.CRAXML.TlichoLandResidenceIndicator)(llicho.Equals("1") ? 0 : 1);
                     TaxpayerData1.TaxpayerResidenceData.TlichoLandResidenceIndicatorSpecified = true;
                     string s = GetString("UserInfo", "Tlicho2");
                     llicho = "0";
@@ -417,7 +416,7 @@ namespace ZenleRex.TaxEngine2016
                     }
                     if (!llicho.Equals("0"))
                     {
-                        TaxpayerData1.TaxpayerResidenceData.DelineLandResidenceIndicator = (ZenleRex.TaxEngine2016.CRAXML.DelineLandResidenceIndicator)(llicho.Equals("1") ? 0 : 1);
+                        TaxpayerData1.TaxpayerResidenceData.DelineLandResidenceIndicator = (ZenleRex.TaxEngine.CRAXML.DelineLandResidenceIndicator)(llicho.Equals("1") ? 0 : 1);
                         TaxpayerData1.TaxpayerResidenceData.DelineLandResidenceIndicatorSpecified = true;
                     }
 
@@ -437,7 +436,7 @@ namespace ZenleRex.TaxEngine2016
                     }
                     if (!llicho.Equals("0"))
                     {
-                        TaxpayerData1.TaxpayerResidenceData.FirstNationIdentificationIndicator = (ZenleRex.TaxEngine2016.CRAXML.FirstNationIdentificationIndicator)(llicho.Equals("1") ? 0 : 1);
+                        TaxpayerData1.TaxpayerResidenceData.FirstNationIdentificationIndicator = (ZenleRex.TaxEngine.CRAXML.FirstNationIdentificationIndicator)(llicho.Equals("1") ? 0 : 1);
                         TaxpayerData1.TaxpayerResidenceData.FirstNationIdentificationIndicatorSpecified = true;
                     }
                 }
@@ -462,7 +461,7 @@ namespace ZenleRex.TaxEngine2016
                 s1 = GetString(userInfo, "PhoneWork");
             if (s1.Length == 10)
             {
-                TaxpayerData1.TaxpayerContactData.TaxpayerHomeTelephoneNumber = new ZenleRex.TaxEngine2016.CRAXML.NorthAmericanTelephoneNumberType();
+                TaxpayerData1.TaxpayerContactData.TaxpayerHomeTelephoneNumber = new ZenleRex.TaxEngine.CRAXML.NorthAmericanTelephoneNumberType();
                 TaxpayerData1.TaxpayerContactData.TaxpayerHomeTelephoneNumber.TelephoneAreaCode = s1.Substring(0, 3);
                 TaxpayerData1.TaxpayerContactData.TaxpayerHomeTelephoneNumber.TelephoneLocalNumber = s1.Substring(3);
             }
@@ -485,17 +484,17 @@ namespace ZenleRex.TaxEngine2016
                     TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumberSpecified = true;
                     switch (YukonFirstNationsSettlementNumber)
                     {
-                        case "11001": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine2016.CRAXML.YukonFirstNationsSettlementNumber.Item11001; break;
-                        case "11002": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine2016.CRAXML.YukonFirstNationsSettlementNumber.Item11002; break;
-                        case "11003": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine2016.CRAXML.YukonFirstNationsSettlementNumber.Item11003; break;
-                        case "11004": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine2016.CRAXML.YukonFirstNationsSettlementNumber.Item11004; break;
-                        case "11006": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine2016.CRAXML.YukonFirstNationsSettlementNumber.Item11006; break;
-                        case "11007": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine2016.CRAXML.YukonFirstNationsSettlementNumber.Item11007; break;
-                        case "11009": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine2016.CRAXML.YukonFirstNationsSettlementNumber.Item11009; break;
-                        case "11010": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine2016.CRAXML.YukonFirstNationsSettlementNumber.Item11010; break;
-                        case "11011": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine2016.CRAXML.YukonFirstNationsSettlementNumber.Item11011; break;
-                        case "11012": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine2016.CRAXML.YukonFirstNationsSettlementNumber.Item11012; break;
-                        case "11013": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine2016.CRAXML.YukonFirstNationsSettlementNumber.Item11013; break;
+                        case "11001": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine.CRAXML.YukonFirstNationsSettlementNumber.Item11001; break;
+                        case "11002": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine.CRAXML.YukonFirstNationsSettlementNumber.Item11002; break;
+                        case "11003": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine.CRAXML.YukonFirstNationsSettlementNumber.Item11003; break;
+                        case "11004": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine.CRAXML.YukonFirstNationsSettlementNumber.Item11004; break;
+                        case "11006": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine.CRAXML.YukonFirstNationsSettlementNumber.Item11006; break;
+                        case "11007": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine.CRAXML.YukonFirstNationsSettlementNumber.Item11007; break;
+                        case "11009": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine.CRAXML.YukonFirstNationsSettlementNumber.Item11009; break;
+                        case "11010": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine.CRAXML.YukonFirstNationsSettlementNumber.Item11010; break;
+                        case "11011": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine.CRAXML.YukonFirstNationsSettlementNumber.Item11011; break;
+                        case "11012": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine.CRAXML.YukonFirstNationsSettlementNumber.Item11012; break;
+                        case "11013": TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumber = ZenleRex.TaxEngine.CRAXML.YukonFirstNationsSettlementNumber.Item11013; break;
                         default: TaxpayerData1.TaxpayerResidenceData.YukonFirstNationsSettlementNumberSpecified = false; break;
                     }
                 }
@@ -536,7 +535,7 @@ namespace ZenleRex.TaxEngine2016
                 || L5773_2 || L5522_2)
             {
                 //only need to fill in this spouse data only if marital status is married/CL or spouse is dependent
-                TaxpayerData1.TaxpayerSpouseData = new ZenleRex.TaxEngine2016.CRAXML.IndividualSpouseDataType();
+                TaxpayerData1.TaxpayerSpouseData = new ZenleRex.TaxEngine.CRAXML.IndividualSpouseDataType();
                
                 String s = Convert.ToString(userInfo.SpouseSIN);
                 if (s.Length == 8)
@@ -564,7 +563,7 @@ namespace ZenleRex.TaxEngine2016
                     else
                         sp1 = sp1.PadRight(4);
 
-                    TaxpayerData1.TaxpayerSpouseData.SpouseGivenName = new ZenleRex.TaxEngine2016.CRAXML.SpouseGivenName();
+                    TaxpayerData1.TaxpayerSpouseData.SpouseGivenName = new ZenleRex.TaxEngine.CRAXML.SpouseGivenName();
                     TaxpayerData1.TaxpayerSpouseData.SpouseGivenName.Value = sp1;
                 }
 
@@ -590,18 +589,18 @@ namespace ZenleRex.TaxEngine2016
             }
 
             #region For a.  PTC and RC.
-            t1Return.RelatedProgramData = new ZenleRex.TaxEngine2016.CRAXML.RelatedProgramDataType();
+            t1Return.RelatedProgramData = new ZenleRex.TaxEngine.CRAXML.RelatedProgramDataType();
             if (GetString(userInfo, "Citizen").Equals("CitYes"))
-                t1Return.RelatedProgramData.CanadianCitizenshipIndicator = ZenleRex.TaxEngine2016.CRAXML.CanadianCitizenshipIndicator.Item1;
+                t1Return.RelatedProgramData.CanadianCitizenshipIndicator = ZenleRex.TaxEngine.CRAXML.CanadianCitizenshipIndicator.Item1;
             else if (GetString(userInfo, "Citizen").Equals("CitNo"))
-                t1Return.RelatedProgramData.CanadianCitizenshipIndicator = ZenleRex.TaxEngine2016.CRAXML.CanadianCitizenshipIndicator.Item2;
+                t1Return.RelatedProgramData.CanadianCitizenshipIndicator = ZenleRex.TaxEngine.CRAXML.CanadianCitizenshipIndicator.Item2;
             // Specified starts as true and is cleared only when the answer is neither ElectNo nor
             // ElectYes.
             t1Return.RelatedProgramData.ElectionsCanadaAuthorizationIndicatorSpecified = true;
             if (GetString(userInfo, "ElectionsCanada").Equals("ElectNo"))
-                t1Return.RelatedProgramData.ElectionsCanadaAuthorizationIndicator = ZenleRex.TaxEngine2016.CRAXML.ElectionsCanadaAuthorizationIndicator.Item02;
+                t1Return.RelatedProgramData.ElectionsCanadaAuthorizationIndicator = ZenleRex.TaxEngine.CRAXML.ElectionsCanadaAuthorizationIndicator.Item02;
             else if (GetString(userInfo, "ElectionsCanada").Equals("ElectYes"))
-                t1Return.RelatedProgramData.ElectionsCanadaAuthorizationIndicator = ZenleRex.TaxEngine2016.CRAXML.ElectionsCanadaAuthorizationIndicator.Item01;
+                t1Return.RelatedProgramData.ElectionsCanadaAuthorizationIndicator = ZenleRex.TaxEngine.CRAXML.ElectionsCanadaAuthorizationIndicator.Item01;
             else
                 t1Return.RelatedProgramData.ElectionsCanadaAuthorizationIndicatorSpecified = false;
             #endregion
@@ -613,7 +612,7 @@ namespace ZenleRex.TaxEngine2016
                 if (engMgr.IsBankrupt)
                 {
 
-                    t1Return.BankruptcyData = new ZenleRex.TaxEngine2016.CRAXML.BankruptcyDataType();
+                    t1Return.BankruptcyData = new ZenleRex.TaxEngine.CRAXML.BankruptcyDataType();
                     t1Return.BankruptcyData.BankruptcyIndicator = 1;
                     t1Return.BankruptcyData.PostBankruptcyNetIncomeAmount = Convert.ToString((int)userInfo.PostBankruptInc);
 
@@ -622,7 +621,7 @@ namespace ZenleRex.TaxEngine2016
                 }
                 else if (engMgr.IsDead)
                 {
-                    t1Return.DeceasedData = new ZenleRex.TaxEngine2016.CRAXML.DeceasedDataType();
+                    t1Return.DeceasedData = new ZenleRex.TaxEngine.CRAXML.DeceasedDataType();
                     t1Return.DeceasedData.DeceasedIndicator = 1;
                     t1Return.DeceasedData.DeathDateSpecified = true;
                     // When the death date is missing or not 8 characters, an all-zero date string
@@ -817,7 +816,7 @@ namespace ZenleRex.TaxEngine2016
                     t1Return.SelectedFinancialDataRecordCount = "0" + Convert.ToString(fsdCount);
                     // The array is sized from SFDCount, so the generators below must fill no more
                     // than fsdCount slots in total.
-                    t1Return.SelectedFinancialData = new ZenleRex.TaxEngine2016.CRAXML.SelectedFinancialDataType[fsdCount];
+                    t1Return.SelectedFinancialData = new ZenleRex.TaxEngine.CRAXML.SelectedFinancialDataType[fsdCount];
                     int i = 0;
                     // i is passed by reference: the profile statements fill the first slots and
                     // leave i at the next free one, so the T777 and TL2 statements that follow are
@@ -830,7 +829,7 @@ namespace ZenleRex.TaxEngine2016
                         TaxFormProcessor processor = engMgr.GetProcessor("T777", schNo);
                         if (processor != null && processor.HasSFDRecords)
                         {
-                            t1Return.SelectedFinancialData[i] = new ZenleRex.TaxEngine2016.CRAXML.SelectedFinancialDataType();
+                            t1Return.SelectedFinancialData[i] = new ZenleRex.TaxEngine.CRAXML.SelectedFinancialDataType();
                             processor.GenerateXMLNetfileSFD(t1Return.SelectedFinancialData[i], schNo);
                             i++;
                             if (progress != null)
@@ -864,7 +863,7 @@ namespace ZenleRex.TaxEngine2016
                                 mealLodgingExpenseDataType.ReturnLine = new GenericReturnLineType[tl2SFDCount];
                                 t1Return.SelectedFinancialData[i] = new SelectedFinancialDataType();
                                 t1Return.SelectedFinancialData[i].Item = mealLodgingExpenseDataType;
-                                t1Return.SelectedFinancialData[i].ItemElementName = ZenleRex.TaxEngine2016.CRAXML.ItemChoiceType.MealLodgingExpenseData;
+                                t1Return.SelectedFinancialData[i].ItemElementName = ZenleRex.TaxEngine.CRAXML.ItemChoiceType.MealLodgingExpenseData;
 
                                 // The counter is reset so it can serve as the write position
                                 // inside the ReturnLine array of this record; i moves on so the
@@ -910,7 +909,7 @@ namespace ZenleRex.TaxEngine2016
                 int j = 0;
                 foreach (object obj in returnLineList)
                 {
-                    ZenleRex.TaxEngine2016.CRAXML.GenericReturnLineType rtLine = obj as ZenleRex.TaxEngine2016.CRAXML.GenericReturnLineType;
+                    ZenleRex.TaxEngine.CRAXML.GenericReturnLineType rtLine = obj as ZenleRex.TaxEngine.CRAXML.GenericReturnLineType;
                     t1Return.ReturnLine[j++] = rtLine;
 
                 }
@@ -918,7 +917,7 @@ namespace ZenleRex.TaxEngine2016
             {
                 // EFILE and EFILE_PLUS serialize the EfileType envelope that wraps the return.
                 // Every other version serializes the T1 return on its own.
-                Object element = TaxApplication.ProductVersion != ZenleRex.TaxEngine2016.ProductVersionType.EFILE && TaxApplication.ProductVersion != ZenleRex.TaxEngine2016.ProductVersionType.EFILE_PLUS ? (Object)t1Return : (Object)netFile;
+                Object element = TaxApplication.ProductVersion != ZenleRex.TaxEngine.ProductVersionType.EFILE && TaxApplication.ProductVersion != ZenleRex.TaxEngine.ProductVersionType.EFILE_PLUS ? (Object)t1Return : (Object)netFile;
                 String text = SerializeObjectCRA(element, System.Text.Encoding.GetEncoding(ENCODING));
                 
                 // With no file name the return is only serialized; schema validation and the file

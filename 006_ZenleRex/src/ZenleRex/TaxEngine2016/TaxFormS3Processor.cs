@@ -3,7 +3,7 @@ using System.Data;
 using System.Linq;
 
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public class TaxFormS3Processor : TaxFormProcessor
     {

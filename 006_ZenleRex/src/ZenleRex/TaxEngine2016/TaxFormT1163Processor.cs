@@ -3,9 +3,9 @@ using System.Data;
 using System.Collections.Specialized;
 using System.IO;
 
-using ZenleRex.TaxEngine2016.CRAXML;
+using ZenleRex.TaxEngine.CRAXML;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
 	public class TaxFormT1163Processor :T5013ProcessorBase
 	{

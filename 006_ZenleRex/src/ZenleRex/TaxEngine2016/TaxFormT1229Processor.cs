@@ -1,6 +1,6 @@
-using ZenleRex.TaxEngine2016.TaxDataRep;
+using static ZenleRex.TaxEngine.TaxDataRep;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public class TaxFormT1229Processor:TaxFormProcessor    
     {

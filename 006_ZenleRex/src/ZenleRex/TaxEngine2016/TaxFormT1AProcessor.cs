@@ -1,7 +1,7 @@
 using System;
-using ZenleRex.TaxEngine2016.TaxDataRep;
+using static ZenleRex.TaxEngine.TaxDataRep;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public class TaxFormT1AProcessor:TaxFormProcessor    
     {

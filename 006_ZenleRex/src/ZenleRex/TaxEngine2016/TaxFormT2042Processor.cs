@@ -5,10 +5,10 @@ using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
 using System.Collections.Specialized;
-using ZenleRex.TaxEngine2016.MRQXML;
-using ZenleRex.TaxEngine2016.CRAXML;
+using ZenleRex.TaxEngine.MRQXML;
+using ZenleRex.TaxEngine.CRAXML;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
   public class TaxFormT2042Processor : T5013ProcessorBase
   {
@@ -1396,7 +1396,7 @@ namespace ZenleRex.TaxEngine2016
       // The spouse's first name is matched against the partner names. An exact match ignores case,
       // while the Contains test is case-sensitive, so an empty spouse name matches partner 1
       // whenever that name is set.
-      TaxEngineManager emgr = TaxEngine2016.TaxApplication.EngineForId(engMgr.SpouseReturnId);
+      TaxEngineManager emgr = TaxApplication.EngineForId(engMgr.SpouseReturnId);
       row1 = engMgr.DataCache.T2042P1.Rows[row] as TaxDataRep.T2042P1Row;
       row2 = engMgr.DataCache.T2042P2.Rows[row] as TaxDataRep.T2042P2Row;
       row3 = engMgr.DataCache.T2042P3.Rows[row] as TaxDataRep.T2042P3Row;

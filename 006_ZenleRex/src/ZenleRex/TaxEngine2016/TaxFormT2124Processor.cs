@@ -1,4 +1,4 @@
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
 using System;
 using System.Data;

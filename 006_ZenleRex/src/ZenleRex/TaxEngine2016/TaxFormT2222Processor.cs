@@ -1,6 +1,6 @@
 using System;
 
-namespace ZenleRex.TaxEngine2016 
+namespace ZenleRex.TaxEngine 
 {
 	/// <summary>
 	/// Computes the remote zone deduction from two residence periods, the zone-tagged travel rows

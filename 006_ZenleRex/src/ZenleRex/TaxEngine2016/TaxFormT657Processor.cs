@@ -1,6 +1,6 @@
 using System;
 
-namespace ZenleRex.TaxEngine2016 
+namespace ZenleRex.TaxEngine 
 {
 	/// <summary>
 	/// Computes the capital gains deduction across several limit blocks, each switched off by a

@@ -4,7 +4,7 @@ using System.Data;
 using System.IO;
 using System.Text;
 
-namespace ZenleRex.TaxEngine2016 {
+namespace ZenleRex.TaxEngine {
     // TaxFormT776Processor
 
     public class TaxFormT776Processor : T5013ProcessorBase {

@@ -4,7 +4,7 @@ using System.Xml;
 using System.Xml.Schema;
 
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public class NetfilePrompt
     {

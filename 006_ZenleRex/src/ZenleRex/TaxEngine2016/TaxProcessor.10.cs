@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using ZenleRex.TaxRuleParser;
-using ZenleRex.TaxDataRep;
-using ZenleRex.TaxServices;
+using static ZenleRex.TaxEngine.TaxDataRep;
 using System.Collections.Specialized;
-using ZenleRex.TaxEngine2016.TaxFormProcessors;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public abstract partial class TaxProcessor:T5013ProcessorBase
     {

@@ -1,14 +1,10 @@
-using NativeDatabase;
 using System.Collections.Specialized;
 using System.Resources;
-using ZenleRex.Common;
 using System.Data.SqlClient;
-using ZenleRex.BusinessLogic;
-using ZenleRex.UIHelpers;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
-    public abstract class TaxProcessor : T5013ProcessorBase
+    public abstract partial class TaxProcessor : T5013ProcessorBase
     {
         #region Member Variables
 

@@ -1,10 +1,8 @@
-using ZenleRex.Base;
-using ZenleRex.Calculation;
 using System;
 using System.Data;
 using System.Linq;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public abstract partial class TaxProcessor : T5013ProcessorBase
     {

@@ -1,10 +1,8 @@
 using System;
 using System.Data;
-using ZenleRex.Tax.Database;
-using ZenleRex.Tax.ObjectModel.TaxFactors;
 
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     /// <summary>
     /// Summary description for TaxProcessor.

@@ -5,7 +5,7 @@ using System.Text;
 using System.Xml.Serialization;
 using System.Management;
 
-namespace ZenleRex.TaxEngine2016 {
+namespace ZenleRex.TaxEngine {
 	public abstract partial class TaxProcessor : T5013ProcessorBase {
 		/// <summary>
 		/// Copies the spouse's amounts into this return's Schedule 2 unless the row is checked
@@ -22,10 +22,10 @@ namespace ZenleRex.TaxEngine2016 {
 					num = (double)this.ProrateFactor;
 				}
 
-				row.Line1 = TaxProcessor.DolMultiply(this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.UserFedWorkSheet, "Line301_6S"), num);
+				row.Line1 = DolMultiply(this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.UserFedWorkSheet, "Line301_6S"), num);
 				row.Line2 = this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.UserFederalTax, "Line314");
 				row.Line3 = this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.UserFederalTax, "Line316");
-				row.L361 = TaxProcessor.DolMultiply(this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.UserFederalTax, "Line367"), num);
+				row.L361 = DolMultiply(this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.UserFederalTax, "Line367"), num);
 				// The Schedule 11 amount counts only when the spouse's Line24_1 is exactly "Y".
 				// Any other value gives 0.
 				if (this.spouseEngMgr.GetString(this.spouseEngMgr.DataCache.UserSchedule11, "Line24_1").Equals("Y")) {
@@ -38,7 +38,7 @@ namespace ZenleRex.TaxEngine2016 {
 				// Above the Line3_2 threshold, Line6 is rebuilt from the spouse's federal Line8
 				// times 6.666666666666667. For example, a Line8 of 1500 gives 10000.
 				if (num2 > this.userFederalTax.Line3_2) {
-					num2 = TaxProcessor.DolMultiply(this.spouseEngMgr.GetValue("UserFederalTax", "Line8"), 6.666666666666667);
+					num2 = DolMultiply(this.spouseEngMgr.GetValue("UserFederalTax", "Line8"), 6.666666666666667);
 				}
 
 				row.Line6 = num2;
@@ -186,8 +186,8 @@ namespace ZenleRex.TaxEngine2016 {
 				// The totals are worked out after the caps, so any line rejected above adds 0
 				// here.
 				row.Line5 = row.Line1 + row.Line2 + row.Line3 + row.Line4 + row.L361;
-				row.Line8 = TaxProcessor.Sub(row.Line6, row.Line7);
-				row.Line9 = TaxProcessor.Sub(row.Line5, row.Line8);
+				row.Line8 = Sub(row.Line6, row.Line7);
+				row.Line9 = Sub(row.Line5, row.Line8);
 			}
 		}
 
@@ -208,7 +208,7 @@ namespace ZenleRex.TaxEngine2016 {
 				try {
 					if (!dataRow.IsNull("CapG") && (dataRow["CapG"].ToString().Contains("Investment") || dataRow["CapG"].ToString().Contains("placement") || dataRow["CapG"].ToString().StartsWith("N"))) {
 						num = Convert.ToDouble(dataRow["Line20"]) + Convert.ToDouble(dataRow["Line21_1"]);
-						result += TaxProcessor.Sub(Convert.ToDouble(dataRow["Line21"]), num);
+						result += Sub(Convert.ToDouble(dataRow["Line21"]), num);
 					}
 				} catch (Exception) {
 				}
@@ -233,9 +233,9 @@ namespace ZenleRex.TaxEngine2016 {
 			this.Netfile.L9919 = 0;
 			// Holds the T3 Line25 amount not captured by GetT3Value. The T5 difference is added
 			// after this, so L9919 must be assigned before the += below.
-			this.Netfile.L9919 = TaxProcessor.Sub(this.GetMultiValue(this.engMgr.DataCache.UserT3, "Line25"), this.Netfile.L9911);
+			this.Netfile.L9919 = Sub(this.GetMultiValue(this.engMgr.DataCache.UserT3, "Line25"), this.Netfile.L9911);
 			double num = this.GetT5Value("Line13") + this.GetT5Value("Line14") + this.GetT5Value("Line17") + this.GetT5Value("Line15");
-			this.Netfile.L9919 += TaxProcessor.Sub(this.GetMultiValue(this.engMgr.DataCache.T5, "Line13") + this.GetMultiValue(this.engMgr.DataCache.T5, "Line14") + this.GetMultiValue(this.engMgr.DataCache.T5, "Line15"), num);
+			this.Netfile.L9919 += Sub(this.GetMultiValue(this.engMgr.DataCache.T5, "Line13") + this.GetMultiValue(this.engMgr.DataCache.T5, "Line14") + this.GetMultiValue(this.engMgr.DataCache.T5, "Line15"), num);
 			userSchedule4Row.Line121_1 = num + this.Netfile.L9911 + this.GetT3Value("Line25_1") + this.GetMultiValue(this.engMgr.DataCache.T5013, "Line50") + this.GetMultiValue(this.engMgr.DataCache.T5013, "Line55") + this.GetMultiValue(this.engMgr.DataCache.T5013, "Line58") + this.GetT5008Amount();
 			// T5 Line19 goes into Line121_1 only when it is not reported on line 115.
 			if (!this.ReportOnLine115()) {
@@ -246,7 +246,7 @@ namespace ZenleRex.TaxEngine2016 {
 			this.userIncome.Line121 = userSchedule4Row.Line121;
 			// L121S is set back to "No" only when Line121 has changed since the value saved in
 			// Old121. Unchanged totals keep the existing flag.
-			if (!TaxProcessor.DblEqual(this.Netfile.Old121, userSchedule4Row.Line121)) {
+			if (!DblEqual(this.Netfile.Old121, userSchedule4Row.Line121)) {
 				this.Netfile.L121S = "No";
 				this.Netfile.Old121 = userSchedule4Row.Line121;
 			}

@@ -3,11 +3,8 @@ using System.Collections.Specialized;
 using System.Data;
 using System.Linq;
 using System.Text;
-using ZenleRex.CommonUI;
-using ZenleRex.DataAccess;
-using ZenleRex.Shared.Utilities.Constants;
 
-namespace ZenleRex.TaxEngine2016 {
+namespace ZenleRex.TaxEngine {
     public abstract partial class TaxProcessor : T5013ProcessorBase {
 
         /// <summary>
@@ -41,7 +38,7 @@ namespace ZenleRex.TaxEngine2016 {
                     if ((month > 12) || (day > 31) || (month == 0) || (day == 0)) invalid = true;
                 }
                 if (invalid) {
-                    engMgr.ReportError(TaxEngineSeverity.ERROR, TaxEngineGlobalDefines.MSGID.DateNotValid);
+                    engMgr.ReportError(TaxEngineSeverity.ERROR, MSGID.DateNotValid);
                     S5Row.mstatus = "";
                 }
             }
@@ -168,7 +165,7 @@ namespace ZenleRex.TaxEngine2016 {
                                 hasLine305AndClaimed = true;
                             }
                             else {
-                                engMgr.ReportError(TaxEngineSeverity.ERROR, TaxEngineGlobalDefines.MSGID.DuplicateDepend);
+                                engMgr.ReportError(TaxEngineSeverity.ERROR, MSGID.DuplicateDepend);
                                 bool tempno = engMgr.EnableInMemDbNotification;
                                 engMgr.EnableInMemDbNotification = true;
                                 engMgr.SetData("FS5List", "L306LN", i, "");
@@ -187,7 +184,7 @@ namespace ZenleRex.TaxEngine2016 {
                                 hasLine305AndClaimed = true;
                             }
                             else {
-                                engMgr.ReportError(TaxEngineSeverity.ERROR, TaxEngineGlobalDefines.MSGID.DuplicateDepend);
+                                engMgr.ReportError(TaxEngineSeverity.ERROR, MSGID.DuplicateDepend);
                                 bool tempno = engMgr.EnableInMemDbNotification;
                                 engMgr.EnableInMemDbNotification = true;
                                 engMgr.SetData("FS5List", "L315FN", i, "");

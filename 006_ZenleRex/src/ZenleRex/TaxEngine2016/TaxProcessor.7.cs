@@ -1,50 +1,10 @@
 using System;
 using System.Data;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public abstract partial class TaxProcessor : T5013ProcessorBase
     {
-        private bool _IsQuebecReturn;
-
-        private double _pensionTax;
-        private double _t4ARCAPensionTax;
-        private bool _skipT1032Processing = false;
-        protected abstract double T1206LineCol2 { get; }
-        protected abstract double T1206LineCol3 { set; }
-        protected abstract double T1206LineCol4 { get; }
-        protected abstract double T1206LineCol5 { get; }
-        protected abstract double T1206LineCol6 { get; }
-        protected abstract double T1206LineCol7 { get; }
-
-        private static double s1Line314Max;
-        private static double T2204MaxLine1;
-        private static double T2204MaxLine2;
-        private static double T2204EIMax;
-        private static double T2204EIMin;
-        private static double T2204EINqcPerc;
-        private static double T2204EINqcMax;
-        private static double T2204EIQcPerc;
-        private static double T2204EIQcMax;
-
-        private static double dividOtherEligPer;
-        private static double dividEligPer;
-
-        protected TaxEngineManager spouseEngMgr
-        {
-            get { return engMgr.SpouseEngineMgr; }
-        }
-        private bool PreventSpouseTransfers
-        {
-            get { return engMgr.PreventSpouseTransfers; }
-        }
-        private double SelfEmplInc
-        {
-            get
-            {
-                return GetValue("T2042", "SelfEmplIncIncString") + GetValue("Generic", "UserSelfEmplInc");
-            }
-        }
         protected void ProcessT1032()
         {
             TaxDataRep.T1032Row cur = engMgr.DataCache.T1032.Rows[rowId] as TaxDataRep.T1032Row;

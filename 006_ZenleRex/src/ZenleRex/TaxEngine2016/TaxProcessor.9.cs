@@ -1,6 +1,6 @@
 using System;using System.Data;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public abstract partial class TaxProcessor : T5013ProcessorBase
     {

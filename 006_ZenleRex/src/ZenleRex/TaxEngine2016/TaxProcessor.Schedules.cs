@@ -2,11 +2,9 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Data;
-using ZenleRex.TaxEngine2016;
-using ZenleRex.Common;
-using ZenleRex.com.zenlerex.i18n;
+using ZenleRex.TaxEngine;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     public abstract partial class TaxProcessor : T5013ProcessorBase
     {

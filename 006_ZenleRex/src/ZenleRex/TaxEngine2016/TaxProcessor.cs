@@ -1,9 +1,8 @@
-using ZenleRex.Globalization;
 using System;
 using System.Data;
 using System.Linq;
-using static ZenleRex.TaxEngineManager;
-namespace ZenleRex.TaxEngine2016
+using static ZenleRex.TaxEngine.TaxEngineManager;
+namespace ZenleRex.TaxEngine
 {
 	/// <summary>
 	/// TaxProcessor is base class to process tax calculation 
@@ -213,7 +212,7 @@ namespace ZenleRex.TaxEngine2016
 				{
 					// A user-overridden L5109 may be only 0 or the family amount. Any other value
 					// is reset to 0.
-					if (!DblEqual(row.L5109, this.familyCA) && !DblEqual(row.L5109, 0))
+					if (!DblEqual(row.L5109, familyCA) && !DblEqual(row.L5109, 0))
 						row.L5109 = 0;
 				}
 				row.L303L3 = DolMultiply(row.L5109 + row.L303L1, _isNewEmmigrant ? p : 1);

@@ -1,10 +1,8 @@
-using RepSchema.TaxML;
-using ZenleRex.XDoc;
 using System;
 using System.Data;
 using System.Linq;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     /**************************** TaxProcessor Class **************************/
     public abstract partial class TaxProcessor : T5013ProcessorBase

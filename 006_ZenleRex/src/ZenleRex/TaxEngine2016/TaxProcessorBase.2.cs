@@ -1,10 +1,8 @@
 using System;
 using System.Data;
 using ZenleRex;
-using ZenleRex.Interactive;
-using Native;
 
-namespace ZenleRex.TaxEngine2016 {
+namespace ZenleRex.TaxEngine {
 	public abstract partial class TaxProcessor : T5013ProcessorBase {
 		protected virtual void ProcessIncome(bool processAll) {
 			TaxDataRep.UserIncomeRow income = engMgr.DataCache.UserIncome.Rows[rowId] as TaxDataRep.UserIncomeRow;
@@ -108,7 +106,7 @@ namespace ZenleRex.TaxEngine2016 {
 				}
 			}
 			// Schedule 3 is processed here, and T936 only when that processor exists.
-			var ts3 = engMgr.GetProcessor("UserSchedule3") as TaxFormS3Processor;
+			var ts3 = engMgr.GetProcessor("UserSchedule3", 0) as TaxFormS3Processor;
 			if (ts3 != null) {
 				ts3.ProcessForm(true);
 				ProcessT936();

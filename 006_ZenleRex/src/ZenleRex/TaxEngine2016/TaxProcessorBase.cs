@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Specialized;
 using System.Data;
-using TaxEngine2016.TFV;
 
 using ZenleRex;
-using ZenleRex.TaxApplication;
 
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
 	public abstract partial class TaxProcessor : T5013ProcessorBase
 	{

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 
-namespace ZenleRex.TaxEngine2016 {
+namespace ZenleRex.TaxEngine {
 	public abstract partial class TaxProcessor : T5013ProcessorBase {
 
 		private void ProcessSchedule11 () {

@@ -1,5 +1,5 @@
 using System;
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     /// <summary>
     /// UserId class for taxpayer identification

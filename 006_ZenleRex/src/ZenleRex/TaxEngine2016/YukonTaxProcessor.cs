@@ -1,8 +1,8 @@
-namespace ZenleRex.TaxEngine2016
+namespace ZenleRex.TaxEngine
 {
     using ZenleRex;
-    using ZenleRex.TaxDataRep;
-    using ZenleRex.TaxEngine2016;
+using static ZenleRex.TaxEngine.TaxDataRep;
+    using ZenleRex.TaxEngine;
     using System;
     using System.Collections.Specialized;
     using System.Data;
@@ -68,7 +68,7 @@ namespace ZenleRex.TaxEngine2016
             base.P479.Addr1 = "";
             base.P479.Addr2 = "";
             base.P479.Addr3 = "";
-            base.Line5860 = 0.0;
+            this.Line5860 = 0.0;
             PS2Row row = this.engMgr.DataCache.PS2.Rows[base.rowId] as PS2Row;
             if (row != null)
             {

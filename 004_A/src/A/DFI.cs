@@ -1,0 +1,61 @@
+using System.Data;
+using ZenleRex.TaxEngine;
+
+namespace A
+{
+    /// <summary>
+    /// DFI is the engine's return object (TaxEngineManager, see Joins.cs); these are the names
+    /// 004_A gives its members.
+    /// </summary>
+    public static class DFIMembers
+    {
+        extension(TaxEngineManager)
+        {
+            /// <summary>The tax year as text and as a number.</summary>
+            public static string V { get { return TaxEngineManager.TAX_YEARST; } }
+            public static int P { get { return TaxEngineManager.TAX_YEAR; } }
+        }
+
+        extension(TaxEngineManager m)
+        {
+            public object JU(string table, string column) { return m.GetData(table, column); }
+            public object JU(int returnId, string table, string column) { return m.GetData(returnId, table, column); }
+            public void QZ(string table, string column, object value) { m.SetData(table, column, value); }
+            public void QZ(string table, string column, int row, object value) { m.SetData(table, column, row, value); }
+            public void QZ(int returnId, string table, string column, object value) { m.SetData(returnId, table, column, value); }
+            public void QZ(int returnId, string table, string column, int row, object value) { m.SetData(returnId, table, column, row, value); }
+            public double MU(string table, string column) { return m.GetValue(table, column); }
+            public double MU(string table, string column, int row) { return m.GetValue(table, column, row); }
+            public string RU(string table, string column) { return m.GetString(table, column); }
+            public string RU(string table, string column, int row) { return m.GetString(table, column, row); }
+            public int AU(string table, string column) { return m.GetNumber(table, column); }
+            public int AU(int returnId, string table, string column) { return m.GetNumber(returnId, table, column); }
+            public int GU(string table, string column) { return m.GetInt(table, column); }
+            public double IY(string table, string column) { return m.GetMultiValue(table, column); }
+            public bool FV(string table, string column) { return m.IsChecked(table, column); }
+            public DataTable NZ(string table) { return m.FindTable(table); }
+            public DataTableCollection SZ { get { return m.DataCache.Tables; } }
+
+            /// <summary>The return's id, its linked spouse return and the link itself.</summary>
+            public int RP { get { return m.ID; } }
+            public bool WV { get { return m.IsLinkedReturns; } set { m.IsLinkedReturns = value; } }
+            public int QV { get { return m.SpouseReturnId; } }
+            public TaxEngineManager OI { get { return m.SpouseEngineMgr; } }
+            public void PI(int spouseId) { m.LinkReturns(spouseId); }
+            public void PI() { m.UnlinkReturns(); }
+            public int XV() { return m.NewSpouseReturn(); }
+
+            public int PZ(int id) { return m.Activate(id); }
+            public int OZ() { return m.NumberOfReturns(); }
+            public bool IZ(int sin) { return m.SinExists(sin); }
+            public int YI() { return m.UserAge(); }
+            public string EI { get { return m.Password; } set { m.Password = value; } }
+            public void HI(string fileName, string password) { m.ImportFromLastYear(fileName, password); }
+            public string YV(string returnName) { return m.FileName(returnName); }
+            public void OV(string fileName) { m.AddFileToHistory(fileName); }
+            public void WI() { m.Close(); }
+            public void EY(TaxEngineSeverity severity, MSGID id) { m.ReportError(severity, id); }
+            public void XY(TaxEngineSeverity severity, MSGID id, string value) { m.ReportError1(severity, id, value); }
+        }
+    }
+}

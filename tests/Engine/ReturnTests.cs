@@ -1,0 +1,58 @@
+using System;
+using Xunit;
+using ZenleRex.TaxEngine;
+
+namespace Tests.Engine
+{
+    /// <summary>
+    /// A return made as the programs make one: TaxApplication holds it, the provincial processor is
+    /// created as 005's FormTabPages creates it, and values set on the engine are processed.
+    /// </summary>
+    public class ReturnTests
+    {
+        internal static TaxEngineManager NewReturn(string province)
+        {
+            TaxEngineManager eng = TaxApplication.NewReturn(true);
+            eng.SetData("UserInfo", "FirstName", "Jane");
+            eng.SetData("UserInfo", "LastName", "Doe");
+            eng.SetData("UserInfo", "DateOfBirth", "19800115");
+            eng.SetData("UserInfo", "MaritalStatus", "5");
+            eng.SetData("UserInfo", "ResDec31", province);
+            eng.SetData("UserInfo", "ResCur", province);
+            return eng;
+        }
+
+        internal static TaxEngineManager ManitobaReturnWithT4(double income, double taxDeducted)
+        {
+            TaxEngineManager eng = NewReturn("Manitoba");
+            eng.Loading = true;
+            new ManitobaTaxProcessor(eng, eng.ID);
+            eng.Loading = false;
+            eng.SetData("T4", "Line14", income);
+            eng.SetData("T4", "Line16", 2300.0);
+            eng.SetData("T4", "Line18", 800.0);
+            eng.SetData("T4", "Line22", taxDeducted);
+            return eng;
+        }
+
+        [Fact]
+        public void ManitobaT4ReturnIsComputedAndFollowsAChange()
+        {
+            TaxEngineManager eng = ManitobaReturnWithT4(50000, 8000);
+
+            // Federal: 6,792 on the first 45,282 + 20.5% of 4,718 = 7,759.19, less 15% of
+            // (11,474 basic + 2,300 CPP + 800 EI + 1,161 employment amount) = 2,360.25.
+            Assert.Equal(2360.25, eng.GetValue("UserFederalTax", "Line350"), 2);
+            Assert.Equal(5398.94, eng.GetValue("UserNetFederalTax", "Line420"), 2);
+            // Manitoba: 10.8% of 31,000 + 12.75% of 19,000 = 5,770.50, less 10.8% of
+            // (9,134 + 2,300 + 800) = 1,321.27.
+            Assert.Equal(4449.23, eng.GetValue("UserTaxResult", "Line428"), 2);
+            // 5,398.94 + 4,449.23 - 8,000 deducted = 1,848.17 owing.
+            Assert.Equal(1848.17, eng.GetValue("UserTaxResult", "Line485"), 2);
+
+            eng.SetData("T4", "Line22", 11000.0);
+            Assert.Equal(0, eng.GetValue("UserTaxResult", "Line485"), 2);
+            Assert.Equal(1151.83, eng.GetValue("UserTaxResult", "Line484"), 2);
+        }
+    }
+}

@@ -56,3 +56,44 @@ namespace Tests.Engine
         }
     }
 }
+
+namespace Tests.Engine
+{
+    public class FederalRulesTests
+    {
+        static TaxEngineManager Return(double income, double cpp, double ei)
+        {
+            TaxEngineManager eng = ReturnTests.NewReturn("Manitoba");
+            eng.Loading = true;
+            new ManitobaTaxProcessor(eng, eng.ID);
+            eng.Loading = false;
+            eng.SetData("T4", "Line14", income);
+            eng.SetData("T4", "Line16", cpp);
+            eng.SetData("T4", "Line18", ei);
+            return eng;
+        }
+
+        // Schedule 1 takes 15% of taxable income up to 45,282 (column 1), and above it 6,792 plus
+        // 20.5% of the excess (column 2), so one dollar over the edge gives 6,792.21 less credits.
+        [Theory]
+        [InlineData(45282, 6792.30)]
+        [InlineData(45283, 6792.21)]
+        public void FederalTaxSwitchesBracketAtTheFirstThreshold(double income, double taxOnIncome)
+        {
+            TaxEngineManager eng = Return(income, 0, 0);
+            double credits = eng.GetValue("UserFederalTax", "Line350");
+            Assert.Equal(taxOnIncome - credits, eng.GetValue("UserNetFederalTax", "Line420"), 2);
+        }
+
+        [Fact]
+        public void CppAndEiCreditsStopAtTheRequiredContributionsAndTheExcessIsRefunded()
+        {
+            // On 45,282: CPP (45,282 - 3,500) x 4.95% = 2,068.21, EI 45,282 x 1.88% = 851.30.
+            TaxEngineManager eng = Return(45282, 3000, 1200);
+            Assert.Equal(2068.21, eng.GetValue("UserFederalTax", "Line308"), 2);
+            Assert.Equal(851.30, eng.GetValue("UserFederalTax", "Line312"), 2);
+            Assert.Equal(931.79, eng.GetValue("UserTaxResult", "Line448"), 2);
+            Assert.Equal(348.70, eng.GetValue("UserTaxResult", "Line450"), 2);
+        }
+    }
+}

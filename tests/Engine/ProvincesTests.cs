@@ -1,0 +1,72 @@
+using Xunit;
+using ZenleRex.TaxEngine;
+
+namespace Tests.Engine
+{
+    /// <summary>
+    /// 2016 provincial tax of a single resident with one T4 (box 14 income, box 16 CPP, box 18
+    /// EI), the processor created as the Mac program's FormTabPages creates it.
+    /// </summary>
+    public class ProvincesTests
+    {
+        static TaxEngineManager T4Resident(string province, double income, double cpp, double ei)
+        {
+            var eng = TaxApplication.NewReturn(true);
+            eng.SetData("UserInfo", "ResDec31", province);
+            eng.SetData("UserInfo", "MaritalStatus", "6");
+            eng.SetData("UserInfo", "DateOfBirth", "19800101");
+            eng.SetData("UserInfo", "FirstName", "Pat");
+            eng.SetData("UserInfo", "LastName", "Doe");
+            eng.Loading = true;
+            switch (province)
+            {
+                case "Ontario": new OntarioTaxProcessor(eng, eng.ID); break;
+                case "Alberta": new AlbertaTaxProcessor(eng, eng.ID); break;
+                case "British Columbia": new BCTaxProcessor(eng, eng.ID); break;
+                case "Saskatchewan": new SaskatchewanTaxProcessor(eng, eng.ID); break;
+            }
+            eng.Loading = false;
+            eng.SetData("T4", "Line14", income);
+            eng.SetData("T4", "Line16", cpp);
+            eng.SetData("T4", "Line18", ei);
+            return eng;
+        }
+
+        [Theory]
+        // 2098 + 8464 x 9.15% = 2872.46; credits (10011 + 2301.75 + 940) x 5.05% = 669.26;
+        // no surtax or reduction; health premium 600: 2203.20 + 600
+        [InlineData("Ontario", 50000, 2301.75, 940, 2803.20)]
+        // 909.00 - (10011 + 717.75 + 338.40) x 5.05% = 350.11; reduction 462 - 350.11 = 111.89;
+        // no health premium at 20000 or less
+        [InlineData("Ontario", 18000, 717.75, 338.40, 238.22)]
+        // 5000 - (18451 + 2301.75 + 940) x 10% = 5000 - 2169.28
+        [InlineData("Alberta", 50000, 2301.75, 940, 2830.72)]
+        // 1933 + 11790 x 7.7% = 2840.83 - (10027 + 2301.75 + 940) x 5.06% = 671.40;
+        // tax reduction 436 - 30600 x 3.56% is nil
+        [InlineData("British Columbia", 50000, 2301.75, 940, 2169.43)]
+        // 1265 - 585.00 = 680.00 less tax reduction 436 - 5600 x 3.56% = 236.64
+        [InlineData("British Columbia", 25000, 1064.25, 470, 443.36)]
+        // 4906 + 5399 x 13% = 5607.87 - (15843 + 2301.75 + 940) x 11% = 2099.32
+        [InlineData("Saskatchewan", 50000, 2301.75, 940, 3508.55)]
+        public void ProvincialTaxOfAT4Resident(string province, double income, double cpp, double ei, double expected)
+        {
+            var eng = T4Resident(province, income, cpp, ei);
+
+            Assert.Equal(expected, eng.GetValue("UserTaxResult", "Line428"), 2);
+        }
+
+        [Theory]
+        [InlineData(18000, 717.75, 338.40, 0, 0)]
+        // 36000 < 50000 <= 48600: premium 600; basic tax 2203.20 is below 4484
+        [InlineData(50000, 2301.75, 940, 0, 600)]
+        // basic tax 7786.83 - 682.27 = 7104.56: 20% x 2620.56 + 36% x 1365.56 = 524.11 + 491.60
+        [InlineData(100000, 2544.30, 955.04, 1015.71, 750)]
+        public void OntarioSurtaxAndHealthPremium(double income, double cpp, double ei, double surtax, double premium)
+        {
+            var eng = T4Resident("Ontario", income, cpp, ei);
+
+            Assert.Equal(surtax, eng.GetValue("P428", "Line51"), 2);
+            Assert.Equal(premium, eng.GetValue("P428", "Line64"), 2);
+        }
+    }
+}

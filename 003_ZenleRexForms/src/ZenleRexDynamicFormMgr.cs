@@ -257,7 +257,7 @@ namespace ZenleRex.Forms
                             _title1 = tempLabel;
                         else if (tempLabel.Label.Equals("TITLE2"))
                             _title2 = tempLabel;
-                        else if(fordisplay && comp.Y < 124)
+                        else if(fordisplay && tempLabel.Y < 124)
                             _fixedList.Add(comp);
                     }
                     else
@@ -266,7 +266,7 @@ namespace ZenleRex.Forms
                             _title1_fr = tempLabel;
                         else if (tempLabel.Label.Equals("TITLE2"))
                             _title2_fr = tempLabel;
-                        else if (fordisplay && comp.Y < 124)
+                        else if (fordisplay && tempLabel.Y < 124)
                             _fixedList.Add(comp);
                     }
                 }
@@ -453,6 +453,73 @@ namespace ZenleRex.Forms
         public void AddFormFromDS(string frmTab, string title1, string title2)
         {
             AddFormFromDT(GetFormTable(frmTab), title1, title2);
+        }
+
+        // Lays the rows of a print table out as lines: Field is the line number, Tab and Col the
+        // engine value. The template follows the row's type and the length of its line number.
+        public void AddFormFromDT(DataTable dt, string title1, string title2)
+        {
+            STPoint from = new STPoint(), to = new STPoint();
+
+            if (null == _primtiveList)
+            {
+                _primtiveList = new TaxComponentWinCollection(true, 1275, 1650);
+                _formList.Add(_primtiveList);
+            }
+
+            if (title1.Length != 0)
+                AddTitle(title1, title1);
+
+            AddSubTitle(title2);
+
+            foreach (DataRow row in dt.Rows)
+            {
+                string field = row["Field"].ToString();
+                string tab = row["Tab"].ToString();
+                string col = SubsCol(tab, row["Col"].ToString());
+                bool isChk = row["IsChk"].Equals("true"), isInt = row["IsInt"].Equals("true");
+
+                // Lines without a value are left out; a row without Tab or Col prints its number only.
+                if (tab.Length != 0 && col.Length != 0 &&
+                    (isChk ? !_taxEngine.IsChecked(tab, col) : isInt ? _taxEngine.GetInt(tab, col) == 0 : Zero(_taxEngine.GetValue(tab, col))))
+                    continue;
+
+                bool four = field.Length > 3;
+                TaxFormCRAPrintElm printElm;
+                if (isChk)
+                    printElm = _date;
+                else if (isInt)
+                    printElm = four ? _fourInt : _threeInt;
+                else if (row["DolCent"].Equals("true"))
+                    printElm = four ? _fourDot : _threeDot;
+                else
+                    printElm = four ? _four : _three;
+                TaxFormCRAPrintElm clone = printElm.Clone() as TaxFormCRAPrintElm;
+
+                foreach (TaxFormComponent c in clone.CompList)
+                {
+                    if (c is TaxFormWinFormComponent)
+                    {
+                        (c as TaxFormWinFormComponent).TableName = tab;
+                        (c as TaxFormWinFormComponent).ColumnName = col;
+                    }
+                    else if (c is TaxFormLabel && (c as TaxFormLabel).Label.StartsWith("[XX"))
+                        (c as TaxFormLabel).Label = field;
+                }
+                clone.Bbox(ref from, ref to);
+
+                foreach (TaxFormComponent c in clone.CompList)
+                {
+                    if (from.Y > _nextY)
+                        c.MinusY(from.Y - _nextY);
+                    else
+                        c.PlusY(_nextY - from.Y);
+                    _primtiveList.Add(c);
+                }
+                _primtiveList.Add(clone);
+                _nextY = _nextY + 25;
+                CheckCreateNewPage(_nextY);
+            }
         }
 
         private string SubsCol(string tab, string colName)

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Specialized;
 
 using ZenleRex.TaxEngine;
-using ZenleRex.TaxFormMacGraphics;
+using ZenleRex.Graphics;
 
 namespace ZenleRex.Forms
 {

@@ -1,7 +1,6 @@
 using System;
 using ZenleRex.Graphics;
 using ZenleRex.TaxEngine;
-using ZenleRex.TaxFormGraphics;
 namespace ZenleRex.Forms
 {
 	/// <summary>
@@ -78,6 +77,22 @@ namespace ZenleRex.Forms
 			this.optional = optional;
 			this.row = row;
 			_currentScale = 0;
+		}
+
+		// Without the optional flag a form is optional: it opens only when asked for.
+		public ZenleRexForm (int id, string name, string formFile, string enDesc, string frDesc)
+			: this (id, name, formFile, enDesc, frDesc, true)
+		{
+		}
+
+		public ZenleRexForm (int id, string name, string formFile1, string formFile2, string enDesc, string frDesc)
+			: this (id, name, formFile1, formFile2, enDesc, frDesc, true)
+		{
+		}
+
+		public ZenleRexForm (int id, string name, int row, string[] fFiles, string enDesc, string frDesc)
+			: this (id, name, row, fFiles, enDesc, frDesc, true)
+		{
 		}
 
 		/// <summary>

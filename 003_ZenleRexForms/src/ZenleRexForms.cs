@@ -1,7 +1,6 @@
 using System;
 using ZenleRex.TaxEngine;
 using ZenleRex.Graphics;
-using ZenleRex.TaxFormGraphics;
 using System.Collections.Specialized;
 using System.IO;
 using System.Data;

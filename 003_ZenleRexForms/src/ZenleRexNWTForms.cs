@@ -1,8 +1,5 @@
 using System.Collections.Specialized;
 using ZenleRex.TaxEngine;
-using ZenleRex.Resources;
-using ZenleRex.Collections;
-using ZenleRex.Data;
 using ZenleRex.Graphics;
 
 namespace ZenleRex.Forms
@@ -62,21 +59,21 @@ namespace ZenleRex.Forms
         /// Four rectangles on the first T1 page, each given as top-left and bottom-right points in
         /// page-image units. A fresh array is built on every read, so callers may change it.
         /// </summary>
-        public override ZenleRex.Graphics.BarCodeSpace[] BarCodeOffsetP1
+        public override BarCodeSpace[] BarCodeOffsetP1
         {
             get
             {
-                ZenleRex.Graphics.BarCodeSpace[] bc =
-                    new ZenleRex.Graphics.BarCodeSpace[4];
+                BarCodeSpace[] bc =
+                    new BarCodeSpace[4];
                 // The first rectangle spans 1210 wide by 560 high (50..1260 by 970..1530).
                 ZenleRex.Graphics.STPoint p0 = new ZenleRex.Graphics.STPoint(50,970);
                 ZenleRex.Graphics.STPoint p1 = new ZenleRex.Graphics.STPoint(1260, 1530);
-                bc[0] = new ZenleRex.Graphics.BarCodeSpace(p0, p1);
-                bc[1] = new ZenleRex.Graphics.BarCodeSpace(new STPoint(56, 35),
+                bc[0] = new BarCodeSpace(p0, p1);
+                bc[1] = new BarCodeSpace(new STPoint(56, 35),
                                                             new STPoint(1223, 137));
-                bc[2] = new ZenleRex.Graphics.BarCodeSpace(new STPoint(51, 592),
+                bc[2] = new BarCodeSpace(new STPoint(51, 592),
                                                             new STPoint(675, 967));
-                bc[3] = new ZenleRex.Graphics.BarCodeSpace(new STPoint(51, 498),
+                bc[3] = new BarCodeSpace(new STPoint(51, 498),
                                                            new STPoint(675, 914));
                 return bc;
             }

@@ -1,9 +1,6 @@
 using System.Collections.Specialized;
 using System.Data;
 using ZenleRex.TaxEngine;
-using ZenleRex.Resources;
-using ZenleRex.Collections;
-using ZenleRex.Data;
 using ZenleRex.Graphics;
 
 

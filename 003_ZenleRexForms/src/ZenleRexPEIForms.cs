@@ -1,8 +1,5 @@
 using System.Collections.Specialized;
 using ZenleRex.TaxEngine;
-using ZenleRex.Resources;
-using ZenleRex.Collections;
-using ZenleRex.Data;
 using ZenleRex.Graphics;
 
 namespace ZenleRex.Forms

@@ -1,7 +1,6 @@
 using System;
 using ZenleRex.Graphics;
 using ZenleRex.TaxEngine;
-using ZenleRex.TaxFormGraphics;
 using System.Data;
 using CoreGraphics;
 

@@ -571,7 +571,7 @@ namespace ZenleRex.Forms
             }
         }
 
-        public override BarCodeSpace[] BarCodeOffsetP2
+        public virtual BarCodeSpace[] BarCodeOffsetP2
         {
             get
             {

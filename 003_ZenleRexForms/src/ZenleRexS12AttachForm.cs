@@ -1,6 +1,5 @@
 using System.Collections.Specialized;
 using ZenleRex.Graphics;
-using ZenleRex.TaxFormGraphics;
 using ZenleRex.TaxEngine;
 namespace ZenleRex.Forms
 {

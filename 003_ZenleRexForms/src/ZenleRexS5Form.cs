@@ -2,7 +2,6 @@ using CoreGraphics;
 using Foundation;
 using ZenleRex.Graphics;
 using ZenleRex.TaxEngine;
-using ZenleRex.TaxFormGraphics;
 
 namespace ZenleRex.Forms
 {

@@ -2,10 +2,7 @@
 
 using System.Collections.Specialized;
 
-using STP = ZenleRex.Printing;
 using STEM = ZenleRex.TaxEngine.TaxEngineManager;
-using STDA = ZenleRex.Data;
-using STDM = ZenleRex.Data.TaxDataManager;
 
 #endregion
 

@@ -3,10 +3,7 @@
 using System.Collections.Specialized;
 
 
-using STDA = ZenleRex.Data;
-using STDM = ZenleRex.Data.TaxDataManager;
 using STTE = ZenleRex.TaxEngine;
-using STP = ZenleRex.Printing;
 #endregion
 
 namespace ZenleRex.Forms

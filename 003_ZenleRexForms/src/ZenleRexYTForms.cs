@@ -1,10 +1,7 @@
 #region Using Directives
 
 
-using STDA = ZenleRex.Data;
-using STP = ZenleRex.Printing;
 using SG = ZenleRex.Graphics;
-using STD = ZenleRex.Data;
 using System.Collections.Specialized;
 
 #endregion

@@ -1,5 +1,4 @@
 using ZenleRex.Forms;
-using ZenleRex.Data;
 
 namespace MacFormsManager
 {

@@ -57,7 +57,7 @@ namespace ZenleRex.TaxEngine
             else
             {
                 table = new DataTable(name);
-                foreach (string col in new[] { "Field", "Table", "Col", "Type", "IsMultiple", "Support" })
+                foreach (string col in new[] { "Field", "Table", "Col", "Type", "IsMultiple", "Support", "TabOv" })
                     table.Columns.Add(col);
             }
             _netfileTables[name] = table;

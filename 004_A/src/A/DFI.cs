@@ -36,13 +36,17 @@ namespace A
             public DataTable NZ(string table) { return m.FindTable(table); }
             public DataTableCollection SZ { get { return m.DataCache.Tables; } }
 
-            /// <summary>The return's id, its linked spouse return and the link itself.</summary>
-            public int RP { get { return m.ID; } }
+            /// <summary>The taxpayer's SIN and the return's id, its linked spouse return and the link itself.</summary>
+            public int RP { get { return m.SIN; } set { m.SIN = value; } }
+            public int AP { get { return m.ID; } }
             public bool WV { get { return m.IsLinkedReturns; } set { m.IsLinkedReturns = value; } }
             public int QV { get { return m.SpouseReturnId; } }
             public TaxEngineManager OI { get { return m.SpouseEngineMgr; } }
-            public void PI(int spouseId) { m.LinkReturns(spouseId); }
-            public void PI() { m.UnlinkReturns(); }
+            public void PI(int spouseSin) { m.LinkReturns(spouseSin); }
+            public void VI() { m.UnlinkReturns(); }
+            public bool GV { get { return m.IsMaried; } }
+            public string UI { get { return m.ProvSymbol; } }
+            public string VV { get { return m.ReturnName; } }
             public int XV() { return m.NewSpouseReturn(); }
 
             public int PZ(int id) { return m.Activate(id); }
@@ -54,6 +58,28 @@ namespace A
             public string YV(string returnName) { return m.FileName(returnName); }
             public void OV(string fileName) { m.AddFileToHistory(fileName); }
             public void WI() { m.Close(); }
+
+            /// <summary>Saving, as 005's main window does it: the tax file, save, close, save as, backup copy.</summary>
+            public DbDriverInterface JP { get { return m.DBDriver; } set { m.DBDriver = value; } }
+            public bool WP { get { return m.DataSaved; } }
+            public void AI() { m.Save(); }
+            public void TI() { m.CloseDriverDb(); }
+            public void RI(DbDriverInterface file) { m.SaveAsToDb(file); }
+            public void DI(DbDriverInterface file) { m.SaveCopy(file); }
+
+            /// <summary>Recalculation, as 005 does it around a province's processor and the netfile steps.</summary>
+            public bool UZ { get { return m.Loading; } set { m.Loading = value; } }
+            public bool MZ { get { return m.DisableNotification; } set { m.DisableNotification = value; } }
+            public void JZ(string table) { m.RefreshTable(table); }
+            public void JZ(string table, string column, int row, string value) { m.RefreshTable(table, column, row, value); }
+            public void FZ() { m.RefreshReturn(); }
+            public void DZ() { m.SuspendProcessing(); }
+            public void TZ() { m.ResumeProcessing(); }
+            public void BV() { m.AddQuebecDB(); }
+            public int PU(string table) { return m.RowCount(table); }
+            public int GU(string table, string column, int row) { return m.GetInt(table, column, row); }
+            public void BY(object sender, string form) { m.GotoForm(sender, form); }
+            public NetfileEfileHandlerInterface FP { get { return m.NetfileEfileHandler; } }
             public void EY(TaxEngineSeverity severity, MSGID id) { m.ReportError(severity, id); }
             public void XY(TaxEngineSeverity severity, MSGID id, string value) { m.ReportError1(severity, id, value); }
         }

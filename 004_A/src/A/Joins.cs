@@ -5,7 +5,32 @@ global using KJI = ZenleRex.TaxEngine.TaxFormLanguage;
 global using CVI = ZenleRex.TaxEngine.TaxEngineSeverity;
 global using GVI = ZenleRex.TaxEngine.MSGID;
 global using DVI = ZenleRex.TaxEngine.TaxEngineNLS;
+global using LJI = ZenleRex.TaxEngine.SQLiteDbDriver;
+global using DJI = ZenleRex.TaxEngine.DbDriverInterface;
+global using CJI = ZenleRex.TaxEngine.UserId;
+global using IJ = ZenleRex.TaxEngine.TaxProcessor;
+global using VJ = ZenleRex.TaxEngine.TaxFormProcessor;
+global using JJI = ZenleRex.TaxEngine.NetfileEfileHandlerInterface;
+global using ZJI = ZenleRex.TaxEngine.TmpQuebecTaxProcessor;
+// The provincial processors that AZ.ZB builds by province, in the order 005's FormTabPages tests the
+// same provinces (the two-name provinces are the ones ZB tests under two names; ZJ takes newDb).
+global using YII = ZenleRex.TaxEngine.OntarioTaxProcessor;
+global using WVI = ZenleRex.TaxEngine.AlbertaTaxProcessor;
+global using QVI = ZenleRex.TaxEngine.BCTaxProcessor;
+global using VII = ZenleRex.TaxEngine.NewfoundlandTaxProcessor;
+global using SII = ZenleRex.TaxEngine.PEITaxProcessor;
+global using III = ZenleRex.TaxEngine.NovascotiaTaxProcessor;
+global using PII = ZenleRex.TaxEngine.NewBrunswickTaxProcessor;
+global using ZJ = ZenleRex.TaxEngine.QuebecTaxProcessor;
+global using OII = ZenleRex.TaxEngine.ManitobaTaxProcessor;
+global using YJI = ZenleRex.TaxEngine.SaskatchewanTaxProcessor;
+global using UII = ZenleRex.TaxEngine.NWTTaxProcessor;
+global using SJI = ZenleRex.TaxEngine.YukonTaxProcessor;
+global using ZII = ZenleRex.TaxEngine.NunavutTaxProcessor;
 
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using SeriousBit.Licensing;
 using ZenleRex.TaxEngine;
@@ -58,6 +83,51 @@ namespace A
             public static UsageBomb PP(SerialsManager serials) { return new UsageBomb(serials); }
         }
 
+        extension(TaxProcessor)
+        {
+            public static double DV { get { return TaxProcessor.OAS_MAX_BENEFIT_BOTH; } }
+            public static double TV { get { return TaxProcessor.OAS_MAX_BENEFIT_ONE; } }
+            public static double GV { get { return TaxProcessor.OAS_CLAWBACK_MIN; } }
+            public static double MV { get { return TaxProcessor.OAS_CLAWBACK_MAX; } }
+            public static bool RUP { get { return TaxProcessor.IsForCRAEnabled; } }
+            public static void PHP(TaxEngineManager engine, string province) { TaxProcessor.InitReLeve1(engine, province); }
+        }
+
+        extension(TaxProcessor p)
+        {
+            public bool PYP { get { return p.SinChanged; } set { p.SinChanged = value; } }
+            public int VYP { get { return p.OldSIN; } set { p.OldSIN = value; } }
+            public bool IYP { get { return p.NewReturn; } set { p.NewReturn = value; } }
+            public void JJ() { p.ClearInputFields(); }
+            public void OYP() { p.Deactivate(); }
+        }
+
+        extension(TaxFormProcessor)
+        {
+            public static string JOP { get { return TaxFormProcessor.CurrentVersion; } }
+            public static string B { get { return TaxFormProcessor.BuildDate; } }
+        }
+
+        extension(TaxFormProcessor p)
+        {
+            public string VJ { get { return p.ProvSymbol; } }
+        }
+
+        extension(DbDriverInterface d)
+        {
+            public void RP() { d.CreateNewDb(); }
+            public void RP(bool backup) { d.CreateNewDb(backup); }
+            public void VP() { d.Open(); }
+            public void ZP() { d.Close(); }
+            public List<UserId> UP(string filter) { return d.ListUsers(filter); }
+            public void TP(int sin) { d.DeleteReturn(sin); }
+        }
+
+        extension(UserId u)
+        {
+            public int L { get { return u.SIN; } }
+        }
+
         extension(TaxEngineNLS)
         {
             public static void Z() { TaxEngineNLS.InitAllMessages(); }
@@ -65,6 +135,30 @@ namespace A
             public static string C(MSGID id, string value) { return TaxEngineNLS.ErrorMessage1(id, value); }
             public static string M(MSGID id, string value1, string value2) { return TaxEngineNLS.ErrorMessage2(id, value1, value2); }
             public static bool U { get { return TaxEngineNLS.IsFrensh; } set { TaxEngineNLS.IsFrensh = value; } }
+        }
+    }
+
+    /// <summary>Kept out of Joins: there, the member OJ() would hide the class OJ that Joins reads.</summary>
+    public static class NetfileJoins
+    {
+        extension(NetfileEfileHandlerInterface h)
+        {
+            public StringCollection FA(bool forQC) { return h.EligibleForNetfile(forQC); }
+            public StringCollection BA(bool forQC) { return h.ValidateForNetfile(forQC); }
+            public StringCollection XA() { return h.GetNetfileWarnings(); }
+            public ArrayList NA() { return h.GetNetfilePrompts(); }
+            public void DA() { h.ProcessNetfileOnlyLines(); }
+            public void OJ() { h.PostProcessNetfile(); }
+            public void BJ(string fileName, KFI progress) { h.GenNetFile(fileName, new Step(progress)); }
+            public void GA(string fileName, KFI progress, bool forPrint) { h.GenQCNetFile(fileName, new Step(progress), forPrint); }
+        }
+
+        /// <summary>The engine reports each step of building a netfile; 004_A's progress takes it as YL.</summary>
+        private class Step : NetfileProgress
+        {
+            private readonly KFI progress;
+            public Step(KFI progress) { this.progress = progress; }
+            public void NewStep() { progress.YL(); }
         }
     }
 }

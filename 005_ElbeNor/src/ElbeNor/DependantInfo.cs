@@ -254,7 +254,7 @@ namespace ElbeNor {
 		{
 			_spouceRetId = taxEngine.SpouseReturnId;
 			WizardController.SetBoxEnable (_infoBox, false);
-			_depArrayControler.Content.RemoveAllObjects ();
+			((NSMutableArray)_depArrayControler.Content).RemoveAllObjects ();
 			_modified = true;
 			_removeBnt.Enabled = false;
 			String childName;
@@ -1118,7 +1118,7 @@ namespace ElbeNor {
 		/// </summary>
 		private void UpdateExpenseList ()
 		{	
-			_expArrayControler.Content.RemoveAllObjects ();
+			((NSMutableArray)_expArrayControler.Content).RemoveAllObjects ();
 			string[] fields = {"", "", ""};
 			int len = _childInfo.Expenses.Count;
 			_expRemoveBnt.Enabled = false;

@@ -4,11 +4,8 @@ using System.Linq.Expressions;
 using AppKit;
 using Foundation;
 using Drawing = System.Drawing;
-using ZenleRex.Scanner;
 using ZenleRex;
 using ZenleRex.TaxEngine;
-using System.Windows.Forms;
-using System.Runtime.Resources;
 
 namespace ElbeNor
 {

@@ -2,12 +2,9 @@ using System;
 using AppKit;
 using Foundation;
 using Drawing = System.Drawing;
-using ZenleRex.Scanner;
 using ZenleRex;
 using ZenleRex.TaxEngine;
-using System.Windows.Forms;
-using System.Runtime.Resources;
-using ZenleRex.TaxEngine.TaxDataRep;
+using static ZenleRex.TaxEngine.TaxDataRep;
 using System.Data;
 
 namespace ElbeNor

@@ -1238,7 +1238,7 @@ namespace ElbeNor
             bool messageFlag = true;
             try
             {
-                String url = "http://www.zenlerex.com/news/updates.html";
+                String url = ApplicationStorage.GetProperty("NewsUrl") ?? "http://www.zenlerex.com/news/updates.html";
                 WebRequest theRequest = WebRequest.Create(url);
                 WebResponse theResponse = theRequest.GetResponse();
                 Stream sm = theResponse.GetResponseStream();
@@ -1439,7 +1439,7 @@ namespace ElbeNor
 
             try
             {
-                string versionUrl = "http://www.zenlerex.com/ver15/CheckUpdatesMC.txt";
+                string versionUrl = ApplicationStorage.GetProperty("CheckUpdatesUrl") ?? "http://www.zenlerex.com/ver15/CheckUpdatesMC.txt";
                 using (var client = new HttpClient())
                 {
                     using (var response = await client.GetAsync(versionUrl))

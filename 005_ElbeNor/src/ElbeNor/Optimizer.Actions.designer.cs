@@ -2,7 +2,7 @@ using System;
 using AppKit;
 using Foundation;
 using ZenleRex.TaxEngine;
-using ZenleRex.TaxEngine.TaxDataRep;
+using static ZenleRex.TaxEngine.TaxDataRep;
 
 namespace ElbeNor
 {

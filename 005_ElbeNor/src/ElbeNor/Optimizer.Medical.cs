@@ -1,6 +1,6 @@
 using Foundation;
 using ZenleRex.TaxEngine;
-using ZenleRex.TaxEngine.TaxDataRep;
+using static ZenleRex.TaxEngine.TaxDataRep;
 
 namespace ElbeNor
 {

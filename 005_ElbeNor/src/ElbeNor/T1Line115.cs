@@ -3,11 +3,8 @@ using System.Data;
 using AppKit;
 using Foundation;
 using Drawing = System.Drawing;
-using ZenleRex.Scanner;
 using ZenleRex;
 using ZenleRex.TaxEngine;
-using System.Windows.Forms;
-using System.Runtime.Resources;
 
 namespace ElbeNor
 {

@@ -12,7 +12,6 @@ using AppKit;
 using Foundation;
 using CoreGraphics;
 
-using CFNetwork;
 
 namespace ElbeNor
 {
@@ -171,7 +170,7 @@ namespace ElbeNor
             try
             {
                 System.Net.NetworkInformation.Ping myPing = new System.Net.NetworkInformation.Ping();
-                String host = "www.tax-service.example";
+                String host = ApplicationStorage.GetProperty("TDDPingHost") ?? "www.tax-service.example";
                 byte[] buffer = new byte[32];
                 int timeout = 5000;
                 System.Net.NetworkInformation.PingOptions pingOptions = new System.Net.NetworkInformation.PingOptions();

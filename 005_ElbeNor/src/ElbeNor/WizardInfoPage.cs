@@ -2,7 +2,6 @@ using Foundation;
 using AppKit;
 using System;
 using ZenleRex.TaxEngine;
-using ZenleRex.Outputs;
 using ZenleRex.Graphics;
 
 namespace ElbeNor

@@ -81,7 +81,7 @@ namespace ElbeNor
 			// Answering Yes only ticks the checkbox. The spouse return itself is created later, in
 			// PageLeave.
 			if(Utilities.ShowMessage(this._parentWindow,prompt,"ZenleRex " + TaxEngineManager.TAX_YEARST, 
-			                         ZenleRex.Graphics.MessageBoxButtons.YesNo,MessageBoxIcon.Question)== DialogResult.Yes)
+			                         MessageBoxButtons.YesNo,MessageBoxIcon.Question)== DialogResult.Yes)
 			{
 	        	this._createLinkedReturn.State = NSCellStateValue.On; 
 			}

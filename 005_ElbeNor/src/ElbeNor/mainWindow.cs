@@ -40,7 +40,7 @@ namespace ElbeNor
         string filePath;
         const string UpdatesPropertyName = "CheckVerUpdates";
         public const string CoreGraphicsLibrary = "/System/Library/Frameworks/ApplicationServices.framework/Versions/A/Frameworks/CoreGraphics.framework/CoreGraphics";
-        const string VersionUrl = "http://www.returnfiler.example/ver15/CheckVerUpdatesMC.txt";
+        static string VersionUrl => ApplicationStorage.GetProperty("VersionUrl") ?? "http://www.returnfiler.example/ver15/CheckVerUpdatesMC.txt";
 
         [System.Runtime.InteropServices.DllImport(ElbeNor.MainWindow.CoreGraphicsLibrary, EntryPoint = "CGDisplayScreenSize")]
         static extern CGSize CGDisplayScreenSize(uint id);
@@ -534,7 +534,8 @@ namespace ElbeNor
                 // NSScreenNumber comes back boxed as a pointer-sized value. It is unboxed to the
                 // display id that CGDisplayScreenSize expects.
                 uint displayNum = (uint)(int)(System.IntPtr)((NSValue)obj).PointerValue;
-                CGSize scrMm = CGDisplayScreenSize(displayNum);
+                // Without CoreGraphics (off macOS) the size is unknown; the zero width gives 96 dpi below.
+                CGSize scrMm; try { scrMm = CGDisplayScreenSize(displayNum); } catch (DllNotFoundException) { scrMm = new CGSize(0, 0); }
                 // Pixels divided by millimetres, times 25.4, gives dots per inch. For example,
                 // 1440 px across 286 mm gives about 127.9 dpi.
                 dpi = (float)(disSize.Width / scrMm.Width * 25.4);

@@ -30,7 +30,7 @@ namespace ZenleRex
 		private bool   _isCertificationEnv=false;      
 		private bool   _isT1135=false;
 
-		public String Server{ get { return "https://apps.cra-arc.gc.ca/ebci/pfno/ws/services/FileReturnService"; }}
+		public String Server{ get { return ApplicationStorage.GetProperty("NetfileServer") ?? "https://apps.cra-arc.gc.ca/ebci/pfno/ws/services/FileReturnService"; }}
 		public static bool IsForCRAEnabled
 		{
 			get
@@ -640,7 +640,7 @@ namespace ZenleRex
 				FileRequest = FileRequest.Replace("CERT_CHECK_TAG","");
 			    fileContent = String.Format(FileRequest, SIN, dob, TaxEngineManager.TAX_YEARST, taxPaymentIndicator, fileContent);
 
-				String t1135Server = "https://apps.cra-arc.gc.ca/ebci/efes/frrms/ws/services/FileFormService";
+				String t1135Server = ApplicationStorage.GetProperty("T1135Server") ?? "https://apps.cra-arc.gc.ca/ebci/efes/frrms/ws/services/FileFormService";
 
 				return HandleReturnStream(SendSOAPContent(t1135Server, fileContent), true);
 

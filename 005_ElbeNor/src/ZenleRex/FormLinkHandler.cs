@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using ZenleRex.Graphics;
 using ZenleRex.TaxEngine;
-using ZenleRex.TaxEngine.TaxDataRep;
+using static ZenleRex.TaxEngine.TaxDataRep;
 using MacFormsManager;
 
 

@@ -337,7 +337,7 @@ namespace ZenleRex
                                     TaxEngine.SchemaVersion.VersionCheck(pdo, TaxEngine.ProductVersionType.Any);
                                 }
 
-                                uids = pdo.ListUsers();
+                                uids = pdo.ListUsers(null);
                                 if (uids.Count == 0)
                                 {
                                     throw new Exception(TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.French ? 

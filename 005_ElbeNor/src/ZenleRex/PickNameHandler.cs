@@ -228,7 +228,7 @@ namespace ZenleRex
 		/// </summary>
 		static bool DependEligiblefor_SH(TaxEngineManager taxEngine, int t778idx)
 		{
-			string dob = taxEngine.GetData("Dependant", "dob", t778idx);
+			string dob = taxEngine.GetData("Dependant", "dob", t778idx).ToString();
 			if (dob.Length != 8)
 				return false;
 			int year = 0;

@@ -4,7 +4,7 @@ using System.Data;
 using System.Text;
 
 using ZenleRex.TaxEngine;
-using ZenleRex.TaxEngine.TaxDataRep;
+using static ZenleRex.TaxEngine.TaxDataRep;
 
 namespace ZenleRex
 {

@@ -90,6 +90,7 @@ namespace AppKit
         public static NSString ParagraphStyle { get; } = new NSString("NSParagraphStyle");
         public static NSString KerningAdjustment { get; } = new NSString("NSKern");
         public static NSString UnderlineStyle { get; } = new NSString("NSUnderline");
+        public static NSString Link { get; } = new NSString("NSLink");
     }
 
     /// <summary>The current context draws to the screen, except while NSPrintOperation runs a print.</summary>

@@ -14,6 +14,7 @@ namespace AppKit
 
         public event EventHandler Activated;
         public virtual string StringValue { get; set; } = "";
+        public NSAttributedString AttributedStringValue { get => new NSAttributedString(StringValue); set => StringValue = value.Value; }
         public float FloatValue { get => float.TryParse(StringValue, out var v) ? v : 0; set => StringValue = value.ToString(); }
         public virtual bool Enabled { get; set; } = true;
         public NSFont Font { get; set; }
@@ -23,7 +24,13 @@ namespace AppKit
         public virtual void PerformClick(NSObject sender) => Activated?.Invoke(this, EventArgs.Empty);
     }
 
-    public class NSFormatter : NSObject { }
+    /// <summary>Text fields here do not consult their formatter; subclasses keep AppKit's overridable members.</summary>
+    public class NSFormatter : NSObject
+    {
+        public virtual string StringFor(NSObject value) => value?.ToString() ?? "";
+        public virtual bool GetObjectValue(out NSObject obj, string str, out NSString error) { obj = new NSString(str); error = null; return true; }
+        public virtual bool IsPartialStringValid(string partialString, out string newString, out NSString error) { newString = null; error = null; return true; }
+    }
 
     public enum NSNumberFormatterStyle : ulong { None, Decimal, Currency, Percent }
 
@@ -55,6 +62,7 @@ namespace AppKit
         public bool Bordered { get; set; }
         public bool Editable { get; set; } = true;
         public bool Selectable { get; set; } = true;
+        public bool AllowsEditingTextAttributes { get; set; }
         public NSLineBreakMode LineBreakMode { get; set; }
         public NSText CurrentEditor { get; private set; }
 

@@ -1,5 +1,4 @@
 using System;
-using ZenleRex.TaxSchema;
 using ZenleRex.TaxEngine;
 
 namespace ZenleRex.TDD

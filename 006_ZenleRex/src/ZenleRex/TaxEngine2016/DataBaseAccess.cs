@@ -113,11 +113,12 @@ namespace ZenleRex.TaxEngine
                 maintainSchemaTabs.Add("UserFedForms");
                 maintainSchemaTabs.Add("UserProvForms");
 
+                // UserFederalTax, T2124P3, T2124P4 and T776P2 share column names with tables of FedS1,
+                // T2124 and T776, so each keeps a storage table of its own name.
                 tableMappings.Add("UserIncome", "FedGeneral");
                 tableMappings.Add("UserNetIncome", "FedGeneral");
                 tableMappings.Add("UserTaxableIncome", "FedGeneral");
                 tableMappings.Add("UserTaxResult", "FedGeneral");
-                tableMappings.Add("UserFederalTax", "FedS1");
                 tableMappings.Add("UserNetFederalTax", "FedS1");
                 tableMappings.Add("UserFedWorkSheet", "FedS1");
                 tableMappings.Add("T1163P1", "T1163");
@@ -131,15 +132,12 @@ namespace ZenleRex.TaxEngine
                 tableMappings.Add("T2042P4", "T2042");
                 tableMappings.Add("T2124P1", "T2124");
                 tableMappings.Add("T2124P2", "T2124");
-                tableMappings.Add("T2124P3", "T2124");
-                tableMappings.Add("T2124P4", "T2124");
                 tableMappings.Add("T2222", "T2222");
                 tableMappings.Add("T2222Att", "T2222");
                 tableMappings.Add("T657P1", "T657");
                 tableMappings.Add("T657P2", "T657");
                 tableMappings.Add("T657P3", "T657");
                 tableMappings.Add("T776P1", "T776");
-                tableMappings.Add("T776P2", "T776");
                 tableMappings.Add("T778List", "T778");
                 tableMappings.Add("TL2", "TL2");
                 tableMappings.Add("TL2_1", "TL2");

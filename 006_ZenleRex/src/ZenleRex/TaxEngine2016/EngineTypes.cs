@@ -6,9 +6,9 @@ namespace ZenleRex.TaxEngine
     /// </summary>
     public enum TaxEngineSeverity
     {
-        Information = 0, Info = Information, INFO = Information,
-        Warning = 1, WARNING = Warning,
-        Error = 2, ERROR = Error
+        Information = 0, Info = Information, INFO = Information, P = Information,
+        Warning = 1, WARNING = Warning, V = Warning, L = Warning,
+        Error = 2, ERROR = Error, A = Error, B = Error, PU = Error
     }
 
     /// <summary>
@@ -18,7 +18,10 @@ namespace ZenleRex.TaxEngine
     public enum TaxFormLanguage
     {
         English = 0, ENGLISH = English, EN = English, en = English, eEnglish = English, eng = English, en_CA = English,
-        French = 1, FRENCH = French, FR = French, eFrench = French, Fran = French, FR_CA = French,
+        O = English, L = English, P = English, None = English, US = English, IRS = English, State = English, DWP = English,
+        JE = English, Standard = English, JI = English, LU = English, Z = English, TY = English, D = English, A = English,
+        French = 1, FRENCH = French, FR = French, eFrench = French, Fran = French, FR_CA = French, Français = French,
+        V = French, T = French, LLC = French, CWP = French,
         Both = 2, ubth = Both, Independent = Both, Bilingual = Both, none = Both
     }
 

@@ -668,6 +668,14 @@ namespace ZenleRex.TaxEngine
         WRONG_SIN,
         eEleven,
         eFourteen,
-        eThirteen
+        eThirteen,
+        // The Windows program's ids: those it names plainly, then its own short names, each of which
+        // is an alias where the call site shows the message it means.
+        AuthorizationDateOutOfRange, CopyDataQuestion, CoupleClientQuestion, DataSaveAndAnalyzerQuestion,
+        DataSaveQuestion, DeleteFormQuestion, DuplicatePin, FileCreationError, InvalidPin, InvalidYear,
+        MissingEmailAddress, MissingPhoneNumber, ReviewNotice, K, N, O, P, Q, FHI, PP,
+        F = SIN_NOT_VALID, IS = SIN_EXISTS, U = SIN_EXISTS2, JN = NAME_NOT_VALID, ND = FILE_NOT_FOUND1,
+        DO = ImportError, NN = FILE_FORMAT_ERROR, L = RETURN_LIMIT, M = ReturnsCounter, R = MaxReturnsCounter,
+        S = ReturnsCounterENT
     }
 }

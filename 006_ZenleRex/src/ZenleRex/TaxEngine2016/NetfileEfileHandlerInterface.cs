@@ -18,5 +18,11 @@ namespace ZenleRex.TaxEngine
         void GenQCNetFile(string fileName, NetfileProgress progress, bool forPrint);
         string GenT1135XMLNetFile();
         StringCollection ValidateT1135();
+        void GenNetFile(string fileName, NetfileProgress progress);
+        void GenRefile(string fileName, NetfileProgress progress);
+        void PostProcessNetfile();
+        void SaveSnapShot(string confirmation, string fileTime);
+        TaxDataRep.FilingsTabDataTable FilingsTab { get; }
+        TaxDataRep.FilingsValuesDataTable FilingsValues { get; }
     }
 }

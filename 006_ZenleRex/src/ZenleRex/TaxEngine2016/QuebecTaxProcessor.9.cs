@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Resources;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml.Serialization;
 
 using ZenleRex.TaxEngine.MRQXML;
@@ -19,19 +18,15 @@ namespace ZenleRex.TaxEngine
 					return _ds;
 				_ds = new QCNetfileDS();
 
-				_ds.RemotingFormat = SerializationFormat.Binary;
-
-				BinaryFormatter bFormatter = new BinaryFormatter();
-
 				System.IO.Stream stream;
 
 				  stream =  System.Reflection.Assembly.
 					GetExecutingAssembly().
 					GetManifestResourceStream
-					(TaxFormProcessor.assemblyName+".Provinces.Quebec.QCNetfileDS.bin");
+					(TaxFormProcessor.assemblyName+".Provinces.Quebec.QCNetfileDS.xml");
 				
 
-				_ds.Merge((DataSet)bFormatter.Deserialize(stream));
+				_ds.ReadXml(stream);
 
 				return _ds;
 

@@ -256,6 +256,11 @@ namespace ZenleRex.TaxEngine
          }
       } // Close
 
+      public List<UserId> ListUsers()
+      {
+         return ListUsers(null);
+      }
+
       public List<UserId> ListUsers(String filter)
       {
          List<UserId> idList = new List<UserId>();

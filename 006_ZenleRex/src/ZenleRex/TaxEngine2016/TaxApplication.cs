@@ -101,9 +101,12 @@ namespace ZenleRex.TaxEngine
 
         #region open returns
 
+        /// <summary>
+        /// The current return; before any return is open, a manager with no return (no data, saved).
+        /// </summary>
         public static TaxEngineManager CurrentEngineManager
         {
-            get { return _current; }
+            get { return _current ?? TaxEngineManager.NewDisconnectedManager(); }
         }
 
         /// <summary>

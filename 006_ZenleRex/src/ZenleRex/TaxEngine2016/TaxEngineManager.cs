@@ -10,7 +10,7 @@ namespace ZenleRex.TaxEngine
     /// <summary>
     /// Manages the data of a tax return.
     /// </summary>
-    public class TaxEngineManager
+    public partial class TaxEngineManager
     {
         #region Properties
         public static bool DesignMode = false;
@@ -80,7 +80,7 @@ namespace ZenleRex.TaxEngine
         private int activeReturn;
         public int _SIN;
         public int _ID;
-        public enum PROPERTIES { CL_THEME_1, CL_THEME_2 };
+        public enum PROPERTIES { CL_THEME_1, CL_THEME_2, TAXENGINE_COLOR_SYSTEM1 = CL_THEME_1, TAXENGINE_COLOR_SYSTEM2 = CL_THEME_2 };
 
         #endregion Properties
 
@@ -173,8 +173,10 @@ namespace ZenleRex.TaxEngine
                 dbDriver.Open();
                 currentDataCache.RDBMSDataBase = new DataBaseAccess(this, dbDriver, user.SIN);
                 // The SIN is read from the loaded UserInfo table after the database access object
-                // is created, and then pushed back into it.
+                // is created, written into every row (rows added while loading may hold 0), and
+                // then pushed back into it.
                 _SIN = Convert.ToInt32(FindTable("UserInfo").Rows[activeReturn]["SIN"]);
+                ResetSin(_SIN);
                 InitLoadedTables(currentDataCache.MemDatabase.GetFedTables());
                 InitLoadedTables(currentDataCache.MemDatabase.GetProvTables());
                 currentDataCache.RDBMSDataBase.SIN = _SIN;
@@ -392,13 +394,47 @@ namespace ZenleRex.TaxEngine
             }
         }
 
+        /// <summary>
+        /// Writes the return held in memory (and the Quebec dataset after it) as XML to
+        /// DumpFileName before a save, so that LoadFromMemory can bring it back. A failed dump
+        /// does not stop the save.
+        /// </summary>
         public void DumpMemory()
         {
-            // don't save to backup at the moment
+            try
+            {
+                using (System.Xml.XmlWriter w = System.Xml.XmlWriter.Create(DumpFileName))
+                {
+                    w.WriteStartElement("STDMP");
+                    currentDataCache.MemDatabase.WriteXml(w);
+                    if (ProvincialDb != null)
+                        ProvincialDb.WriteXml(w);
+                    w.WriteEndElement();
+                }
+            }
+            catch (Exception)
+            {
+            }
         }
 
+        /// <summary>
+        /// Opens a file written by DumpMemory as a new return of the application.
+        /// </summary>
         public void LoadFromMemory(string filename)
         {
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            doc.Load(filename);
+            DataBaseInterface dbInt = new DataBaseInterface();
+            dbInt.MemDatabase.ReadXml(new System.Xml.XmlNodeReader(doc.DocumentElement.FirstChild));
+            if (doc.DocumentElement.ChildNodes.Count > 1)
+                dbInt.MemDatabase.ProvincialXmlStream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(doc.DocumentElement.LastChild.OuterXml));
+
+            TaxEngineManager eng = new TaxEngineManager(dbInt, false);
+            if (dbInt.MemDatabase.ProvincialXmlStream != null)
+            {
+                eng.SetProvincialDb(new TaxQCDataRep(), eng.SIN, false);
+                eng._provSymb = "QC";
+            }
         }
 
         public string FileName(string retName)
@@ -851,6 +887,7 @@ namespace ZenleRex.TaxEngine
             if (ProcessLinkChanged != null)
                 ProcessLinkChanged();
 
+            SetData("UserInfo", "LinkedReturn", "Yes");
             IsLinkedReturns = true;
         }
 
@@ -1042,8 +1079,39 @@ namespace ZenleRex.TaxEngine
             }
         }
 
+        private static readonly string[] LastYearUserInfo = { "Title", "FirstName", "Initial", "LastName", "DateOfBirth",
+            "Language", "Citizen", "AptNumb", "StreetNumb", "StreetName", "PoBox", "CareOf", "RR", "City", "ProvTerr",
+            "PostalCode", "PhoneHome", "PhoneWork", "PhExt", "Email", "ResDec31", "ResCur", "MaritalStatus",
+            "SpouseFirstName", "SpouseLastName", "SpouseSIN", "SpouseDOB" };
+        private static readonly string[] LastYearDependant = { "child", "fname", "lname", "dob", "sin_d", "relat", "infirm", "infdesc", "addr" };
+
+        /// <summary>
+        /// Starts this return from the first (primary) return of last year's file: the taxpayer's
+        /// identity, address and spouse, the dependants, and the amounts carried forward (unused
+        /// tuition of federal and provincial schedule 11, unused RRSP contributions of schedule
+        /// 7). A wrong password throws "PASSWORD".
+        /// </summary>
         public void ImportFromLastYear(string filename, string password)
         {
+            SQLiteDbDriver driver = new SQLiteDbDriver(filename, password);
+            driver.Open();
+            try
+            {
+                TaxEngineManager last = new TaxEngineManager(driver, driver.ListUsers()[0]);
+                SIN = last.SIN;
+                foreach (string col in LastYearUserInfo)
+                    SetData("UserInfo", col, last.GetData("UserInfo", col));
+                foreach (DataRow dep in last.FindTable("Dependant").Rows)
+                    foreach (string col in LastYearDependant)
+                        SetData("Dependant", col, Convert.ToInt32(dep["Seq"]), dep[col]);
+                SetData("UserSchedule11", "Line1", last.GetValue("UserSchedule11", "Line25"));
+                SetData("PS11", "Line1", last.GetValue("PS11", "Line21"));
+                SetData("UserSchedule7", "Line1", last.GetValue("UserSchedule7", "Line14"));
+            }
+            finally
+            {
+                driver.Close();
+            }
         }
 
         internal void Activated()

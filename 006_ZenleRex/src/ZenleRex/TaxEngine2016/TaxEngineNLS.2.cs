@@ -69,10 +69,9 @@ namespace ZenleRex.TaxEngine {
             // {0} is the form name and appears once in each language.
             NewMsq(MSGID.NotMarried, "Your Marital status does not allow you to use form: {0}. Or, in case it applies, you need to indicate " +
                 "that your marital status changed during the year. Use the form Netfile or the Wizard to make the change", "Votre état civil ne vous permet pas d'utiliser le formulaire : {0}. Le cas échéant, vous devez indiquer que votre état civil a changé en utilisant le formulaire IMPÔTNET ou l'assistant");
-            // In the English text, {0} is the line or lines and {1} is the form. Arguments must be
-            // passed in that order for the English text to read correctly.
+            // {0} is the line or lines and {1} is the form.
             NewMsq(MSGID.NotMarriedField, "Your Marital status does not allow you to use this line(s) {0} of form {1}. Or you may need to indicate that "
-                + "your marital status changed during the year. Use the form Netfile or the Wizard to make the change.", "Votre état civil ne vous permet pas d'utiliser la (les) ligne(s) du formulaire : {1}. Le cas échéant, vous devez indiquer que votre état civil a changé en utilisant le formulaire IMPÔTNET ou l'assistant avant d'utiliser cette ligne.");
+                + "your marital status changed during the year. Use the form Netfile or the Wizard to make the change.", "Votre état civil ne vous permet pas d'utiliser la (les) ligne(s) {0} du formulaire : {1}. Le cas échéant, vous devez indiquer que votre état civil a changé en utilisant le formulaire IMPÔTNET ou l'assistant avant d'utiliser cette ligne.");
             // {0} is the line and {1} is the form, in both languages.
             NewMsq(MSGID.AgeLess18, "You have to be 18 or older to use line {0} of form {1}", "L’âge requis pour utiliser la ligne {0} du formulaire {1} est de 18 ans ou plus");
             NewMsq(MSGID.SP_SIN_EQ_TP, "Your spouse or partner Social Insurance Number is the same as your Social Insurance Number", "Le numéro d'assurance sociale de votre conjoint ou conjoint de fait est le même que votre numéro d'assurance sociale");

@@ -492,21 +492,20 @@ namespace ZenleRex.TaxEngine
 
 					if (toDT < yearEnd )
 					{
-						// The whole year is the divisor unless the period starts after January 1.
-						// In that case the divisor is the period's own length.
+						// The whole year is the divisor unless the period starts in the tax year.
+						// In that case the divisor is the period's own length, both ends counted.
 						int totalDays = TaxFormProcessor.NumberOfDaysInYear;
-						if (fromDT > yearStart)
+						if (fromDT >= yearStart)
 						{
 							TimeSpan ts1 = toDT - fromDT;
-							totalDays = (int)ts1.TotalDays;
+							totalDays = (int)ts1.TotalDays + 1;
 						}
 
 						if (toDT < yearEnd)
 						{
 							TimeSpan ts2 = yearEnd - toDT;
-				        	// For example, a period that ends September 30 leaves 92 days. If the
-				        	// period began by January 1, then 92 / NumberOfDaysInYear gives the
-				        	// share of L9946 added as LineG.
+				        	// For example, a period from January 1 to September 30 leaves 92 days,
+				        	// and 92 / 274 gives the share of L9946 added as LineG.
 				        	double dif1 = (int) ts2.TotalDays / (double) totalDays;
 							row3.LineG = DolMultiply(l9946, dif1);
 						}

@@ -721,20 +721,19 @@ namespace ZenleRex.TaxEngine
           DateTime date_yearEnd = new DateTime(TaxEngineManager.TAX_YEAR, 12, 31);
 
           // This applies only when the period ends before December 31 of the tax year. Example: a
-          // period from Jan 1 to Sep 30 with a 365-day year gives 92/365 of the net as LineG. A
-          // negative result is clamped to 0.
+          // period from Jan 1 to Sep 30, 2016 gives 92/274 of the net as LineG. A negative result
+          // is clamped to 0.
           if (date_t < date_yearEnd)
           {
             int numberOfDaysInYear = TaxFormProcessor.NumberOfDaysInYear;
 
             //calculated the number of days in the fiscal period
-            if (date_f > date_yearStart)
+            if (date_f >= date_yearStart)
             {
               TimeSpan span1 = date_t - date_f;
-              // For a period that starts after January 1, the divisor is the number of days
-              // between the two dates, so the first day is not counted. A start and end on the
-              // same day gives a divisor of 0.
-              numberOfDaysInYear = (int)span1.TotalDays;
+              // For a period that starts in the tax year, the divisor is the number of days in
+              // the period, both ends counted.
+              numberOfDaysInYear = (int)span1.TotalDays + 1;
             }
 
             if (date_t < date_yearEnd)

@@ -140,7 +140,7 @@ using System.IO;
             else if (IsProfessional)
             {
                 netFileTable = ProfNetTable;
-                CCRAForm = "T2125[PROF]" + (row - PROFESSIONAL + 1) + ")";
+                CCRAForm = "T2125[PROF](" + (row - PROFESSIONAL + 1) + ")";
 
                 row1.Part2 = "Yes";
                 row1.Part1 = "###";
@@ -953,7 +953,7 @@ using System.IO;
                 }
 
                 // The column total replaces A9T unless A9T is overridden. When it is overridden,
-                // A9T is only replaced if the total falls below A95.
+                // A9T is only replaced if the total falls below it.
                 if (  !IsChecked(row3, "A9TOver") && !DblEqual(row3.A9T, total) )
                 {
                     bool updtOn = engMgr.EnableInMemDbNotification;
@@ -967,7 +967,7 @@ using System.IO;
 
                     engMgr.EnableInMemDbNotification = updtOn;
 
-                } else if (DblLess(total, row3.A95))
+                } else if (DblLess(total, row3.A9T))
                 {
                     row3.A9T = total;
                 }

@@ -6,7 +6,7 @@ using System.Xml.Schema;
 
 namespace ZenleRex.TaxEngine
 {
-    public class NetfilePrompt
+    public partial class NetfilePrompt
     {
         /// <summary>
         /// Static default for an info-only prompt. It is separate from the per-prompt InfoId.

@@ -7,17 +7,22 @@ using System.Windows.Forms;
 
 namespace Crownwood.Magic.Controls
 {
-    /// <summary>A page of a TabControl: a panel with a title shown on its tab.</summary>
+    /// <summary>A page of a TabControl: a panel with a title shown on its tab; PropertyChanged tells of a new title or selection.</summary>
     public class TabPage : Panel
     {
+        public enum Property { Title, Control, ImageIndex, ImageList, Icon, Selected }
+        public delegate void PropChangeHandler(TabPage page, Property prop, object oldValue);
+        public event PropChangeHandler PropertyChanged;
+
         private string title = "";
+        private bool selected;
         internal System.Windows.Forms.TabPage Host;
         public TabPage() { Dock = DockStyle.Fill; }
-        public string Title { get { return title; } set { title = value ?? ""; if (Host != null) Host.Text = title; } }
+        public string Title { get { return title; } set { string old = title; title = value ?? ""; if (Host != null) Host.Text = title; PropertyChanged?.Invoke(this, Property.Title, old); } }
         public Icon Icon { get; set; }
         public int ImageIndex { get { return Host != null ? Host.ImageIndex : -1; } set { if (Host != null) Host.ImageIndex = value; imageIndex = value; } }
         private int imageIndex = -1;
-        public bool Selected { get; set; }
+        public bool Selected { get { return selected; } set { if (selected == value) return; selected = value; PropertyChanged?.Invoke(this, Property.Selected, !value); } }
         /// <summary>The control the page shows: its first child.</summary>
         public Control Control { get { return Controls.Count > 0 ? Controls[0] : null; } }
         internal int StoredImageIndex { get { return imageIndex; } }
@@ -119,8 +124,17 @@ namespace Crownwood.Magic.Controls
         public GlassButton() { BackColor = TabControl.ThemeColor; }
     }
 
+    /// <summary>
+    /// A page of a wizard. The wizard moves the focus into the page it shows and out of it when one
+    /// of its buttons is clicked or another page is shown, so the page's Enter and Leave follow.
+    /// </summary>
     public class WizardPage : TabPage
     {
+        private bool inside;
+        internal void RaiseEnter() { OnEnter(EventArgs.Empty); }
+        internal void RaiseLeave() { OnLeave(EventArgs.Empty); }
+        protected override void OnEnter(EventArgs e) { if (inside) return; inside = true; base.OnEnter(e); }
+        protected override void OnLeave(EventArgs e) { if (!inside) return; inside = false; base.OnLeave(e); }
         public string SubTitle { get; set; } = "";
         public string CaptionTitle { get; set; } = "";
         public bool FullPage { get; set; }
@@ -146,8 +160,9 @@ namespace Crownwood.Magic.Controls
     }
 
     /// <summary>
-    /// A wizard: a title band, one page at a time and Back, Next, Finish, Cancel and Help buttons.
-    /// Back and Next move through the pages unless their handlers cancel.
+    /// A wizard: a title band, one page at a time and Back, Next, Finish, Cancel, Close and Help
+    /// buttons. Back and Next move through the pages unless their handlers cancel. WizardPageLeave and
+    /// WizardPageEnter tell of each change of page.
     /// </summary>
     public class WizardControl : UserControl
     {
@@ -157,8 +172,9 @@ namespace Crownwood.Magic.Controls
         private readonly Label subTitleLabel = new Label();
         private readonly PictureBox picture = new PictureBox();
         private readonly FlowLayoutPanel buttons = new FlowLayoutPanel();
-        private Status showBack = Status.Yes, showNext = Status.Yes, showCancel = Status.Yes, showFinish = Status.Yes, showHelp = Status.No;
+        private Status showBack = Status.Yes, showNext = Status.Yes, showCancel = Status.Yes, showFinish = Status.Yes, showClose = Status.No, showHelp = Status.No;
         private Status enableBack = Status.Default, enableNext = Status.Default, enableCancel = Status.Default, enableFinish = Status.Default, enableHelp = Status.Default;
+        private WizardPage shown;
 
         public WizardControl()
         {
@@ -179,18 +195,20 @@ namespace Crownwood.Magic.Controls
             buttons.Height = 36;
             buttons.FlowDirection = FlowDirection.RightToLeft;
             HelpButton = new Button { Text = "Help" };
+            CloseButton = new Button { Text = "Close" };
             CancelButton = new Button { Text = "Cancel" };
             FinishButton = new Button { Text = "Finish" };
             NextButton = new Button { Text = "Next >" };
             BackButton = new Button { Text = "< Back" };
-            buttons.Controls.AddRange(new Control[] { CancelButton, FinishButton, NextButton, BackButton, HelpButton });
+            buttons.Controls.AddRange(new Control[] { CloseButton, CancelButton, FinishButton, NextButton, BackButton, HelpButton });
             Controls.AddRange(new Control[] { TabControl, buttons, header });
-            BackButton.Click += (s, e) => Move(-1, BackClick);
-            NextButton.Click += (s, e) => Move(1, NextClick);
-            FinishButton.Click += (s, e) => FinishClick?.Invoke(this, EventArgs.Empty);
-            CancelButton.Click += (s, e) => CancelClick?.Invoke(this, EventArgs.Empty);
+            BackButton.Click += (s, e) => Clicked(() => Move(-1, BackClick));
+            NextButton.Click += (s, e) => Clicked(() => Move(1, NextClick));
+            FinishButton.Click += (s, e) => Clicked(() => FinishClick?.Invoke(this, EventArgs.Empty));
+            CancelButton.Click += (s, e) => Clicked(() => CancelClick?.Invoke(this, EventArgs.Empty));
+            CloseButton.Click += (s, e) => Clicked(() => CloseClick?.Invoke(this, EventArgs.Empty));
             HelpButton.Click += (s, e) => HelpClick?.Invoke(this, EventArgs.Empty);
-            TabControl.SelectionChanged += (s, e) => { UpdateHeader(); UpdateButtons(); };
+            TabControl.SelectionChanged += (s, e) => { UpdateHeader(); UpdateButtons(); ShowSelected(); };
             UpdateButtons();
         }
 
@@ -200,6 +218,7 @@ namespace Crownwood.Magic.Controls
         public Button NextButton { get; }
         public Button FinishButton { get; }
         public Button CancelButton { get; }
+        public Button CloseButton { get; }
         public Button HelpButton { get; }
         public string Title { get { return titleText; } set { titleText = value ?? ""; UpdateHeader(); } }
         private string titleText = "";
@@ -210,6 +229,7 @@ namespace Crownwood.Magic.Controls
         public Status ShowNextButton { get { return showNext; } set { showNext = value; UpdateButtons(); } }
         public Status ShowCancelButton { get { return showCancel; } set { showCancel = value; UpdateButtons(); } }
         public Status ShowFinishButton { get { return showFinish; } set { showFinish = value; UpdateButtons(); } }
+        public Status ShowCloseButton { get { return showClose; } set { showClose = value; UpdateButtons(); } }
         public Status ShowHelpButton { get { return showHelp; } set { showHelp = value; UpdateButtons(); } }
         public Status EnableBackButton { get { return enableBack; } set { enableBack = value; UpdateButtons(); } }
         public Status EnableNextButton { get { return enableNext; } set { enableNext = value; UpdateButtons(); } }
@@ -221,7 +241,45 @@ namespace Crownwood.Magic.Controls
         public event CancelEventHandler NextClick;
         public event EventHandler FinishClick;
         public event EventHandler CancelClick;
+        public event EventHandler CloseClick;
         public event EventHandler HelpClick;
+        public delegate void WizardPageHandler(WizardPage wp, WizardControl wc);
+        public event WizardPageHandler WizardPageEnter;
+        public event WizardPageHandler WizardPageLeave;
+
+        /// <summary>A button takes the focus from the page before its action; if the page is still shown after it, the focus goes back.</summary>
+        private void Clicked(Action action)
+        {
+            shown?.RaiseLeave();
+            action();
+            ShowSelected();
+        }
+
+        /// <summary>The page selected is shown and gets the focus: Leave for the page before, then Enter for it.</summary>
+        private void ShowSelected()
+        {
+            if (!Visible) return;
+            int index = SelectedIndex;
+            WizardPage page = index >= 0 && index < WizardPages.Count ? WizardPages[index] : null;
+            if (page != shown)
+            {
+                WizardPage old = shown;
+                shown = page;
+                if (old != null)
+                {
+                    old.RaiseLeave();
+                    WizardPageLeave?.Invoke(old, this);
+                }
+                if (page != null) WizardPageEnter?.Invoke(page, this);
+            }
+            page?.RaiseEnter();
+        }
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            ShowSelected();
+        }
 
         private void Move(int step, CancelEventHandler handler)
         {
@@ -248,6 +306,7 @@ namespace Crownwood.Magic.Controls
             Apply(NextButton, showNext, enableNext, index < WizardPages.Count - 1);
             Apply(FinishButton, showFinish, enableFinish, true);
             Apply(CancelButton, showCancel, enableCancel, true);
+            Apply(CloseButton, showClose, Status.Default, true);
             Apply(HelpButton, showHelp, enableHelp, true);
         }
 

@@ -335,8 +335,9 @@ namespace Tests.Engine
         public void NoMinimumTaxWhenTheRegularTaxIsHigher()
         {
             TaxEngineManager eng = ReturnTests.ManitobaReturnWithT4(50000, 8000);
-            eng.GetProcessor("T691", 0).ProcessForm();
-            // Minimum amount (50,000 - 40,000) x 15% less credits is below the 5,398.94 regular tax.
+            // (50,000 - 40,000) x 15% = 1,500 is less than the 2,360.25 of credits, so the minimum
+            // amount is nil and the regular 5,398.94 stands.
+            Assert.Equal(1500, eng.GetValue("T691", "L53"), 2);
             Assert.Equal(0, eng.GetValue("T691", "L95"), 2);
             Assert.Equal(5398.94, eng.GetValue("UserNetFederalTax", "Line420"), 2);
         }

@@ -28,6 +28,7 @@ namespace Tests.Engine
         {
             TaxEngineManager eng = ReturnTests.ManitobaReturnWithT4(50000, 8000);
             Identify(eng, "Winnipeg", "MB", "R3C1A1");
+            eng.SetData("T4", "Line10", "Manitoba");
             return eng;
         }
 
@@ -89,6 +90,9 @@ namespace Tests.Engine
         public void NetfileXmlCarriesTheReturnLines()
         {
             TaxEngineManager eng = ManitobaT4Return();
+            // The wizard's checks find nothing that stops this return from being filed.
+            Assert.Empty(eng.NetfileEfileHandler.EligibleForNetfile(false));
+            Assert.Empty(eng.NetfileEfileHandler.ValidateForNetfile(false));
             XmlDocument doc = Generate(eng, (h, f) => h.GenNetFile(f, null));
             Assert.Equal("Netfile", doc.DocumentElement.LocalName);
             Assert.Equal("527000145", Text(doc, "TaxpayerSocialInsuranceNumber"));
@@ -154,6 +158,21 @@ namespace Tests.Engine
         }
 
         [Fact]
+        public void StatementBarcodeCarriesTheBusinessStatement()
+        {
+            TaxEngineManager eng = ManitobaT4Return();
+            FormProcessorTests.Set(eng, "T2124P1", "IC", "541510", "Fdate", "20160101", "Tdate", "20161231",
+                "OInc2", 60000.0, "L8521", 2000.0);
+            TaxFormProcessor processor = (TaxFormProcessor)eng.NetfileEfileHandler;
+            Assert.Equal(1, processor.SFDBarCodeCount);
+            string data = processor.GenBarCodeDataForSFD(true);
+            Assert.Equal(data.Length, int.Parse(data.Substring(0, 4)));
+            // Record 03, first barcode, a business statement (type 2) of this industry and SIN.
+            Assert.StartsWith("03012  0541510527000145", data.Substring(4));
+            Assert.EndsWith("-829960000-851960000-85212000-93682000-936958000-994658000-EOD", data);
+        }
+
+        [Fact]
         public void QuebecDeclarationCarriesTheTP1Lines()
         {
             TaxEngineManager eng = FormProcessorTests.Return("Quebec");
@@ -170,6 +189,32 @@ namespace Tests.Engine
             Assert.Equal("8078.40", Text(doc, "TP401"));
             Assert.Equal("5768.40", Text(doc, "TP432"));
             Assert.Equal("9000.00", Text(doc, "TP451"));
+        }
+
+        class Steps : NetfileProgress
+        {
+            public int Count;
+            public void NewStep() { Count++; }
+        }
+
+        [Fact]
+        public void QuebecDeclarationCarriesTheTP80AndTP128Statements()
+        {
+            TaxEngineManager eng = FormProcessorTests.Return("Quebec");
+            Identify(eng, "Montreal", "QC", "H2X1Y4");
+            eng.SetData("TP_D", "Sex", "1");
+            FormProcessorTests.Set(eng, "T2124P1", "IC", "541510", "Fdate", "20160101", "Tdate", "20161231", "PC", "H2X1Y4",
+                "OInc2", 60000.0, "L8521", 2000.0);
+            FormProcessorTests.Set(eng, "T776P1", "Gross1", 24000.0, "L8710", 6000.0, "PrPC", "H2X1Y5");
+            Steps steps = new Steps();
+            XmlDocument doc = Generate(eng, (h, f) => h.GenQCNetFile(f, steps, false));
+            Assert.Equal(2, steps.Count);
+            Assert.Equal("541510", Text(doc, "U34"));
+            Assert.Equal("60000.00", Text(doc, "U130"));
+            Assert.Equal("58000.00", Text(doc, "U264"));
+            Assert.Equal("24000.00", Text(doc, "Z110"));
+            Assert.Equal("18000.00", Text(doc, "Z394"));
+            Assert.Equal("76000.00", Text(doc, "TP199"));
         }
 
         [Fact]

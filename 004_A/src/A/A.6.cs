@@ -16,7 +16,7 @@ namespace A
     /// <summary>
     /// Pairs two strings so they can be stored together in a control's Tag.
     /// </summary>
-    private struct b
+    private class b
     {
       public string O;
       public string P;

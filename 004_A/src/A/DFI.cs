@@ -82,6 +82,12 @@ namespace A
             public NetfileEfileHandlerInterface FP { get { return m.NetfileEfileHandler; } }
             public void EY(TaxEngineSeverity severity, MSGID id) { m.ReportError(severity, id); }
             public void XY(TaxEngineSeverity severity, MSGID id, string value) { m.ReportError1(severity, id, value); }
+
+            /// <summary>After a return is built or its province changes, as 005 does it.</summary>
+            public void PV() { m.RemoveFileFromHistory(); }
+            public void HY() { m.ClearProcessors(); }
+            public void GI() { m.ReInitIODbFromMemory(); }
+            public DataTable FU { set { m.PrintMappingTable = value; } }
         }
     }
 }

@@ -250,7 +250,7 @@ namespace A
 			// FillGrid always sets them, and AllowUserToAddRows is off, so no empty new-row
 			// placeholder is enumerated. Cell 3 may be null in the upper list, and the detail
 			// column is then left blank.
-			IEnumerator upperRows = upperGrid.Rows.GetEnumerator();
+			IEnumerator upperRows = ((IEnumerable)upperGrid.Rows).GetEnumerator();
 			while (upperRows.MoveNext())
 			{
 				// The page check runs before a row is drawn. A row that starts above 740 is always
@@ -384,7 +384,7 @@ namespace A
 			gfx.DrawString(OJ.V(627696), boldFont, brush, position);
 			textY += rowHeight + 5;
 
-			IEnumerator lowerRows = lowerGrid.Rows.GetEnumerator();
+			IEnumerator lowerRows = ((IEnumerable)lowerGrid.Rows).GetEnumerator();
 			while (lowerRows.MoveNext())
 			{
 				DataGridViewRow row = (DataGridViewRow)lowerRows.Current;
@@ -487,6 +487,7 @@ namespace A
 				}
 
 				// create the document
+				PdfFonts.Use();
 				PdfDocument document = new PdfDocument();
 				// Page numbers are drawn after every page exists, because only then is the total
 				// count known. RenderPages has already disposed its own graphics for each page.

@@ -368,3 +368,15 @@ namespace A {
         }
 	}
 }
+
+namespace A
+{
+    /// <summary>SNTP leap indicator (bits 6-7 of byte 0): none, 61-second minute, 59-second minute, clock not synchronized.</summary>
+    public enum HD { O, P, V, Z }
+
+    /// <summary>SNTP mode (bits 0-2 of byte 0): symmetric active, symmetric passive, client, server, broadcast, other.</summary>
+    public enum XD { O, P, V, Z, U, S }
+
+    /// <summary>SNTP stratum (byte 1): unspecified, primary reference, secondary reference, reserved.</summary>
+    public enum CD { O, P, V, Z }
+}

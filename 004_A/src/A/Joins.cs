@@ -100,17 +100,23 @@ namespace A
             public bool IYP { get { return p.NewReturn; } set { p.NewReturn = value; } }
             public void JJ() { p.ClearInputFields(); }
             public void OYP() { p.Deactivate(); }
+            public void TJ(bool claim) { p.ClaimCredits(claim); }
+            public void DJ(bool claim) { p.ClaimProvincialCredits(claim); }
         }
 
         extension(TaxFormProcessor)
         {
             public static string JOP { get { return TaxFormProcessor.CurrentVersion; } }
             public static string B { get { return TaxFormProcessor.BuildDate; } }
+            /// <summary>The version an update reply names when this one is to be replaced.</summary>
+            public static string FOP { get { return TaxFormProcessor.CurrentVersion; } }
         }
 
         extension(TaxFormProcessor p)
         {
             public string VJ { get { return p.ProvSymbol; } }
+            public bool RVP { get { return p.IsMaried; } }
+            public System.Data.DataTable LIP() { return p.GetProvNetFileTable(); }
         }
 
         extension(DbDriverInterface d)

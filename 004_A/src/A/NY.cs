@@ -658,10 +658,8 @@ namespace A
                 SortMode = DataGridViewColumnSortMode.NotSortable
             };
 
-            if (!a_Form)
-                column.Items.AddRange(new object[] { OJ.V(113172), OJ.V(113179), OJ.V(113212), "" });
-            else
-                column.Items.AddRange(new object[] { OJ.V(113229), OJ.V(113236), OJ.V(113265), "" });
+            column.Items.AddRange(PS.Choices(PS.Choice3, a_Form));
+            column.Items.Add("");
 
             return column;
         }
@@ -709,16 +707,7 @@ namespace A
 
             // The two lists share most entries and differ in a few. A loaded value outside the
             // current list raises DataError and the cell is cleared.
-            if (!a_Form)
-                column.Items.AddRange(new object[] {
-                        OJ.V(58750), OJ.V(58848),  OJ.V(58932),
-                        OJ.V(58986), OJ.V(59048),  OJ.V(58646), OJ.V(59061), OJ.V(59078),
-                        OJ.V(58661), OJ.V(58676),  OJ.V(59103), OJ.V(59197), OJ.V(59208), OJ.V(112596)});
-            else
-                column.Items.AddRange(new object[] {
-                        OJ.V(58801), OJ.V(58889), OJ.V(58955),
-                        OJ.V(59013), OJ.V(59048), OJ.V(58646), OJ.V(59061), OJ.V(59078),
-                        OJ.V(58661), OJ.V(58709), OJ.V(59146), OJ.V(59197), OJ.V(59208), OJ.V(112596)});
+            column.Items.AddRange(PS.Choices(PS.ChoiceList, a_Form));
 
             return column;
         }
@@ -1049,5 +1038,66 @@ namespace A
 
         }
         #endregion
+    
+        /// <summary>
+        /// The texts of the two choice columns in both text sets (a_Form picks the second), and the
+        /// mapping between them and what is stored: the long list stores its text, the three-way
+        /// list its position ("0", "1", "2").
+        /// </summary>
+        private static class PS
+        {
+            internal static readonly int[,] ChoiceList = {
+                { 58750, 58848, 58932, 58986, 59048, 58646, 59061, 59078, 58661, 58676, 59103, 59197, 59208, 112596 },
+                { 58801, 58889, 58955, 59013, 59048, 58646, 59061, 59078, 58661, 58709, 59146, 59197, 59208, 112596 } };
+            internal static readonly int[,] Choice3 = { { 113172, 113179, 113212 }, { 113229, 113236, 113265 } };
+
+            internal static object[] Choices(int[,] ids, bool second)
+            {
+                object[] texts = new object[ids.GetLength(1)];
+                for (int i = 0; i < texts.Length; i++)
+                    texts[i] = OJ.V(ids[second ? 1 : 0, i]);
+                return texts;
+            }
+
+            /// <summary>The position of a text in either set, or -1.</summary>
+            private static int Find(int[,] ids, string text)
+            {
+                for (int set = 0; set < 2; set++)
+                    for (int i = 0; i < ids.GetLength(1); i++)
+                        if (OJ.V(ids[set, i]) == text)
+                            return i;
+                return -1;
+            }
+
+            /// <summary>A stored text of the long list, shown in the current text set.</summary>
+            internal static string GP(string stored)
+            {
+                int i = Find(ChoiceList, stored);
+                return i == -1 ? stored : OJ.V(ChoiceList[YFI.B == KJI.LLC ? 1 : 0, i]);
+            }
+
+            /// <summary>A stored position of the three-way list, shown as its text ("" when none).</summary>
+            internal static string LP(string stored)
+            {
+                int i;
+                return int.TryParse(stored, out i) && i >= 0 && i < 3 ? OJ.V(Choice3[YFI.B == KJI.LLC ? 1 : 0, i]) : "";
+            }
+
+            /// <summary>The position stored for a text of the three-way list ("" when none).</summary>
+            internal static string XP(string text)
+            {
+                int i = Find(Choice3, text);
+                return i == -1 ? "" : i.ToString();
+            }
+        }
+
+        /// <summary>A column's choice list from the metadata: its entries, separated by commas.</summary>
+        private static class IS
+        {
+            internal static object[] S(string list)
+            {
+                return list.Split(',');
+            }
+        }
     }
 }

@@ -21,13 +21,13 @@ namespace A
 			DFI partner = YFI.MV(current.QV);
 			this.currentData = current;
 			this.partnerData = partner;
-			this.currentIdv = (current.SZ["IDV"].Rows[0] as TaxDataRep.IDV);
-			this.partnerIdv = (partner.SZ["IDV"].Rows[0] as TaxDataRep.IDV);
+			this.currentIdv = (current.SZ["T1032"].Rows[0] as TaxDataRep.T1032Row);
+			this.partnerIdv = (partner.SZ["T1032"].Rows[0] as TaxDataRep.T1032Row);
 			SB.stepCount = 20;
 			// This flag decides which side counts as first and which as second in the senior
 			// relief. It does not change which entry the search edits, which is always the current
 			// one.
-			if (current.FV("IDV", "bXX"))
+			if (current.FV("T1032", "LSp"))
 			{
 				this.firstData = partner;
 				this.secondData = current;
@@ -37,8 +37,8 @@ namespace A
 				this.firstData = current;
 				this.secondData = partner;
 			}
-			this.firstAkv = (this.firstData.SZ["fX"].Rows[0] as TaxDataRep.AKV);
-			this.secondAkv = (this.secondData.SZ["fX"].Rows[0] as TaxDataRep.AKV);
+			this.firstAkv = (this.firstData.SZ["UserNetIncome"].Rows[0] as TaxDataRep.UserNetIncomeRow);
+			this.secondAkv = (this.secondData.SZ["UserNetIncome"].Rows[0] as TaxDataRep.UserNetIncomeRow);
 			this.firstIsSenior = (this.firstData.YI() >= 65);
 			this.secondIsSenior = (this.secondData.YI() >= 65);
 			if (this.firstIsSenior && this.secondIsSenior)
@@ -52,12 +52,12 @@ namespace A
 			// The limit is stored as a base, so excess * 0.15 can never exceed the configured
 			// relief. For example, a relief of 300 gives a limit of 2000, and 2000 * 0.15 = 300.
 			this.seniorLimit /= 0.15;
-			this.secondDeduction = this.secondAkv.K + this.secondAkv.FP - this.secondData.MU("EY", "bPV") - this.secondData.MU("EY", "cYV");
-			this.firstDeduction = this.firstAkv.K + this.firstAkv.FP - this.firstData.MU("EY", "bPV") - this.firstData.MU("EY", "cYV");
-			this.currentFrv = (current.SZ["uW"].Rows[0] as TaxDataRep.FRV);
-			this.partnerFrv = (partner.SZ["uW"].Rows[0] as TaxDataRep.FRV);
-			this.gbLev.Text = current.RU("cXX", "cqne") + " - " + current.RU("cXX", "fRZ");
-			this.gbVAT.Text = partner.RU("cXX", "cqne") + " - " + partner.RU("cXX", "fRZ");
+			this.secondDeduction = this.secondAkv.K + this.secondAkv.FP - this.secondData.MU("UserIncome", "Line117") - this.secondData.MU("UserIncome", "Line125");
+			this.firstDeduction = this.firstAkv.K + this.firstAkv.FP - this.firstData.MU("UserIncome", "Line117") - this.firstData.MU("UserIncome", "Line125");
+			this.currentFrv = (current.SZ["UserTaxResult"].Rows[0] as TaxDataRep.UserTaxResultRow);
+			this.partnerFrv = (partner.SZ["UserTaxResult"].Rows[0] as TaxDataRep.UserTaxResultRow);
+			this.gbLev.Text = current.RU("UserInfo", "FirstName") + " - " + current.RU("UserInfo", "LastName");
+			this.gbVAT.Text = partner.RU("UserInfo", "FirstName") + " - " + partner.RU("UserInfo", "LastName");
 			this.originalDescription = "";
 			if (!this.currentIdv.FZ())
 			{
@@ -66,7 +66,7 @@ namespace A
 			// Both values start from the stored amount, so TZ and DZ are no-ops until a
 			// calculation runs.
 			this.lastAmount = (this.originalAmount = this.currentIdv.MP);
-			this.cbZZD.Enabled = current.FV("IDV", "cZZ");
+			this.cbZZD.Enabled = current.FV("T1032", "LSplit");
 			this.trDebit.Enabled = this.cbZZD.Checked;
 			this.gbLev.Enabled = this.cbZZD.Checked;
 			this.gbVAT.Enabled = this.cbZZD.Checked;
@@ -225,10 +225,10 @@ namespace A
 			{
 				// Both sides are recomputed before every read, so this getter has side effects and
 				// costs a full recalculation per call.
-				this.currentData.JZ("IDV");
-				this.partnerData.JZ("IDV");
-				this.currentData.JZ("EY");
-				this.partnerData.JZ("EY");
+				this.currentData.JZ("T1032");
+				this.partnerData.JZ("T1032");
+				this.currentData.JZ("UserIncome");
+				this.partnerData.JZ("UserIncome");
 				return this.CalculatedResult;
 			}
 		}
@@ -1055,13 +1055,13 @@ namespace A
 			base.ResumeLayout(false);
 		}
 
-		private TaxDataRep.IDV currentIdv;
+		private TaxDataRep.T1032Row currentIdv;
 
-		private TaxDataRep.IDV partnerIdv;
+		private TaxDataRep.T1032Row partnerIdv;
 
-		private TaxDataRep.FRV currentFrv;
+		private TaxDataRep.UserTaxResultRow currentFrv;
 
-		private TaxDataRep.FRV partnerFrv;
+		private TaxDataRep.UserTaxResultRow partnerFrv;
 
 		private double currentBalance;
 
@@ -1081,9 +1081,9 @@ namespace A
 
 		private DFI secondData;
 
-		private TaxDataRep.AKV firstAkv;
+		private TaxDataRep.UserNetIncomeRow firstAkv;
 
-		private TaxDataRep.AKV secondAkv;
+		private TaxDataRep.UserNetIncomeRow secondAkv;
 
 		private double secondDeduction;
 

@@ -3568,6 +3568,7 @@ namespace A
                     // The folder is remembered as the path up to the last OJ.V(62578).
                     ApplicationStorage.Q(OJ.V(410074), fileName.Substring(0, fileName.LastIndexOf(OJ.V(62578))));
                     this.Cursor = Cursors.WaitCursor;
+                    PdfFonts.Use();
                     PdfDocument document = new PdfDocument();
                     SC pdfPage = null;
                     // Adds Letter pages until RenderPage clears pdfPage.O. The do-while always
@@ -4167,6 +4168,39 @@ namespace A
 
             public void YL()
             {
+            }
+        }
+
+        /// <summary>
+        /// The native renderer of the Quebec net file (library BZ, not shipped): P opens the file's
+        /// bytes as a document (IntPtr.Zero when it cannot), Z counts its pages, U draws a page, from
+        /// 1, on a device context at the given resolution, V closes it.
+        /// </summary>
+        private static class BZ
+        {
+            [DllImport("BZ", EntryPoint = "P")]
+            internal static extern IntPtr P(byte[] data, uint length, bool french, bool alternateLayout);
+
+            [DllImport("BZ", EntryPoint = "Z")]
+            internal static extern int Z(IntPtr document);
+
+            [DllImport("BZ", EntryPoint = "U")]
+            private static extern void U(short page, IntPtr hdc, IntPtr document, short dpiX, short dpiY);
+
+            [DllImport("BZ", EntryPoint = "V")]
+            internal static extern void V(IntPtr document);
+
+            internal static void U(short page, Graphics graphics, IntPtr document, short dpiX, short dpiY)
+            {
+                IntPtr hdc = graphics.GetHdc();
+                try
+                {
+                    U(page, hdc, document, dpiX, dpiY);
+                }
+                finally
+                {
+                    graphics.ReleaseHdc(hdc);
+                }
             }
         }
 

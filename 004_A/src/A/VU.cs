@@ -9,6 +9,7 @@ using PdfSharp.Drawing;
 using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 
 using ZenleRex.TaxEngine;
+using DataSet = ZenleRex.TaxEngine.TaxEngineManager;
 
 namespace A
 {
@@ -160,6 +161,7 @@ namespace A
             int H = 792;
             bool bFedForm = YFI.B == 0;
 
+            PdfFonts.Use();
             PdfDocument document = new PdfDocument();
             XGraphics gfx = null;
             int page = 1;

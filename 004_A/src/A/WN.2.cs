@@ -222,7 +222,7 @@ namespace A
                     DFI VA = YFI.DV(C.L);
                     if (VA != null)
                     {
-                        if (this.VG(VA))
+                        if (VG(VA))
                         {
                             VA.WI();
                         }

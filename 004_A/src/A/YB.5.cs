@@ -482,7 +482,7 @@ namespace A
             }
             // Keeps all but the first two digits of P - 1: P = 4321 gives "20".
             string taxYear = Convert.ToString(DFI.P-1).Substring(2);
-            if (LM.TP) {
+            if (global::A.LM.TP) {
                 XB.Filter = string.Format(OJ.V(59634), taxYear);
             } else {
                 XB.Filter = string.Format(OJ.V(59729), taxYear);

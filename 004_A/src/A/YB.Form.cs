@@ -42,7 +42,7 @@ namespace A
                     // loaded.
                     if (AI.SelectedItem.Equals(global::A.OJ.V(59048)))
                     {
-                        global::A.IJ.PHP(ET, global::A.OJ.V(58061));
+                        TaxProcessor.PHP(ET, global::A.OJ.V(58061));
                     }
                 }
                 ER(global::A.OJ.V(58054), IE);
@@ -1034,7 +1034,7 @@ namespace A
                 this.PH.MaxDate = new DateTime(DFI.P + 10, 12, 0x1f, 0, 0, 0, 0);
                 this.PH.Value = new DateTime(DFI.P + 1, 12, 0x1f, 0, 0, 0, 0);
                 this.PH.MinDate = new DateTime(DFI.P + 1, 1, 1, 0, 0, 0, 0);
-                this.ZT();
+                this.InitializeComponentResources();
             }
         }
 

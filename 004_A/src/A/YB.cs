@@ -509,12 +509,12 @@ namespace A
 			this.D.EnableHelpButton = Crownwood.Magic.Controls.WizardControl.Status.Yes;
 			// The help handler is attached after the button is enabled, and it is attached only
 			// once, here.
-			this.D.HelpButton.Click += new System.EventHandler(this.ST);
+			this.D.HelpButton.Click += new System.EventHandler(this.HelpButtonClick);
 		}
 
 		private DFI ET
 		{
-			get;
+			get { return CurrentState; }
 		}
 
 		/// <summary>

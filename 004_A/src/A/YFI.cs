@@ -19,11 +19,62 @@ namespace A
         public static void JV(DFI engine) { TaxApplication.InitListOfdependants(engine); }
         public static KJI B { get { return TaxApplication.taxFormLanguage; } set { TaxApplication.taxFormLanguage = value; } }
         public static StringCollection UV { get { return TaxApplication.RecentReturns; } }
+        public static bool NP { get { return TaxApplication.IsProductVersionNetfile; } }
+
+        /// <summary>
+        /// The province processor of a loaded return, chosen and set up as the main window's ZB
+        /// does it for a page it builds.
+        /// </summary>
+        public static IJ AV(DFI taxReturn, int returnId)
+        {
+            string pageType = taxReturn.JU(returnId, OJ.V(8146), OJ.V(58629)).ToString();
+            taxReturn.UZ = true;
+            IJ page = null;
+            if (pageType == OJ.V(58646))
+                page = new YII(taxReturn, returnId);
+            else if (pageType == OJ.V(58661))
+                page = new WVI(taxReturn, returnId);
+            else if (pageType == OJ.V(58676) || pageType == OJ.V(58709))
+                page = new QVI(taxReturn, returnId);
+            else if (pageType == OJ.V(58750) || pageType == OJ.V(58801))
+                page = new VII(taxReturn, returnId);
+            else if (pageType == OJ.V(58848) || pageType == OJ.V(58889))
+                page = new SII(taxReturn, returnId);
+            else if (pageType == OJ.V(58932) || pageType == OJ.V(58955))
+                page = new III(taxReturn, returnId);
+            else if (pageType == OJ.V(58986) || pageType == OJ.V(59013))
+                page = new PII(taxReturn, returnId);
+            else if (pageType == OJ.V(59048))
+                page = new ZJ(taxReturn, returnId, false);
+            else if (pageType == OJ.V(59061))
+                page = new OII(taxReturn, returnId);
+            else if (pageType == OJ.V(59078))
+                page = new YJI(taxReturn, returnId);
+            else if (pageType == OJ.V(59103) || pageType == OJ.V(59146))
+                page = new UII(taxReturn, returnId);
+            else if (pageType == OJ.V(59197))
+                page = new SJI(taxReturn, returnId);
+            else if (pageType == OJ.V(59208))
+                page = new ZII(taxReturn, returnId);
+            JV(taxReturn);
+            taxReturn.JZ(OJ.V(40497));
+            taxReturn.FZ();
+            taxReturn.JZ(OJ.V(41602));
+            taxReturn.UZ = false;
+            return page;
+        }
 
         public static event TaxApplication.ProcessErrorEventHandler A
         {
             add { TaxApplication.ProcessError += value; }
             remove { TaxApplication.ProcessError -= value; }
+        }
+
+        /// <summary>Raised when the return linked to the current one has been recalculated with it.</summary>
+        public static event TaxApplication.ProcessRefreshLinkedReturnsEndHandler Q
+        {
+            add { TaxApplication.RefreshLinkedReturnsEnd += value; }
+            remove { TaxApplication.RefreshLinkedReturnsEnd -= value; }
         }
 
         public static event TaxApplication.ProcessChangeFormEventHandler K

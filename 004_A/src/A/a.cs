@@ -412,6 +412,27 @@ namespace A
         private const string YI = "http://www.updates.example/ver17/CheckVerUpdatesEnt.txt";
 
         /// <summary>
+        /// The update check, as 005 makes it: a reply of 30 characters or more from the update
+        /// address (the VersionUrl setting, YI when unset) stores Yes under UI. Failures are ignored.
+        /// </summary>
+        private async void UY()
+        {
+            try
+            {
+                using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())
+                using (System.Net.Http.HttpResponseMessage response = await client.GetAsync(ApplicationStorage.GetProperty("VersionUrl") ?? YI))
+                {
+                    string reply = await response.Content.ReadAsStringAsync();
+                    if (reply != null && reply.Length >= 30)
+                        ApplicationStorage.SetProperty(UI, "Yes");
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>
         /// Shows an information message and stops at the first running process whose name contains
         /// the OJ.V(47131) text.
         /// </summary>

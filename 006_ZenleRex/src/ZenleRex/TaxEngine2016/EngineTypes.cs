@@ -32,8 +32,8 @@ namespace ZenleRex.TaxEngine
     /// </summary>
     public enum ProductVersionType
     {
-        NORMAL = 0, PERSONAL = NORMAL, Standard = NORMAL, Any = NORMAL, Studio = NORMAL, Tax = NORMAL,
-        EFILE = 1, Diy = EFILE,
+        NORMAL = 0, PERSONAL = NORMAL, Standard = NORMAL, Any = NORMAL, Studio = NORMAL, Tax = NORMAL, None = NORMAL,
+        EFILE = 1, Diy = EFILE, CA = EFILE,
         EFILE_PLUS = 2,
         ENTERPRISE_BACKUP = 3, BackupBew = ENTERPRISE_BACKUP,
         EnterprisePre2012 = 4,
@@ -41,9 +41,13 @@ namespace ZenleRex.TaxEngine
         Guest = 6
     }
 
+    /// <summary>
+    /// A return's state in a batch check before filing: OK not checked yet; DA errors found, CL questions
+    /// to answer, EN warnings only, CA ready to file (Ld, Vb: the spellings of DA, CL some callers use).
+    /// </summary>
     public enum ReturnStatus
     {
-        OK
+        OK, DA, CL, EN, CA, Ld = DA, Vb = CL
     }
 
     /// <summary>

@@ -1,0 +1,569 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Drawing;
+using System.Windows.Forms;
+using ZenleRex.TaxEngine;
+
+namespace A
+{
+    /// <summary>
+    /// A dialog of the main window: the program's title and an OK/Cancel bar that closes it with its
+    /// result. The dialogs below add what their callers read.
+    /// </summary>
+    public class G4Dialog : Form
+    {
+        protected readonly VC Buttons = new VC { Dock = DockStyle.Bottom, Height = 40, R = true };
+
+        public G4Dialog()
+        {
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterParent;
+            MaximizeBox = MinimizeBox = false;
+            ShowInTaskbar = false;
+            ClientSize = new Size(480, 320);
+            Text = OJ.V(23484) + DFI.V;
+            Controls.Add(Buttons);
+        }
+
+        /// <summary>A read-only text filling the dialog above the buttons.</summary>
+        protected TextBox AddText(string text)
+        {
+            TextBox box = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Text = text };
+            Controls.Add(box);
+            box.BringToFront();
+            return box;
+        }
+    }
+
+    /// <summary>A dialog about one return.</summary>
+    public class G4ReturnDialog : G4Dialog
+    {
+        public G4ReturnDialog(DFI data)
+        {
+        }
+    }
+
+    /// <summary>
+    /// A dialog about one return that may end by asking for a form to be opened: its result is the
+    /// form's name, or OJ.V(61617) for none.
+    /// </summary>
+    public class G4FormChoice : G4ReturnDialog
+    {
+        protected string Choice = OJ.V(61617);
+
+        public G4FormChoice(DFI data) : base(data)
+        {
+        }
+    }
+
+    public class VN : G4FormChoice { public VN(DFI data) : base(data) { } public string DP { get { return Choice; } } }
+    public class YG : G4FormChoice { public YG(DFI data) : base(data) { } public string EV { get { return Choice; } } }
+    public class NG : G4FormChoice { public NG(DFI data) : base(data) { } public string EV { get { return Choice; } } }
+    public class GL : G4FormChoice { public GL(DFI data) : base(data) { } public string KV { get { return Choice; } } }
+
+    /// <summary>The forms of one kind (O) of a return.</summary>
+    public class RH : G4FormChoice { public RH(DFI data, int kind) : base(data) { } public string CV { get { return Choice; } } }
+
+    public class EG : G4ReturnDialog { public EG(DFI data) : base(data) { } }
+    public class LX : G4ReturnDialog { public LX(DFI data) : base(data) { } }
+    public class WX : G4ReturnDialog { public WX(DFI data) : base(data) { } }
+    public class FB : G4ReturnDialog { public FB(DFI data) : base(data) { } }
+    public class QB : G4ReturnDialog { public QB(DFI data) : base(data) { } }
+    public class WB : G4ReturnDialog { public WB(DFI data) : base(data) { } }
+    public class ZN : G4ReturnDialog { public ZN(DFI data) : base(data) { } }
+    public class PN : G4ReturnDialog { public PN(DFI data) : base(data) { } }
+    public class IN : G4ReturnDialog { public IN(DFI data) : base(data) { } }
+    public class XX : G4ReturnDialog { public XX(DFI data) : base(data) { } }
+
+    public class OL : G4Dialog { }
+    public class GG : G4Dialog { }
+    public class KC : G4Dialog { }
+    public class JE : G4Dialog { }
+    public class HH : G4Dialog { }
+    public class XE : G4Dialog { }
+    public class JU : G4Dialog { }
+    public class JG : G4Dialog { }
+    public class JZ : G4Dialog { }
+    public class WC : G4Dialog { }
+
+    /// <summary>Shown instead of a message when BV says the tool is there.</summary>
+    public class YN : G4Dialog
+    {
+        public static bool BV { get; set; }
+    }
+
+    /// <summary>Opened from the e-file menu when B, asked first, accepts.</summary>
+    public class BU : G4Dialog
+    {
+        public bool B(IWin32Window owner)
+        {
+            return YFI.NV != null;
+        }
+    }
+
+    /// <summary>The attachments window (true: the provincial one).</summary>
+    public class JC : G4Dialog { public JC() { } public JC(bool provincial) { } }
+
+    /// <summary>
+    /// The pension split optimizer of linked returns: SB, with the progress of its search. O: opened
+    /// from the T1032 election, so the split is on and not offered. OK applies the amount found,
+    /// Cancel puts back the amounts the returns had.
+    /// </summary>
+    public class EU : G4Dialog
+    {
+        private readonly SB optimizer = new SB { Dock = DockStyle.Fill };
+        private readonly ProgressBar progress = new ProgressBar { Dock = DockStyle.Bottom, Maximum = 100 };
+        private readonly Button search = new Button { Dock = DockStyle.Bottom, Text = "Optimize" };
+
+        public EU(bool fromElection)
+        {
+            FormBorderStyle = FormBorderStyle.Sizable;
+            ClientSize = new Size(640, 520);
+            Controls.AddRange(new Control[] { optimizer, search, progress });
+            optimizer.BringToFront();
+            optimizer.O += (s, step) => progress.Value = Math.Min(step, progress.Maximum);
+            search.Click += (s, e) => optimizer.MZ();
+            Buttons.A += (s, e) => { optimizer.DZ(); Close(); };
+            Buttons.W += (s, e) => { optimizer.TZ(); Close(); };
+            if (fromElection)
+            {
+                Load += (s, e) => optimizer.GZ = true;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A change of marital status during the year, for the status Q ('M' married, 'W' widowed, 'S'
+    /// separated or divorced), set before it is shown: the netfile answers (L5522) and, for a
+    /// widow, the spouse's date of death.
+    /// </summary>
+    public class HX : G4Dialog
+    {
+        private readonly CheckBox confirm = new CheckBox { Location = new Point(12, 12), AutoSize = true };
+        private readonly CheckBox breakdown = new CheckBox { Location = new Point(12, 40), AutoSize = true };
+        private readonly CheckBox widowed = new CheckBox { Location = new Point(12, 12), AutoSize = true };
+        private readonly DateTimePicker dateOfDeath = new DateTimePicker { Location = new Point(32, 40) };
+        private readonly CheckBox childCare = new CheckBox { Location = new Point(12, 70), AutoSize = true };
+
+        public HX()
+        {
+            ClientSize = new Size(420, 160);
+            breakdown.Text = "of 90 days or more that included December 31, " + DFI.V;
+            Load += (s, e) => Init();
+            Buttons.A += Save;
+            widowed.CheckedChanged += (s, e) => WidowedChanged();
+            childCare.Click += (s, e) => Data.QZ("UserT778", "WdwClm", childCare.Checked ? "Yes" : "No");
+        }
+
+        public char Q { get; set; }
+
+        private static DFI Data { get { return YFI.NV; } }
+
+        /// <summary>True when a dependant has a child care expense above zero.</summary>
+        private static bool HasChildCareExp
+        {
+            get
+            {
+                foreach (System.Data.DataRow row in Data.NZ("DependExp").Rows)
+                {
+                    TaxDataRep.DependExpRow expense = (TaxDataRep.DependExpRow)row;
+                    if (!expense.IsexpNull() && expense.exp > 0)
+                        return true;
+                }
+                return false;
+            }
+        }
+
+        private void Init()
+        {
+            if (Q == 'W')
+            {
+                Controls.AddRange(new Control[] { widowed, dateOfDeath, childCare });
+                widowed.Checked = Data.FV("NETFILE", "L5522_2");
+                string date = Data.JU("UserInfo", "SpouseDOD").ToString();
+                if (widowed.Checked && date.Length == 8)
+                {
+                    dateOfDeath.Value = new DateTime(Convert.ToInt32(date.Substring(0, 4)), Convert.ToInt32(date.Substring(4, 2)), Convert.ToInt32(date.Substring(6, 2)));
+                    childCare.Checked = HasChildCareExp && Data.FV("UserT778", "WdwClm");
+                }
+                WidowedChanged();
+            }
+            else
+            {
+                Controls.AddRange(new Control[] { confirm, breakdown });
+                breakdown.Visible = Q != 'M';
+                confirm.Checked = Data.FV("NETFILE", Q == 'M' ? "L5522_4" : "L5522_5");
+                breakdown.Checked = Q != 'M' && Data.FV("NETFILE", "L5522_b");
+            }
+        }
+
+        /// <summary>The child care claim is offered only to a widow with a child care expense.</summary>
+        private void WidowedChanged()
+        {
+            dateOfDeath.Enabled = widowed.Checked;
+            childCare.Visible = widowed.Checked && HasChildCareExp;
+            if (!childCare.Visible)
+                childCare.Checked = false;
+        }
+
+        private void Save(object sender, EventArgs e)
+        {
+            if (Q == 'W')
+            {
+                Data.QZ("NETFILE", "L5522_b", "No");
+                Data.QZ("NETFILE", "L5522_2", widowed.Checked ? "Yes" : "No");
+                if (widowed.Checked)
+                {
+                    DateTime death = dateOfDeath.Value.Date;
+                    Data.QZ("NETFILE", "L5522_3", death < new DateTime(DFI.P, 6, 30) ? "Yes" : "No");
+                    Data.QZ("NETFILE", "L5522_5", "Yes");
+                    Data.QZ("UserInfo", "SpouseDOD", 0, death.ToString("yyyyMMdd"));
+                }
+                else
+                {
+                    Data.QZ("NETFILE", "L5522_3", "No");
+                    Data.QZ("UserInfo", "SpouseDOD", 0, "");
+                }
+            }
+            else if (Q == 'M')
+            {
+                Data.QZ("NETFILE", "L5522_b", "No");
+                Data.QZ("NETFILE", "L5522_4", confirm.Checked ? "Yes" : "No");
+            }
+            else
+            {
+                Data.QZ("NETFILE", "L5522_5", confirm.Checked ? "Yes" : "No");
+                Data.QZ("NETFILE", "L5522_b", breakdown.Checked ? "Yes" : "No");
+            }
+            Data.QZ("NETFILE", "L5522_1", widowed.Checked || confirm.Checked ? "Yes" : "No");
+        }
+    }
+
+    /// <summary>
+    /// Picks a dependant of the return (those with a child entry): L is the position chosen in the
+    /// list, the first one until another is chosen.
+    /// </summary>
+    public class OB : G4Dialog
+    {
+        private readonly ListBox list = new ListBox { Dock = DockStyle.Fill };
+
+        public OB(DFI data)
+        {
+            foreach (System.Data.DataRow row in data.NZ("Dependant").Rows)
+            {
+                TaxDataRep.DependantRow dependant = row as TaxDataRep.DependantRow;
+                if (dependant != null && !dependant.IschildNull() && dependant.child.Length > 0)
+                {
+                    list.Items.Add(dependant.fname + " " + dependant.lname);
+                }
+            }
+            if (list.Items.Count != 0)
+            {
+                list.SelectedIndex = 0;
+            }
+            Controls.Add(list);
+            list.BringToFront();
+        }
+
+        public int L { get { return list.SelectedIndex; } }
+    }
+
+    /// <summary>A choice from a list for a field (P the table, V the column, Z the row).</summary>
+    public class YU : G4Dialog { public YU(string table, string column, int row) { } }
+
+    /// <summary>As YU, for the other kinds of list (O).</summary>
+    public class EX : G4Dialog { public EX(LS kind, string table, string column, int row) { } }
+
+    /// <summary>Asks for the name of a form to open (C).</summary>
+    public class DM : G4Dialog
+    {
+        private readonly TextBox name = new TextBox { Location = new Point(12, 20), Width = 300 };
+
+        public DM()
+        {
+            ClientSize = new Size(330, 100);
+            Controls.Add(name);
+        }
+
+        public string C { get { return name.Text; } }
+    }
+
+    /// <summary>A message with its title and icon.</summary>
+    public class SL : G4Dialog
+    {
+        public SL(string message, string title, Icon icon)
+        {
+            Text = title;
+            ClientSize = new Size(420, 160);
+            Controls.Add(new PictureBox { Image = icon.ToBitmap(), Location = new Point(12, 12), Size = new Size(32, 32) });
+            Controls.Add(new Label { Text = message, Location = new Point(56, 12), Size = new Size(350, 100) });
+        }
+    }
+
+    /// <summary>A text in a window: messages (YY, KU), a help text (ZL with U), a text with its title (XN), the error that ended the program (XG).</summary>
+    public class YY : G4Dialog { public YY(string text) { AddText(text); } }
+    public class KU : G4Dialog { public KU(string text) { AddText(text); } }
+    public class XG : G4Dialog { public XG(string text) { AddText(text); } }
+    public class XN : G4Dialog { public XN(string text, string title) { Text = title; AddText(text); } }
+
+    /// <summary>
+    /// The detailed amounts of a line: the descriptions and amounts of the table's rows, edited in a
+    /// grid under their total; OK writes them back in order. U is the window's title.
+    /// </summary>
+    public class ZL : G4Dialog
+    {
+        private readonly string table;
+        private readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, RowHeadersVisible = false };
+        private readonly Label total = new Label { Dock = DockStyle.Bottom, TextAlign = ContentAlignment.MiddleRight };
+
+        public ZL(string table)
+        {
+            this.table = table;
+            ClientSize = new Size(480, 360);
+            grid.Columns.Add("Desc", "");
+            grid.Columns.Add("Amount", "");
+            grid.Columns[0].Width = 330;
+            DFI data = YFI.NV;
+            for (int i = 0; i < data.PU(table); i++)
+            {
+                double amount = data.MU(table, "Amount", i);
+                if (amount >= 0.0001 || amount <= -0.0001)
+                {
+                    grid.Rows.Add(data.RU(table, "Desc", i), amount.ToString("#.##"));
+                }
+            }
+            Controls.Add(grid);
+            Controls.Add(total);
+            grid.BringToFront();
+            grid.CellValueChanged += (s, e) => ReCalc();
+            grid.RowsRemoved += (s, e) => ReCalc();
+            Buttons.A += (s, e) => Commit();
+            ReCalc();
+        }
+
+        public string U { get { return Text; } set { Text = value; } }
+
+        private IEnumerable<KeyValuePair<string, double>> Entries()
+        {
+            foreach (DataGridViewRow row in grid.Rows)
+            {
+                double amount;
+                if (!row.IsNewRow && double.TryParse(Convert.ToString(row.Cells[1].Value).Replace(",", ""), out amount))
+                {
+                    yield return new KeyValuePair<string, double>(Convert.ToString(row.Cells[0].Value), amount);
+                }
+            }
+        }
+
+        private void ReCalc()
+        {
+            double sum = 0;
+            foreach (KeyValuePair<string, double> entry in Entries())
+            {
+                sum += entry.Value;
+            }
+            total.Text = sum.ToString("#.##");
+        }
+
+        /// <summary>Clears the table's rows, then writes the entries in order (descriptions of up to 127 characters).</summary>
+        private void Commit()
+        {
+            DFI data = YFI.NV;
+            data.StartTransaction();
+            try
+            {
+                for (int i = 0; i < data.PU(table); i++)
+                {
+                    data.QZ(table, "Desc", i, "");
+                    data.QZ(table, "Amount", i, 0.0);
+                }
+                int row = 0;
+                foreach (KeyValuePair<string, double> entry in Entries())
+                {
+                    data.QZ(table, "Desc", row, entry.Key.Length > 127 ? entry.Key.Substring(0, 127) : entry.Key);
+                    data.QZ(table, "Amount", row++, entry.Value);
+                }
+            }
+            finally
+            {
+                data.CommitTransaction();
+            }
+            data.JZ(table);
+        }
+    }
+
+    /// <summary>Two texts, one under the other.</summary>
+    public class ML : G4Dialog
+    {
+        public ML(string first, string second) { AddText(first + Environment.NewLine + Environment.NewLine + second); }
+    }
+
+    /// <summary>The rows of a table (string[row, column]), the one at the index selected.</summary>
+    public class IG : G4Dialog
+    {
+        private readonly ListView list = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true };
+
+        public IG(string[,] rows) : this(rows, -1) { }
+
+        public IG(string[,] rows, int index)
+        {
+            ClientSize = new Size(600, 360);
+            for (int column = 0; column < rows.GetLength(1); column++)
+            {
+                list.Columns.Add("", 150);
+            }
+            for (int row = 0; row < rows.GetLength(0); row++)
+            {
+                string[] cells = new string[rows.GetLength(1)];
+                for (int column = 0; column < cells.Length; column++)
+                {
+                    cells[column] = rows[row, column];
+                }
+                list.Items.Add(new ListViewItem(cells) { Selected = row == index });
+            }
+            Controls.Add(list);
+            list.BringToFront();
+        }
+    }
+
+    /// <summary>A date no later than M, starting at C; L is set when a date was chosen (OK).</summary>
+    public class HQY : G4Dialog
+    {
+        private readonly DateTimePicker picker = new DateTimePicker { Location = new Point(12, 20) };
+
+        public HQY()
+        {
+            ClientSize = new Size(260, 100);
+            Controls.Add(picker);
+            Buttons.A += (s, e) => L = true;
+        }
+
+        public DateTime M { get { return picker.MaxDate; } set { picker.MaxDate = value; } }
+        public DateTime C { get { return picker.Value; } set { picker.Value = value; } }
+        public bool L { get; private set; }
+    }
+
+    /// <summary>Asked on exit while the program is not registered; Cancel keeps it open.</summary>
+    public class KB : G4Dialog { }
+
+    /// <summary>About the program: its name, version and build date.</summary>
+    public class UX : G4Dialog
+    {
+        public UX()
+        {
+            AddText(OJ.V(23484) + DFI.V + Environment.NewLine + VJ.JOP + Environment.NewLine + VJ.B);
+        }
+    }
+
+    /// <summary>The file's password: A removes it, R is the new one.</summary>
+    public class RL : G4Dialog
+    {
+        private readonly CheckBox remove = new CheckBox { Text = "Remove the password", Location = new Point(12, 50), AutoSize = true };
+        private readonly TextBox password = new TextBox { Location = new Point(12, 20), Width = 300, UseSystemPasswordChar = true };
+
+        public RL()
+        {
+            ClientSize = new Size(330, 130);
+            Controls.AddRange(new Control[] { password, remove });
+        }
+
+        public bool A { get { return remove.Checked; } }
+        public string R { get { return password.Text; } }
+    }
+
+    /// <summary>
+    /// Registration: the serial typed is checked by the licence (BP); a good one is stored where the
+    /// main window reads it.
+    /// </summary>
+    public class SH : G4Dialog
+    {
+        private static readonly int[] SerialKeys = { 74679, 74692, 74705, 74718, 74731 };
+        private readonly TextBox serial = new TextBox { Location = new Point(12, 20), Width = 400 };
+
+        public SH()
+        {
+            ClientSize = new Size(430, 100);
+            Controls.Add(serial);
+            Buttons.R = false;
+            Buttons.A += Register;
+            Buttons.W += (s, e) => DialogResult = DialogResult.Cancel;
+        }
+
+        public SeriousBit.Licensing.SerialsManager BP { get; set; }
+
+        private void Register(object sender, EventArgs e)
+        {
+            if (!BP.IsValid(serial.Text))
+            {
+                MessageBox.Show(this, DVI.L(GVI.InvalidPin), Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return;
+            }
+            for (int i = 0; i < SerialKeys.Length; i++)
+            {
+                ApplicationStorage.SetProperty(OJ.V(SerialKeys[i]), i == 0 ? serial.Text : "");
+            }
+            DialogResult = DialogResult.OK;
+        }
+    }
+
+    /// <summary>
+    /// Adds and removes forms of the return: every form of the federal (JP) and provincial (AP)
+    /// catalogs, checked when open; on OK the forms whose check changed are marked (K).
+    /// </summary>
+    public class SG : G4Dialog
+    {
+        private readonly CheckedListBox list = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true };
+        private readonly System.Collections.Generic.List<T> forms = new System.Collections.Generic.List<T>();
+
+        public SG(Q federal, EP provincial)
+        {
+            ClientSize = new Size(480, 480);
+            forms.AddRange(federal.GZ);
+            forms.AddRange(((Q)provincial).GZ);
+            foreach (T form in forms)
+            {
+                list.Items.Add(form.D + "  " + form.MP, form.XP);
+            }
+            Controls.Add(list);
+            list.BringToFront();
+            Buttons.A += (s, e) =>
+            {
+                for (int i = 0; i < forms.Count; i++)
+                {
+                    forms[i].K = list.GetItemChecked(i) != forms[i].XP;
+                }
+            };
+        }
+    }
+
+    /// <summary>The window of a schedule's details (N), in gross-adjust mode or not.</summary>
+    public class SY : G4Dialog
+    {
+        public SY(bool grossAdjust) { }
+        public string N { get; set; }
+    }
+
+    /// <summary>
+    /// ReFILE: the return's last filing (its confirmation GP), to be confirmed before it is sent
+    /// again; OK is enabled once both boxes are ticked.
+    /// </summary>
+    public class XU : G4Dialog
+    {
+        private readonly CheckBox first = new CheckBox { Location = new Point(12, 60), AutoSize = true };
+        private readonly CheckBox second = new CheckBox { Location = new Point(12, 84), AutoSize = true };
+
+        public XU()
+        {
+            ClientSize = new Size(420, 160);
+            GP = YFI.NV.GetString("UserInfo", "Confirmation");
+            Controls.Add(new Label { Text = GP + "  " + YFI.NV.GetString("UserInfo", "FileTmDt"), Location = new Point(12, 20), AutoSize = true });
+            Controls.AddRange(new Control[] { first, second });
+            Buttons.R = false;
+            Buttons.A += (s, e) => { if (first.Checked && second.Checked) DialogResult = DialogResult.OK; };
+            Buttons.W += (s, e) => DialogResult = DialogResult.Cancel;
+        }
+
+        public string GP { get; private set; }
+    }
+}

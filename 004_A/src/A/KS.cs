@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using ZenleRex.TaxEngine;
+
+namespace A
+{
+    /// <summary>
+    /// Opens a return file for the main window (005's TaxReturnsMgr.OpenFile): O the return's id,
+    /// V its page, P the file and Z the files open are the window's, given before and read back
+    /// after C.
+    /// </summary>
+    public class KS
+    {
+        private readonly XS main;
+        public int O;
+        public IJ V;
+        public string P;
+        public StringCollection Z;
+
+        public KS(XS main) { this.main = main; }
+
+        /// <summary>The details of an error opening a file: its message and the runtime version.</summary>
+        public static string M(Exception error)
+        {
+            return error.Message + Environment.NewLine + Environment.Version;
+        }
+
+        /// <summary>
+        /// Opens the file and the spouse return linked in it, and shows them. False when the file
+        /// is missing, already open, refused or cannot be read; errors are reported, not thrown.
+        /// </summary>
+        public bool C(string fileName)
+        {
+            if (!File.Exists(fileName))
+            {
+                main.CU(DVI.C(GVI.ND, fileName), DVI.C(GVI.ND, fileName), CVI.B);
+                return false;
+            }
+            if (Z == null) Z = new StringCollection();
+            if (Z.Contains(fileName)) return false;
+            main.XU(true);
+            try
+            {
+                string password = "";
+                LJI file = new LJI(fileName);
+                try
+                {
+                    file.VP();
+                    SchemaVersion.VersionCheck(file, ProductVersionType.Any);
+                }
+                catch (Exception error)
+                {
+                    if (error.Message != "PASSWORD") throw;
+                    string message = "";
+                    while (true)
+                    {
+                        int choice;
+                        password = main.MU(message, "", out choice);
+                        if (choice == 0) return false;
+                        try
+                        {
+                            file = new LJI(fileName, password);
+                            file.VP();
+                            break;
+                        }
+                        catch (Exception retry)
+                        {
+                            message = retry.Message;
+                        }
+                    }
+                }
+                List<CJI> taxpayers = file.UP(null);
+                if (taxpayers.Count == 0) throw new InvalidDataException(fileName);
+                MS returns = main.EU;
+                if (returns.A(taxpayers[0].L))
+                {
+                    YFI.NV.EY(CVI.B, GVI.Return_SINAlreadyUsed);
+                    file.ZP();
+                    return false;
+                }
+                O = YFI.RV(file, taxpayers[0]);
+                YFI.TV(taxpayers[0].L);
+                DFI taxReturn = YFI.NV;
+                taxReturn.EI = password;
+                // A linked return's spouse is in the same file; without it the link is dropped.
+                if (taxReturn.RU(OJ.V(8146), OJ.V(48712)).Equals(OJ.V(14625)))
+                {
+                    int spouseSin = Convert.ToInt32(taxReturn.JU(OJ.V(8146), OJ.V(48737)));
+                    CJI spouse = taxpayers.Find(entry => entry.L == spouseSin);
+                    if (spouse != null)
+                    {
+                        DFI spouseReturn = YFI.MV(YFI.RV(file, spouse));
+                        spouseReturn.EI = password;
+                        spouseReturn.PI(taxReturn.RP);
+                        taxReturn.PI(spouse.L);
+                    }
+                    else
+                    {
+                        taxReturn.WV = false;
+                        taxReturn.QZ(OJ.V(8146), OJ.V(48712), OJ.V(48756));
+                    }
+                }
+                int sin = taxReturn.RP;
+                if (returns.A(sin) || taxReturn.WV && returns.A(taxReturn.OI.RP))
+                {
+                    taxReturn.EY(CVI.B, GVI.Return_SINAlreadyUsed);
+                    if (taxReturn.WV) taxReturn.OI.WI();
+                    taxReturn.WI();
+                    return false;
+                }
+                main.DU();
+                string name = taxReturn.JU(OJ.V(8146), OJ.V(8163)) + OJ.V(8182) + taxReturn.JU(OJ.V(8146), OJ.V(8185));
+                taxReturn.OV(fileName);
+                if (taxReturn.WV)
+                {
+                    DFI spouseReturn = taxReturn.OI;
+                    taxReturn.PZ(spouseReturn.RP);
+                    IJ spousePage = YFI.AV(spouseReturn, spouseReturn.AP);
+                    returns.W(spouseReturn.JU(OJ.V(8146), OJ.V(8163)) + OJ.V(8182) + spouseReturn.JU(OJ.V(8146), OJ.V(8185)), spouseReturn.RP, spousePage);
+                }
+                O = taxReturn.PZ(sin);
+                V = YFI.AV(taxReturn, O);
+                if (taxReturn.WV)
+                    returns.Q(taxReturn.VV, name, sin, V);
+                else
+                    returns.W(name, sin, V);
+                main.RU(sin, V);
+                main.KU(false);
+                P = fileName;
+                Z.Add(fileName);
+                main.AU();
+                return true;
+            }
+            catch (Exception error)
+            {
+                main.CU(DVI.C(GVI.NN, M(error)), DVI.C(GVI.NN, M(error)), CVI.B);
+                return false;
+            }
+            finally
+            {
+                main.XU(false);
+            }
+        }
+    }
+}

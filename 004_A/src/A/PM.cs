@@ -1,0 +1,47 @@
+using System.Collections;
+using System.Collections.Specialized;
+using System.Windows.Forms;
+
+namespace A
+{
+    /// <summary>
+    /// What the batch check found for one return (U): its messages, or its questions. Once the
+    /// questions are answered the return moves on to its warnings (EN) or to ready (CA).
+    /// </summary>
+    public class PM : Form
+    {
+        private readonly VC buttons = new VC { Dock = DockStyle.Bottom, Height = 40, R = true };
+        private CJI item;
+
+        public PM()
+        {
+            StartPosition = FormStartPosition.CenterParent;
+            ClientSize = new System.Drawing.Size(600, 420);
+            Controls.Add(buttons);
+        }
+
+        public void U(CJI item)
+        {
+            this.item = item;
+            Text = item.O + " " + item.P;
+            CM list = new CM { Dock = DockStyle.Fill };
+            if (item.M != null)
+            {
+                list.V((IEnumerable)item.M);
+            }
+            if (item.T == XJI.CL)
+            {
+                list.O += Answered;
+            }
+            Controls.Add(list);
+            list.BringToFront();
+        }
+
+        private void Answered(object sender)
+        {
+            StringCollection warnings = item.D as StringCollection;
+            item.T = warnings != null && warnings.Count != 0 ? XJI.EN : XJI.CA;
+            item.M = warnings;
+        }
+    }
+}

@@ -164,6 +164,23 @@ namespace ZenleRex.Forms
             Init(eng,false);
         }
 
+        /// <summary>
+        /// Loads a federal template page; a missing page is reported, as a form page reports it,
+        /// and the list stays empty.
+        /// </summary>
+        private void LoadTemplate(TaxComponentCollection list, string name)
+        {
+            string fileName = ApplicationStorage.InstallDir + "Support\\Forms\\Federal\\" + name;
+            try
+            {
+                list.Initialize(fileName, _taxEngine, 0);
+            }
+            catch (Exception)
+            {
+                _taxEngine.ReportError1(TaxEngineSeverity.Error, MSGID.CannotFindPage, fileName);
+            }
+        }
+
         private void Init(TaxEngineManager eng, bool fordisplay)
         {
             _taxEngine = eng;
@@ -177,13 +194,13 @@ namespace ZenleRex.Forms
             if (fordisplay)
             {
                 // display form, add all primitive
-                _tempCompList.Initialize(ApplicationStorage.InstallDir + "Support\\Forms\\Federal\\CNDP4.tfd", _taxEngine, 0);
+                LoadTemplate(_tempCompList, "CNDP4.tfd");
                 _fixedList = new TaxComponentWinCollection(); // copy fixed part of the form (page nnn of nnn)
             }
             else
             {
                 // print form, extra prinmitive not added
-                _tempCompList.Initialize(ApplicationStorage.InstallDir + "Support\\Forms\\Federal\\CNDP0.tfd", _taxEngine, 0);
+                LoadTemplate(_tempCompList, "CNDP0.tfd");
                 _fixedList = new TaxComponentWinCollection(); // copy fixed part of the form (page nnn of nnn)
             }
 
@@ -949,7 +966,7 @@ namespace ZenleRex.Forms
                     // read, so all content should be added before FormList is first used.
                     TaxComponentCollection ts = _formList[_formList.Count - 1] as TaxComponentCollection;
                     TaxComponentWinCollection tempListX = new TaxComponentWinCollection();
-                    tempListX.Initialize(ApplicationStorage.InstallDir + "Support\\Forms\\Federal\\T1RC2.tfd", _taxEngine, 0);
+                    LoadTemplate(tempListX, "T1RC2.tfd");
                     foreach (TaxFormComponent comp in tempListX)
                         ts.Add(comp);
                     _t1ks_prv_set = true;

@@ -46,8 +46,8 @@ namespace Tests.Mac
 
         /// <summary>
         /// Starts the program once, with its settings in a folder of its own (so the return
-        /// allowance is this run's) and no open return left by other tests. The T1 pages' tabs and
-        /// the empty slip template stand for the nib and layout files this repository has none of.
+        /// allowance is this run's) and no open return left by other tests. The T1 pages' tabs
+        /// stand for the nib files this repository has none of.
         /// </summary>
         static MainWindow Start()
         {
@@ -55,12 +55,8 @@ namespace Tests.Mac
                 return window;
             Directory.CreateDirectory(Folder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
-            while (TaxApplication.NumberOfReturns() > 0)
+            for (int open = TaxApplication.NumberOfReturns(); open > 0; open--)
                 TaxApplication.RemoveReturnById(TaxApplication.CurrentEngineManager.ID);
-            string templates = Path.Combine(ApplicationStorage.InstallDir, "Support", "Forms", "Federal");
-            Directory.CreateDirectory(templates);
-            if (!File.Exists(Path.Combine(templates, "CNDP4.tfd")))
-                new TaxComponentWinCollection().SaveToFile(Path.Combine(templates, "CNDP4.tfd"));
 
             typeof(MainWindow).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
             window = Member<MainWindowController>(NSApplication.SharedApplication.Delegate, "mainWindowController").Window;

@@ -679,7 +679,7 @@ namespace A
 			get
 			{
 				StringCollection stringCollection = new StringCollection();
-				ZenleRex.TaxEngine.TaxQCDataRep.MSI mSI = YFI.NV.NZ("09C1").Rows[0] as ZenleRex.TaxEngine.TaxQCDataRep.MSI;
+				dynamic mSI = YFI.NV.NZ("09C1").Rows[0];
 				bool flag = YFI.B == KJI.O;
 				long result = 0L;
 				string format = "«{0}» is a mandatory field";
@@ -1004,7 +1004,7 @@ namespace A
 		/// <summary>
 		/// Null and zero-length both count as empty; a non-null value is read as a string.
 		/// </summary>
-		private bool IsFieldEmpty(ZenleRex.TaxEngine.TaxQCDataRep.MSI dataRow, string fieldName)
+		private bool IsFieldEmpty(System.Data.DataRow dataRow, string fieldName)
 		{
 			if (!dataRow.IsNull(fieldName))
 			{
@@ -1017,7 +1017,7 @@ namespace A
 		/// Runs only when the base_name field starts with "8". Its companions base_name-2, -3 and
 		/// -4 must be 4 characters long for 04C46 and 6 for the others.
 		/// </summary>
-		private void ValidateCodeGroup(bool isEnglish, StringCollection errs, ZenleRex.TaxEngine.TaxQCDataRep.MSI dataRow, string base_name)
+		private void ValidateCodeGroup(bool isEnglish, StringCollection errs, System.Data.DataRow dataRow, string base_name)
 		{
 			if (dataRow.IsNull(base_name) || !((string)dataRow[base_name]).StartsWith("8"))
 			{

@@ -27,9 +27,9 @@ namespace A
     /// PDFsharp 6 does not look for system fonts under Mono: each PDF job first lets every font
     /// family fall back to the fonts PDFsharp ships.
     /// </summary>
-    internal static class PdfFonts
+    public static class PdfFonts
     {
-        internal static void Use()
+        public static void Use()
         {
             if (PdfSharp.Fonts.GlobalFontSettings.FallbackFontResolver == null)
                 PdfSharp.Fonts.GlobalFontSettings.FallbackFontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();

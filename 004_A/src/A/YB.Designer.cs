@@ -426,7 +426,6 @@ namespace A
             this.DV.Items.AddRange(new object[] { "NL", "PE", "NS", "NB", "QC", "ON", "MB", "SK", "AB", "BC", "NT", "YT", "NU" });
             this.AY.Visible = this.VL.Visible = this.CC.Visible = false;
             this.LX.Enabled = this.EM.Enabled = false;
-            this.SM.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 
             this.D.Dock = DockStyle.Fill;
             this.D.ShowHelpButton = Magic.WizardControl.Status.Yes;

@@ -33,8 +33,7 @@ namespace A
     /// <summary>The panel of page WB (section DH of page GH) for a return: BI saves it when the page is left.</summary>
     public class RB : UserControl
     {
-        private readonly DFI taxData;
-        public RB(DFI data) { taxData = data; Size = new Size(693, 468); }
+        public RB(DFI data) { Size = new Size(693, 468); }
         public void BI() { }
     }
 

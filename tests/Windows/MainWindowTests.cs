@@ -70,10 +70,19 @@ namespace Tests.Windows
             if (thrown != null) throw thrown;
         }
 
+        /// <summary>
+        /// Closes the program. Its window stays subscribed to the engine's events, which a process
+        /// ending would drop; the other tests of this process must not reach it, so they go.
+        /// </summary>
         public void Dispose()
         {
             if (Window != null) Window.BeginInvoke((MethodInvoker)Window.Close);
             thread.Join(TimeSpan.FromSeconds(30));
+            foreach (FieldInfo field in typeof(TaxApplication).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+                if (field.GetValue(null) is Delegate handlers)
+                    foreach (Delegate handler in handlers.GetInvocationList())
+                        if (handler.Target is A.a)
+                            field.SetValue(null, Delegate.Remove((Delegate)field.GetValue(null), handler));
         }
     }
 

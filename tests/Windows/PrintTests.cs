@@ -18,21 +18,28 @@ namespace Tests.Windows
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
 
         /// <summary>
-        /// The print wizard over the current (Manitoba) return, PDF chosen: its summary page lists the
-        /// pages, and its PDF output renders them one PDF page each, as DoOutput does, into a file.
+        /// The print wizard over the current (Manitoba) return, PDF chosen: the page list its summary
+        /// page builds is rendered one Letter page per call, as DoOutput's PDF loop does, into a file
+        /// (DoOutput itself stops earlier here: its save dialog refuses the hidden-text filter). The
+        /// first page carries the 2D barcode. Under Mono the wizard needs an installed printer.
         /// </summary>
         [Fact]
         public void PdfOfTheCurrentReturn_HasItsPages()
         {
-            TaxEngineManager ret = ReturnTests.NewReturn("Manitoba");
-            ret.Loading = true;
-            var processor = new ManitobaTaxProcessor(ret, ret.ID);
-            ret.Loading = false;
+            TaxEngineManager ret = ReturnTests.ManitobaReturnWithT4(50000, 8000);
+            foreach (var (column, value) in new[] { ("SIN", "527000145"), ("Language", "English"), ("StreetNumb", "12"), ("StreetName", "Main St"), ("City", "Winnipeg"), ("ProvTerr", "MB"), ("PostalCode", "R3C1A1") })
+                ret.SetData("UserInfo", column, value);
+            ret.SetData("UserIncome", "ForeignProperty", "ForeignPropNo");
+            var processor = (TaxProcessor)ret.NetfileEfileHandler;
             var tabs = new TL(new TabGroupLeaf());
             var federal = new global::A.A(ret, tabs, 850, 1100);
             var manitoba = new OP(ret, tabs, 850, 1100);
             federal.FU();
             manitoba.FU();
+            // The main window puts the four T1 pages in the federal list's first slots.
+            string[] t1 = { manitoba.KZ, manitoba.EU, manitoba.HU, manitoba.BU };
+            for (int i = 0; i < 4; i++)
+                federal.GZ[i] = new T(i + 1, "T1", t1[i], "T1", "T1", bIsRealTime: false);
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".pdf");
             using (var wizard = new TB(ret, processor, federal, manitoba, false, true))
             {
@@ -43,6 +50,7 @@ namespace Tests.Windows
                 do
                 {
                     PdfPage pdfPage = document.AddPage();
+                    pdfPage.Size = PdfSharp.PageSize.Letter;
                     page = new SC(XGraphics.FromPdfPage(pdfPage), pdfPage);
                     Call(wizard, "PrintDocument_PrintPage", wizard, page);
                 }

@@ -1,0 +1,45 @@
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using ZenleRex.TaxEngine;
+
+namespace Tests.Windows
+{
+    /// <summary>The ReFILE step of the e-file menu, as the main window's handler runs it (XU, then OM).</summary>
+    public class EfileTests
+    {
+        static void Click(Control dialog, string text)
+        {
+            dialog.Controls.OfType<A.VC>().Single().Controls[0].Controls.OfType<Button>().Single(b => b.Text == text).PerformClick();
+        }
+
+        [Fact]
+        public void ReFileGoesOnOnlyOnceBothConfirmationsAreTicked()
+        {
+            TaxEngineManager eng = TaxApplication.NewReturn(true);
+            eng.SetData("UserInfo", "Confirmation", "AB123456");
+            DialogResult withoutTicks = DialogResult.None;
+            A.XU confirm = new A.XU();
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                timer.Stop();
+                Click(confirm, "OK");
+                withoutTicks = confirm.DialogResult;
+                foreach (CheckBox box in confirm.Controls.OfType<CheckBox>())
+                    box.Checked = true;
+                Click(confirm, "OK");
+            };
+            timer.Start();
+
+            Assert.Equal(DialogResult.OK, confirm.ShowDialog());
+            Assert.Equal(DialogResult.None, withoutTicks);
+            Assert.Equal("AB123456", confirm.GP);
+
+            A.OM netfile = new A.OM { L = true, C = confirm.GP };
+            Assert.True(netfile.V());
+            Assert.Null(netfile.B);
+            TaxApplication.RemoveReturnById(eng.ID);
+        }
+    }
+}

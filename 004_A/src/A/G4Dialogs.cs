@@ -36,11 +36,88 @@ namespace A
         }
     }
 
-    /// <summary>A dialog about one return.</summary>
+    /// <summary>
+    /// A dialog about one return (Data), with its boxes one under the other, each under the name of
+    /// the engine column it shows.
+    /// </summary>
     public class G4ReturnDialog : G4Dialog
     {
+        protected readonly DFI Data;
+        private TableLayoutPanel fields;
+
         public G4ReturnDialog(DFI data)
         {
+            Data = data;
+        }
+
+        /// <summary>A box under its caption; a box that is not editable shows a computed or slip amount.</summary>
+        protected TextBox AddField(string caption, string text, bool editable = true)
+        {
+            return AddRow(caption, new TextBox { Text = text, ReadOnly = !editable, Width = 120 });
+        }
+
+        protected CheckBox AddCheck(string caption, bool value)
+        {
+            return AddRow(caption, new CheckBox { Checked = value, AutoSize = true });
+        }
+
+        private T AddRow<T>(string caption, T input) where T : Control
+        {
+            if (fields == null)
+            {
+                fields = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 3, AutoScroll = true };
+                Controls.Add(fields);
+                fields.BringToFront();
+            }
+            fields.Controls.Add(new Label { Text = caption, AutoSize = true, Anchor = AnchorStyles.Left }, 0, fields.RowCount);
+            fields.Controls.Add(input, 1, fields.RowCount++);
+            return input;
+        }
+
+        /// <summary>A box for each column of a table of the return, loaded with its value.</summary>
+        protected Dictionary<string, TextBox> AddFields(string table, params string[] columns)
+        {
+            Dictionary<string, TextBox> boxes = new Dictionary<string, TextBox>();
+            foreach (string column in columns)
+            {
+                boxes.Add(column, AddField(column, Data.RU(table, column)));
+            }
+            return boxes;
+        }
+
+        /// <summary>The button beside an amount that lists its details; on OK the amount becomes their total.</summary>
+        protected void AddDetails(ZL list, TextBox amount)
+        {
+            Button details = new Button { Text = "...", Width = 30 };
+            fields.Controls.Add(details, 2, fields.GetRow(amount));
+            details.Click += (s, e) =>
+            {
+                if (list.ShowDialog(this) == DialogResult.OK)
+                {
+                    amount.Text = AmountText(list.Total);
+                }
+            };
+            Disposed += (s, e) => list.Dispose();
+        }
+
+        /// <summary>The amount of a box: group separators and spaces are ignored, a text that is no number is 0.</summary>
+        protected static double Amount(TextBox box)
+        {
+            double value;
+            return double.TryParse(box.Text.Replace(",", "").Replace(" ", "").Trim(), out value) ? value : 0;
+        }
+
+        /// <summary>An amount with two decimals, nothing for zero.</summary>
+        protected static string AmountText(double amount)
+        {
+            return amount != 0 ? string.Format("{0:#.00}", amount) : "";
+        }
+
+        /// <summary>A total as the worksheets show it: a whole amount gets ".0".</summary>
+        protected static string TotalText(double amount)
+        {
+            string text = amount.ToString();
+            return text.IndexOf(".") == -1 ? text + ".0" : text;
         }
     }
 
@@ -55,30 +132,45 @@ namespace A
         public G4FormChoice(DFI data) : base(data)
         {
         }
+
+        /// <summary>Offers the first copy of a form of the return, which OK opens.</summary>
+        protected void Offer(string form)
+        {
+            Choice = form;
+            AddText(form);
+        }
     }
 
-    public class VN : G4FormChoice { public VN(DFI data) : base(data) { } public string DP { get { return Choice; } } }
-    public class YG : G4FormChoice { public YG(DFI data) : base(data) { } public string EV { get { return Choice; } } }
+    /// <summary>
+    /// The main window's form links that open a form of the return: employment expenses (VN,
+    /// T777), rental income (YG, T776), farming income (GL, T2042), and for RH the business form
+    /// of its kind (0 T2124, 6 T2124C, 12 T2032, 18 T2121; any other kind opens nothing).
+    /// </summary>
+    public class VN : G4FormChoice { public VN(DFI data) : base(data) { Offer("FT777(1)"); } public string DP { get { return Choice; } } }
+    public class YG : G4FormChoice { public YG(DFI data) : base(data) { Offer("FT776(1)"); } public string EV { get { return Choice; } } }
     public class NG : G4FormChoice { public NG(DFI data) : base(data) { } public string EV { get { return Choice; } } }
-    public class GL : G4FormChoice { public GL(DFI data) : base(data) { } public string KV { get { return Choice; } } }
+    public class GL : G4FormChoice { public GL(DFI data) : base(data) { Offer("FT2042(1)"); } public string KV { get { return Choice; } } }
 
-    /// <summary>The forms of one kind (O) of a return.</summary>
-    public class RH : G4FormChoice { public RH(DFI data, int kind) : base(data) { } public string CV { get { return Choice; } } }
+    public class RH : G4FormChoice
+    {
+        public RH(DFI data, int kind) : base(data)
+        {
+            switch (kind)
+            {
+                case 0: Offer("FT2124(1)"); break;
+                case 6: Offer("FT2124C(1)"); break;
+                case 12: Offer("FT2032(1)"); break;
+                case 18: Offer("FT2121(1)"); break;
+            }
+        }
+
+        public string CV { get { return Choice; } }
+    }
 
     public class EG : G4ReturnDialog { public EG(DFI data) : base(data) { } }
-    public class LX : G4ReturnDialog { public LX(DFI data) : base(data) { } }
     public class WX : G4ReturnDialog { public WX(DFI data) : base(data) { } }
-    public class FB : G4ReturnDialog { public FB(DFI data) : base(data) { } }
-    public class QB : G4ReturnDialog { public QB(DFI data) : base(data) { } }
-    public class WB : G4ReturnDialog { public WB(DFI data) : base(data) { } }
-    public class ZN : G4ReturnDialog { public ZN(DFI data) : base(data) { } }
-    public class PN : G4ReturnDialog { public PN(DFI data) : base(data) { } }
-    public class IN : G4ReturnDialog { public IN(DFI data) : base(data) { } }
-    public class XX : G4ReturnDialog { public XX(DFI data) : base(data) { } }
 
     public class OL : G4Dialog { }
-    public class GG : G4Dialog { }
-    public class KC : G4Dialog { }
     public class JE : G4Dialog { }
     public class HH : G4Dialog { }
     public class XE : G4Dialog { }
@@ -309,15 +401,19 @@ namespace A
 
     /// <summary>
     /// The detailed amounts of a line: the descriptions and amounts of the table's rows, edited in a
-    /// grid under their total; OK writes them back in order. U is the window's title.
+    /// grid under their total; OK writes them back in order, or the caller does later through
+    /// Commit. U is the window's title.
     /// </summary>
     public class ZL : G4Dialog
     {
         private readonly string table;
+
+        public ZL(string table) : this(table, true) { }
+
         private readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, RowHeadersVisible = false };
         private readonly Label total = new Label { Dock = DockStyle.Bottom, TextAlign = ContentAlignment.MiddleRight };
 
-        public ZL(string table)
+        public ZL(string table, bool commitOnOk)
         {
             this.table = table;
             ClientSize = new Size(480, 360);
@@ -338,11 +434,24 @@ namespace A
             grid.BringToFront();
             grid.CellValueChanged += (s, e) => ReCalc();
             grid.RowsRemoved += (s, e) => ReCalc();
-            Buttons.A += (s, e) => Commit();
+            Buttons.A += (s, e) => { if (commitOnOk) Commit(); };
             ReCalc();
         }
 
         public string U { get { return Text; } set { Text = value; } }
+
+        public double Total
+        {
+            get
+            {
+                double sum = 0;
+                foreach (KeyValuePair<string, double> entry in Entries())
+                {
+                    sum += entry.Value;
+                }
+                return sum;
+            }
+        }
 
         private IEnumerable<KeyValuePair<string, double>> Entries()
         {
@@ -358,16 +467,11 @@ namespace A
 
         private void ReCalc()
         {
-            double sum = 0;
-            foreach (KeyValuePair<string, double> entry in Entries())
-            {
-                sum += entry.Value;
-            }
-            total.Text = sum.ToString("#.##");
+            total.Text = Total.ToString("#.##");
         }
 
         /// <summary>Clears the table's rows, then writes the entries in order (descriptions of up to 127 characters).</summary>
-        private void Commit()
+        public void Commit()
         {
             DFI data = YFI.NV;
             data.StartTransaction();

@@ -43,9 +43,51 @@ namespace A
         public bool VP { get; private set; }
     }
 
-    /// <summary>The province questions of page SY for British Columbia (AZ), Northwest Territories (OC) and Newfoundland and Labrador (QX): U or V loads them.</summary>
-    public class AZ : UserControl { public void U() { } }
-    public class OC : UserControl { public void U() { } }
+    /// <summary>
+    /// The province questions of page SY under its land-residence question (Tlicho, which the page
+    /// itself asks): U or V loads them, and each answer goes into UserInfo as it is given. The
+    /// engine's NETFILE and barcode data show what each province adds: British Columbia (AZ) the
+    /// First Nation's five-character id and the First Nation question (Tlicho2), the Northwest
+    /// Territories (OC) the Deline lands question (Tlicho2) and the First Nation question
+    /// (FirstNationId); Newfoundland and Labrador (QX) adds none.
+    /// </summary>
+    public class G2ProvinceQuestions : UserControl
+    {
+        private int top = 8;
+
+        public G2ProvinceQuestions() { Size = new Size(652, 150); }
+
+        private void AddRow(string column, params Control[] answers)
+        {
+            Panel row = new Panel { Location = new Point(10, top), Size = new Size(600, 24) };
+            top += 28;
+            row.Controls.Add(new Label { Text = column, Location = new Point(0, 3), AutoSize = true });
+            row.Controls.AddRange(answers);
+            Controls.Add(row);
+        }
+
+        protected void AddYesNo(string column)
+        {
+            DFI data = YFI.NV;
+            string answer = data.GetString("UserInfo", column);
+            RadioButton yes = new RadioButton { Text = "Yes", Location = new Point(306, 0), AutoSize = true, Checked = answer.Equals("Yes") };
+            RadioButton no = new RadioButton { Text = "No", Location = new Point(386, 0), AutoSize = true, Checked = answer.Equals("No") };
+            yes.CheckedChanged += (s, e) => { if (yes.Checked) data.SetData("UserInfo", column, 0, "Yes"); };
+            no.CheckedChanged += (s, e) => { if (no.Checked) data.SetData("UserInfo", column, 0, "No"); };
+            AddRow(column, yes, no);
+        }
+
+        protected void AddText(string column, int length)
+        {
+            DFI data = YFI.NV;
+            TextBox box = new TextBox { MaxLength = length, Text = data.GetString("UserInfo", column), Location = new Point(306, 0), Width = 80 };
+            box.TextChanged += (s, e) => data.SetData("UserInfo", column, 0, box.Text);
+            AddRow(column, box);
+        }
+    }
+
+    public class AZ : G2ProvinceQuestions { public void U() { AddText("FirstNationId", 5); AddYesNo("Tlicho2"); } }
+    public class OC : G2ProvinceQuestions { public void U() { AddYesNo("Tlicho2"); AddYesNo("FirstNationId"); } }
     public class QX : UserControl { public void V() { } }
 
     /// <summary>

@@ -837,6 +837,9 @@ namespace ZenleRex.Forms
         public void AddTslipInfoForDisplay(string tslipName_en, string tslipName_fr, string tslipId, TslipInfoCollection col)
         {
             STPoint from = new STPoint(), to = new STPoint();
+            // Without its template (reported missing when loaded) the slip adds no page.
+            if (_title1 == null)
+                return;
 
             // The display always rebuilds from the top of the page and starts with the fixed
             // header copied in Init.

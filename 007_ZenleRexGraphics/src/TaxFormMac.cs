@@ -202,8 +202,6 @@ namespace ZenleRex.Graphics
 
             try
             {
-                // The field is assigned only after the collection loads, so a failed load leaves
-                // it null.
                 TaxComponentWinCollection displayList = new TaxComponentWinCollection();
                 displayList.Initialize(this, fileName, taxEngine, row);
                 this.displayList = displayList;
@@ -212,6 +210,10 @@ namespace ZenleRex.Graphics
             catch (Exception ex)
             {
                 taxEngine.ReportError1(ZenleRex.TaxEngine.TaxEngineSeverity.Error, ZenleRex.TaxEngine.MSGID.CannotFindPage, fileName);
+                // A page that cannot be loaded goes on blank, letter size, so printing still draws
+                // what does not come from the layout, such as the 2D barcode.
+                this.displayList = new TaxComponentWinCollection(true, 1275, 1650);
+                Initialize(row, devidth, devHeight, pageIndex, scalable);
             }
         }
 
@@ -250,8 +252,14 @@ namespace ZenleRex.Graphics
             // A second file is loaded into a temporary collection with row 0, and its components
             // are moved into this page's list.
             TaxComponentWinCollection displayList = new TaxComponentWinCollection();
-
-            displayList.Initialize(this, fileName, taxEngine, 0);
+            try
+            {
+                displayList.Initialize(this, fileName, taxEngine, 0);
+            }
+            catch (Exception)
+            {
+                taxEngine.ReportError1(ZenleRex.TaxEngine.TaxEngineSeverity.Error, ZenleRex.TaxEngine.MSGID.CannotFindPage, fileName);
+            }
 
             foreach (TaxFormComponent cmp in displayList)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using Xunit;
 using ZenleRex.TaxEngine;
 
@@ -20,6 +21,19 @@ namespace Tests.Engine
             eng.SetData("UserInfo", "ResDec31", province);
             eng.SetData("UserInfo", "ResCur", province);
             return eng;
+        }
+
+        /// <summary>
+        /// Closes the returns that earlier tests left open and stops their processors, as the
+        /// programs do when they close a return, so that none answers a later return's events.
+        /// </summary>
+        internal static void CloseReturns()
+        {
+            while (TaxApplication.NumberOfReturns() > 0)
+                TaxApplication.RemoveReturnById(TaxApplication.CurrentEngineManager.ID);
+            FieldInfo endLoading = typeof(TaxApplication).GetField("ProcessEndLoading", BindingFlags.Static | BindingFlags.NonPublic);
+            foreach (Delegate handler in ((Delegate)endLoading.GetValue(null))?.GetInvocationList() ?? new Delegate[0])
+                (handler.Target as TaxProcessor)?.Deactivate();
         }
 
         internal static TaxEngineManager ManitobaReturnWithT4(double income, double taxDeducted)

@@ -55,8 +55,7 @@ namespace Tests.Mac
                 return window;
             Directory.CreateDirectory(Folder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
-            for (int open = TaxApplication.NumberOfReturns(); open > 0; open--)
-                TaxApplication.RemoveReturnById(TaxApplication.CurrentEngineManager.ID);
+            Engine.ReturnTests.CloseReturns();
 
             typeof(MainWindow).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
             window = Member<MainWindowController>(NSApplication.SharedApplication.Delegate, "mainWindowController").Window;
@@ -121,6 +120,8 @@ namespace Tests.Mac
                     Act(address, "AddressChanged:");
                     break;
                 case WizardMaritalStatus marital:
+                    // The window keeps its wizard; a box ticked for an earlier linked return stays ticked.
+                    Member<NSButton>(marital, "_createLinkedReturn").State = NSCellStateValue.Off;
                     Member<NSPopUpButton>(marital, "_maritalStatusList").SelectItem(0);
                     Act(marital, "MaritalStatusSelection:");
                     Member<NSTextField>(marital, "_firstNameTxt").StringValue = "John";
@@ -146,6 +147,9 @@ namespace Tests.Mac
         /// <summary>A new return through the toolbar's New, the wizard, and a T4 on it.</summary>
         static TaxEngineManager NewReturn()
         {
+            // The settings are shared with the other programs' tests in this process; Answer reads the English texts.
+            TaxApplication.taxFormLanguage = TaxFormLanguage.English;
+            Engine.ReturnTests.CloseReturns();
             Act(Start(), "ToolBarNew:");
             TaxEngineManager eng = TaxApplication.CurrentEngineManager;
             eng.SetData("T4", "Line14", 50000.0);

@@ -20,8 +20,7 @@ namespace Tests.Windows
 
         public ClientWizardTests()
         {
-            while (TaxApplication.NumberOfReturns() > 0)
-                TaxApplication.RemoveReturnById(TaxApplication.CurrentEngineManager.ID);
+            Engine.ReturnTests.CloseReturns();
             TaxApplication.ProcessError += Reported;
             YFI.BV(true);
             wizard = new YB(true);

@@ -16,6 +16,7 @@ namespace Tests.Windows
         [Fact]
         public void ReFileGoesOnOnlyOnceBothConfirmationsAreTicked()
         {
+            Engine.ReturnTests.CloseReturns();
             TaxEngineManager eng = TaxApplication.NewReturn(true);
             eng.SetData("UserInfo", "Confirmation", "AB123456");
             DialogResult withoutTicks = DialogResult.None;
@@ -32,7 +33,8 @@ namespace Tests.Windows
             };
             timer.Start();
 
-            Assert.Equal(DialogResult.OK, confirm.ShowDialog());
+            using (timer)
+                Assert.Equal(DialogResult.OK, confirm.ShowDialog());
             Assert.Equal(DialogResult.None, withoutTicks);
             Assert.Equal("AB123456", confirm.GP);
 

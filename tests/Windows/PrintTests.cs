@@ -26,6 +26,7 @@ namespace Tests.Windows
         [Fact]
         public void PdfOfTheCurrentReturn_HasItsPages()
         {
+            ReturnTests.CloseReturns();
             TaxEngineManager ret = ReturnTests.ManitobaReturnWithT4(50000, 8000);
             foreach (var (column, value) in new[] { ("SIN", "527000145"), ("Language", "English"), ("StreetNumb", "12"), ("StreetName", "Main St"), ("City", "Winnipeg"), ("ProvTerr", "MB"), ("PostalCode", "R3C1A1") })
                 ret.SetData("UserInfo", column, value);

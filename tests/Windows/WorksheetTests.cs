@@ -16,6 +16,7 @@ namespace Tests.Windows
 
         public WorksheetTests()
         {
+            Engine.ReturnTests.CloseReturns();
             eng = TaxApplication.NewReturn(true);
         }
 
@@ -44,7 +45,8 @@ namespace Tests.Windows
                     dialog.DialogResult = DialogResult.Abort;
             };
             timer.Start();
-            return dialog.ShowDialog();
+            using (timer)
+                return dialog.ShowDialog();
         }
 
         [Fact]

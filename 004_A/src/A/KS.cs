@@ -73,8 +73,7 @@ namespace A
                 }
                 List<CJI> taxpayers = file.UP(null);
                 if (taxpayers.Count == 0) throw new InvalidDataException(fileName);
-                MS returns = main.EU;
-                if (returns.A(taxpayers[0].L))
+                if (main.EU != null && main.EU.A(taxpayers[0].L))
                 {
                     YFI.NV.EY(CVI.B, GVI.Return_SINAlreadyUsed);
                     file.ZP();
@@ -103,7 +102,7 @@ namespace A
                     }
                 }
                 int sin = taxReturn.RP;
-                if (returns.A(sin) || taxReturn.WV && returns.A(taxReturn.OI.RP))
+                if (main.EU != null && (main.EU.A(sin) || taxReturn.WV && main.EU.A(taxReturn.OI.RP)))
                 {
                     taxReturn.EY(CVI.B, GVI.Return_SINAlreadyUsed);
                     if (taxReturn.WV) taxReturn.OI.WI();
@@ -111,6 +110,7 @@ namespace A
                     return false;
                 }
                 main.DU();
+                MS returns = main.EU;
                 string name = taxReturn.JU(OJ.V(8146), OJ.V(8163)) + OJ.V(8182) + taxReturn.JU(OJ.V(8146), OJ.V(8185));
                 taxReturn.OV(fileName);
                 if (taxReturn.WV)

@@ -148,6 +148,7 @@ namespace A {
 
 		private void QT(object sender, System.EventArgs e) {
 			this.XD=true;
+			this.DialogResult=DialogResult.OK;
 			this.Hide();
 		}
 

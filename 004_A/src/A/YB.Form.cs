@@ -1103,9 +1103,11 @@ namespace A
         }
 
         /// <summary>
-        /// Closing is accepted only when XD is false and ZK returns true. YV is then set so the
-        /// page-leave handlers stop writing answers back while the wizard closes. XD is cleared on
-        /// every attempt, so a raised XD blocks just one close.
+        /// Closing after Finish (XD, which sets the dialog's result) is accepted without asking:
+        /// under Mono the windows a modal wizard disabled are enabled again only when a close with
+        /// a result goes through, not when it is just hidden. Otherwise closing is
+        /// accepted only when ZK returns true; YV is then set so the page-leave handlers stop
+        /// writing answers back while the wizard closes. XD is cleared on every attempt.
         /// </summary>
         private void YF(object O, CancelEventArgs P)
         {
@@ -1113,7 +1115,7 @@ namespace A
             {
                 YV = true;
             }
-            else
+            else if (!this.XD)
             {
                 P.Cancel = true;
             }

@@ -440,8 +440,9 @@ namespace ElbeNor
 
         /// <summary>
         /// Leaving the marital status page takes the spouse income page out of the list when the
-        /// user is not married or the returns are linked. It is never put back during this run, so
-        /// the indices of the pages after it shift down by one.
+        /// user is not married or the returns are linked, so the indices of the pages after it
+        /// shift down by one; otherwise it is put back after that page, since the main window
+        /// keeps this wizard for the next return.
         /// </summary>
         void PageLeave( NSObject page ) {
             if (!(page is WizardPageInterface))
@@ -451,6 +452,8 @@ namespace ElbeNor
             if (page is WizardMaritalStatus) {
                 if (!IsMarried || taxEngine.IsLinkedReturns)
                     _pages.Remove( _spInc );
+                else if (!_pages.Contains( _spInc ))
+                    _pages.Insert( _pages.IndexOf( _mrtstPg ) + 1, _spInc );
             }
         }
 

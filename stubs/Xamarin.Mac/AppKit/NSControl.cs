@@ -171,7 +171,7 @@ namespace AppKit
 
     public class NSColorWell : NSControl
     {
-        public NSColor Color { get; set; }
+        public NSColor Color { get; set; } = NSColor.White;
     }
 
     public class NSDatePicker : NSControl

@@ -11,6 +11,7 @@ namespace AppKit
         public NSResponder() { }
         public NSResponder(IntPtr handle) : base(handle) { }
         public NSResponder(NSCoder coder) : base(coder) { }
+        public NSResponder NextResponder { get; set; }
         public virtual bool BecomeFirstResponder() => true;
         public virtual bool ResignFirstResponder() => true;
     }

@@ -28,7 +28,10 @@ namespace AppKit
             return ctor?.Invoke(new object[] { IntPtr.Zero });
         }
 
-        /// <summary>Creates the owner's empty outlets; views are placed in the container. Menu items get an empty submenu, as menu titles have.</summary>
+        /// <summary>
+        /// Creates the owner's empty outlets; views are placed in the container. Menu items get an empty submenu, as menu
+        /// titles have; windows get the owner as delegate, the object their buttons send actions to.
+        /// </summary>
         internal static void FillOutlets(object owner, NSView container)
         {
             for (var t = owner.GetType(); t != null && t != typeof(NSObject); t = t.BaseType)
@@ -39,6 +42,8 @@ namespace AppKit
                     var value = Create(p.PropertyType);
                     if (value is NSMenuItem item)
                         item.Submenu = new NSMenu();
+                    if (value is NSWindow window)
+                        window.WeakDelegate = (NSObject)owner;
                     if (value is NSView view && container != null)
                         container.AddSubview(view);
                     p.SetValue(owner, value);
@@ -64,6 +69,8 @@ namespace AppKit
         public bool IsVisible { get; set; }
         public bool ViewsNeedDisplay { get; set; }
         public NSColor BackgroundColor { get; set; }
+        public NSWindowController WindowController { get; set; }
+        public NSObject WeakDelegate { get; set; }
         public void SetFrame(CGRect frameRect, bool display) => Frame = frameRect;
         public void MakeKeyAndOrderFront(NSObject sender) => IsVisible = true;
         public void OrderOut(NSObject sender) => IsVisible = false;
@@ -104,6 +111,7 @@ namespace AppKit
                     WindowWillLoad();
                     var type = Nib.Registered(windowNibName);
                     window = type != null && typeof(NSWindow).IsAssignableFrom(type) ? (NSWindow)Nib.Create(type) : new NSWindow();
+                    window.WindowController = this;
                     Nib.FillOutlets(window, window.ContentView);
                     Nib.FillOutlets(this, window.ContentView);
                     window.AwakeFromNib();
@@ -140,7 +148,7 @@ namespace AppKit
 
         public virtual void LoadView()
         {
-            view = new NSView();
+            view = new NSView { NextResponder = this };
             Nib.FillOutlets(this, view);
             AwakeFromNib();
         }

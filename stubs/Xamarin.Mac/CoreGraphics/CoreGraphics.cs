@@ -1,5 +1,6 @@
-// Stands in for Xamarin.Mac's CoreGraphics: geometry structs, colours, and a drawing context that keeps no pixels.
+// Stands in for Xamarin.Mac's CoreGraphics: geometry structs, colours, and a drawing context that keeps no pixels, only stroked lines.
 using System;
+using System.Collections.Generic;
 
 namespace CoreGraphics
 {
@@ -56,17 +57,19 @@ namespace CoreGraphics
         public void Dispose() { }
     }
 
-    /// <summary>Accepts every drawing call and renders nothing.</summary>
+    /// <summary>Accepts every drawing call and renders nothing; it keeps each stroked path's lines, in device points.</summary>
     public class CGContext : IDisposable
     {
+        readonly List<CGPoint[]> path = new List<CGPoint[]>();
+        public List<CGPoint[][]> Strokes { get; } = new List<CGPoint[][]>();
         public CGAffineTransform TextMatrix { get; set; }
         public void SaveState() { }
         public void RestoreState() { }
         public void RotateCTM(nfloat angle) { }
-        public void BeginPath() { }
-        public void AddLines(CGPoint[] points) { }
+        public void BeginPath() => path.Clear();
+        public void AddLines(CGPoint[] points) => path.Add(points);
         public void AddRect(CGRect rect) { }
-        public void StrokePath() { }
+        public void StrokePath() { Strokes.Add(path.ToArray()); path.Clear(); }
         public void FillRect(CGRect rect) { }
         public void SetLineWidth(nfloat w) { }
         public void SetFillColor(CGColor color) { }

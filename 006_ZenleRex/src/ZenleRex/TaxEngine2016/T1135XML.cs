@@ -14,7 +14,8 @@ namespace ZenleRex.TaxEngine.T1135XML
     [XmlRoot("ForeignIncomeVerificationStatement", Namespace = XmlNs.T1135)]
     public class ForeignIncomeVerificationStatementType
     {
-        public string SoftwareID;
+        // In the common namespace: the statement sent to the CRA starts at <comm:SoftwareID>.
+        [XmlElement(Namespace = "http://www.cra-arc.gc.ca/xmlns/comm/2017/1-0-0")] public string SoftwareID;
         public string SoftwareRevisionDate;
         [XmlIgnore] public bool SoftwareRevisionDateSpecified;
         public string AmendedReturnIndicator;

@@ -1,0 +1,79 @@
+using System.IO;
+using AppKit;
+using ElbeNor;
+using Xunit;
+using ZenleRex.TaxEngine;
+
+namespace Tests.Mac
+{
+    /// <summary>Import of last year's return and the password of a saved one, through the Mac program's window.</summary>
+    public class FileTests : MacTest
+    {
+        /// <summary>Saves the current return to path through the toolbar's Save and closes it.</summary>
+        void SaveAndClose(string path)
+        {
+            Modal = w => { if (w is NSSavePanel) Choose(w, path); };
+            Act(Window, "ToolBarSave:");
+            Modal = null;
+            Menu("MenuFile:", 2);
+            Assert.Equal(0, TaxApplication.NumberOfReturns());
+        }
+
+        [Fact]
+        public void Import_StartsTheNewReturnFromLastYearsFile()
+        {
+            TaxEngineManager last = NewReturn();
+            last.SetData("UserInfo", "City", "Brandon");
+            string file = Path.Combine(Folder, "JaneDoe.16t");
+            SaveAndClose(file);
+
+            Fill = false;
+            Modal = w => { if (w is NSSavePanel) Choose(w, file); };
+            Act(Window, "ImportBnt:");
+
+            TaxEngineManager eng = TaxApplication.CurrentEngineManager;
+            Assert.Equal(1, TaxApplication.NumberOfReturns());
+            Assert.Equal(46454286, eng.SIN);
+            Assert.Equal("Brandon", eng.GetString("UserInfo", "City"));
+            Assert.Equal(0, eng.GetValue("T4", "Line14"));
+            Assert.True(Member<NSWindow>(Window, "_ZenleRexEditor").IsVisible);
+        }
+
+        [Fact]
+        public void Password_IsAskedWhenTheSavedReturnOpensAgain()
+        {
+            NewReturn();
+            string file = Path.Combine(Folder, "JaneDoe.17t");
+            Modal = w => { if (w is NSSavePanel) Choose(w, file); };
+            Act(Window, "ToolBarSave:");
+            Modal = w =>
+            {
+                Type(Window, "_passText1", "secret");
+                Type(Window, "_passText2", "secret");
+                Act(Window, "PassOKClicked:");
+            };
+            Menu("MenuTools:", 9);
+            Modal = null;
+            Menu("MenuFile:", 2);
+
+            int asked = 0;
+            Modal = w =>
+            {
+                if (w is NSSavePanel)
+                    Choose(w, file);
+                else if (w == Window)
+                {
+                    asked++;
+                    Type(Window, "_passGetText", "secret");
+                    Act(Window, "PassGetOKClicked:");
+                }
+            };
+            Act(Window, "ToolBarOpen:");
+
+            TaxEngineManager eng = TaxApplication.CurrentEngineManager;
+            Assert.Equal(1, asked);
+            Assert.Equal("secret", eng.Password);
+            Assert.Equal(50000, eng.GetValue("T4", "Line14"), 2);
+        }
+    }
+}

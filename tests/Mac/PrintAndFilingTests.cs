@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using AppKit;
+using CoreGraphics;
+using ElbeNor;
+using Xunit;
+using ZenleRex.TaxEngine;
+using ZXing;
+using ZXing.Common;
+using ZXing.PDF417;
+
+namespace Tests.Mac
+{
+    /// <summary>Printing with the 2D barcode and the CRA filings (NETFILE, ReFILE, T1135), up to where the program would transmit.</summary>
+    public class PrintAndFilingTests : MacTest
+    {
+        /// <summary>
+        /// Answers the save prompt with Yes and the save panel with a file, and pages through
+        /// the print or NETFILE wizard with Next, answering its prompts Yes, until the page named stop.
+        /// </summary>
+        void Answers(string stop, Action<NetfileWizard> atStop, Action<NetfileWizard, string> onPage = null)
+        {
+            string file = Path.Combine(Folder, "JaneDoe.17t");
+            Modal = w =>
+            {
+                if (w is NSSavePanel panel)
+                    Choose(w, panel.AllowedFileTypes[0] == "TAX" ? Path.Combine(Folder, "JANEDOE_2016.TAX") : file);
+                else if (w.WindowController is NetfileWizard wizard)
+                {
+                    List<NSView> pages = Member<List<NSView>>(wizard, "_pages");
+                    for (NSView page = pages[0]; page.ToolTip != stop; page = pages[Member<int>(wizard, "_currentVcIndex")])
+                    {
+                        if (page.ToolTip == "Prompts")
+                            Act(wizard, "PrmtYes:", new NSMatrix { SelectedCell = new NSButtonCell { Tag = 1, State = NSCellStateValue.On } });
+                        onPage?.Invoke(wizard, page.ToolTip);
+                        Assert.True(Member<NSButton>(wizard, "_nextButton").Enabled, page.ToolTip);
+                        Act(wizard, "NextClicked:");
+                    }
+                    atStop(wizard);
+                }
+                else if (w.WindowController == null && w.ContentView.Subviews.OfType<NSButton>().Any(b => b.Title == "Yes"))
+                    Press(w, "Yes");
+            };
+        }
+
+        /// <summary>Reads the bars of one stroked path back as an image, as a scanner would, and decodes it.</summary>
+        static string Scan(CGPoint[][] bars)
+        {
+            double[] xs = bars.Select(l => Math.Round((double)l[0].X, 3)).Distinct().OrderBy(x => x).ToArray();
+            double[] ys = bars.Select(l => Math.Round((double)l[0].Y, 3)).Distinct().OrderBy(y => y).ToArray();
+            double dx = xs.Skip(1).Select((x, i) => x - xs[i]).Min(), dy = ys.Skip(1).Select((y, i) => y - ys[i]).Min();
+            var modules = bars.Select(l => (col: (int)Math.Round((l[0].X - xs[0]) / dx), row: (int)Math.Round((ys.Last() - l[0].Y) / dy))).ToList();
+            const int scaleX = 3, scaleY = 9, quiet = 30;
+            int width = (modules.Max(m => m.col) + 1) * scaleX + 2 * quiet, height = (modules.Max(m => m.row) + 1) * scaleY + 2 * quiet;
+            byte[] gray = Enumerable.Repeat((byte)255, width * height).ToArray();
+            foreach (var (col, row) in modules)
+                for (int y = 0; y < scaleY; y++)
+                    for (int x = 0; x < scaleX; x++)
+                        gray[(quiet + row * scaleY + y) * width + quiet + col * scaleX + x] = 0;
+            var source = new RGBLuminanceSource(gray, width, height, RGBLuminanceSource.BitmapFormat.Gray8);
+            return new PDF417Reader().decode(new BinaryBitmap(new HybridBinarizer(source))).Text;
+        }
+
+        [Fact]
+        public void Print_DrawsTheReturnsBarcodeOnItsFirstPage()
+        {
+            NewReturn();
+            Answers("Payment", wizard => Act(wizard, "FinishClicked:"));
+            Act(Window, "ToolBarPrint:");
+
+            PrintHelperView printer = Member<PrintHelperView>(Window, "_printHelperView");
+            CGContext paper = Member<ZenleRex.Graphics.TaxFormPage>(printer, "_currentForm")._printCtxt.context;
+            string code = Scan(paper.Strokes[0]);
+            Assert.Contains("046454286", code);
+            Assert.Contains("-15050000-", code);
+            Assert.Contains("-4284002-", code);
+        }
+
+        /// <summary>The CRA's server is this machine's closed port 1: its terms cannot be fetched and are accepted as shown.</summary>
+        [Fact]
+        public void Netfile_WritesTheReturnsFileWhereChosenBeforeTransmitting()
+        {
+            ApplicationStorage.SetProperty("NetfileServer", "http://127.0.0.1:1/");
+            ApplicationStorage.SetProperty("NewsUrl", "http://127.0.0.1:1/");
+            NewReturn();
+            string netfile = null;
+            Answers("CRA Web service", wizard =>
+            {
+                netfile = Member<NSTextField>(wizard, "_craWebServFileText").StringValue;
+                Act(wizard, "CancelClicked:");
+            }, NetfilePages);
+            Act(Window, "ToolBarNetfile:");
+
+            Assert.Equal(Path.Combine(Folder, "JANEDOE_2016.TAX"), netfile);
+            string xml = File.ReadAllText(netfile);
+            Assert.Contains("<net:Netfile", xml);
+            Assert.Matches(@"<comm:FieldCode>150</comm:FieldCode>\s*<comm:FieldValue>50000</comm:FieldValue>", xml);
+        }
+
+        [Fact]
+        public void Refile_WritesTheAmendedReturnAfterTheChangesAreConfirmed()
+        {
+            ApplicationStorage.SetProperty("NetfileServer", "http://127.0.0.1:1/");
+            ApplicationStorage.SetProperty("NewsUrl", "http://127.0.0.1:1/");
+            NewReturn();
+            string refile = null;
+            Action<NSWindow> wizardAnswers = null;
+            Answers("CRA Web service", wizard =>
+            {
+                refile = Member<NSTextField>(wizard, "_craWebServFileText").StringValue;
+                Act(wizard, "CancelClicked:");
+            }, NetfilePages);
+            wizardAnswers = Modal;
+            Modal = w =>
+            {
+                if (w.WeakDelegate is WizardFinishPage exclusions)
+                    Act(exclusions, "DisclaimerOK:");
+                else if (w == Member<NSPanel>(Window, "_ReFilePanel"))
+                {
+                    Member<NSButton>(Window, "_RefileConfBox1").State = Member<NSButton>(Window, "_RefileConfBox2").State = NSCellStateValue.On;
+                    Act(Window, "RefileConfBoxChecked:");
+                    Assert.True(Member<NSButton>(Window, "_RefileOKbnt").Enabled);
+                    Act(Window, "ReFileOK:");
+                }
+                else
+                    wizardAnswers(w);
+            };
+            Menu("MenuCRA:", 5);
+
+            string xml = File.ReadAllText(refile);
+            Assert.Matches(@"AmendedTaxReturnIndicator>1<", xml);
+        }
+
+        /// <summary>
+        /// The T1135 goes to the CRA's T1135 server of the settings, here a server on this machine
+        /// that refuses it. The terms' link opens a browser, which this machine has not.
+        /// </summary>
+        [Fact]
+        public void T1135_SendsTheStatementToTheCRA()
+        {
+            TaxEngineManager eng = NewReturn();
+            foreach (var (col, val) in new (string, object)[] { ("AorB", "B"), ("L1_1_1", "Bank of X"), ("L1_2_1", "USA"), ("L1_3_1", 150000.0),
+                ("L1_4_1", 140000.0), ("L1_5_1", 2000.0), ("c_date", "20170301"), ("c_pname", "Jane Doe") })
+                eng.SetData("T1135", col, val);
+            var sent = Serve("refused", out string server);
+            ApplicationStorage.SetProperty("T1135Server", server);
+            Modal = w =>
+            {
+                if (w.WindowController is File1035 t1135)
+                {
+                    Member<NSButton>(t1135, "_confirmCheck").State = NSCellStateValue.On;
+                    Act(t1135, "ConfirmCheck:");
+                    Act(t1135, "TransmitClick:");
+                    Act(t1135, "ClosePress:");
+                }
+            };
+            Menu("MenuCRA:", 3);
+
+            Assert.True(sent.Wait(10000));
+            Assert.Contains("ForeignIncomeVerificationStatement", sent.Result);
+            Assert.Contains("Bank of X", sent.Result);
+        }
+
+        static void NetfilePages(NetfileWizard wizard, string page)
+        {
+            switch (page)
+            {
+            case "Information changes":
+                Member<NSButton>(wizard, "_infoChgConfirmCheck").State = NSCellStateValue.On;
+                Act(wizard, "InfoChgConfirmCheck:");
+                break;
+            case "File path and name":
+                Member<NSButton>(wizard, "emailRadioNo").State = NSCellStateValue.On;
+                Act(wizard, "EmailRadioChange:");
+                Act(wizard, "_fileBrowse:");
+                break;
+            case "CRA Terms and Conditions":
+                Act(wizard, "TermAndCondClicked:");
+                Member<NSButton>(wizard, "_termCondAckCheck").State = NSCellStateValue.On;
+                Act(wizard, "TermCndCheck:");
+                break;
+            }
+        }
+    }
+}

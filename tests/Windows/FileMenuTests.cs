@@ -37,6 +37,8 @@ namespace Tests.Windows
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
             Engine.ReturnTests.CloseReturns();
+            // The settings are shared with the other programs' tests in this process; the program starts in English.
+            TaxApplication.taxFormLanguage = TaxFormLanguage.English;
             recent = TaxApplication.RecentReturns.Cast<string>().ToArray();
             TaxApplication.RecentReturns.Clear();
             TcpListener port = new TcpListener(IPAddress.Loopback, 0);

@@ -9,11 +9,19 @@ namespace Tests.Mac
     /// <summary>Import of last year's return and the password of a saved one, through the Mac program's window.</summary>
     public class FileTests : MacTest
     {
-        /// <summary>Saves the current return to path through the toolbar's Save and closes it.</summary>
-        void SaveAndClose(string path)
+        /// <summary>Saves the current return to path through the toolbar's Save, sets its password if one is given, and closes it.</summary>
+        void SaveAndClose(string path, string password = null)
         {
             Modal = w => { if (w is NSSavePanel) Choose(w, path); };
             Act(Window, "ToolBarSave:");
+            Modal = w =>
+            {
+                Type(Window, "_passText1", password);
+                Type(Window, "_passText2", password);
+                Act(Window, "PassOKClicked:");
+            };
+            if (password != null)
+                Menu("MenuTools:", 9);
             Modal = null;
             Menu("MenuFile:", 2);
             Assert.Equal(0, TaxApplication.NumberOfReturns());
@@ -40,21 +48,39 @@ namespace Tests.Mac
         }
 
         [Fact]
+        public void Import_AsksThePasswordOfAProtectedFileAgainAfterAWrongOne()
+        {
+            NewReturn();
+            string file = Path.Combine(Folder, "Protected.16t");
+            SaveAndClose(file, "secret");
+
+            Fill = false;
+            int asked = 0;
+            string shown = null;
+            Modal = w =>
+            {
+                if (w is NSSavePanel)
+                    Choose(w, file);
+                else if (w == Window)
+                {
+                    shown = Member<NSTextField>(Window, "_passGetMsg").StringValue;
+                    Type(Window, "_passGetText", asked++ == 0 ? "wrong" : "secret");
+                    Act(Window, "PassGetOKClicked:");
+                }
+            };
+            Act(Window, "ImportBnt:");
+
+            Assert.Equal(2, asked);
+            Assert.Equal("The password is incorrect or invalid. Try again or press Cancel", shown);
+            Assert.Equal(46454286, TaxApplication.CurrentEngineManager.SIN);
+        }
+
+        [Fact]
         public void Password_IsAskedWhenTheSavedReturnOpensAgain()
         {
             NewReturn();
             string file = Path.Combine(Folder, "JaneDoe.17t");
-            Modal = w => { if (w is NSSavePanel) Choose(w, file); };
-            Act(Window, "ToolBarSave:");
-            Modal = w =>
-            {
-                Type(Window, "_passText1", "secret");
-                Type(Window, "_passText2", "secret");
-                Act(Window, "PassOKClicked:");
-            };
-            Menu("MenuTools:", 9);
-            Modal = null;
-            Menu("MenuFile:", 2);
+            SaveAndClose(file, "secret");
 
             int asked = 0;
             Modal = w =>

@@ -183,5 +183,24 @@ namespace Tests.Mac
                 break;
             }
         }
+
+        [Fact]
+        public void Netfile_InstalmentAnswerSendsTheRefundToNextYearsInstalments()
+        {
+            TaxEngineManager eng = NewReturn();
+            eng.SetData("T4", "Line22", 20000.0);
+            Answers("Transmission Options", wizard =>
+            {
+                NSButton yes = Member<NSButton>(wizard, "_radioInstalmentYes");
+                Assert.False(Member<NSButton>(wizard, "_nextButton").Enabled);
+                yes.State = NSCellStateValue.On;
+                Act(wizard, "RadioInstalment:", yes);
+                Assert.True(Member<NSButton>(wizard, "_nextButton").Enabled);
+                Act(wizard, "CancelClicked:");
+            });
+            Act(Window, "ToolBarNetfile:");
+
+            Assert.Equal("Yes", eng.GetString("NETFILE", "L488"));
+        }
     }
 }

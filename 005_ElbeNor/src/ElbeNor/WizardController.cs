@@ -83,7 +83,7 @@ namespace ElbeNor
         /// return. Returns true only after a successful import, which also sets _isImported so
         /// ShowModal later restarts at the info page instead of the instructions.
         /// </summary>
-        public bool ImportReturn() {
+        public bool ImportReturn( MainWindow mainWindow ) {
             NSOpenPanel panel = NSOpenPanel.OpenPanel;
             panel.FloatingPanel = true;
             panel.AllowedFileTypes = new []{ "16t" };
@@ -105,12 +105,16 @@ namespace ElbeNor
                         if (!e.Message.Equals( "PASSWORD" ))
                             throw e;
                         string err = "";
-                        // Up to three more attempts are made. The password is set to an empty
-                        // string before each one, and the text put in err is never shown here.
+                        // Up to three more attempts are made, each with a password asked through
+                        // the open prompt, which shows err after a wrong one; Cancel stops the import.
                         for (int tries = 0; tries < 3; tries++) {
                             try {
-                                password = "";
+                                int ret;
+                                password = mainWindow.GetPassword( err, "", out ret );
+                                if (ret == 0)
+                                    return false;
                                 taxEngine.ImportFromLastYear( path, password );
+                                break;
                             }
                             catch (Exception e1) {
                                 // On the third failed attempt the first exception is rethrown, not

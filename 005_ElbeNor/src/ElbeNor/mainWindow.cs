@@ -3474,7 +3474,7 @@ namespace ElbeNor
             }
             else wizard.SetTheme();
             wizard.IsNewReturn = true;
-            if (import) wizard.ImportReturn();
+            if (import) wizard.ImportReturn(this);
             try
             {
                 NSWindow parentWindow = ActiveWindow;

@@ -125,15 +125,16 @@ namespace AppKit
         public NSButton(IntPtr handle) : base(handle) { }
 
         NSButtonType buttonType;
+        readonly NSButtonCell cell = new NSButtonCell();
         public void SetButtonType(NSButtonType aType) => buttonType = aType;
         public string Title { get => StringValue; set => StringValue = value; }
         public NSAttributedString AttributedTitle { get; set; }
-        public NSCellStateValue State { get; set; }
+        public NSCellStateValue State { get => cell.State; set => cell.State = value; }
         public NSBezelStyle BezelStyle { get; set; }
         public NSImage Image { get; set; }
         public NSCellImagePosition ImagePosition { get; set; }
         public bool Bordered { get; set; } = true;
-        public NSCell SelectedCell => null;
+        public NSCell SelectedCell => cell;
 
         /// <summary>Bindings are not kept.</summary>
         public void Bind(NSString binding, NSObject observable, string keyPath, NSDictionary options) { }

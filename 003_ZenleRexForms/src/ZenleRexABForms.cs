@@ -26,7 +26,7 @@ namespace ZenleRex.Forms
                     new ZenleRexForm(20, "PF428", "Alberta\\5009-c-p1.tfd",
                                                    "Alberta\\5009-c-p2.tfd",
                                                    "AB428: Alberta Tax and Credits",
-                                                   "AB428: Imp?t et cr?dits de l?Alberta"),
+                                                   "AB428: Impôt et crédits de l’Alberta"),
                     new ZenleRexForm(21, "PS2", "Alberta\\5009-s2.tfd", s2Enlabel, s2Frlabel, true),
                     new ZenleRexForm(22, "PS11", "Alberta\\5009-s11.tfd", s11Enlabel, s11Frlabel, true),
                     new ZenleRexForm(23, "PWS", -1, worksheet, wrkEnLabel, wrkFrLabel, true)

@@ -21,16 +21,16 @@ namespace ZenleRex.Forms
         /// attachment is listed only when S12 is.
         /// </summary>
         private ZenleRexForm[] bcForms = {
-                    new ZenleRexForm(20, "PF428",  -1, bc428, "BC428: British Columbia Tax", "BC428: Imp?t de la Colombie-Britannique"),
+                    new ZenleRexForm(20, "PF428",  -1, bc428, "BC428: British Columbia Tax", "BC428: Impôt de la Colombie-Britannique"),
                     new ZenleRexForm(21, "PF479",  "BC\\5010-tc-p1.tfd", "BC\\5010-tc-p2.tfd",
-                                                 "BC479: British Columbia Credits", "BC479: Cr?dits de la Colombie-Britannique"),
+                                                 "BC479: British Columbia Credits", "BC479: Crédits de la Colombie-Britannique"),
                     new ZenleRexForm(22, "PS2", "BC\\5010-s2.tfd",  s2Enlabel, s2Frlabel, true),
                     new ZenleRexForm(23, "PS11", "BC\\5010-s11.tfd", s11Enlabel, s11Frlabel, true),
-                    new ZenleRexForm(24, "BCT1231", "BC\\T1231.tfd", "T1231: British Columbia mining flow-through share tax credit", "T1231: Cr?dit d?imp?t de la Colombie-Britannique pour actions accr?ditives de soci?t?s mini?res", true),
-                    new ZenleRexForm(25, "BCT1014_1", "BC\\T1014_1.tfd", "T1014-1: British columbia training tax credit (employers)", "T1014-1: Cr?dit d'imp?t de la colombie-britannique pour la formation (employeurs)", true),
-                    new ZenleRexForm(26, "BCT1014_2", "BC\\T1014_2.tfd", "T1014-2: British Columbia Shipbuilding and Ship Repair Industry Tax Credit (employers)", "T1014-2: Cr?dit d?imp?t de la Colombie-Britannique pour l?industrie de la construction et de la r?paration navales (employeurs)", true),
-                    new ZenleRexForm(27, "BCT1014", "BC\\T1014p1.tfd", "BC\\T1014p2.tfd",  "T1014: British columbia training tax credit (individuals)", "T1014: Cr?dit d'imp?t de la colombie-britannique pour la formation (particuliers)", true),
-                    new ZenleRexForm(28, "S12", "BC\\5010-s12.tfd", "Schedule12: British Columbia Seniors? Home Renovation Tax Credit", "Annexe12: Cr?dit d'imp?t de la Colombie-Britannique pour la r?novation domiciliaire pour les personnes ?g?es", true),
+                    new ZenleRexForm(24, "BCT1231", "BC\\T1231.tfd", "T1231: British Columbia mining flow-through share tax credit", "T1231: Crédit d’impôt de la Colombie-Britannique pour actions accréditives de sociétés minières", true),
+                    new ZenleRexForm(25, "BCT1014_1", "BC\\T1014_1.tfd", "T1014-1: British columbia training tax credit (employers)", "T1014-1: Crédit d'impôt de la colombie-britannique pour la formation (employeurs)", true),
+                    new ZenleRexForm(26, "BCT1014_2", "BC\\T1014_2.tfd", "T1014-2: British Columbia Shipbuilding and Ship Repair Industry Tax Credit (employers)", "T1014-2: Crédit d’impôt de la Colombie-Britannique pour l’industrie de la construction et de la réparation navales (employeurs)", true),
+                    new ZenleRexForm(27, "BCT1014", "BC\\T1014p1.tfd", "BC\\T1014p2.tfd",  "T1014: British columbia training tax credit (individuals)", "T1014: Crédit d'impôt de la colombie-britannique pour la formation (particuliers)", true),
+                    new ZenleRexForm(28, "S12", "BC\\5010-s12.tfd", "Schedule12: British Columbia Seniors’ Home Renovation Tax Credit", "Annexe12: Crédit d'impôt de la Colombie-Britannique pour la rénovation domiciliaire pour les personnes âgées", true),
                     new ZenleRexS12AttachForm(29, true),
                     new ZenleRexForm(30, "PWS", "BC\\5010-d-p1.tfd", "BC\\5010-d-p2.tfd", wrkEnLabel, wrkFrLabel),
                 };

@@ -713,16 +713,16 @@ namespace ZenleRex.Forms
         private AdditionaInfoCollection InitAdditionalInfo()
         {
             AdditionaInfoCollection col = new AdditionaInfoCollection();
-            col.Add(new AdditionalInfo("L130Details", "Details of the other income (line 130)", "Les d?tails des autres revenus (ligne 130)", ""));
-            col.Add(new AdditionalInfo("L232Details", "Details of the other deductions (line 232)", "Les d?tails des autres d?ductions (ligne 232)", ""));
-            col.Add(new AdditionalInfo("MedDetails", "Medical Expenses", "Frais m?dicaux", "MED"));
-            col.Add(new AdditionalInfo("L476Details", "Tax paid by instalments", "Imp?t pay? par acomptes provisionnels", ""));
+            col.Add(new AdditionalInfo("L130Details", "Details of the other income (line 130)", "Les détails des autres revenus (ligne 130)", ""));
+            col.Add(new AdditionalInfo("L232Details", "Details of the other deductions (line 232)", "Les détails des autres déductions (ligne 232)", ""));
+            col.Add(new AdditionalInfo("MedDetails", "Medical Expenses", "Frais médicaux", "MED"));
+            col.Add(new AdditionalInfo("L476Details", "Tax paid by instalments", "Impôt payé par acomptes provisionnels", ""));
             col.Add(new AdditionalInfo("RRSP1Details", "RRSP contributions made between March 2 and December 31st," + TaxEngineManager.TAX_YEARST,
-                                    "Cotisations REER vers?es du 2 mars au 31 d?cembre " + TaxEngineManager.TAX_YEARST, ""));
+                                    "Cotisations REER versées du 2 mars au 31 décembre " + TaxEngineManager.TAX_YEARST, ""));
             col.Add(new AdditionalInfo("RRSP2Details", "RRSP contributions made between January 1st and February 28," + Convert.ToString(TaxEngineManager.TAX_YEAR + 1),
-                                    "Cotisations REER vers?es du 1er janvier au 29 fevrier " + Convert.ToString(TaxEngineManager.TAX_YEAR + 1), ""));
+                                    "Cotisations REER versées du 1er janvier au 29 fevrier " + Convert.ToString(TaxEngineManager.TAX_YEAR + 1), ""));
             col.Add(new AdditionalInfo("S9Details", "Donations made to registered charities and other eligible registered associations",
-                                                "Dons faits aux organismes de bienfaisance enregistr?s et d'autres associations enregistr?es admissibles"
+                                                "Dons faits aux organismes de bienfaisance enregistrés et d'autres associations enregistrées admissibles"
                                                 , ""));
             return col;
         }

@@ -21,17 +21,17 @@ namespace ZenleRex.Forms
         /// MBT1256_1 and MBT1256_2 both use ordinal 28, and PWS is the last entry.
         /// </summary>
         private static ZenleRexForm[] _ManitobaForms = {
-                    new ZenleRexForm(20, "PF428",  -1, mb428, "MB428: Manitoba Tax", "MB428: Imp?t du Manitoba"),
-                    new ZenleRexForm(21, "PF479",  -1, mb479, "MB479: Manitoba Credits", "MB479: Cr?dits du Manitoba"),
+                    new ZenleRexForm(20, "PF428",  -1, mb428, "MB428: Manitoba Tax", "MB428: Impôt du Manitoba"),
+                    new ZenleRexForm(21, "PF479",  -1, mb479, "MB479: Manitoba Credits", "MB479: Crédits du Manitoba"),
                     new ZenleRexForm(22, "MB428A", "Manitoba\\5007-a.tfd", "MB428-A: Manitoba Family Tax Benefit", "MB428-A: Prestation fiscale pour les familles du Manitoba"),
                     new ZenleRexForm(23, "PS2", "Manitoba\\5007-s2.tfd",  s2Enlabel, s2Frlabel, true),
                     new ZenleRexForm(24, "PS11", "Manitoba\\5007-s11.tfd", s11Enlabel, s11Frlabel, true),
-                    new ZenleRexForm(25, "MBT1005", "Manitoba\\T1005.tfd", "T1005: Manitoba tuition fee income tax rebate", "T1005: Remboursement de l'imp?t sur le revenu du manitoba pour les frais de scolarit?", true),
-                    new ZenleRexForm(26, "MBT1241", "Manitoba\\T1241.tfd", "T1241: Manitoba mineral exploration tax credit", "T1241: Cr?dit d'imp?t du manitoba pour exploration mini?re", true),
-                    new ZenleRexForm(27, "MBT1256", "Manitoba\\T1256.tfd", "T1256: Manitoba community enterprise development tax credit", "T1256: Cr?dit d'imp?t du manitoba pour l'expansion des entreprises dans les collectivit?s", true),
-                    new ZenleRexForm(28, "MBT1256_1", "Manitoba\\T1256_1.tfd", "T1256-1: Manitoba community enterprise investment tax credit", "T1256-1: Cr?dit d'imp?t du manitoba pour placement dans une entreprise communautaire", true),
-                    new ZenleRexForm(28, "MBT1256_2", "Manitoba\\T1256_2.tfd", "T1256-2: Manitoba Employee Share Purchase Tax Credit", "T1256-2: Cr?dit d?imp?t du Manitoba au titre de l'achat d'actions destin? aux employ?s", true),
-                    new ZenleRexForm(29, "MBT4164", "Manitoba\\T4164.tfd", "T4164: Manitoba odour-control tax credit", "T4164: Cr?dit d'imp?t du manitoba pour la lutte contre l'?mission d'odeurs", true),
+                    new ZenleRexForm(25, "MBT1005", "Manitoba\\T1005.tfd", "T1005: Manitoba tuition fee income tax rebate", "T1005: Remboursement de l'impôt sur le revenu du manitoba pour les frais de scolarité", true),
+                    new ZenleRexForm(26, "MBT1241", "Manitoba\\T1241.tfd", "T1241: Manitoba mineral exploration tax credit", "T1241: Crédit d'impôt du manitoba pour exploration minière", true),
+                    new ZenleRexForm(27, "MBT1256", "Manitoba\\T1256.tfd", "T1256: Manitoba community enterprise development tax credit", "T1256: Crédit d'impôt du manitoba pour l'expansion des entreprises dans les collectivités", true),
+                    new ZenleRexForm(28, "MBT1256_1", "Manitoba\\T1256_1.tfd", "T1256-1: Manitoba community enterprise investment tax credit", "T1256-1: Crédit d'impôt du manitoba pour placement dans une entreprise communautaire", true),
+                    new ZenleRexForm(28, "MBT1256_2", "Manitoba\\T1256_2.tfd", "T1256-2: Manitoba Employee Share Purchase Tax Credit", "T1256-2: Crédit d’impôt du Manitoba au titre de l'achat d'actions destiné aux employés", true),
+                    new ZenleRexForm(29, "MBT4164", "Manitoba\\T4164.tfd", "T4164: Manitoba odour-control tax credit", "T4164: Crédit d'impôt du manitoba pour la lutte contre l'émission d'odeurs", true),
                     new ZenleRexForm(30, "PWS", "Manitoba\\5007-d-p1.tfd", "Manitoba\\5007-d-p2.tfd", wrkEnLabel, wrkFrLabel),
                     };
                 

@@ -21,12 +21,12 @@ namespace ZenleRex.Forms
         /// not have.
         /// </summary>
         private ZenleRexForm[] _NewBrunswickForms = {
-                    new ZenleRexForm(20, "PF428", -1, nb428, "NB428: New Brunswick Tax and Credits", "NB428: Imp?t et cr?dits du Nouveau-Brunswick"),
+                    new ZenleRexForm(20, "PF428", -1, nb428, "NB428: New Brunswick Tax and Credits", "NB428: Impôt et crédits du Nouveau-Brunswick"),
                     new ZenleRexForm(21, "PS2", "NewBrunswick\\5004-s2.tfd",  s2Enlabel, s2Frlabel, true),
                     new ZenleRexForm(22, "PS11", "NewBrunswick\\5004-s11.tfd", s11Enlabel, s11Frlabel, true),
-                    new ZenleRexForm(23, "S12", "NewBrunswick\\5004-s12.tfd", "Schedule12: New Brunswick Seniors' Home Renovation Tax Credit", "Annexe12: Cr?dit d'imp?t du Nouveau-Brunswick pour la r?novation domiciliaire pour les personnes ?g?es", true),
+                    new ZenleRexForm(23, "S12", "NewBrunswick\\5004-s12.tfd", "Schedule12: New Brunswick Seniors' Home Renovation Tax Credit", "Annexe12: Crédit d'impôt du Nouveau-Brunswick pour la rénovation domiciliaire pour les personnes âgées", true),
                     new ZenleRexS12AttachForm(24, true, true),
-                    new ZenleRexForm(25, "NB1258", "NewBrunswick\\T1258.tfd", "T1258: New Brunswick Small Business Investor Tax Credit", "T1258: Cr?dit d'imp?t du Nouveau-Brunswick pour les investisseurs dans les petites entreprises", true),
+                    new ZenleRexForm(25, "NB1258", "NewBrunswick\\T1258.tfd", "T1258: New Brunswick Small Business Investor Tax Credit", "T1258: Crédit d'impôt du Nouveau-Brunswick pour les investisseurs dans les petites entreprises", true),
                     new ZenleRexForm(26, "PWS", -1, pws, wrkEnLabel, wrkFrLabel, true),
                 };
 

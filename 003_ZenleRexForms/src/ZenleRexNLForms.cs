@@ -24,12 +24,12 @@ namespace ZenleRex.Forms
         };
 
         private ZenleRexForm[] _NewfoundlandLabratorForms = {
-                    new ZenleRexForm(20, "PF428", -1, nl428, "NL428: Newfoundland and Labrador Tax and Credits", "NL428: Imp?t et cr?dits de Terre-Neuve-et-Labrador"),
+                    new ZenleRexForm(20, "PF428", -1, nl428, "NL428: Newfoundland and Labrador Tax and Credits", "NL428: Impôt et crédits de Terre-Neuve-et-Labrador"),
                     new ZenleRexForm(21, "PS2", "NewfoundlandLabrator\\5001-s2.tfd",  s2Enlabel, s2Frlabel, true),
                     new ZenleRexForm(22, "PS11", "NewfoundlandLabrator\\5001-s11.tfd", s11Enlabel, s11Frlabel, true),
-                    new ZenleRexForm(23, "NLT1129", "NewfoundlandLabrator\\T1129.tfd", "T1129: Newfoundland and labrador research and development tax credit (individuals)", "T1129: Cr?dit d'imp?t de terre-neuve-et-labrador pour la recherche et le d?veloppement (particuliers)", true),
-                    new ZenleRexForm(24, "NLT1272", "NewfoundlandLabrator\\T1272.tfd", "T1272: Newfoundland and Labrador Direct Equity Tax Credit", "T1272: Cr?dit d'imp?t de Terre-Neuve-et-Labrador pour placements directs en capital de risque", true),
-                    new ZenleRexForm(25, "NLT1297", "NewfoundlandLabrator\\T1297.tfd", "T1297: Newfoundland and Labrador Resort Property Investment Tax Credit", "T1297: Cr?dit d'imp?t de Terre-Neuve-et-Labrador pour investissement dans un centre de vill?giature", true),
+                    new ZenleRexForm(23, "NLT1129", "NewfoundlandLabrator\\T1129.tfd", "T1129: Newfoundland and labrador research and development tax credit (individuals)", "T1129: Crédit d'impôt de terre-neuve-et-labrador pour la recherche et le développement (particuliers)", true),
+                    new ZenleRexForm(24, "NLT1272", "NewfoundlandLabrator\\T1272.tfd", "T1272: Newfoundland and Labrador Direct Equity Tax Credit", "T1272: Crédit d'impôt de Terre-Neuve-et-Labrador pour placements directs en capital de risque", true),
+                    new ZenleRexForm(25, "NLT1297", "NewfoundlandLabrator\\T1297.tfd", "T1297: Newfoundland and Labrador Resort Property Investment Tax Credit", "T1297: Crédit d'impôt de Terre-Neuve-et-Labrador pour investissement dans un centre de villégiature", true),
                     new ZenleRexForm(26, "PWS", -1, pws, wrkEnLabel, wrkFrLabel, true), 
                     };
 

@@ -20,10 +20,10 @@ namespace ZenleRex.Forms
         };
 
         private ZenleRexForm[] _NovaScotiaForms = {
-                    new ZenleRexForm(20, "PF428", -1, ns428, "NS428: Nova Scotia Tax", "NS428: Imp?t de la Nouvelle-?cosse"),
+                    new ZenleRexForm(20, "PF428", -1, ns428, "NS428: Nova Scotia Tax", "NS428: Impôt de la Nouvelle-Écosse"),
                     new ZenleRexForm(21, "PS2", "NovaScotia\\5003-s2.tfd",  s2Enlabel, s2Frlabel, true),
                     new ZenleRexForm(22, "PS11", "NovaScotia\\5003-s11.tfd", s11Enlabel, s11Frlabel, true),
-                    new ZenleRexForm(23, "NST1285", "NovaScotia\\T1285.tfd", "T1285: Nova Scotia Equity Tax Credit", "T1285: Cr?dit d'imp?t de la Nouvelle-?cosse pour capital de risque", true),
+                    new ZenleRexForm(23, "NST1285", "NovaScotia\\T1285.tfd", "T1285: Nova Scotia Equity Tax Credit", "T1285: Crédit d'impôt de la Nouvelle-Écosse pour capital de risque", true),
                     new ZenleRexForm(24, "PWS", -1, pws, wrkEnLabel, wrkFrLabel, true), 
                     };
 

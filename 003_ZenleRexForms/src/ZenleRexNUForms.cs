@@ -14,8 +14,8 @@ namespace ZenleRex.Forms
 
 
         private ZenleRexForm[] _NunavutForms = {
-                    new ZenleRexForm(20, "PF428", "Nunavut\\5014-c-p1.tfd", "Nunavut\\5014-c-p2.tfd", "NU428: Nunavut Tax", "NU428: Imp?t du Nunavut"),
-                    new ZenleRexForm(21, "PF479", "Nunavut\\5014-tc.tfd", "NU479: Nunavut Credits", "NU479: Cr?dits du Nunavut"),
+                    new ZenleRexForm(20, "PF428", "Nunavut\\5014-c-p1.tfd", "Nunavut\\5014-c-p2.tfd", "NU428: Nunavut Tax", "NU428: Impôt du Nunavut"),
+                    new ZenleRexForm(21, "PF479", "Nunavut\\5014-tc.tfd", "NU479: Nunavut Credits", "NU479: Crédits du Nunavut"),
                     new ZenleRexForm(23, "PS2", "Nunavut\\5014-s2.tfd",  s2Enlabel, s2Frlabel, true),
                     new ZenleRexForm(24, "PS11", "Nunavut\\5014-s11.tfd", s11Enlabel, s11Frlabel, true),
                     new ZenleRexForm(25, "PWS", -1, pws, wrkEnLabel, wrkFrLabel, true),

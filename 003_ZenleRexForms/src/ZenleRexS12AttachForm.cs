@@ -23,7 +23,7 @@ namespace ZenleRex.Forms
 		/// </summary>
 		public ZenleRexS12AttachForm (int index, bool bc)
 			: base (index, "PS12Att", "BC\\5010-s12Att.tfd",
-		    "Schedule12(Continue): British Columbia Seniors? Home Renovation Tax Credit",
+		    "Schedule12(Continue): British Columbia Seniors’ Home Renovation Tax Credit",
 		    "Annexe12(Suite): Crédit d'impôt de la Colombie-Britannique pour la rénovation domiciliaire pour les personnes âgées", true)
 		{
 			tabName = "PS12Att";

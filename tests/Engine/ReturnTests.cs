@@ -68,6 +68,29 @@ namespace Tests.Engine
             Assert.Equal(0, eng.GetValue("UserTaxResult", "Line485"), 2);
             Assert.Equal(1151.83, eng.GetValue("UserTaxResult", "Line484"), 2);
         }
+
+        [Theory]
+        [InlineData(TaxFormLanguage.English, "Cannot find the form page Federal\\T1.tfd.")]
+        [InlineData(TaxFormLanguage.French, "La page de formulaire Federal\\T1.tfd est introuvable.")]
+        public void AMissingPageIsReportedInTheFormLanguage(TaxFormLanguage language, string text)
+        {
+            // A form page whose layout is missing reports it so, as 003 and 007 do.
+            TaxFormLanguage before = TaxApplication.taxFormLanguage;
+            string reported = null;
+            TaxApplication.ProcessErrorEventHandler handler = (sender, msg, sev) => reported = msg;
+            TaxApplication.ProcessError += handler;
+            try
+            {
+                TaxApplication.taxFormLanguage = language;
+                TaxApplication.CurrentEngineManager.ReportError1(TaxEngineSeverity.Error, MSGID.CannotFindPage, "Federal\\T1.tfd");
+                Assert.Equal(text, reported);
+            }
+            finally
+            {
+                TaxApplication.ProcessError -= handler;
+                TaxApplication.taxFormLanguage = before;
+            }
+        }
     }
 }
 

@@ -38,6 +38,7 @@ namespace Tests.Forms
             Assert.Contains("FS1", Names(fed.GetNonCondensedPrintForms(processor)));
             Assert.DoesNotContain("FS4", Names(fed.GetNonCondensedPrintForms(processor)));
             Assert.Equal(new[] { "PF428", "PF479" }, Names(prov.PrintForms));
+            Assert.Equal("MB428: Impôt du Manitoba", prov.FindForm("PF428").frDesc);
 
             eng.SetData("UserSchedule4", "Line121_2", 800.0);
             eng.SetData("MBT1256_2", "Line3", 1000.0);

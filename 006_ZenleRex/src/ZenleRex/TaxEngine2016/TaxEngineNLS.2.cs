@@ -1039,6 +1039,129 @@ namespace ZenleRex.TaxEngine {
             NewMsq(MSGID.TPJ_ERR2, "Schedule J: The amount of line {0} exceeds the maximum allowed amount. See line 458 in the guide for the allowed amounts.",
                 "Annexe J:  Le montant de la ligne {0} dépasse le montant maximal éligible. Voir la ligne 458 du guide pour les montants éligibles.");
            NewMsq(MSGID.T5013L156, "T5013:  The amount of box 156 is greater than the amount of box 151.", "T5013:  Le montant de la case 156 est supérieur au montant de la case 151.");
+
+            NewMsq(MSGID.BID_Not_Linked_Copies, "The pension income splitting optimizer is available for linked returns only.", "L'optimiseur du fractionnement du revenu de pension est offert seulement pour les déclarations liées.");
+            NewMsq(MSGID.BID_T1032LSplit_M, "T1032: Please tick one or both boxes above Step 1 to make the election before starting the optimizer.",
+                "T1032 : Veuillez cocher une des cases ou les deux cases au-dessus de l'étape 1 pour faire le choix avant de lancer l'optimiseur.");
+            NewMsq(MSGID.BID_T2125_B, "This T2125 form reports professional income: its details are entered through the professional income link (line 137).",
+                "Ce formulaire T2125 déclare un revenu de profession libérale : ses détails s'inscrivent par le lien du revenu de profession libérale (ligne 137).");
+            NewMsq(MSGID.BID_T2125_P, "This T2125 form reports business or commission income: its details are entered through the business income link (line 135) or the commission income link (line 139).",
+                "Ce formulaire T2125 déclare un revenu d'entreprise ou de commissions : ses détails s'inscrivent par le lien du revenu d'entreprise (ligne 135) ou du revenu de commissions (ligne 139).");
+            // {0} is the number of the T776 form.
+            NewMsq(MSGID.BID_TP128_110, "TP-128: The amount of line 110 comes from line 8299 (gross income) of form T776({0}). Enter the rental income on that form.",
+                "TP-128 : Le montant de la ligne 110 provient de la ligne 8299 (revenu brut) du formulaire T776({0}). Inscrivez les revenus de location sur ce formulaire.");
+            // {0} is the number of the T2125 form and {1} the line of its income (135, 137 or 139).
+            NewMsq(MSGID.BID_TP80_110, "TP-80: The amount of line 110 comes from the gross income of form T2125({0}) (line {1}). Enter the income on that form.",
+                "TP-80 : Le montant de la ligne 110 provient du revenu brut du formulaire T2125({0}) (ligne {1}). Inscrivez le revenu sur ce formulaire.");
+            NewMsq(MSGID.BID_TP_QSplit_M_L5, "Schedule Q: Please tick the box above line 3 and make sure that you have retirement income at line 10 before starting the optimizer.",
+                "Annexe Q : Veuillez cocher la case au-dessus de la ligne 3 et vous assurer qu'il y a un revenu de retraite à la ligne 10 avant de lancer l'optimiseur.");
+            NewMsq(MSGID.BID_UserSC, "Please enter your spouse or common-law partner's net income (line 236) or check the NIL indicator.", "Veuillez inscrire le revenu net de votre conjoint ou conjoint de fait (ligne 236) ou cocher la case NÉANT.");
+            // {0} is the form, in both questions.
+            NewMsq(MSGID.CLEAR_SPOUS_FORM, "Do you want to clear all the data of form {0}?", "Voulez-vous effacer toutes les données du formulaire {0}?");
+            NewMsq(MSGID.COPY_SPOUS_FORM, "Do you want to copy form {0} to your spouse's return?", "Voulez-vous copier le formulaire {0} dans la déclaration de votre conjoint?");
+            // {0} is the tax year.
+            NewMsq(MSGID.C_MSG041, "With linked returns, the date of death must be in {0} or later.", "Pour des déclarations liées, la date de décès doit être en {0} ou plus tard.");
+            // {0} is the layout file of the page.
+            NewMsq(MSGID.CannotFindPage, "Cannot find the form page {0}.", "La page de formulaire {0} est introuvable.");
+            NewMsq(MSGID.DependentExpListExceedLimite, "The child care expenses of your dependants exceed the maximum (30) supported by ZenleRex; the expenses past the 30th are not kept.",
+                "Les frais de garde d'enfants de vos personnes à charge dépassent le nombre maximal (30) alloué dans ZenleRex; les frais au-delà du 30e ne sont pas conservés.");
+            // {0} is the lower bound and {1} the upper bound.
+            NewMsq(MSGID.EXC_FieldValue, "The value is out of range. Enter a value between {0} and {1}.", "La valeur est hors limites. Inscrivez une valeur entre {0} et {1}.");
+            NewMsq(MSGID.LINE_236_REQUIRED, "Your spouse or common-law partner's net income (line 236) is required. Enter it or check the NIL indicator.",
+                "Le revenu net de votre conjoint ou conjoint de fait (ligne 236) est requis. Inscrivez-le ou cochez la case NÉANT.");
+            NewMsq(MSGID.MSGID_144, "The Social Insurance Number is already used by another open return. Please enter a different number.",
+                "Le numéro d'assurance sociale est déjà utilisé par une autre déclaration ouverte. Veuillez inscrire un autre numéro.");
+            NewMsq(MSGID.MSGID_313, "The Social Insurance Number is not valid. Please enter the nine digits of a valid number.",
+                "Le numéro d'assurance sociale n'est pas valide. Veuillez inscrire les neuf chiffres d'un numéro valide.");
+            NewMsq(MSGID.MSGID_583, "This Social Insurance Number belongs to your spouse's linked return. Do you want to exchange the Social Insurance Numbers of the two returns?",
+                "Ce numéro d'assurance sociale est celui de la déclaration liée de votre conjoint. Voulez-vous échanger les numéros d'assurance sociale des deux déclarations?");
+            // {0} is the amount of line 130.
+            NewMsq(MSGID.MSGID_RECOVERY_EXCEEDS_INCOME, "The recovery of exploration and development expenses (line 6811 of form T936) and the other property income (line 6810 of form T936) cannot exceed the other income of line 130 ({0}).",
+                "La récupération des frais d'exploration et d'aménagement (ligne 6811 du formulaire T936) et le revenu de biens (ligne 6810 du formulaire T936) ne peuvent pas être supérieurs aux autres revenus de la ligne 130 ({0}).");
+            // {0} is the file path.
+            NewMsq(MSGID.MSG_BadFile, "The file {0} cannot be found.", "Le fichier {0} est introuvable.");
+            // {0} is the reason given by the import.
+            NewMsq(MSGID.MSG_CantReadSAve, "Last year's return cannot be read: {0}", "Impossible de lire la déclaration de l'année dernière : {0}");
+            NewMsq(MSGID.MsgNeg, "A negative amount is not allowed for this entry. Please enter a positive amount.", "Un montant négatif n'est pas permis pour cette entrée. Veuillez inscrire un montant positif.");
+            // {0} is the name as typed.
+            NewMsq(MSGID.NOT_VALIDATE_NAME, "The spouse's name {0} is not valid. A name starts with a letter, ends with a letter or a period, and has no digits, slashes or ampersands (&).",
+                "Le nom du conjoint {0} n'est pas valide. Un nom commence par une lettre, se termine par une lettre ou un point et ne contient ni chiffres, ni barres obliques, ni esperluette (&).");
+            NewMsq(MSGID.NOT_VALIDATE_SIN, "Your spouse or common-law partner's Social Insurance Number is not valid. Please enter the nine digits of a valid number.",
+                "Le numéro d'assurance sociale de votre conjoint ou conjoint de fait n'est pas valide. Veuillez inscrire les neuf chiffres d'un numéro valide.");
+            NewMsq(MSGID.NYI, "Your spouse or common-law partner's net income (line 236) is required. Enter it or check the NIL indicator.",
+                "Le revenu net de votre conjoint ou conjoint de fait (ligne 236) est requis. Inscrivez-le ou cochez la case NÉANT.");
+            NewMsq(MSGID.OPTIMIZER, "The optimizer can only be used with linked returns that have pension income to split (T1032), charitable donations (schedule 9) and/or medical expenses (line 330 of schedule 1).",
+                "L'optimiseur peut seulement être employé avec des déclarations liées qui ont un revenu de pension à fractionner (T1032), des dons de bienfaisance (annexe 9) et/ou des frais médicaux (ligne 330 de l'annexe 1).");
+            NewMsq(MSGID.PROVINCE_CHANGED, "The province of residence has changed. The return now uses the forms of the new province; the information entered on the forms of the previous province is lost.",
+                "La province de résidence a changé. La déclaration utilise maintenant les formulaires de la nouvelle province; l'information inscrite sur les formulaires de l'ancienne province est perdue.");
+            // {0} is the number of returns allowed.
+            NewMsq(MSGID.RETURN_LIMIT, "The maximum number of allowed returns ({0}) is reached. No new return can be saved.", "Le nombre maximal de déclarations permises ({0}) est atteint. Aucune nouvelle déclaration ne peut être sauvegardée.");
+            // {0} is the number of new returns left.
+            NewMsq(MSGID.RETURN_USEAGE, "The return is saved. Number of new returns you can still save: {0}", "La déclaration est sauvegardée. Nombre de nouvelles déclarations que vous pouvez encore sauvegarder : {0}");
+            NewMsq(MSGID.RRSP_CLAIM_MIGHT_BE_INCORRECT, "Your RRSP claim might be incorrect: you entered RRSP contributions, other than HBP or LLP repayments, but no RRSP deduction limit and no transfers. " +
+                "Check your RRSP deduction limit on your latest notice of assessment. Click OK to continue or Cancel to correct your entries.",
+                "Votre demande de déduction REER pourrait être inexacte : vous avez inscrit des cotisations REER, autres que des remboursements au RAP ou au REEP, sans maximum déductible au titre des REER ni transferts. " +
+                "Vérifiez votre maximum déductible au titre des REER sur votre dernier avis de cotisation. Cliquez sur OK pour continuer ou sur Annuler pour corriger vos données.");
+            NewMsq(MSGID.Return_SINAlreadyUsed, "A return with the same Social Insurance Number is already open. Close that return and try again.",
+                "Une déclaration ayant le même numéro d'assurance sociale est déjà ouverte. Fermez cette déclaration et réessayez.");
+            NewMsq(MSGID.SAVE_DATA, "The return has changed since it was last saved.\n\nDo you want to save it?", "La déclaration a été modifiée depuis la dernière sauvegarde.\n\nVoulez-vous la sauvegarder?");
+            NewMsq(MSGID.SIN_BOTH_PARTNER, "Your spouse or common-law partner's Social Insurance Number cannot be the same as yours.",
+                "Le numéro d'assurance sociale de votre conjoint ou conjoint de fait ne peut pas être le même que le vôtre.");
+            NewMsq(MSGID.SPOUSE_TO_ANOTHER_RETURN, "This Social Insurance Number is already used by another open return and cannot be your spouse's.",
+                "Ce numéro d'assurance sociale est déjà utilisé par une autre déclaration ouverte et ne peut pas être celui de votre conjoint.");
+            NewMsq(MSGID.UncheckF305MultipleClaim, "The amount for an eligible dependant (line 305) can be claimed for one dependant only; it is already claimed for another dependant.",
+                "Le montant pour une personne à charge admissible (ligne 305) ne peut être demandé que pour une seule personne à charge; il est déjà demandé pour une autre personne.");
+            NewMsq(MSGID.UncheckF305NetIncomeLimit, "Enter the dependant's net income, or check that it is nil, before claiming the amount for an eligible dependant (line 305).",
+                "Inscrivez le revenu net de la personne à charge, ou cochez la case indiquant qu'il est nul, avant de demander le montant pour une personne à charge admissible (ligne 305).");
+            NewMsq(MSGID.UncheckForParentAdultF305, "You cannot claim the amount for an eligible dependant (line 305) for a child who is 18 years of age or older, unless the child has an impairment in physical or mental functions.",
+                "Vous ne pouvez pas demander le montant pour une personne à charge admissible (ligne 305) pour un enfant âgé de 18 ans ou plus, sauf s'il a une déficience des fonctions physiques ou mentales.");
+            NewMsq(MSGID.UncheckInvalidRelationshipInF305, "The selected relationship does not allow a claim of the amount for an eligible dependant (line 305).",
+                "Le lien de parenté choisi ne permet pas de demander le montant pour une personne à charge admissible (ligne 305).");
+            NewMsq(MSGID.UncheckL38ChildCareExepnse, "You cannot claim the amount for an eligible dependant (line 305) while your marital status is married or living common-law, unless line 5529 of form Netfile is checked.",
+                "Vous ne pouvez pas demander le montant pour une personne à charge admissible (ligne 305) si votre état civil est marié ou conjoint de fait, à moins que la ligne 5529 du formulaire IMPÔTNET soit cochée.");
+            // The two headings end with a line break: the messages are listed under them.
+            NewMsq(MSGID.VALIDATE_ERRORS, "Your return contains the following errors. Correct them before filing your return:\n", "Votre déclaration contient les erreurs suivantes. Corrigez-les avant de produire votre déclaration :\n");
+            NewMsq(MSGID.VALIDATE_MSG, "Please review the following warnings:\n", "Veuillez examiner les avertissements suivants :\n");
+            NewMsq(MSGID.VALIDATE_NO_ERRORS, "Your return does not contain any errors or any warnings.", "Votre déclaration ne contient pas d'erreurs ou d'avertissements.");
+            NewMsq(MSGID.WRONG_SIN, "The Social Insurance Number is not valid. It must have nine digits and pass the check-digit test.",
+                "Le numéro d'assurance sociale n'est pas valide. Il doit compter neuf chiffres et réussir la vérification du chiffre de contrôle.");
+            NewMsq(MSGID.eEleven, "Schedule 5: Use the Dependants button to enter the dependant's net income or to check that it is nil before claiming this dependant.",
+                "Annexe 5 : Utilisez le bouton Personnes à charge pour inscrire le revenu net de la personne à charge ou cocher la case indiquant qu'il est nul avant de demander cette personne.");
+            NewMsq(MSGID.eFourteen, "Schedule 5: This dependant is 18 years of age or older and has no impairment in physical or mental functions. Verify that you can claim this dependant.",
+                "Annexe 5 : Cette personne à charge est âgée de 18 ans ou plus et n'a pas de déficience des fonctions physiques ou mentales. Vérifiez que vous pouvez demander cette personne à charge.");
+            NewMsq(MSGID.eThirteen, "Schedule 5: Your marital status is married or living common-law and line 5529 of form Netfile is not checked. Verify that you can claim this dependant.",
+                "Annexe 5 : Votre état civil est marié ou conjoint de fait et la ligne 5529 du formulaire IMPÔTNET n'est pas cochée. Vérifiez que vous pouvez demander cette personne à charge.");
+
+            // {0} is the tax year.
+            NewMsq(MSGID.AuthorizationDateOutOfRange, "The date is out of range: with linked returns, the date must be in {0} or later.", "La date est hors limites : pour des déclarations liées, la date doit être en {0} ou plus tard.");
+            // {0} is the form, in both questions.
+            NewMsq(MSGID.CopyDataQuestion, "Do you want to copy the data of form {0} to your spouse's return?", "Voulez-vous copier les données du formulaire {0} dans la déclaration de votre conjoint?");
+            NewMsq(MSGID.DeleteFormQuestion, "Do you want to delete the data of form {0}?", "Voulez-vous supprimer les données du formulaire {0}?");
+            NewMsq(MSGID.CoupleClientQuestion, "This Social Insurance Number belongs to your spouse's linked return. Do you want to exchange the Social Insurance Numbers of the two returns of the couple?",
+                "Ce numéro d'assurance sociale est celui de la déclaration liée de votre conjoint. Voulez-vous échanger les numéros d'assurance sociale des deux déclarations du couple?");
+            NewMsq(MSGID.DataSaveAndAnalyzerQuestion, "The return has changed since it was last saved.\n\nDo you want to save it before continuing?", "La déclaration a été modifiée depuis la dernière sauvegarde.\n\nVoulez-vous la sauvegarder avant de continuer?");
+            NewMsq(MSGID.DataSaveQuestion, "The return has changed since it was last saved.\n\nDo you want to save it?", "La déclaration a été modifiée depuis la dernière sauvegarde.\n\nVoulez-vous la sauvegarder?");
+            NewMsq(MSGID.DuplicatePin, "The Social Insurance Number is already used by another open return. Please enter a different number.",
+                "Le numéro d'assurance sociale est déjà utilisé par une autre déclaration ouverte. Veuillez inscrire un autre numéro.");
+            // {0} is the reason of the failure.
+            NewMsq(MSGID.FileCreationError, "The file cannot be created: {0}", "Impossible de créer le fichier : {0}");
+            NewMsq(MSGID.InvalidPin, "The number is not valid. Please double check the value and try again.", "Le numéro n'est pas valide. Veuillez vérifier la valeur et réessayer.");
+            NewMsq(MSGID.InvalidYear, "The year of birth is not valid. Enter a year between 1900 and " + TaxEngineManager.TAX_YEARST + ".",
+                "L'année de naissance n'est pas valide. Inscrivez une année entre 1900 et " + TaxEngineManager.TAX_YEARST + ".");
+            NewMsq(MSGID.K, "Your spouse or common-law partner's net income (line 236) is required. Enter it or check the NIL indicator.",
+                "Le revenu net de votre conjoint ou conjoint de fait (ligne 236) est requis. Inscrivez-le ou cochez la case NÉANT.");
+            // N, O, P and Q are what linking two open returns reports, in that order.
+            NewMsq(MSGID.N, "Your spouse's return is not open. Please open your spouse's return and try again.\nIf you did not create a return for your spouse, then create a new UNLINKED return for your spouse and link the returns again.",
+                "La déclaration de votre conjoint n'est pas ouverte. Veuillez ouvrir la déclaration de votre conjoint et réessayer.\nSi vous n'avez pas créé de déclaration pour votre conjoint, créez une nouvelle déclaration NON LIÉE pour votre conjoint et liez de nouveau les déclarations.");
+            NewMsq(MSGID.O, "The taxing province of your spouse is different from your taxing province.", "Votre province de résidence et celle de votre conjoint ne sont pas les mêmes.");
+            NewMsq(MSGID.P, "Please ensure that the second return has all the spouse information set, including the marital status and the SIN.",
+                "Veuillez vous assurer que la deuxième déclaration contient toute l'information sur le conjoint, y compris l'état civil et le NAS.");
+            NewMsq(MSGID.Q, "Please ensure that the dependants information is initialized on both returns.\nClear the dependants list of one return, select the second return, click the Dependants button and click OK to initialize the first return's dependants list again.",
+                "Assurez-vous que l'information sur les personnes à charge est initialisée dans les deux déclarations.\nEffacez la liste des personnes à charge d'une déclaration, sélectionnez la deuxième déclaration, cliquez sur le bouton Personnes à charge, puis sur OK pour initialiser de nouveau la liste de la première déclaration.");
+            NewMsq(MSGID.FHI, "The optimizer can only be used with linked returns that have pension income to split (T1032), charitable donations (schedule 9) and/or medical expenses (line 330 of schedule 1).",
+                "L'optimiseur peut seulement être employé avec des déclarations liées qui ont un revenu de pension à fractionner (T1032), des dons de bienfaisance (annexe 9) et/ou des frais médicaux (ligne 330 de l'annexe 1).");
+            NewMsq(MSGID.PP, "Please ensure that you entered the Tax deducted on form T1032 (Page 2 line M) for both returns.",
+                "Assurez-vous d'inscrire l'impôt retenu sur le formulaire T1032 (page 2, ligne M) pour les deux déclarations.");
         }
     }
 }

@@ -1,8 +1,9 @@
 namespace ZenleRex.TaxEngine
 {
     /// <summary>
-    /// Message ids: every id that TaxEngineNLS registers, in its order, then the ids that callers report
-    /// and the catalogue does not hold (TaxEngineNLS answers those with its not-found text).
+    /// Message ids: TaxEngineNLS's ids in its order, then the ids that the programs name, whose texts
+    /// TaxEngineNLS registers last. MSG192, ReviewNotice, MissingPhoneNumber and MissingEmailAddress are
+    /// only compared with a list of the engine's messages, which never holds them, and have no text.
     /// </summary>
     public enum MSGID
     {

@@ -445,7 +445,7 @@ namespace ZenleRex.TaxEngine
                                 // Parents and grandparents, in English or French, are never
                                 // counted in the 7 to 16 group.
                                 if (!row.IsrelatNull() && (row.relat.Equals("Mother") || row.relat.Equals("Father") || row.relat.Equals("Grandmother") || row.relat.Equals("Grandfather") ||
-                                                            row.relat.Equals("M�re")   || row.relat.Equals("P�re")   || row.relat.Equals("Grand-m�re")  || row.relat.Equals("Grand-p�re")) )
+                                                            row.relat.Equals("Mère")   || row.relat.Equals("Père")   || row.relat.Equals("Grand-mère")  || row.relat.Equals("Grand-père")) )
                                     continue;
 
                                 count18++;

@@ -503,13 +503,13 @@ namespace ZenleRex.TaxEngine
                 case "Father":
                 // Both English and French relation labels are matched, so a new label needs adding
                 // in both languages.
-                case "P�re":
+                case "Père":
                 case "Mother":
-                case "M�re":
+                case "Mère":
                 case "Grandfather":
-                case "Grand-p�re":
+                case "Grand-père":
                 case "Grandmother":
-                case "Grand-m�re":
+                case "Grand-mère":
                 case "Great Grandmother":
                 case "Great Grandfather":
                 case "Grantaunt":
@@ -558,7 +558,7 @@ namespace ZenleRex.TaxEngine
                 case "Fille":
                 case "Fils":
                 case "Soeur":
-                case "Fr�re":
+                case "Frère":
 
                 case "Granddaughter":
                 case "Grandson":
@@ -567,7 +567,7 @@ namespace ZenleRex.TaxEngine
 
                 case "Petite-fille":
                 case "Petit-fils":
-                case "Ni�ce":
+                case "Nièce":
                 case "Neveu":
                     return true;
             }

@@ -1,8 +1,10 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using System.Xml;
 using Xunit;
+using ZenleRex;
 using ZenleRex.TaxEngine;
 
 namespace Tests.Engine
@@ -34,9 +36,10 @@ namespace Tests.Engine
 
         /// <summary>
         /// Runs a generator between the netfile-only lines and their undoing, as the NETFILE
-        /// wizard does, and reads the file it writes.
+        /// wizard does, and reads the file it writes, or with sent the return in the request that
+        /// the Mac program's CRA handler makes of that file.
         /// </summary>
-        static XmlDocument Generate(TaxEngineManager eng, Action<NetfileEfileHandlerInterface, string> gen)
+        static XmlDocument Generate(TaxEngineManager eng, Action<NetfileEfileHandlerInterface, string> gen, bool sent = false)
         {
             NetfileEfileHandlerInterface handler = eng.NetfileEfileHandler;
             string file = Path.GetTempFileName();
@@ -47,7 +50,18 @@ namespace Tests.Engine
                 eng.DisableNotification = false;
                 gen(handler, file);
                 XmlDocument doc = new XmlDocument();
-                doc.Load(file);
+                if (!sent)
+                    doc.Load(file);
+                else
+                {
+                    MethodInfo content = typeof(CRAWebServiceHandler).GetMethod("TaxFileContent", BindingFlags.Instance | BindingFlags.NonPublic);
+                    object body = content.Invoke(new CRAWebServiceHandler(), new object[] { file });
+                    XmlDocument request = new XmlDocument();
+                    // A first filer's request declares fewer prefixes than the others'.
+                    request.LoadXml(string.Format(CRAWebServiceHandler.FileReturnRequestFirstTimeFiler, "527000145", "1980-01-15", "2016", "0", body, "Jane", "X", "Doe"));
+                    request.LoadXml(string.Format(CRAWebServiceHandler.FileReturnRequest, "527000145", "1980-01-15", "2016", "0", body));
+                    doc.AppendChild(doc.ImportNode(request.GetElementsByTagName("T1Return", "*")[0], true));
+                }
                 return doc;
             }
             finally
@@ -93,8 +107,7 @@ namespace Tests.Engine
             // The wizard's checks find nothing that stops this return from being filed.
             Assert.Empty(eng.NetfileEfileHandler.EligibleForNetfile(false));
             Assert.Empty(eng.NetfileEfileHandler.ValidateForNetfile(false));
-            XmlDocument doc = Generate(eng, (h, f) => h.GenNetFile(f, null));
-            Assert.Equal("Netfile", doc.DocumentElement.LocalName);
+            XmlDocument doc = Generate(eng, (h, f) => h.GenNetFile(f, null), true);
             Assert.Equal("527000145", Text(doc, "TaxpayerSocialInsuranceNumber"));
             Assert.Equal("2016", Text(doc, "TaxYear"));
             Assert.Equal("12 Main St", Text(doc, "AddressStreetText"));
@@ -113,7 +126,7 @@ namespace Tests.Engine
         {
             TaxEngineManager eng = ManitobaT4Return();
             eng.SetData("T4", "Line22", 11000.0);
-            XmlDocument doc = Generate(eng, (h, f) => h.GenRefile(f, null));
+            XmlDocument doc = Generate(eng, (h, f) => h.GenRefile(f, null), true);
             Assert.Equal("1", Text(doc, "AmendedTaxReturnIndicator"));
             Assert.Equal("11000", Line(doc, "437"));
             Assert.Equal("1151", Line(doc, "484"));

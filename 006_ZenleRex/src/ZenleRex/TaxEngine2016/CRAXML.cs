@@ -15,7 +15,6 @@ namespace ZenleRex.TaxEngine.CRAXML
         public const string Tp = "http://www.cra-arc.gc.ca/xmlns/tp/2017/1-0-0";
         public const string Sfd = "http://www.cra-arc.gc.ca/xmlns/sfd/2017/1-0-0";
         public const string Comm = "http://www.cra-arc.gc.ca/xmlns/comm/2017/1-0-0";
-        public const string Ccms = "http://www.cra-arc.gc.ca/xmlns/ccms/1-1-0";
         public const string Surv = "http://www.cra-arc.gc.ca/xmlns/surv/1-0-0";
     }
 
@@ -66,11 +65,20 @@ namespace ZenleRex.TaxEngine.CRAXML
         [XmlEnum("3")] Item3,
     }
 
-    [XmlType(Namespace = XmlNs.T1)]
+    [XmlType(Namespace = XmlNs.Net)]
     [XmlRoot("Netfile", Namespace = XmlNs.Net)]
+    public class NetfileType
+    {
+        [XmlElement(Namespace = XmlNs.T1)] public T1ReturnType T1Return;
+    }
+
+    // The return sent to the CRA is its content from <comm:SoftwareID> up to </t1:T1Return>, put
+    // in a request that declares the t1, tp, comm and sfd prefixes (and surv unless it is a first
+    // filer's): names, addresses and telephone numbers are in the common namespace.
+    [XmlType(Namespace = XmlNs.T1)]
     public class T1ReturnType
     {
-        public string SoftwareID;
+        [XmlElement(Namespace = XmlNs.Comm)] public string SoftwareID;
         public string SoftwareRevisionDate;
         public string AmendedTaxReturnIndicator;
         [XmlIgnore] public bool AmendedTaxReturnIndicatorSpecified;
@@ -224,14 +232,14 @@ namespace ZenleRex.TaxEngine.CRAXML
 
     public class SpouseGivenName { [XmlText] public string Value; }
 
-    [XmlType(Namespace = XmlNs.Ccms)]
+    [XmlType(Namespace = XmlNs.Comm)]
     public class CompleteIndividualNameType
     {
         public FamilyName1 FamilyName;
         public GivenName1 GivenName;
     }
 
-    [XmlType(Namespace = XmlNs.Ccms)]
+    [XmlType(Namespace = XmlNs.Comm)]
     public class IndividualNameType
     {
         public FamilyName1 FamilyName;
@@ -242,7 +250,7 @@ namespace ZenleRex.TaxEngine.CRAXML
 
     public class GivenName1 { [XmlText] public string Value; }
 
-    [XmlType(Namespace = XmlNs.Ccms)]
+    [XmlType(Namespace = XmlNs.Comm)]
     public class MailingAddressType
     {
         public AddressCareOfLineText AddressCareOfLineText;
@@ -250,7 +258,7 @@ namespace ZenleRex.TaxEngine.CRAXML
         public string HomeAddressSameAsMailingAddressIndicator;
     }
 
-    [XmlType(Namespace = XmlNs.Ccms)]
+    [XmlType(Namespace = XmlNs.Comm)]
     public class CanadianMailingAddressType
     {
         public AddressStreetText AddressStreetText;
@@ -267,7 +275,7 @@ namespace ZenleRex.TaxEngine.CRAXML
 
     public enum AddressProvinceCode { AB, BC, MB, NB, NL, NS, NT, NU, ON, PE, QC, SK, YT }
 
-    [XmlType(Namespace = XmlNs.Ccms)]
+    [XmlType(Namespace = XmlNs.Comm)]
     public class NorthAmericanTelephoneNumberType
     {
         public string TelephoneAreaCode;

@@ -916,8 +916,8 @@ namespace ZenleRex.TaxEngine
             try
             {
                 // EFILE and EFILE_PLUS serialize the EfileType envelope that wraps the return.
-                // Every other version serializes the T1 return on its own.
-                Object element = TaxApplication.ProductVersion != ZenleRex.TaxEngine.ProductVersionType.EFILE && TaxApplication.ProductVersion != ZenleRex.TaxEngine.ProductVersionType.EFILE_PLUS ? (Object)t1Return : (Object)netFile;
+                // Every other version serializes it in the Netfile envelope.
+                Object element = TaxApplication.ProductVersion != ZenleRex.TaxEngine.ProductVersionType.EFILE && TaxApplication.ProductVersion != ZenleRex.TaxEngine.ProductVersionType.EFILE_PLUS ? (Object)new NetfileType { T1Return = t1Return } : (Object)netFile;
                 String text = SerializeObjectCRA(element, System.Text.Encoding.GetEncoding(ENCODING));
                 
                 // With no file name the return is only serialized; schema validation and the file

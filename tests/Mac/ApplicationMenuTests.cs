@@ -51,22 +51,21 @@ namespace Tests.Mac
         }
 
         /// <summary>
-        /// The update check asks the address in the VersionUrl setting, here a server on this
-        /// machine, and notes an update when the answer is long enough. Nothing in the program calls it.
+        /// The update check asks the address in the VersionUrl setting, here the version file of the
+        /// update pages on this machine, and notes an update when the answer is long enough. Nothing
+        /// in the program calls it.
         /// </summary>
         [Fact]
         public void UpdateCheck_AsksTheAddressOfTheSettingAndNotesAnUpdate()
         {
-            var asked = Serve("5.6.3 2022-09-01 a new version is available", out string server);
-            ApplicationStorage.SetProperty("VersionUrl", server + "ver.txt");
+            System.IO.File.WriteAllText(System.IO.Path.Combine(Data, "CheckVerUpdatesMC.txt"), "5.6.3 2022-09-01 a new version is available");
+            ApplicationStorage.SetProperty("VersionUrl", Services + "CheckVerUpdatesMC.txt");
             ApplicationStorage.SetProperty("CheckVerUpdates", "");
 
             typeof(MainWindow).GetMethod("SeeIfItIsAnewInstall", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
-            asked.Wait(10000);
             for (int i = 0; i < 100 && ApplicationStorage.GetProperty("CheckVerUpdates") != "Yes"; i++)
                 Thread.Sleep(100);
 
-            Assert.True(asked.IsCompleted);
             Assert.Equal("Yes", ApplicationStorage.GetProperty("CheckVerUpdates"));
         }
     }

@@ -25,7 +25,10 @@ namespace Tests.Mac
         /// <summary>The running test's answers to the windows other than the wizard.</summary>
         protected Action<NSWindow> Modal;
         static MacTest current;
-        static readonly Random ports = new Random();
+        /// <summary>The data folder of the CRA's services and the update pages (stubs/CRAServices), which answer at Services.</summary>
+        protected static readonly string Data = System.IO.Path.Combine(Folder, "cra");
+        protected static string Services;
+        static CRAServices.Server services;
         string sin, spouseSin;
         /// <summary>False: the wizard keeps what the return holds and answers only the year's questions (name change, spouse's income, language).</summary>
         protected bool Fill = true;
@@ -41,6 +44,16 @@ namespace Tests.Mac
                 System.IO.File.Copy(page, System.IO.Path.Combine(help, System.IO.Path.GetFileName(page)), true);
             if (Window == null)
                 Window = (MainWindow)typeof(MainWindowTests).GetMethod("Start", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            if (services == null)
+            {
+                System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Data, "taxdata"));
+                System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+                free.Start();
+                int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+                free.Stop();
+                services = new CRAServices.Server(Data, port);
+                Services = "http://127.0.0.1:" + port + "/";
+            }
             // The settings are shared with the other programs' tests in this process; these read the English texts.
             TaxApplication.taxFormLanguage = TaxFormLanguage.English;
             saved = (Delegate)answerers.GetValue(NSApplication.SharedApplication);
@@ -90,30 +103,6 @@ namespace Tests.Mac
             NSApplication.SharedApplication.StopModalWithCode(alert.ContentView.Subviews.OfType<NSButton>().Single(b => b.Title == title).Tag);
 
         protected static void Type(object owner, string field, string text) => Member<NSTextField>(owner, field).StringValue = text;
-
-        /// <summary>
-        /// A server on this machine, whose address is returned, that answers one request with
-        /// reply; the task gives the request's body.
-        /// </summary>
-        protected static System.Threading.Tasks.Task<string> Serve(string reply, out string address)
-        {
-            System.Net.HttpListener server = new System.Net.HttpListener();
-            address = "http://127.0.0.1:" + ports.Next(20000, 40000) + "/";
-            server.Prefixes.Add(address);
-            server.Start();
-            return System.Threading.Tasks.Task.Run(() =>
-            {
-                using (server)
-                {
-                    System.Net.HttpListenerContext asked = server.GetContext();
-                    string body = new System.IO.StreamReader(asked.Request.InputStream).ReadToEnd();
-                    byte[] answer = System.Text.Encoding.UTF8.GetBytes(reply);
-                    asked.Response.OutputStream.Write(answer, 0, answer.Length);
-                    asked.Response.Close();
-                    return body;
-                }
-            });
-        }
 
         /// <summary>Answers a save or open panel with a path, as OK.</summary>
         protected static void Choose(NSWindow panel, string path)

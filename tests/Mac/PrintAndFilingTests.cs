@@ -13,7 +13,7 @@ using ZXing.PDF417;
 
 namespace Tests.Mac
 {
-    /// <summary>Printing with the 2D barcode and the CRA filings (NETFILE, ReFILE, T1135), up to where the program would transmit.</summary>
+    /// <summary>Printing with the 2D barcode, and the CRA filings (NETFILE, ReFILE, T1135) to the CRA's stand-in on this machine.</summary>
     public class PrintAndFilingTests : MacTest
     {
         /// <summary>
@@ -78,41 +78,36 @@ namespace Tests.Mac
             Assert.Contains("-4284002-", code);
         }
 
-        /// <summary>The CRA's server is this machine's closed port 1: its terms cannot be fetched and are accepted as shown.</summary>
+        /// <summary>
+        /// NETFILE writes the return's file where chosen and sends it to the CRA's server of the
+        /// settings, the stand-in on this machine, whose confirmation number the return keeps; a
+        /// ReFILE, once its changes are confirmed, sends the amended return, which gets a number of its own.
+        /// </summary>
         [Fact]
-        public void Netfile_WritesTheReturnsFileWhereChosenBeforeTransmitting()
+        public void Netfile_FilesTheReturnThenRefilesIt()
         {
-            ApplicationStorage.SetProperty("NetfileServer", "http://127.0.0.1:1/");
-            ApplicationStorage.SetProperty("NewsUrl", "http://127.0.0.1:1/");
-            NewReturn();
-            string netfile = null;
-            Answers("CRA Web service", wizard =>
+            File.WriteAllLines(Path.Combine(Data, "terms.txt"), new[] { "I agree to the NETFILE terms.", "NETFILE terms", Services + "terms.html" });
+            ApplicationStorage.SetProperty("NetfileServer", Services + "netfile");
+            TaxEngineManager eng = NewReturn(sin: "130692544");
+            string netfile = null, confirmation = null;
+            Action transmit = () => Answers("CRA Web service", wizard =>
             {
                 netfile = Member<NSTextField>(wizard, "_craWebServFileText").StringValue;
-                Act(wizard, "CancelClicked:");
+                Act(wizard, "CRAWebServTransmitBnt:");
+                confirmation = Member<NSTextField>(wizard, "_craWebServConfirmText").StringValue;
+                Act(wizard, "FinishClicked:");
             }, NetfilePages);
+            transmit();
             Act(Window, "ToolBarNetfile:");
 
             Assert.Equal(Path.Combine(Folder, "JANEDOE_2016.TAX"), netfile);
-            string xml = File.ReadAllText(netfile);
-            Assert.Contains("<net:Netfile", xml);
-            Assert.Matches(@"<comm:FieldCode>150</comm:FieldCode>\s*<comm:FieldValue>50000</comm:FieldValue>", xml);
-        }
+            Assert.Matches("^[A-Z]{2}[0-9]{6}$", confirmation);
+            Assert.Equal(confirmation, eng.GetString("UserInfo", "Confirmation"));
 
-        [Fact]
-        public void Refile_WritesTheAmendedReturnAfterTheChangesAreConfirmed()
-        {
-            ApplicationStorage.SetProperty("NetfileServer", "http://127.0.0.1:1/");
-            ApplicationStorage.SetProperty("NewsUrl", "http://127.0.0.1:1/");
-            NewReturn();
-            string refile = null;
-            Action<NSWindow> wizardAnswers = null;
-            Answers("CRA Web service", wizard =>
-            {
-                refile = Member<NSTextField>(wizard, "_craWebServFileText").StringValue;
-                Act(wizard, "CancelClicked:");
-            }, NetfilePages);
-            wizardAnswers = Modal;
+            string filed = confirmation;
+            eng.SetData("T4", "Line14", 52000.0);
+            transmit();
+            Action<NSWindow> wizardAnswers = Modal;
             Modal = w =>
             {
                 if (w.WeakDelegate is WizardFinishPage exclusions)
@@ -129,23 +124,24 @@ namespace Tests.Mac
             };
             Menu("MenuCRA:", 5);
 
-            string xml = File.ReadAllText(refile);
-            Assert.Matches(@"AmendedTaxReturnIndicator>1<", xml);
+            Assert.Matches(@"AmendedTaxReturnIndicator>1<", File.ReadAllText(netfile));
+            Assert.NotEqual(filed, confirmation);
+            Assert.Equal(confirmation, eng.GetString("UserInfo", "Confirmation"));
         }
 
         /// <summary>
-        /// The T1135 goes to the CRA's T1135 server of the settings, here a server on this machine
-        /// that refuses it. The terms' link opens a browser, which this machine has not.
+        /// The T1135 goes to the CRA's T1135 server of the settings, the stand-in on this machine,
+        /// whose confirmation number the return keeps. The terms' link opens a browser, which this
+        /// machine has not.
         /// </summary>
         [Fact]
         public void T1135_SendsTheStatementToTheCRA()
         {
-            TaxEngineManager eng = NewReturn();
+            TaxEngineManager eng = NewReturn(sin: "130692544");
             foreach (var (col, val) in new (string, object)[] { ("AorB", "B"), ("L1_1_1", "Bank of X"), ("L1_2_1", "USA"), ("L1_3_1", 150000.0),
                 ("L1_4_1", 140000.0), ("L1_5_1", 2000.0), ("c_date", "20170301"), ("c_pname", "Jane Doe") })
                 eng.SetData("T1135", col, val);
-            var sent = Serve("refused", out string server);
-            ApplicationStorage.SetProperty("T1135Server", server);
+            ApplicationStorage.SetProperty("T1135Server", Services + "t1135");
             Modal = w =>
             {
                 if (w.WindowController is File1035 t1135)
@@ -158,9 +154,7 @@ namespace Tests.Mac
             };
             Menu("MenuCRA:", 3);
 
-            Assert.True(sent.Wait(10000));
-            Assert.Contains("ForeignIncomeVerificationStatement", sent.Result);
-            Assert.Contains("Bank of X", sent.Result);
+            Assert.Matches("^[A-Z]{2}[0-9]{6}$", eng.GetString("T1135", "Confirmation"));
         }
 
         static void NetfilePages(NetfileWizard wizard, string page)

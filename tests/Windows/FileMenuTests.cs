@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -17,17 +16,16 @@ namespace Tests.Windows
     /// The Windows program started through its Main on a thread of its own, with its settings and
     /// the licence's trial count in a folder of its own, no recent return on record (the File menu
     /// cannot be built with one: it splits each entry at a hidden separator) and its update check
-    /// pointed at a listener on this machine. A timer on the program's message loop answers each
-    /// modal window: with Answer when that takes it, else with OK; Seen notes each one as
-    /// "type: text".
+    /// pointed at the update pages on this machine (stubs/CRAServices), which offer a new version.
+    /// A timer on the program's message loop answers each modal window: with Answer when that
+    /// takes it, else with OK; Seen notes each one as "type: text".
     /// </summary>
     public class RunningProgram : IDisposable
     {
         public A.a Window;
         public readonly List<string> Seen = new List<string>();
         public Func<Form, bool> Answer = form => false;
-        public readonly List<string> UpdateRequests = new List<string>();
-        private readonly HttpListener updates = new HttpListener();
+        private readonly CRAServices.Server updates;
         private readonly string[] recent;
         private readonly Thread thread;
 
@@ -43,12 +41,12 @@ namespace Tests.Windows
             TaxApplication.RecentReturns.Clear();
             TcpListener port = new TcpListener(IPAddress.Loopback, 0);
             port.Start();
-            string address = "http://127.0.0.1:" + ((IPEndPoint)port.LocalEndpoint).Port + "/";
+            int free = ((IPEndPoint)port.LocalEndpoint).Port;
             port.Stop();
-            updates.Prefixes.Add(address);
-            updates.Start();
-            updates.BeginGetContext(Reply, null);
-            ApplicationStorage.SetProperty("VersionUrl", address + "ver17.txt");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "CheckVerUpdatesEnt.txt"), "17.2.0 2017-04-30 a new version is available");
+            updates = new CRAServices.Server(folder, free);
+            ApplicationStorage.SetProperty("VersionUrl", "http://127.0.0.1:" + free + "/CheckVerUpdatesEnt.txt");
             ApplicationStorage.SetProperty("CheckVerUpdatesEnt", "");
 
             ManualResetEvent shown = new ManualResetEvent(false);
@@ -85,23 +83,6 @@ namespace Tests.Windows
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             shown.WaitOne(TimeSpan.FromSeconds(60));
-        }
-
-        /// <summary>Replies to each update check with a text of 40 characters.</summary>
-        private void Reply(IAsyncResult result)
-        {
-            try
-            {
-                HttpListenerContext context = updates.EndGetContext(result);
-                lock (UpdateRequests) UpdateRequests.Add(context.Request.Url.AbsolutePath);
-                byte[] text = Encoding.ASCII.GetBytes(new string('9', 40));
-                context.Response.OutputStream.Write(text, 0, text.Length);
-                context.Response.Close();
-                updates.BeginGetContext(Reply, null);
-            }
-            catch (Exception)
-            {
-            }
         }
 
         /// <summary>What a window says: its controls' texts, or a message box's message.</summary>
@@ -196,7 +177,7 @@ namespace Tests.Windows
                 TaxApplication.RemoveReturnById(TaxApplication.CurrentEngineManager.ID);
             TaxApplication.RecentReturns.Clear();
             TaxApplication.RecentReturns.AddRange(recent);
-            updates.Close();
+            updates.Dispose();
         }
     }
 

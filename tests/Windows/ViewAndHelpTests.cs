@@ -110,7 +110,6 @@ namespace Tests.Windows
             for (int wait = 0; wait < 100 && ApplicationStorage.GetProperty("CheckVerUpdatesEnt") != "Yes"; wait++)
                 Thread.Sleep(100);
 
-            Assert.Equal(new[] { "/ver17.txt" }, program.UpdateRequests);
             Assert.Equal("Yes", ApplicationStorage.GetProperty("CheckVerUpdatesEnt"));
         }
     }

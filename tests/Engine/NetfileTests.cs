@@ -17,7 +17,7 @@ namespace Tests.Engine
         /// <summary>
         /// What the interview wizard asks before filing.
         /// </summary>
-        static void Identify(TaxEngineManager eng, string city, string prov, string postalCode)
+        internal static void Identify(TaxEngineManager eng, string city, string prov, string postalCode)
         {
             FormProcessorTests.Set(eng, "UserInfo", "SIN", "527000145", "Language", "English", "StreetNumb", "12",
                 "StreetName", "Main St", "City", city, "ProvTerr", prov, "PostalCode", postalCode);
@@ -36,7 +36,7 @@ namespace Tests.Engine
         /// Runs a generator between the netfile-only lines and their undoing, as the NETFILE
         /// wizard does, and reads the file it writes.
         /// </summary>
-        static XmlDocument Generate(TaxEngineManager eng, Action<NetfileEfileHandlerInterface, string> gen)
+        internal static XmlDocument Generate(TaxEngineManager eng, Action<NetfileEfileHandlerInterface, string> gen)
         {
             NetfileEfileHandlerInterface handler = eng.NetfileEfileHandler;
             string file = Path.GetTempFileName();
@@ -68,7 +68,7 @@ namespace Tests.Engine
         /// <summary>
         /// The value of a NETFILE return line (field code, then value).
         /// </summary>
-        static string Line(XmlNode parent, string code)
+        internal static string Line(XmlNode parent, string code)
         {
             foreach (XmlNode line in parent.SelectNodes(".//*[local-name()='ReturnLine']"))
                 if (line.FirstChild.InnerText == code)
@@ -154,7 +154,8 @@ namespace Tests.Engine
             Assert.Contains("-4378000-", data);
             // Line 308 is filed in cents.
             Assert.Contains("-308230000-", data);
-            Assert.EndsWith("-4851848-EOD", data);
+            Assert.Contains("-4851848-", data);
+            Assert.EndsWith("-EOD", data);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Xml;
 using Xunit;
 using ZenleRex.TaxEngine;
 
@@ -20,6 +21,7 @@ namespace Tests.Engine
             eng.Loading = true;
             switch (province)
             {
+                case "Manitoba": new ManitobaTaxProcessor(eng, eng.ID); break;
                 case "Ontario": new OntarioTaxProcessor(eng, eng.ID); break;
                 case "Alberta": new AlbertaTaxProcessor(eng, eng.ID); break;
                 case "British Columbia": new BCTaxProcessor(eng, eng.ID); break;
@@ -67,6 +69,31 @@ namespace Tests.Engine
 
             Assert.Equal(surtax, eng.GetValue("P428", "Line51"), 2);
             Assert.Equal(premium, eng.GetValue("P428", "Line64"), 2);
+        }
+
+        /// <summary>
+        /// The province's NETFILE table files and barcodes its 428 lines: the basic personal amount
+        /// (line 5804) and the T4's CPP contributions (line 5824).
+        /// </summary>
+        [Theory]
+        [InlineData("Manitoba", "MB", "Winnipeg", "R3C1A1", "9134")]
+        [InlineData("Ontario", "ON", "Toronto", "M5V2T6", "10011")]
+        public void ProvincialLinesAreFiledAndBarcoded(string province, string symbol, string city, string postalCode,
+            string basic)
+        {
+            var eng = T4Resident(province, 50000, 2300, 940);
+            NetfileTests.Identify(eng, city, symbol, postalCode);
+            string data = null;
+            XmlDocument doc = NetfileTests.Generate(eng, (h, f) =>
+            {
+                h.GenNetFile(f, null);
+                data = ((TaxFormProcessor)h).GenBarCodeData();
+            });
+
+            Assert.Equal(basic, NetfileTests.Line(doc, "5804"));
+            Assert.Equal("2300", NetfileTests.Line(doc, "5824"));
+            Assert.Contains("-5804" + basic + "-", data);
+            Assert.Contains("-58242300-", data);
         }
     }
 }

@@ -45,12 +45,17 @@ namespace Tests.Mac
             };
         }
 
-        /// <summary>Reads the bars of one stroked path back as an image, as a scanner would, and decodes it.</summary>
+        /// <summary>
+        /// Reads the bars of one stroked path back as an image, as a scanner would, and decodes its symbols: a return
+        /// too long for one symbol is drawn as the segments of a macro PDF417, read in their order.
+        /// </summary>
         static string Scan(CGPoint[][] bars)
         {
             double[] xs = bars.Select(l => Math.Round((double)l[0].X, 3)).Distinct().OrderBy(x => x).ToArray();
             double[] ys = bars.Select(l => Math.Round((double)l[0].Y, 3)).Distinct().OrderBy(y => y).ToArray();
             double dx = xs.Skip(1).Select((x, i) => x - xs[i]).Min(), dy = ys.Skip(1).Select((y, i) => y - ys[i]).Min();
+            // The module width over the whole path, so that the columns of a second symbol stay on the grid.
+            dx = (xs.Last() - xs[0]) / Math.Round((xs.Last() - xs[0]) / dx);
             var modules = bars.Select(l => (col: (int)Math.Round((l[0].X - xs[0]) / dx), row: (int)Math.Round((ys.Last() - l[0].Y) / dy))).ToList();
             const int scaleX = 3, scaleY = 9, quiet = 30;
             int width = (modules.Max(m => m.col) + 1) * scaleX + 2 * quiet, height = (modules.Max(m => m.row) + 1) * scaleY + 2 * quiet;
@@ -60,7 +65,9 @@ namespace Tests.Mac
                     for (int x = 0; x < scaleX; x++)
                         gray[(quiet + row * scaleY + y) * width + quiet + col * scaleX + x] = 0;
             var source = new RGBLuminanceSource(gray, width, height, RGBLuminanceSource.BitmapFormat.Gray8);
-            return new PDF417Reader().decode(new BinaryBitmap(new HybridBinarizer(source))).Text;
+            Result[] symbols = new PDF417Reader().decodeMultiple(new BinaryBitmap(new HybridBinarizer(source)));
+            return string.Concat(symbols.OrderBy(r => r.ResultMetadata.TryGetValue(ResultMetadataType.PDF417_EXTRA_METADATA,
+                out object macro) ? ((PDF417ResultMetadata)macro).SegmentIndex : 0).Select(r => r.Text));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using Xunit;
 using ZenleRex.TaxEngine;
 
@@ -12,12 +13,6 @@ namespace Tests.Engine
     /// </summary>
     public class FileTests
     {
-        public FileTests()
-        {
-            // Save dumps the return beside the tax files (DumpMemory).
-            ApplicationStorage.TaxFileSaveDir = Path.GetTempPath();
-        }
-
         static string TempFile(string name)
         {
             string file = Path.Combine(Path.GetTempPath(), name);
@@ -242,20 +237,34 @@ namespace Tests.Engine
             Close(eng);
         }
 
+        /// <summary>
+        /// Saved in the tax file folder, a protected return leaves nothing there that shows the
+        /// taxpayer in plain text: no copy beside the tax file, and the tax file is not readable.
+        /// </summary>
         [Fact]
-        public void ASaveDumpsTheReturnThatLoadFromMemoryOpensAgain()
+        public void APasswordProtectedSaveLeavesNoReadableCopyOfTheReturn()
         {
-            TaxEngineManager eng = NewReturn(666666664, "Dumpy");
-            eng.SetData("T4", "Line14", 42000.0);
-            string dump = TempFile("DumpyDoe.STDMP");
-            SaveAs(eng, TempFile("zr-filetests-dump.16t"));
-            Close(eng);
-
-            TaxApplication.NewReturn(false).LoadFromMemory(dump);
-            TaxEngineManager copy = TaxApplication.Engine(666666664);
-            Assert.Equal("Dumpy", copy.GetString("UserInfo", "FirstName"));
-            Assert.Equal(42000.0, copy.GetValue("T4", "Line14"));
-            Close(copy);
+            string folder = Path.Combine(Path.GetTempPath(), "zr-filetests-protected");
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
+            Directory.CreateDirectory(folder);
+            string saveDir = ApplicationStorage.GetProperty("TaxFileSaveDir");
+            ApplicationStorage.TaxFileSaveDir = folder;
+            try
+            {
+                TaxEngineManager eng = NewReturn(666666664, "Secretive");
+                eng.Password = "secret";
+                SaveAs(eng, Path.Combine(folder, "zr-filetests-protected.16t"));
+                eng.Save();
+                Close(eng);
+                foreach (string file in Directory.GetFiles(folder))
+                    Assert.DoesNotContain("Secretive", Encoding.GetEncoding("iso-8859-1").GetString(File.ReadAllBytes(file)));
+            }
+            finally
+            {
+                ApplicationStorage.SetProperty("TaxFileSaveDir", saveDir);
+                Directory.Delete(folder, true);
+            }
         }
     }
 }

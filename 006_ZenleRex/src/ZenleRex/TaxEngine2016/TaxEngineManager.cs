@@ -394,47 +394,13 @@ namespace ZenleRex.TaxEngine
             }
         }
 
-        /// <summary>
-        /// Writes the return held in memory (and the Quebec dataset after it) as XML to
-        /// DumpFileName before a save, so that LoadFromMemory can bring it back. A failed dump
-        /// does not stop the save.
-        /// </summary>
         public void DumpMemory()
         {
-            try
-            {
-                using (System.Xml.XmlWriter w = System.Xml.XmlWriter.Create(DumpFileName))
-                {
-                    w.WriteStartElement("STDMP");
-                    currentDataCache.MemDatabase.WriteXml(w);
-                    if (ProvincialDb != null)
-                        ProvincialDb.WriteXml(w);
-                    w.WriteEndElement();
-                }
-            }
-            catch (Exception)
-            {
-            }
+            // don't save to backup at the moment
         }
 
-        /// <summary>
-        /// Opens a file written by DumpMemory as a new return of the application.
-        /// </summary>
         public void LoadFromMemory(string filename)
         {
-            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-            doc.Load(filename);
-            DataBaseInterface dbInt = new DataBaseInterface();
-            dbInt.MemDatabase.ReadXml(new System.Xml.XmlNodeReader(doc.DocumentElement.FirstChild));
-            if (doc.DocumentElement.ChildNodes.Count > 1)
-                dbInt.MemDatabase.ProvincialXmlStream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(doc.DocumentElement.LastChild.OuterXml));
-
-            TaxEngineManager eng = new TaxEngineManager(dbInt, false);
-            if (dbInt.MemDatabase.ProvincialXmlStream != null)
-            {
-                eng.SetProvincialDb(new TaxQCDataRep(), eng.SIN, false);
-                eng._provSymb = "QC";
-            }
         }
 
         public string FileName(string retName)

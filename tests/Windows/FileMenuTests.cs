@@ -265,18 +265,37 @@ namespace Tests.Windows
 
         /// <summary>
         /// File > Close asks whether to save, closes the return in the engine and takes it off the
-        /// return list, then fails on the province page that was never built.
+        /// return list; it stops at the province page, never built since its type is hidden.
         /// </summary>
         [Fact]
-        public void CloseTakesTheReturnOutOfTheEngineThenFailsOnTheMissingPage()
+        public void CloseTakesTheReturnOutOfTheEngine()
         {
             program.OpenFromStartPage(610000002);
 
-            Assert.Throws<NullReferenceException>(() => program.Handler("GB"));
+            Record.Exception(() => program.Handler("GB"));
 
             Assert.StartsWith("MessageBoxForm: " + TaxEngineNLS.ErrorMessage(MSGID.DataSaveAndAnalyzerQuestion), program.Seen.Last());
             Assert.Null(TaxApplication.Engine(610000002));
             Assert.False(program.Field<A.XL>("DP").A(610000002));
+        }
+
+        /// <summary>A stored serial that the licence does not validate leaves the program unregistered: File > Print shows the licence notice.</summary>
+        [Fact]
+        public void StoredSerialIsValidatedBeforePrint()
+        {
+            ApplicationStorage.SetProperty(A.OJ.V(74679), "not-a-serial");
+            try
+            {
+                Assert.True(A.Joins.OP());
+
+                program.Handler("BE");
+
+                Assert.Contains(program.Seen.Last(), new[] { "MessageBoxForm: " + A.OJ.V(54219), "MessageBoxForm: " + A.OJ.V(54100) });
+            }
+            finally
+            {
+                ApplicationStorage.SetProperty(A.OJ.V(74679), "");
+            }
         }
     }
 

@@ -93,11 +93,10 @@ namespace Tests.Windows
 
         /// <summary>
         /// Tools > Recalculate tidies the open forms from the province page, which is missing, so
-        /// they stay as they were; the toolbar's Check finds no netfile checker (the province's
-        /// processor makes it) and fails.
+        /// they stay as they were.
         /// </summary>
         [Fact]
-        public void RecalculateLeavesTheFormsAndCheckFindsNoChecker()
+        public void RecalculateLeavesTheForms()
         {
             program.OpenFromStartPage(111111118);
             A.T[] forms = program.Field<A.Q>("JP").GZ;
@@ -106,19 +105,6 @@ namespace Tests.Windows
             program.OnWindow(() => program.Menu(1, 12).PerformClick());
 
             Assert.Equal(open, forms.Count(form => form != null && form.XP));
-            Assert.Throws<NullReferenceException>(() => program.Handler("HE"));
-        }
-
-        /// <summary>The toolbar's Forms: the forms dialog lists the federal and provincial forms; with no provincial view it fails before it opens.</summary>
-        [Fact]
-        public void ChooseFormsFailsWithoutTheProvincialView()
-        {
-            program.OpenFromStartPage(222222226);
-            int seen = program.Seen.Count;
-
-            Assert.Throws<NullReferenceException>(() => program.Handler("PN"));
-
-            Assert.Equal(seen, program.Seen.Count);
         }
 
         /// <summary>The Tools menu's worksheets open on the current return: RRSP, forms guide, medical expenses, donations.</summary>

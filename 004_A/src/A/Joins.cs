@@ -70,13 +70,13 @@ namespace A
                 return Directory.Exists(folder) ? Directory.GetFiles(folder, "*" + OJ.V(64199)).Length : 0;
             }
 
-            /// <summary>True while no serial is stored: the program runs as the unregistered edition.</summary>
+            /// <summary>True until the licence validates the stored serial: the program runs as the unregistered edition.</summary>
             public static bool OP()
             {
+                string serial = "";
                 foreach (int key in SerialKeys)
-                    if (!string.IsNullOrEmpty(ApplicationStorage.GetProperty(OJ.V(key))))
-                        return false;
-                return true;
+                    serial += ApplicationStorage.GetProperty(OJ.V(key));
+                return !new SerialsManager(OJ.V(75730), serial) { PublicKey = OJ.V(75767) }.IsValid(serial);
             }
 
             /// <summary>The usage-count trial of the licensing library for these serials.</summary>

@@ -899,17 +899,17 @@ namespace App.Catalog {
         }
 
         /// <summary>
-        /// Moves nextId forward by two and returns the new value without a post-increment. In the
+        /// Moves nextId forward by two and returns the new value with a post-increment. In the
         /// static constructor nextId is 91 when this runs, so it becomes 93 and 93 is returned.
         /// Numbers 91 and 92 are never assigned from the main sequence. Those are the same two
         /// numbers given to regionOverrides[2] and regionOverrides[3] in the static constructor.
         /// </summary>
         private static int SkipIds {
             get {
-                // nextId is left at the value just returned. The next nextId++ therefore yields
-                // that same value again before moving on.
+                // nextId is left one past the value just returned. The next nextId++ therefore
+                // yields the following value.
                 nextId += 2;
-                return nextId;
+                return nextId++;
             }
         }
     }

@@ -592,11 +592,11 @@ namespace App.Catalog {
 
             if (!string.IsNullOrEmpty(text)) { 
 
-                // The template items are added here without copying, so each call changes the same
-                // shared text items and adds them to the page again.
-                TextItem left=this.footnoteDrilldownLeft;
+                // Copies of the template items are added, so each call places its own text items
+                // on the page.
+                TextItem left=((ReportElement)this.footnoteDrilldownLeft).AS() as TextItem;
                 left.NE=text;this.currentPage.Add(left);
-                TextItem right=this.footnoteDrilldownRight;
+                TextItem right=((ReportElement)this.footnoteDrilldownRight).AS() as TextItem;
                 right.NE=text;this.currentPage.Add(right);
             }
         }

@@ -967,11 +967,11 @@ namespace ZenleRex.Forms
             }
         }
         /// <summary>
-        /// Every read adds two to _fedFrmId and returns the new value without any further
-        /// increment. It is read once, in the fedForms initializer, to leave a gap for the Quebec
+        /// Every read adds two to _fedFrmId, returns the new value and then increments it like
+        /// the ++ calls do. It is read once, in the fedForms initializer, to leave a gap for the Quebec
         /// FS10 ID.
         /// </summary>
-        private static int frmS11Id { get { _fedFrmId += 2; return _fedFrmId; } }
+        private static int frmS11Id { get { _fedFrmId += 2; return _fedFrmId++; } }
         #endregion
 	}
 }

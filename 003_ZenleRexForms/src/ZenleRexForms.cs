@@ -268,6 +268,9 @@ namespace ZenleRex.Forms
 		}
 		public void Dispose ()
 		{
+			TaxApplication.ProcessEndProcessing -= taxEngine_ProcessEndProcessing;
+			TaxApplication.ProcessStartLoading -= taxEngine_ProcessStartLoading;
+			TaxApplication.ProcessEndLoading -= taxEngine_ProcessEndLoading;
 			ZenleRexForm[] frms = AllForms;
 			for (int i = 0; i < frms.Length; i++) {
 				if (frms [i] != null && frms [i].loaded && frms [i].tps != null) {

@@ -70,7 +70,7 @@ namespace ZenleRex.Forms
 
                 // This checks the key "NBT1258", while the form list registers "NB1258".
                 if (GetValue("NBT1258", "Line6") != 0 || GetValue("NBT1258", "Line12") != 0 || GetValue("NBT1258", "Line13") != 0)
-                    NotCondensedForms.Add("NBT1258");
+                    NotCondensedForms.Add("NB1258");
 
                 return NotCondensedForms;
             }
@@ -82,7 +82,7 @@ namespace ZenleRex.Forms
             StringCollection NonCondensedForms = new StringCollection();
 
             if (GetValue("NBT1258", "Line6") != 0 || GetValue("NBT1258", "Line12") != 0 || GetValue("NBT1258", "Line13") != 0)
-                NonCondensedForms.Add("NBT1258");
+                NonCondensedForms.Add("NB1258");
 
             return NonCondensedForms;
         }

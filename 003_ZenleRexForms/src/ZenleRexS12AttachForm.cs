@@ -50,11 +50,11 @@ namespace ZenleRex.Forms
 		{
 			int j = 0;
 			int i = ZenleRex.TaxEngine.TaxApplication.CurrentEngineManager.RowCount (tabName);
-			// 15 rows or fewer need no extra sheet. With 80 rows, (80 - 15) / 46 = 1, and 80 % 46
-			// = 34 is non-zero, so 2 sheets print with offsets 0 and 46.
+			// 15 rows or fewer need no extra sheet. With 80 rows, (80 - 15) / 46 = 1, and 65 % 46
+			// = 19 is non-zero, so 2 sheets print with offsets 0 and 46.
 			if (i > 15) {
 				j = (i - 15) / 46;
-				if (i % 46 != 0)
+				if ((i - 15) % 46 != 0)
 					j++;
 			}
 			int[] rows = new int[j];

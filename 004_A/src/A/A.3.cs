@@ -26,10 +26,10 @@ namespace A
                 // (Height - 1 - y) falls from Height - 1 to 0. With Height 3, top R 200 and bottom
                 // R 100, the rows get 200, 150 and 100. Integer division truncates toward zero, so
                 // an uneven step rounds toward colorBottom.
-                A = colorBottom.A + (bounds.Height - 1 - y) * (colorTop.A - colorBottom.A) / (bounds.Height - 1);
-                R = colorBottom.R + (bounds.Height - 1 - y) * (colorTop.R - colorBottom.R) / (bounds.Height - 1);
-                G = colorBottom.G + (bounds.Height - 1 - y) * (colorTop.G - colorBottom.G) / (bounds.Height - 1);
-                B = colorBottom.B + (bounds.Height - 1 - y) * (colorTop.B - colorBottom.B) / (bounds.Height - 1);
+                A = colorBottom.A + (bounds.Height - 1 - y) * (colorTop.A - colorBottom.A) / Math.Max(bounds.Height - 1, 1);
+                R = colorBottom.R + (bounds.Height - 1 - y) * (colorTop.R - colorBottom.R) / Math.Max(bounds.Height - 1, 1);
+                G = colorBottom.G + (bounds.Height - 1 - y) * (colorTop.G - colorBottom.G) / Math.Max(bounds.Height - 1, 1);
+                B = colorBottom.B + (bounds.Height - 1 - y) * (colorTop.B - colorBottom.B) / Math.Max(bounds.Height - 1, 1);
                 pen.Color = Color.FromArgb(A, R, G, B);
                 // Right is exclusive, so Right - 1 keeps each line inside bounds.
                 graphics.DrawLine(pen, bounds.Left, bounds.Top + y, bounds.Right - 1, bounds.Top + y);

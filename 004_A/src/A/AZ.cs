@@ -197,6 +197,8 @@ namespace A
         private void IB(bool newPage, bool initialize)
         {
             this.A = ZB(newPage, UP, initialize);
+            if (this.A == null)
+                return;
 
             // OY.FU follows the page that was just built, so it must be set after this.A is
             // replaced.
@@ -245,7 +247,7 @@ namespace A
 
             // initialize is false when a page is rebuilt for a taxpayer that already has data, so
             // JJ runs only for pages that ask for it.
-            if (initialize)
+            if (initialize && page != null)
                 page.JJ();
 
             YFI.JV(this.OY);
@@ -330,7 +332,16 @@ namespace A
             if( checkFirst )
             {
                 if( wizard.AF() == false )
+                {
+                    YFI.XV( UP );
+                    if( previousTaxpayer != 0 && previousIndex != -1 )
+                    {
+                        this.OY.PZ( previousTaxpayer );
+                        UP = previousIndex;
+                    }
+                    wizard.Dispose();
                     return;
+                }
             }
 
             wizard.ShowDialog( this );

@@ -138,7 +138,7 @@ namespace A {
         public    double                        R {
             get {
                 // The value is 1000 times 2 raised to byte 3. For example, 0 gives 1000.
-                return 1000 * System.Math.Pow(2, (double)packet [3]);
+                return 1000 * System.Math.Pow(2, (double)(sbyte)packet [3]);
             }
         }
 
@@ -262,7 +262,7 @@ namespace A {
 
 				// Only the first resolved address is used, on port 123.
 				IPEndPoint	remotePoint		    = new IPEndPoint(Dns.GetHostEntry(hostName).AddressList[0], 123);	// Точка получения времени
-				UdpClient	s					= new UdpClient();                                          // Объект коммуникации по UDP
+				UdpClient	s					= new UdpClient(remotePoint.AddressFamily);                 // Объект коммуникации по UDP
 				
 				// Both waits are 15 s. When the receive wait runs out, Receive throws.
 				s.Client.SendTimeout			= 15000;

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Drawing.Text;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -32,6 +33,8 @@ namespace A
 		private static extern IntPtr AddFontMemResourceEx(IntPtr pbFont, uint cbFont, IntPtr pdv, [In] ref uint pcFonts);
 
 		private static bool printStarted = false;
+
+		private static IntPtr fontMemory = IntPtr.Zero;
 
 		/// <summary>
 		/// Top of the validation page. It ends inside an open &lt;B&gt; in the header cell, which
@@ -343,10 +346,10 @@ namespace A
 				}
 				string str = Convert.ToString(ComputeCheckDigit("8" + text));
 				double num = nV.MU("CA", "DA1");
-				// The amount is written with the default format, its '.' removed, and left-padded
+				// The amount is written with two decimals, its '.' removed, and left-padded
 				// with zeros to 13 characters. For example, 1234.56 becomes "123456" and then
 				// "0000000123456".
-				string input = string.Format("{0}", num);
+				string input = num.ToString("0.00", CultureInfo.InvariantCulture);
 				input = input.Replace(".", "");
 				input = input.PadLeft(13, '0');
 				string text2 = string.Format(format, text + str, DFI.V, input);
@@ -468,7 +471,7 @@ namespace A
 			uint pcFonts = 0u;
 			AddFontMemResourceEx(intPtr, (uint)array.Length, IntPtr.Zero, ref pcFonts);
 			input.AddMemoryFont(intPtr, array.Length);
-			Marshal.FreeCoTaskMem(intPtr);
+			fontMemory = intPtr;
 		}
 
 		/// <summary>
@@ -534,6 +537,12 @@ namespace A
 			e.Graphics.DrawString(ScanLine, font, brush, new PointF(167f, 820f));
 			font = new System.Drawing.Font(new System.Drawing.FontFamily("Segoe Script"), 10f, FontStyle.Bold, GraphicsUnit.Point, 204);
 			e.Graphics.DrawString(VerificationCode, font, brush, new PointF(613f, 875f));
+			privateFontCollection.Dispose();
+			if (fontMemory != IntPtr.Zero)
+			{
+				Marshal.FreeCoTaskMem(fontMemory);
+				fontMemory = IntPtr.Zero;
+			}
 		}
 
 		private void CreatePdf(string fileName)
@@ -745,7 +754,7 @@ namespace A
 				{
 					stringCollection.Add(flag ? "If «Middle Initial» is present, then «First Name» must present" : "Si se especifica la «Inicial del segundo nombre» entonces se debe especificar el «Nombre»");
 				}
-				if (!mSI.JZ() && mSI.B.Length != 0 && !mSI.WZ() && mSI.N.Length != 0 && !mSI.OU() && mSI.L.Length != 0)
+				if (!mSI.OU() && mSI.L.Length != 0 && (mSI.JZ() || mSI.B.Length == 0 || mSI.WZ() || mSI.N.Length == 0))
 				{
 					stringCollection.Add(flag ? "If «Last Name» is present, then «First Name» and «Middle Initial» must present" : "Si se especifica el «Apellido» entonces se debe especificar el «Nombre» y la «Inicial del segundo nombre»");
 				}
@@ -806,7 +815,7 @@ namespace A
 				{
 					stringCollection.Add(flag ? "If «Title» is present, then «First Name» and «Middle Initial» must present" : "Si se especifica el «Cargo del Registrado» entonces se debe especificar el «Nombre del Registrado» y la «Inicial del segundo nombre del Registrado»");
 				}
-				if (!mSI.VY() && mSI.IP.Length != 0 && !mSI.ZY() && mSI.ZP.Length != 0 && ((!mSI.YY() && mSI.UP.Length != 0) || (!mSI.BY() && mSI.YP.Length != 0) || (!mSI.EY() && mSI.BP.Length != 0)))
+				if (!mSI.VY() && mSI.IP.Length != 0 && !mSI.ZY() && mSI.ZP.Length != 0 && (mSI.YY() || mSI.UP.Length == 0) && (mSI.BY() || mSI.YP.Length == 0) && (mSI.EY() || mSI.BP.Length == 0))
 				{
 					stringCollection.Add(flag ? "If the «Contact Person» is present, then «Title» or «Telephone» or «International» must present" : "Si se especifica la «Persona de Contactar» entonces se debe especificar el «Cargo del Registrado», el «Teléfono» o el «Número internacional»");
 				}
@@ -814,7 +823,7 @@ namespace A
 				{
 					stringCollection.Add(flag ? "If «Telephone» should be used when «First Name» or «Title» present. POA should be telephone only if no «First Name» or «Title» present" : "El «Teléfono» debería utilizarse cuando el «Nombre del Registrado» o el  «Cargo del Registrado» está presente. El nombre del apoderado tendrá que ser solamente el teléfono y ni el «Nombre» ni el «Cargo» deben de estar presentes");
 				}
-				if (mSI.CY() || mSI.EP.Length == 0 || mSI.MY() || mSI.HP.Length == 0 || mSI.TY() || mSI.LP.Length == 0 || mSI.JY() || mSI.GP.Length != 6)
+				if (((!mSI.CY() && mSI.EP.Length != 0) || (!mSI.MY() && mSI.HP.Length != 0) || (!mSI.TY() && mSI.LP.Length != 0) || (!mSI.JY() && mSI.GP.Length != 0)) && (mSI.CY() || mSI.EP.Length == 0 || mSI.MY() || mSI.HP.Length == 0 || mSI.TY() || mSI.LP.Length == 0 || mSI.JY() || mSI.GP.Length != 6))
 				{
 					stringCollection.Add(flag ? "If «Third-Party Designee» is used the «Designee's Name», «Third-Party Telephone» and «STD Test» must be supplied" : "Si se utilizará un tercero autorizado, se debe proporcionar destos: el «Nombre del tercero autorizado», el «Teléfono del tercero autorizado» y el «Examen de la plataforma electrónica STD»");
 				}

@@ -352,9 +352,9 @@ namespace A
                   || type == OJ.V(112996)
                   || type == OJ.V(113002))
             {
-                // The column ValueType is Decimal, so edited cells normally hold decimal. Values
-                // of any other type are not passed on.
-                if (value is double || value is decimal)
+                // The column ValueType is Decimal, so edited cells normally hold decimal. Empty
+                // values are passed on as 0, and values of any other type are not passed on.
+                if (bEmptyValue || value is double || value is decimal)
                     _forms.QZ(
                         metadata[0, 3],
                         metadata[e.ColumnIndex, 3],
@@ -365,7 +365,7 @@ namespace A
             {
                 // Convert.ToInt64 rounds a double to the nearest even integer at .5, so 2.5 gives
                 // 2 and 3.5 gives 4.
-                if (value is int || value is long || value is double)
+                if (bEmptyValue || value is int || value is long || value is double)
                     _forms.QZ(
                         metadata[0, 3],
                         metadata[e.ColumnIndex, 3],

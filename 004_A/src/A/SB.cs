@@ -133,13 +133,13 @@ namespace A
 			// Afterwards it is the only place the computed amount survives, for DZ and KZ to
 			// reapply.
 			this.lastAmount = this.currentIdv.MP;
+			double total = this.RecalculatedResult;
 			this.txtDebit1.Text = this.FormatNumber(this.currentIdv.MP);
 			this.txtOLev.Text = this.FormatNumber(this.currentFrv.KP);
 			this.txtLev.Text = this.FormatNumber(this.currentFrv.TP);
 			this.txtDebit.Text = this.FormatNumber(this.partnerIdv.MP);
 			this.txtOVAT.Text = this.FormatNumber(this.partnerFrv.KP);
 			this.txtVAT.Text = this.FormatNumber(this.partnerFrv.TP);
-			double total = this.RecalculatedResult;
 			total = this.CurrentNetAmount + this.PartnerNetAmount;
 			if (total < 0.0)
 			{
@@ -262,7 +262,7 @@ namespace A
 				{
 					result -= this.partnerFrv.TP;
 				}
-				double income = this.secondAkv.PV + this.secondDeduction;
+				double income = this.secondAkv.PV - this.secondDeduction;
 				if (this.secondIsSenior && income > IJ.GV)
 				{
 					double excess = income - IJ.GV;
@@ -503,7 +503,7 @@ namespace A
 				this.ShowCalculatedValues();
 				// The track bar takes the truncated whole percent, while the label keeps the
 				// decimals. For example, 0.3172 gives a value of 31 and a label of 31.72%.
-				this.trDebit.Value = (int)(bestRatio * 100.0);
+				this.trDebit.Value = (int)Math.Min(bestRatio * 100.0, this.trDebit.Maximum);
 				this.lblAccum.Text = this.FormatNumber(bestRatio * 100.0) + "%";
 			}
 			finally

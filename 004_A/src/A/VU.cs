@@ -178,7 +178,7 @@ namespace A
 
                 string fileName = ApplicationStorage.InstallDir + f;
 
-                ZOS material = new ZOS(YFI.NV, -1, W, H, 0, fileName, true);
+                ZOS material = new ZOS(YFI.NV, pageLineOffsets[page - 1], W, H, 0, fileName, true);
                 material.JP();
                 EQY.P = true;
                 material.AP(gfx, 0, 0);
@@ -267,6 +267,21 @@ namespace A
             // Attachment page counts are added below, before the arrays are sized.
             int i = (electronicSignatureCheckBox.Checked ? 6 : 3);
 
+            if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F01120") == 1)
+                i += GetPageCount("F01120");
+
+            if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F01139A") == 1)
+                i += GetPageCount("F01139A");
+
+            if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F01139B") == 1)
+                i += GetPageCount("F01139B");
+
+            if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F01139C") == 1)
+                i += GetPageCount("F01139C");
+
+            if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F01139D") == 1)
+                i += GetPageCount("F01139D");
+
             if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F01139E") == 1)
                 i += GetPageCount("F01139E");
 
@@ -277,7 +292,7 @@ namespace A
                 i += GetPageCount("F01139M");
 
             if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F8821") == 1)
-                i += GetPageCount("F8879");
+                i += GetPageCount("F8821");
 
             if (YFI.NV.getNumAttachment(DataSet.PREPARER, DataSet.FORM_CA_POWER_OF_ATTORNEY) == 1)
                 i += GetPageCount(DataSet.FORM_CA_POWER_OF_ATTORNEY);
@@ -318,6 +333,22 @@ namespace A
             AddAttachmentPages(ref j, "01139D");
             AddAttachmentPages(ref j, "01139E");
             AddAttachmentPages(ref j, "01139F");
+            AddAttachmentPages(ref j, "01139M");
+            AddAttachmentPages(ref j, "8821");
+
+            if (YFI.NV.getNumAttachment(DataSet.PREPARER, DataSet.FORM_CA_POWER_OF_ATTORNEY) == 1)
+            {
+                int n = GetPageCount(DataSet.FORM_CA_POWER_OF_ATTORNEY);
+                for (int k = 0; k < n; k++)
+                {
+                    pageFiles[j] = "8879/Form" + DataSet.FORM_CA_POWER_OF_ATTORNEY + ".xml";
+                    pageLineOffsets[j] = k * 47;
+                    j++;
+                }
+            }
+
+            AddAttachmentPages(ref j, "198855");
+            AddAttachmentPages(ref j, "199140");
 
             // PrintPage starts from this index, so it must go back to 0 before each job.
             currentPage = 0;

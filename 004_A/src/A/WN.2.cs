@@ -234,6 +234,7 @@ namespace A
             catch (Exception L)
             {
                 this.Cursor = Cursors.Default;
+                MessageBox.Show(this, L.Message, OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -866,6 +867,8 @@ namespace A
             catch (Exception L)
             {
                 this.Cursor = Cursors.Default;
+                this.PN.Text = (YFI.B == KJI.L ? OJ.V(479992) : OJ.V(479977)) + L.Message;
+                MessageBox.Show(this, L.Message, OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 

@@ -270,9 +270,11 @@ namespace A
 					}
 				this.Cursor = Cursors.Default;
 				}
-			catch (System.Exception)
+			catch (System.Exception ex)
 				{
 				this.Cursor = Cursors.Default;
+				this.PN.Text = ex.Message;
+				MessageBox.Show(ex.Message);
 				}
 			}
 

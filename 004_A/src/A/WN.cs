@@ -769,7 +769,7 @@ namespace A
                 // finishes. The unprocessed ones, from index on, are removed from N and the grid.
                 if (JZ.CancellationPending)
                 {
-                    PG(index);
+                    this.Invoke(new MethodInvoker(delegate { PG(index); }));
                     return;
                 }
                 CJI item = N[index];
@@ -1059,6 +1059,10 @@ namespace A
         private void GG(object sender, EventArgs e)
         {
             bool valid = this.FL();
+            if (!valid)
+            {
+                return;
+            }
             // MG waits on the progress dialog, so navigation starts only after that dialog closes.
             this.MG();
             this.BU.Navigate(AE.DV.K);

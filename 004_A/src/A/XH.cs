@@ -77,8 +77,8 @@ double effectiveFee=YFI.NV.MU(
 "A24","EFFECTIVEFEE");
 if(efin.Length==8)
 {
-efin=efin.Insert(6,"20");
-effectiveDateTextBox.Text=efin.Insert(4,"20");
+efin=efin.Insert(6,"/");
+effectiveDateTextBox.Text=efin.Insert(4,"/");
 }
 if(effectiveFee!=0)effFeeTextBox.Text=CG.N(effectiveFee);
  }
@@ -173,7 +173,7 @@ if(!ValidateForm())
 return;
 DFI data=YFI.NV;
 string request = System.String.Format(requestTemplate,YFI.YP,YFI.LP,
-"<?xml version=\"1.0 encoding=\"UTF-8\"?>",
+"<?xml version=\"1.0\" encoding=\"UTF-8\"?>",
 "<OBTRequest>",
 data.RP,
 effectiveDateTextBox.Text,effFeeTextBox.Text,phoneTextBox.Text,zipCodeTextBox.Text,efinTextBox.Text),url=

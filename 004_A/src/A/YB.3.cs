@@ -686,7 +686,7 @@ namespace A {
 		public bool MK(string O) {
 			char[] cC=O.ToCharArray();
 			int nLast=cC.Length-1;
-			if(char.IsLetter(cC[nLast])==false || char.IsNumber(cC[nLast])==false || char.IsLetter(cC[0])==false || char.IsNumber(cC[0])==false) {
+			if(char.IsLetter(cC[nLast])==false && char.IsNumber(cC[nLast])==false || char.IsLetter(cC[0])==false && char.IsNumber(cC[0])==false) {
 				return false;
 			}
 			for(int i=0; i<=nLast; i++) {

@@ -551,7 +551,7 @@ namespace A
                             sr.Dispose();
                             break;
                         } catch (System.Exception ex) { 
-                            if (passwordTries == maximumPasswordTries - 1) {
+                            if (passwordTries == maximumPasswordTries - 1 || ex == exception) {
                                 throw exception;
                             }
                             // After a wrong password the prompt is shown again with one of two

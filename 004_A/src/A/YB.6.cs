@@ -17,7 +17,7 @@ namespace A
                 {
                     // Dates on or before 31 December of the year before DFI.P are rejected. The
                     // handler warns, unchecks EG and returns before anything is stored.
-                    if (HG.Value <= new DateTime(DFI.P - 1, 12, 31))
+                    if (HG.Value.Date <= new DateTime(DFI.P - 1, 12, 31))
                     {
                         ET.XY(CVI.Warning, GVI.AuthorizationDateOutOfRange, DFI.V);
                         EG.Checked = false;
@@ -34,7 +34,7 @@ namespace A
                 {
                     // Only dates up to 31 December of DFI.P are copied to ET.OI. The flags below
                     // are set only when the date also falls on or after 1 January of that year.
-                    if (HG.Value <= new DateTime(DFI.P, 12, 31))
+                    if (HG.Value.Date <= new DateTime(DFI.P, 12, 31))
                     {
                         DFI gf = ET.OI;
                         gf.QZ(OJ.V(8146), OJ.V(358464), 0, value);
@@ -44,7 +44,7 @@ namespace A
                             gf.QZ(OJ.V(41602), OJ.V(61697), OJ.V(14625));
                             // A date from 1 July onward sets one more flag. A date of 30 June does
                             // not.
-                            if (HG.Value > new DateTime(DFI.P, 6, 30))
+                            if (HG.Value.Date > new DateTime(DFI.P, 6, 30))
                             {
                                 gf.QZ(OJ.V(41602), OJ.V(354537), OJ.V(14625));
                             }

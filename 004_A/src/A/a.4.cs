@@ -105,8 +105,8 @@ namespace A
                         WV.Checked = false;
                         this.QE(QV.Controls[13], null);
                     }
-                    // This is not an else branch, so the OJ.V(58019) value also reaches OZ.
-                    if (!dialog.KV.Equals(OJ.V(61617)))
+                    // The else branch keeps the OJ.V(58019) value from reaching OZ.
+                    else if (!dialog.KV.Equals(OJ.V(61617)))
                     {
                         OZ(dialog.KV);
                     }
@@ -126,7 +126,7 @@ namespace A
                         WV.Checked = false;
                         this.QE(QV.Controls[13], null);
                     }
-                    if (!dialog.CV.Equals(OJ.V(61617)))
+                    else if (!dialog.CV.Equals(OJ.V(61617)))
                     {
                         // For O of 18, the replaced variant is not opened.
                         if (O != 18)
@@ -1023,7 +1023,7 @@ namespace A
                 {
                     if (Directory.Exists(taxFileSaveDir))
                     {
-                        result = taxFileSaveDir + text4;
+                        result = Path.Combine(taxFileSaveDir, text4);
                     }
                 }
                 return result;

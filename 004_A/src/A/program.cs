@@ -171,10 +171,10 @@ namespace A
                     }
                     V = LM.JP as OM;
                     // L and C are set from XU's GP before V.V runs.
-                    V.L = true;
-                    V.C = L.GP;
                     if (V != null)
                     {
+                        V.L = true;
+                        V.C = L.GP;
                         if (V.V())
                         {
                             DialogResult M;
@@ -451,6 +451,7 @@ namespace A
             // The backup path sits next to the return file and is deleted in the finally block
             // whether or not the change succeeds.
             OutputPath = HP + OJ.V(63616);
+            string PreviousPassword = OY.EI;
             try
             {
                 string T;
@@ -533,6 +534,8 @@ namespace A
                         File.Copy(OutputPath, HP, true);
                     }
                 }
+                OY.EI = PreviousPassword;
+                MessageBox.Show(this, E.Message, OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {

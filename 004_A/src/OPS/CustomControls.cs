@@ -236,6 +236,12 @@ public class TextValueControl : UserControl
         }
         catch { }
 		
+        if(LTextLabel != null)
+        {
+            System.Drawing.Font oldLabelFont = LTextLabel.Font;
+            LTextLabel.Dispose();
+            oldLabelFont.Dispose();
+        }
         LTextLabel = new System.Windows.Forms.Label();
         LTextLabel.Text = FormatValue(In);
         LTextLabel.Location = new System.Drawing.Point(0, 6);
@@ -344,6 +350,12 @@ public class TextValueControl : UserControl
         }
         catch { }
 		
+        if(TTextBox != null)
+        {
+            System.Drawing.Font oldBoxFont = TTextBox.Font;
+            TTextBox.Dispose();
+            oldBoxFont.Dispose();
+        }
         TTextBox = new System.Windows.Forms.TextBox();
         TTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
         TTextBox.Location = new System.Drawing.Point(3, 6);
@@ -665,6 +677,12 @@ public class TextCheckControl : UserControl
         }
         catch {}
 
+        if(TCheckLabel != null)
+        {
+            System.Drawing.Font oldCheckFont = TCheckLabel.Font;
+            TCheckLabel.Dispose();
+            oldCheckFont.Dispose();
+        }
         TCheckLabel = new System.Windows.Forms.Label();
 
         TCheckLabel.Text = CheckText;
@@ -722,6 +740,10 @@ public class TextCheckControl : UserControl
 
         catch {}
 
+        if(TTextCheck != null)
+        {
+            TTextCheck.Dispose();
+        }
         TTextCheck = new System.Windows.Forms.CheckBox();
         TTextCheck.Location = new System.Drawing.Point(25, 4);
         TTextCheck.Name = "ModifyCB";

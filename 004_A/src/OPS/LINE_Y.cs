@@ -215,6 +215,7 @@ namespace OPS
             for (int row = 0; row < table.Rows.Count; row++)
             {
                 LineInformationGroup group = new LineInformationGroup();
+                found = false;
 
                 for (int i = 1; i < lines.GetLength(0); i++)
                 {
@@ -246,6 +247,7 @@ namespace OPS
                         if (dFilterInd.GetString(tableName, lines[i, 3], row).StartsWith(StringTable.Get(8417)))
                         {
                             group.Add(new LineInformation(lines[i, 0], lines[i, 1], lines[i, 2], tableName, lines[i, 3], lines[i, 4], row));
+                            found = true;
                         }
                     }
                     else if (dataType == StringTable.Get(112999))
@@ -254,6 +256,7 @@ namespace OPS
                         if (dFilterInd.GetInt(tableName, lines[i, 3], row) != 0)
                         {
                             group.Add(new LineInformation(lines[i, 0], lines[i, 1], lines[i, 2], tableName, lines[i, 3], lines[i, 4], row));
+                            found = true;
                         }
                     }
                 }

@@ -289,7 +289,7 @@ namespace ElbeNor
 					return;
 
 				if (_textFields [lLen] != null) {
-					_textFields [lLen].StringValue = total.ToString ();
+					_textFields [lLen].StringValue = total.ToString (System.Globalization.CultureInfo.InvariantCulture);
 					if (_textFields [lLen].StringValue.IndexOf (".") == -1)
 						_textFields [lLen].StringValue += ".0";
 					else
@@ -349,7 +349,7 @@ namespace ElbeNor
 								taxEngine.SetData (_infoList [i, 2], _infoList [i, 3], _row, amount);
 							if (!refreshCollection.Contains (_infoList [i, 2]))
 								refreshCollection.Add (_infoList [i, 2]);
-						} else if (_infoList [i, 4].Equals ("T")) {
+						} else if (_infoList [i, 4].Equals ("T") || _infoList [i, 4].Equals ("i")) {
 							taxEngine.SetData (_infoList [i, 2], _infoList [i, 3], _textFields [i].StringValue);
 						}
 					} else if (_infoList [i, 4].Equals ("T")) {

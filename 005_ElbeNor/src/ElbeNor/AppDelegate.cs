@@ -67,10 +67,10 @@ namespace ElbeNor
 
         public override void OpenFiles(NSApplication sender, string[] filenames)
         {
-            // Only the first of several files is kept, and it is only stored, never opened here,
-            // so after launch this call has no visible effect.
-            if (filenames.Length > 0)
-                _fileToOpen = filenames[0];
+            // Each file goes through OpenFile, so it opens at once after launch or is held until
+            // launch.
+            foreach (string filename in filenames)
+                OpenFile(sender, filename);
         }
 
         public void MenuNoReturns()

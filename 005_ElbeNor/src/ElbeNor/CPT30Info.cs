@@ -38,13 +38,17 @@ namespace ElbeNor
 			// its number as the item index, so the list must have a placeholder at index 0.
 			if (TaxApplication.taxFormLanguage == TaxFormLanguage.English) {
 				this.elecMonth.RemoveAllItems ();
+				this.elecMonth.AddItem (" ");
 				this.elecMonth.AddItems (WizardController.months);
 				this.revocMonth.RemoveAllItems ();
+				this.revocMonth.AddItem (" ");
 				this.revocMonth.AddItems (WizardController.months);
 			} else {
 				this.elecMonth.RemoveAllItems ();
+				this.elecMonth.AddItem (" ");
 				this.elecMonth.AddItems (WizardController.mois);
 				this.revocMonth.RemoveAllItems ();
+				this.revocMonth.AddItem (" ");
 				this.revocMonth.AddItems (WizardController.mois);
 			}
 			this.elecDay.RemoveAllItems ();
@@ -86,7 +90,7 @@ namespace ElbeNor
 			string tmp = "";
 			// A date is written only when the year has four characters and both pop-ups have a
 			// selection. Otherwise an empty string is stored, which clears the saved date.
-			if(elecYear.StringValue.Length ==4 && elecMonth.IndexOfSelectedItem != -1 && elecDay.IndexOfSelectedItem != -1){
+			if(elecYear.StringValue.Length ==4 && elecMonth.IndexOfSelectedItem > 0 && elecDay.IndexOfSelectedItem > 0){
 				// This pads the index to two digits: index 3 becomes "03" and index 12 stays "12".
 				string mon = (elecMonth.IndexOfSelectedItem < 10 ?"0":"") + Convert.ToString((long)elecMonth.IndexOfSelectedItem);
 				string day = (elecDay.IndexOfSelectedItem < 10 ? "0" : "") + Convert.ToString((long)elecDay.IndexOfSelectedItem);
@@ -94,7 +98,7 @@ namespace ElbeNor
 			}
 			taxEngine.SetData ("FS8", "CPT30dt1",0, tmp);
 			tmp = "";
-			if(revocYear.StringValue.Length ==4 && revocMonth.IndexOfSelectedItem != -1 && revocDay.IndexOfSelectedItem != -1){
+			if(revocYear.StringValue.Length ==4 && revocMonth.IndexOfSelectedItem > 0 && revocDay.IndexOfSelectedItem > 0){
 				string mon = (revocMonth.IndexOfSelectedItem < 10 ?"0":"") + Convert.ToString((long)revocMonth.IndexOfSelectedItem);
 				string day = (revocDay.IndexOfSelectedItem < 10 ? "0" : "") + Convert.ToString((long)revocDay.IndexOfSelectedItem);
 				tmp = revocYear.StringValue + mon + day;

@@ -1315,6 +1315,7 @@ namespace ElbeNor {
 
 			// Age is taken as TAX_YEAR minus the birth year only, so month and day are ignored.
 			// With no 4-digit year, the engine values are not pulled at all.
+			_lessTh18 = false;
 			if (_dobYear.StringValue.Length == 4) {
 				int birth = Convert.ToInt32 (_dobYear.StringValue);
 				if (TaxEngineManager.TAX_YEAR - birth < 18)
@@ -1339,8 +1340,8 @@ namespace ElbeNor {
 
 			InitDependDisabTrsf ();
 			_needsToPromptDisability = false;
-			// _lessTh18 is only ever set to true in this code, so once a dependant under 18 has
-			// opened the panel, line 2 stays editable for later dependants.
+			// _lessTh18 is recomputed for each dependant, and line 2 is made read-only when the
+			// dependant is not known to be under 18.
 			if (!_lessTh18) {
 				_trsfFedLine2.Editable = false;
 				_trsfProvLine2.Editable = false;
@@ -1590,6 +1591,7 @@ namespace ElbeNor {
 				ValueChanged (_medOth);
 			};
 
+			ValueChanged (null);
 			NSApplication.SharedApplication.BeginSheet (_medicalExpWindow, _topWindow);
 			NSApplication.SharedApplication.RunModalForWindow (_topWindow);
 		}
@@ -1716,11 +1718,11 @@ namespace ElbeNor {
 				else
 					_relatioship.SelectItem (-1);
                 
-				// The address field is enabled only when withTP is true, that is, when the "not
-				// living with" checkbox is off.
+				// The address field is enabled only when withTP is false, that is, when the "not
+				// living with" checkbox is on.
 				_notLivingWithTP.State = (!ChildInfos [index].withTP) ? NSCellStateValue.On : NSCellStateValue.Off;
 				_address.StringValue = ChildInfos [index].address;
-				_address.Enabled = ChildInfos [index].withTP;
+				_address.Enabled = !ChildInfos [index].withTP;
 
 				_tuisProvClaim.State = (ChildInfos [index].tuitionTrsf_P_claim) ? NSCellStateValue.On : NSCellStateValue.Off;
 			
@@ -1739,7 +1741,7 @@ namespace ElbeNor {
 			if (index == -1)
 				return;
 			ChildInfos [index].withTP = (_notLivingWithTP.State == NSCellStateValue.Off);
-			_address.Enabled = ChildInfos [index].withTP;
+			_address.Enabled = !ChildInfos [index].withTP;
 		}
 
 		[Action ("ProvTuisTransferCheck:")]

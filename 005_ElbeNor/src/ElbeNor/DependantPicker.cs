@@ -81,9 +81,8 @@ namespace ElbeNor
                 if (dep != null && !dep.IschildNull() && dep.child.Length > 0)
                 {
                     AddNewDep(dep.fname, dep.lname);
-                    // The flag is cleared even when AddNewDep skips a row for a missing name. In
-                    // that case the first selection can refer to a row that is not listed.
-                    bAllEmpty = false;
+                    // The flag is cleared only once AddNewDep has actually listed an entry.
+                    bAllEmpty = ((NSArray)_dependArrayControler.Content).Count == 0;
                 }
             }
 

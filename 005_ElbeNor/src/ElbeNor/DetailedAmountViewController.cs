@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Globalization;
 using AppKit;
 using Foundation;
 using ZenleRex.TaxEngine;
@@ -116,6 +117,7 @@ namespace ElbeNor
                     _arrayControler.Insert(edited, selected);
                 }
             }
+            ReCalc();
         }
 
         partial void RemoveEntry(NSObject sender)
@@ -144,7 +146,7 @@ namespace ElbeNor
         }
 
         /// <summary>
-        /// Amounts are stored as formatted strings, so commas are stripped before parsing, and rows
+        /// Amounts are stored as formatted strings, read back in the culture that formatted them; rows
         /// that do not parse add nothing. The total is kept both as a number for Total and as
         /// display text.
         /// </summary>
@@ -157,7 +159,7 @@ namespace ElbeNor
                 {
                     NSDictionary dic = _arrayControler.ArrangedObjects()[i] as NSDictionary;
                     String value = (NSString)dic[AMOUNT];
-                    if(double.TryParse(value.Replace(",",""), out  double val))
+                    if(double.TryParse(value, NumberStyles.Number, CultureInfo.CurrentCulture, out  double val))
                     {
                         tot += val;
                     }
@@ -193,7 +195,7 @@ namespace ElbeNor
                     NSDictionary dic = _arrayControler.ArrangedObjects()[i] as NSDictionary;
                     string desc = (NSString)dic[DESC];
                     String value = (NSString)dic[AMOUNT];
-                    if (double.TryParse(value.Replace(",", ""), out double val))
+                    if (double.TryParse(value, NumberStyles.Number, CultureInfo.CurrentCulture, out double val))
                     {
                         // Descriptions are cut to 127 characters before they are stored.
                         if (desc.Length > 127)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using AppKit;
 using Foundation;
@@ -57,9 +58,14 @@ namespace ElbeNor
             double val = 0.0;
             if (!string.IsNullOrEmpty(_amountField.StringValue))
             {
-                // Spaces and commas are removed, so "1 234,5" parses as 12345. The value is then
-                // rounded to two decimals by the same "#.##" format the list uses.
-                if(double.TryParse(_amountField.StringValue.Trim().Replace(",", "").Replace(" ", ""), out val))
+                // Spaces are removed. In French a comma is read as the decimal separator unless a
+                // period is also present; other commas are removed, so "1 234,5" parses as 1234.5 in
+                // French and "1,234.5" as 1234.5. The value is then rounded to two decimals by the
+                // same "#.##" format the list uses.
+                string amountText = _amountField.StringValue.Trim().Replace(" ", "");
+                if (ZenleRex.TaxEngine.TaxApplication.taxFormLanguage == ZenleRex.TaxEngine.TaxFormLanguage.French && !amountText.Contains("."))
+                    amountText = amountText.Replace(",", ".");
+                if(double.TryParse(amountText.Replace(",", ""), NumberStyles.Float, CultureInfo.InvariantCulture, out val))
                 {
                     List<NSString> Objs = new List<NSString>() { new NSString(_descField.StringValue), new NSString($"{val:#.##}") };
                     savedFields = NSMutableDictionary.FromObjectsAndKeys(Objs.ToArray(), DetailedAmountViewController.Keys.ToArray());

@@ -131,7 +131,7 @@ namespace ElbeNor
                 switch (this._type)
                 {
                     case ZenleRex.ListSelectionType.TPS:
-                        string str2 = this._listArrayControler.SelectedObjects[0].ToString();
+                        string str2 = ((NSDictionary)this._listArrayControler.SelectedObjects[0])["Name"].ToString();
                         // The "----" entry stores an empty string, which clears the value.
                         if (str2.Equals("----"))
                             str2 = "";

@@ -397,6 +397,7 @@ namespace ElbeNor
 
         partial void CRAWebServTransmitBnt(NSObject sender)
         {
+            bool firstFilerUnticked = false;
             try
             {
                 string nameChanged = taxEngine.GetString("UserInfo", "NameChanged");
@@ -409,6 +410,7 @@ namespace ElbeNor
                         : "Vous avez indiqu柽sur l'assistant que vous produisez une d閏laration d'imp魌 哌l'ARC pour la premi鑢e fois.\r\nVous devrez cocher la case Premi鑢e d閏laration sur cette page, v閞ifier les champs de nom et appuyez de nouveau sur le bouton de transmission.\r\nSinon, redemarrer l'assistant et modifier vos selections.",
                         TaxApplication.taxFormLanguage == TaxFormLanguage.French ? "Premi鑢e d閏laration" : "First return",
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    firstFilerUnticked = true;
                     return;
                 }
 
@@ -486,7 +488,7 @@ namespace ElbeNor
             {
                 // The transmit button is disabled after any attempt, successful or not, so a
                 // return is sent at most once per visit to this page.
-                this._craWebServTrsmtBnt.Enabled = false;
+                if (!firstFilerUnticked) this._craWebServTrsmtBnt.Enabled = false;
             }
         }
 

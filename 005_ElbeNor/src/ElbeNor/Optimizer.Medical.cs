@@ -138,7 +138,7 @@ namespace ElbeNor
 				if (_medavailable2 > 0.0)
 				{
 					double portion = _medavailable2 / _iterator;
-					for (int k = 0; k < MedTickCount; ++k)
+					for (int k = 0; k < _iterator; ++k)
 					{
 						// Both engines are suspended while TF and TP are set together, then
 						// resumed and refreshed before the total is read.

@@ -136,6 +136,8 @@ namespace ElbeNor
 			{
 				donrow1.ToSp = dontra;
 			}
+			engMgr2.RefreshTable("UserFederalTax");
+			engMgr1.RefreshTable("UserFederalTax");
 			// If the transfer result is worse than the starting total, it is reverted before the
 			// carry-forward phase.
 			if (_oldDonTotal > Total)

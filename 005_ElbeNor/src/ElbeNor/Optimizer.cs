@@ -404,7 +404,7 @@ namespace ElbeNor
 
 		public void RunT1032()
 		{
-			if ((int)row1.L6804 != (int)row1.L6804 ||(int)row1.L6804 == 0)
+			if ((int)row1.L6804 != (int)row2.L6804 ||(int)row1.L6804 == 0)
 			{
 				Utilities.ShowMessage(Window,
 				"Please ensure that you entered the Tax deducted on form T1032 (Page 2 line M) for both returns",
@@ -570,6 +570,8 @@ namespace ElbeNor
 			}
 			finally
 			{
+				engMgr1.ResumeProcessing();
+				engMgr2.ResumeProcessing();
 			}
 		}
 		public void ApplyResult()

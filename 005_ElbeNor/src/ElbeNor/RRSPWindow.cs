@@ -157,6 +157,9 @@ namespace ElbeNor
 			_hbpMinRepayment.StringValue = AdditionInfo.AmountToString(taxEngine.GetValue("UserSchedule7", "HBPmin"));
 			_lppMinRepayment.StringValue = AdditionInfo.AmountToString(taxEngine.GetValue("UserSchedule7", "LLPmin"));
 			_rrspTransfers.StringValue = AdditionInfo.AmountToString(taxEngine.GetValue("UserSchedule7", "Line11"));
+			// The T10 adjustments are read before the claim is first worked out, so every pass
+			// adds the real total.
+			_parValue = GetPAR();
 			// The claim is worked out once before the change handlers are attached; this first
 			// pass leaves every field as loaded.
 			ComputeClaim(null);
@@ -169,9 +172,6 @@ namespace ElbeNor
 			_hbpMinRepayment.Changed += (sender, e) => { ComputeClaim(_hbpMinRepayment); };
 			_lppDesRepayment.Changed += (sender, e) => { ComputeClaim(_lppDesRepayment); };
 			_lppMinRepayment.Changed += (sender, e) => { ComputeClaim(_lppMinRepayment); };
-			// The T10 adjustments are read only after the first ComputeClaim, so that first pass
-			// uses the field's default of 0; later passes add the real total.
-			_parValue = GetPAR();
 		}
 
 		private void ComputeClaim(NSTextField txt)
@@ -360,9 +360,9 @@ namespace ElbeNor
 		private void OkClick (Foundation.NSObject sender)
 		{
             _dialogResult = true;
-            // The result of CommitChanges is ignored, so the dialog closes and reports true even
-            // if the user cancels the warning.
-            CommitChanges();
+            // If the user cancels the warning, the dialog stays open so the values can be changed.
+            if (!CommitChanges())
+                return;
 			NSApplication.SharedApplication.StopModal();
 			NSApplication.SharedApplication.EndSheet(Window);
 			Window.OrderOut(sender);

@@ -144,6 +144,8 @@ namespace ElbeNor
                 if (fromT4AVal.StringValue.Length > 0)
                 {
                     total = AdditionInfo.ConvertToDouble(fromT4AVal.StringValue);
+                    if (textBoxL205T.StringValue.Length > 0)
+                        total += AdditionInfo.ConvertToDouble(textBoxL205T.StringValue);
                     taxEngine.SetData("UserT1Line130", "Line01", 0, total);
                 }
                 if (fromT3Val.StringValue.Length > 0)
@@ -195,10 +197,12 @@ namespace ElbeNor
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 // Processing is resumed on any failure so the engine is not left suspended.
                 taxEngine.ResumeProcessing();
+                Utilities.ShowMessage(this.Window, ex.Message, "ZenleRex " + TaxEngineManager.TAX_YEARST, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
             NSApplication.SharedApplication.StopModal();
             NSApplication.SharedApplication.EndSheet(this.Window);

@@ -427,16 +427,16 @@ namespace ElbeNor
 			foreach (TaxPayer tpp in TaxPayers[0].Children) {
 				if (tpp.Children.Count != 0) {
 					if (cuenta == idx) {
-						// A couple counts as two returns; its row offset assumes only single
-						// entries come before it, as each earlier entry adds one row here.
-						_treeView.SelectRow (cuenta + 2, false);
+						// A couple counts as two returns; its first partner's row is taken from
+						// the flat row count of the expanded tree.
+						_treeView.SelectRow (IndexOfTP (tpp.Children[0]), false);
 						break;
 					}
 					cuenta += 2;
 				}
 				else {
 					if (cuenta == idx) {
-						_treeView.SelectRow (cuenta + 1, false);
+						_treeView.SelectRow (IndexOfTP (tpp), false);
 						break;
 					}
 					cuenta++;

@@ -131,10 +131,6 @@ namespace ElbeNor
 			}
 			else c.Image = user_off;
 
-			// Reloads the whole tree while a cell is being drawn, which triggers further draw
-			// passes.
-			_main.Refresh ();
-
 		}
 		#endregion
 	}

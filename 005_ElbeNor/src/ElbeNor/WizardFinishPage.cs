@@ -244,9 +244,9 @@ namespace ElbeNor
                 try
                 {
                     _progressState = "";
-                    // Exceptions inside the download are swallowed. A failure is only shown
-                    // through _progressState, which is set by progress reports or by
-                    // TaskException.
+                    // Exceptions inside the download are not rethrown. A failure is only shown
+                    // through _progressState, which is set by progress reports, by
+                    // TaskException or by the catch below.
                     Task process = Task.Run(async () =>
                     {
                         try
@@ -255,6 +255,7 @@ namespace ElbeNor
                         }
                         catch (Exception)
                         {
+                            _progressState = "ERROR";
 
                         }
                     });
@@ -358,6 +359,7 @@ namespace ElbeNor
                         }
                         catch (Exception)
                         {
+                            _progressState = "ERROR";
 
                         }
                     });

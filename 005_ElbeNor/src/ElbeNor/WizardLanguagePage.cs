@@ -100,9 +100,9 @@ namespace ElbeNor
 				taxEngine.SetData("UserInfo", "Language", 0, "English");
 			else if (_languageFrench.State == NSCellStateValue.On)
 				taxEngine.SetData("UserInfo", "Language", 0, "Francais");
-			// Foreign property is written only when nothing is stored yet or the answer flipped
+			// Foreign property is written only when no known code is stored yet or the answer flipped
 			// between yes and no. An unchanged answer is not written again.
-			if (prevResult.Length == 0 ||
+			if ((!prevResult.Equals("ForeignPropYes") && !prevResult.Equals("ForeignPropNo")) ||
 				(_foreignNo.State == NSCellStateValue.On && prevResult.Equals("ForeignPropYes")) ||
 				(_foreignYes.State == NSCellStateValue.On && prevResult.Equals("ForeignPropNo"))) {
 				if (_foreignYes.State == NSCellStateValue.On) 

@@ -657,9 +657,12 @@ namespace ElbeNor
 				WizardController.SetBoxEnable(this._spouseInfoBox,true);
 				if(this._isNewReturn && this._createLinkedReturn.State == 0)
 				{
-					// Reloads every control from the engine so the spouse box shows stored data
-					// once it is enabled.
+					// Reloads the spouse controls from the engine, keeping the chosen status, so the
+					// spouse box shows stored data once it is enabled.
+					nint selectedStatus = this._maritalStatusList.IndexOfSelectedItem;
 					this.PageEnter();
+					this._maritalStatusList.SelectItem(selectedStatus);
+					WizardController.SetBoxEnable(this._spouseInfoBox,true);
 					this.ValidatePartnerLinkedPage();
 				}
 			}
@@ -690,7 +693,7 @@ namespace ElbeNor
 			else
 			{
 				this._createLinkedReturn.Enabled = false;
-				this._createLinkedReturn.Enabled = false;
+				this._createLinkedReturn.State = NSCellStateValue.Off;
 				WizardController.SetBoxEnable(this._spouseInfoBox,false);
 				this._spouseNonRes.State = 0;
 				this._firstNameTxt.StringValue = this._lastNameTxt.StringValue = this._yearTxt.StringValue = "";

@@ -104,6 +104,8 @@ namespace ElbeNor {
 				// engine returns it.
 				_L5292.StringValue = string.Format ("{0:#.##}",(taxEngine.GetData("UserIncome","L5292")).ToString()); ;
 				_L5293.StringValue = string.Format ("{0:#.##}",(taxEngine.GetData("UserIncome","L5293")).ToString()); ;
+				_L5292NilCheck.State = taxEngine.GetData("UserIncome","L5292Nil").ToString() == "Yes" ? NSCellStateValue.On : NSCellStateValue.Off;
+				_L5293NilCheck.State = taxEngine.GetData("UserIncome","L5293Nil").ToString() == "Yes" ? NSCellStateValue.On : NSCellStateValue.Off;
 				// Spouse income is loaded only for a married filer with an entry date. This can
 				// re-show the spouse box that was hidden above.
 				if (WizardController.IsMarried)
@@ -111,6 +113,8 @@ namespace ElbeNor {
 					_spouseIncBox.Hidden = false;
 					_L5267.StringValue = string.Format ("{0:#.##}",(taxEngine.GetData("UserIncome","L5267")).ToString()); ;
 					_L5263.StringValue = string.Format ("{0:#.##}",(taxEngine.GetData("UserIncome","L5263")).ToString()); ;
+					_L5267NilCheck.State = taxEngine.GetData("UserIncome","L5267Nil").ToString() == "Yes" ? NSCellStateValue.On : NSCellStateValue.Off;
+					_L5263NilCheck.State = taxEngine.GetData("UserIncome","L5263Nil").ToString() == "Yes" ? NSCellStateValue.On : NSCellStateValue.Off;
 				}
 			}
 			else
@@ -134,6 +138,22 @@ namespace ElbeNor {
 			{
 				_deceasedCheck.State = NSCellStateValue.Off;
 			}
+			// DateOfBankrupt is stored as YYYYMMDD; month and day are shown in TAX_YEAR.
+			td = taxEngine.GetData("UserInfo","DateOfBankrupt").ToString();
+			if (td.Length == 8)
+			{
+				int mth = Convert.ToInt32(td.Substring(4,2));
+				int day = Convert.ToInt32(td.Substring(6,2));
+
+				_prebankruptCheck.State = NSCellStateValue.On;
+				_bankrupcyDate.DateValue = Utilities.DateTimeToNSDate(TaxEngineManager.TAX_YEAR, mth, day);
+				_postBankrupcyIncTxt.StringValue = taxEngine.GetData("UserInfo","PostBankruptInc").ToString();
+			}
+			else
+			{
+				_prebankruptCheck.State = NSCellStateValue.Off;
+			}
+			_bankrupcyDate.Enabled = _prebankruptCheck.State == NSCellStateValue.On;
 			// Runs after all fields are loaded so the Next and Finish state reflects the stored
 			// data.
 			SetEnableNext();

@@ -2813,6 +2813,7 @@ namespace ElbeNor
                 {
                     ShowError(TaxEngineNLS.ErrorMessage(MSGID.LINE_236_REQUIRED));
                     T1AdditionalInputManager.Show_SpouceInc();
+                    net = taxEngine.GetValue("UserInfo", "SpouceNetIncome");
                 }
             }
         }
@@ -3391,7 +3392,7 @@ namespace ElbeNor
                             _taxExplorer.UpdateCurrentReturn(spurSIN, taxProcessor);
                             ActivateReturn(spurSIN, taxProcessor);
                             double amt = taxEngine.GetValue("UserNetIncome", "Line236");
-                            taxEngine.Activate(mySIN);
+                            currentReturnId = taxEngine.Activate(mySIN);
                             taxEngine.SetData("UserInfo", "SpouceNetIncome", amt);
                         }
                         ReSetProvince();

@@ -72,7 +72,8 @@ namespace ZenleRex
         void CreateTaxProcessorForCurrentId(bool newRet, bool clearInputFields)
         {
             taxProcessor = CreateTaxProcessorForId(newRet, CurrentReturnId, clearInputFields);
-            taxEngine.PrintMappingTable = (taxProcessor as TaxEngine.TaxFormProcessor).GetProvNetFileTable();
+            if (taxProcessor != null)
+                taxEngine.PrintMappingTable = (taxProcessor as TaxEngine.TaxFormProcessor).GetProvNetFileTable();
         }
 
         /// <summary>
@@ -620,11 +621,11 @@ namespace ZenleRex
                 if (taxEngine.IsLinkedReturns)
                 {
                     double tsInc = taxEngine.GetValue("UserNetIncome", "Line236");
-                    // Writes the spouse's net income into the spouse's own record, then claims
+                    // Writes the primary's net income into the spouse's record, then claims
                     // federal credits on the primary return only when its net income exceeds the
                     // spouse's. For example, 50000 against 30000 claims them here; 30000 against
                     // 50000 leaves the claims made for the spouse.
-                    taxEngine.SetData(taxEngine.SpouseReturnId, "UserInfo", "SpouceNetIncome", sptotalIncome);
+                    taxEngine.SetData(taxEngine.SpouseReturnId, "UserInfo", "SpouceNetIncome", tsInc);
 
                     if (tsInc > sptotalIncome)
                         taxProcessor.ClaimCredits(true);

@@ -180,6 +180,14 @@ namespace ZenleRex
             this.netIncome = cp.netIncome;
             this.qcNetIncome = cp.qcNetIncome;
             this.adoption = cp.adoption;
+            this.adoptionP = cp.adoptionP;
+            this.incomeNil = cp.incomeNil;
+            this.fitness = cp.fitness;
+            this.arts = cp.arts;
+            this.med_claim = cp.med_claim;
+            this.eligible_dep_claim = cp.eligible_dep_claim;
+            this.infirm_claim = cp.infirm_claim;
+            this.caregiver_claim = cp.caregiver_claim;
             this.medicalExp_F = cp.medicalExp_F;
             this.medicalExp_P = cp.medicalExp_P;
 

@@ -246,11 +246,11 @@ namespace ZenleRex
 
 		static void HandleQCSHPick(TaxFormWinFormComponent cmp, int t778idx, TaxEngineManager taxEngine)
 		{
-			// The early return for an ineligible dependant comes after StartTransaction, so that
-			// transaction is never committed here.
-			taxEngine.StartTransaction();
+			// The early return for an ineligible dependant comes before StartTransaction, so no
+			// transaction is left open here.
 			if (!DependEligiblefor_SH(taxEngine, t778idx))
 				return;
+			taxEngine.StartTransaction();
 			InitSH(cmp.ColumnName, t778idx, taxEngine);
 			taxEngine.CommitTransaction();
 			taxEngine.RefreshTable(cmp.TableName);
@@ -413,13 +413,13 @@ namespace ZenleRex
 					colName = colName.Substring (colName.Length - 1, 1);
 
 				try {
-					int t778idx = taxEngine.FindT778Index (taxEngine.GetString ("FS5", "L305FN"), taxEngine.GetString ("FS5", "L305LN"));
+					int t778idx = taxEngine.FindT778Index (taxEngine.GetString ("FS5", sub + "FN" + colName), taxEngine.GetString ("FS5", sub + "LN" + colName));
 					taxEngine.StartTransaction ();
 					taxEngine.SetData ("FS5", sub + "FN" + colName, 0, "");
 					taxEngine.SetData ("FS5", sub + "LN" + colName, 0, "");
 					// FindT778Index returns a 1-based position with 0 for no match, so the
-					// dependant row is index minus one. The lookup always uses the L305 name,
-					// whichever column's clear button was pressed.
+					// dependant row is index minus one. The lookup uses the name in the column
+					// whose clear button was pressed.
 					taxEngine.SetData ("Dependant", "DependClm", t778idx - 1, "");
 					taxEngine.CommitTransaction ();
 					taxEngine.RefreshTable ("FS5");

@@ -393,10 +393,10 @@ namespace ZenleRex
 		};
 
 		private static string[,] FS10Line9 = {
-			{"Total of PPIP insurable earnings (Quebec is the province of employment)","Total des gains assurables du RPAP (la province d'emploi est le Québec)", "","","$", ""},
+			{"Total EI premiums","Total des cotisations d'AE", "","","$", ""},
 			{"Box 18 of all your T4 slips","Case 18 de tous vos feuillets T4","FS10","L9_1","N", "-1"},
 			{"EI premiums for which you did not get a T4 slip (shown on your pay stubs)","Cotisations d'AE pour lesquelles vous n'avez pas reçu un feuillet T4 (indiquées sur vos talons de paie)","FS10","L9_2","Y", "-1"},
-			{"Total","Total","FS10","L3","N", "-1"}
+			{"Total","Total","FS10","L9","N", "-1"}
 		};
 		private static string[,] Line249 = {
 			{"Security options deductions","Déductions pour options d'achat de titres", "","","$", ""},
@@ -626,7 +626,7 @@ namespace ZenleRex
 			{"Amount of your rent","Montant de votre loyer", "","","$", ""}, 
 			{"Amount of your rent","Montant de votre loyer","TP_B","Line61","Y", "-1"},
 			{"Landlord information","Information sur le locateur","TP_B","Line61_1","T", "-1"},
-			{"Total","Total","TP_D","Line130","N", "-1"}
+			{"","","","","N", "-1"}
 		};
 		
 		private static string[,] TPBLine62 = { 
@@ -729,7 +729,7 @@ namespace ZenleRex
 			{"Enter the second year of the losses","Inscrivez la deuxième année des pertes","TP_D","L2902","T", "-1"},
 			{"Enter the third year of the losses","Inscrivez la troisième année des pertes","TP_D","L2903","T", "-1"},
 			{"Enter the fourth year of the losses","Inscrivez la quatrième année des pertes","TP_D","L2904","T", "-1"},
-			{"Enter the fifth year of the losses","Inscrivez la cinquième année des pertes","TP_D","L2904","T", "-1"},
+			{"Enter the fifth year of the losses","Inscrivez la cinquième année des pertes","TP_D","L2905","T", "-1"},
 			{"","","","","N", "-1"}
 		};														
 		

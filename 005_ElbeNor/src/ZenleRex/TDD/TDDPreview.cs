@@ -710,7 +710,7 @@ namespace ZenleRex.TDD
 
 			foreach (DataRow row in rows) {
 				TDDDataRep.TuitionEducationTextBookRow teletRow = row as TDDDataRep.TuitionEducationTextBookRow;
-				htmlStr += String.Format (rowStr, teletRow.TaxYear, AmountToString (!teletRow.IsFedCarryForwardNull () ? teletRow.FedCarryForward : 0),
+				htmlStr += String.Format (rowStr, (!teletRow.IsTaxYearNull () ? teletRow.TaxYear : ""), AmountToString (!teletRow.IsFedCarryForwardNull () ? teletRow.FedCarryForward : 0),
 				                               AmountToString (!teletRow.IsProvCarryForwardNull () ? teletRow.ProvCarryForward : 0));
 			}
 
@@ -976,8 +976,8 @@ namespace ZenleRex.TDD
 
 			foreach (DataRow row in rows) {
 				TDDDataRep.CapitalGainDeductionRow cgDeductRow = row as TDDDataRep.CapitalGainDeductionRow;
-				// HasData is read without a null check here, unlike in PreviewTaxData.
-				if (cgDeductRow.HasData != 1)
+				// A null HasData counts as no data here, as in PreviewTaxData.
+				if (cgDeductRow.IsHasDataNull () || cgDeductRow.HasData != 1)
 					continue;
 
 				htmlStr += String.Format (rowStr, cgDeductRow.TaxYear,
@@ -1014,7 +1014,7 @@ namespace ZenleRex.TDD
 
 			foreach (DataRow row in rows) {
 				TDDDataRep.CapitalGainLossRow cgLossRow = row as TDDDataRep.CapitalGainLossRow;
-				if (cgLossRow.HasData != 1)
+				if (cgLossRow.IsHasDataNull () || cgLossRow.HasData != 1)
 					continue;
 
 				htmlStr += String.Format (rowStr, cgLossRow.TaxYear,
@@ -1078,7 +1078,7 @@ namespace ZenleRex.TDD
 
 			foreach (DataRow row in rows) {
 				TDDDataRep.NonCapitalLossRow ncLossRow = row as TDDDataRep.NonCapitalLossRow;
-				if (ncLossRow.HasData != 1)
+				if (ncLossRow.IsHasDataNull () || ncLossRow.HasData != 1)
 					continue;
 
 				htmlStr += String.Format (rowStr, ncLossRow.TaxYear,

@@ -1059,8 +1059,8 @@ namespace ZenleRex
 		}
 
 		/// <summary>
-		/// T1204 rows. PayerName.Value is read without a null check, so a payer name element with
-		/// no value throws. An amended slip sets Amended to "Yes"; otherwise the column stays
+		/// T1204 rows. PayName is copied only when the payer name element holds a non-empty
+		/// value. An amended slip sets Amended to "Yes"; otherwise the column stays
 		/// DBNull.
 		/// </summary>
 		private void InitT1204(T1204SlipType[] T1204s, TDDDataRep dataRep)
@@ -1075,7 +1075,7 @@ namespace ZenleRex
 				T1204Table.HasData = 1;
 				if (T1204.TaxYear != null) T1204Table.TaxYear = T1204.TaxYear;
 				string slip = "T1204" + "[" + i.ToString() + "]";
-				if (T1204.PayerName != null && T1204.PayerName.Value.Length > 0) T1204Table.PayName = T1204.PayerName.Value;
+				if (T1204.PayerName != null && T1204.PayerName.Value != null && T1204.PayerName.Value.Length > 0) T1204Table.PayName = T1204.PayerName.Value;
 				if (T1204.ServicePaymentAmount != null) T1204Table.Line82 = (double)T1204.ServicePaymentAmount.Value;
 				if (T1204.MixedServiceGoodsPaymentAmount != null) T1204Table.Line84 = (double)T1204.MixedServiceGoodsPaymentAmount.Value;
 				if (T1204.SlipVersionDescription == SlipVersionDescriptionType.Amended) 

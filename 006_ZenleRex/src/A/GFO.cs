@@ -1368,10 +1368,10 @@ namespace A
             P.Write(VEO.K(352984) + c + c21.ToString()); K++; // Tenant of a crop share Farming Operation Code
             c = TB((System.Data.DataRow)identRow, VEO.K(352444));
             c = c.Length == 0 ? VEO.K(238) : c;
-            // Pads on the left with VEO.K(206) until the value has eight characters.
+            // Pads on the left with VEO.K(206) until the value has at least eight characters.
             if (c.Length != 8)
             {
-                while (c.Length != 8)
+                while (c.Length < 8)
                 {
                     c = VEO.K(206) + c;
                 }
@@ -1748,7 +1748,7 @@ namespace A
             a = a.Length == 0 ? VEO.K(238) : a;
             if (a.Length != 8)
             {
-                while (a.Length != 8)
+                while (a.Length < 8)
                 {
                     a = VEO.K(206) + a;
                 }

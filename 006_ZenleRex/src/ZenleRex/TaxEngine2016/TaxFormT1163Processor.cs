@@ -1045,7 +1045,7 @@ namespace ZenleRex.TaxEngine
 			// The participant number is always sent as 8 digits, with leading zeros added.
 			s = s.Length == 0 ? "00000000" : s;
 			if (s.Length != 8)
-				while (s.Length != 8)
+				while (s.Length < 8)
 					s = "0" + s;
 			outStream.Write("TIA*PIN**" + s + endOfLineChar);
 			segCount++;
@@ -1409,7 +1409,7 @@ namespace ZenleRex.TaxEngine
             s = GetString(row1, "Nisa");
             s = s.Length == 0 ? "00000000" : s;
             if (s.Length != 8)
-                while (s.Length != 8)
+                while (s.Length < 8)
                     s = "0" + s;
             item.AgriStabilityAgriInvestProgramParticipantIDNumber = s;
             s = Convert.ToString(row1.YearN);

@@ -131,7 +131,7 @@ namespace A
             var root = document.DocumentElement;
             var node = root.SelectSingleNode(
               VEO.K(9467) +
-              root.Name + VEO.K(9467) + name);
+              root.Name + VEO.K(9467) + HKP(name));
 
             if (node != null)
             {

@@ -7,7 +7,7 @@ namespace A {
         // CRA-XML
         private void EL (string path, bool amended, HFO progress)  {
             // efileInfo is only loaded when SSO.VP is non-zero. The preparer block below
-            // dereferences it, so that block relies on the same condition holding.
+            // checks it for null and falls back to defaults when it was not loaded.
             ZenleRex.TaxEngine2016.TaxDataRep.CMM efileInfo = null;
             EPP ();
             if (SSO.VP != 0) {
@@ -62,13 +62,15 @@ namespace A {
                 }
 
                 ZenleRex.TaxEngine2016.CRAXML.EfileDataType efileData = new ZenleRex.TaxEngine2016.CRAXML.EfileDataType ();
-                efile.EfileData = efileData;
+                if (efile != null) {
+                    efile.EfileData = efileData;
+                }
 
                 efileData.DocumentControlNumber = new ZenleRex.TaxEngine2016.CRAXML.DocumentControlNumberType();
                 efileData.DocumentControlNumber.TaxPreparerEfilerNumber = efilerNumber;
                 // Only an 8-character control number from the efile row is used. Anything else
                 // falls back to SSO.FP.
-                if (!efileInfo.NP()) {
+                if (efileInfo != null && !efileInfo.NP()) {
                     if (efileInfo.A.Length == 8) {
                         efileData.DocumentControlNumber.TaxPreparerReturnControlNumber = efileInfo.A;
                     } else {
@@ -78,7 +80,7 @@ namespace A {
                     efileData.DocumentControlNumber.TaxPreparerReturnControlNumber = SSO.FP;
                 }
 
-                if (!efileInfo.UK()) {
+                if (efileInfo != null && !efileInfo.UK()) {
                     if (efileInfo.Q != 0) {
                         efileData.TaxPreparerAuthorizationIndicator = VEO.K(472);
                         efileData.TaxPreparerAuthorizationIndicatorSpecified = true;
@@ -112,7 +114,7 @@ namespace A {
                 // default only when it is a single character and not the blank marker. An
                 // unrecognised single character leaves the code unassigned.
                 string preContact = VEO.K(478);
-                if (!efileInfo.FK () ) {
+                if (efileInfo != null && !efileInfo.FK () ) {
                     if (efileInfo.XP.Length == 1) {
                         if (!efileInfo.XP.Equals(VEO.K(206))) {
                             preContact = efileInfo.XP;
@@ -127,7 +129,7 @@ namespace A {
                     efileData.TaxPreparerPreAssessmentReviewContactCode = ZenleRex.TaxEngine2016.CRAXML.TaxPreparerPreAssessmentReviewContactCode.Item3;
                 }
                 string postContact = VEO.K(478);
-                if (!efileInfo.BK () ) {
+                if (efileInfo != null && !efileInfo.BK () ) {
                     if (efileInfo.PP.Length == 1) {
                         if (!efileInfo.PP.Equals(VEO.K(206))) {
                             postContact = efileInfo.PP;

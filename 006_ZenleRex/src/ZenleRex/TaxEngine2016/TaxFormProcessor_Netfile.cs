@@ -107,7 +107,8 @@ namespace ZenleRex.TaxEngine
                     netFile.T1Return = t1Return;
                 }
                 ZenleRex.TaxEngine.CRAXML.EfileDataType efileData = new ZenleRex.TaxEngine.CRAXML.EfileDataType();
-                netFile.EfileData = efileData;
+                if (netFile != null)
+                    netFile.EfileData = efileData;
 
                 efileData.DocumentControlNumber = new ZenleRex.TaxEngine.CRAXML.DocumentControlNumberType();
                 efileData.DocumentControlNumber.TaxPreparerEfilerNumber = EFILER_NUMBER;

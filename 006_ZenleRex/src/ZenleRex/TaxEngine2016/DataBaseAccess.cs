@@ -442,7 +442,7 @@ namespace ZenleRex.TaxEngine
                     foreach (DataRow r in tab.Rows)
                     {
                         if (useSeq)
-                            seq = (int)r["Seq"];
+                            seq = r.IsNull("Seq") ? -1 : (int)r["Seq"];
 
                         foreach (DataColumn col in tab.Columns)
                         {
@@ -516,10 +516,10 @@ namespace ZenleRex.TaxEngine
             }
             set
             {
-                _sin = value;
-
-                if (_saveSin == _sin)
+                if (_sin == value)
                     return;
+
+                _sin = value;
 
                 // Changing the SIN rewrites every non-null SIN in memory. The old return is
                 // removed from storage at the next Save, because _saveSin still holds the old
@@ -829,6 +829,7 @@ namespace ZenleRex.TaxEngine
 
         public bool Save()      //No DAL (Data Access Layer) 
         {
+            bool failed = false;
             try
             {
                 if (_dbInterface == null)
@@ -865,10 +866,16 @@ namespace ZenleRex.TaxEngine
                         SaveTable(tab);
                 }
             }
+            catch (Exception)
+            {
+                failed = true;
+                throw;
+            }
             finally
             {
-                // The inventory is saved and _saveSin moved even after an early return or an
-                // exception, and errors from the inventory save are swallowed.
+                // The inventory is saved even after an early return or an exception, and errors
+                // from the inventory save are swallowed. _saveSin moves only when no exception
+                // or critical error occurred.
                 try 
                 {
                     SaveTable(_zenleRexDB.Tables["UserInventory"]);
@@ -876,7 +883,8 @@ namespace ZenleRex.TaxEngine
                 catch(Exception) 
                 {
                 }
-                _saveSin = _sin;
+                if (!failed && !_criticalError)
+                    _saveSin = _sin;
             }
 
             return (true);

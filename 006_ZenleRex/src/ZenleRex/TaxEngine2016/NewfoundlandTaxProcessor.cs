@@ -339,12 +339,12 @@ namespace ZenleRex.TaxEngine
 		protected override double SpS2Line6()
         {
 			// Above the first threshold the spouse's taxable income is worked back from their
-			// bracket tax Line37. The 7.7 divisor is not the 8.2 rate used in
+			// bracket tax Line37. The 8.2 divisor is the same rate used in
 			// S11TaxOnTaxableIncome.
 			double Line260 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserTaxableIncome, "Line260");
 			if(Line260 > P428.Line3_3)
             {
-                return DolMultiply(spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, "Line37"), (100/7.7));
+                return DolMultiply(spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, "Line37"), (100/8.2));
             }
 			else
             {

@@ -275,9 +275,9 @@ namespace ZenleRex.TaxEngine
         /// </summary>
         private void DoProcessSchedule2(TaxDataRep.PS2Row row)
         {
-            // The schedule is treated as printed only when NETFILE L5522_b is checked; the name
-            // reads inverted against its value.
-            bool printed = !engMgr.IsChecked("NETFILE", "L5522_b");
+            // The schedule is kept for an unmarried filer only when a status change without a
+            // breakdown of 90 days or more (F5773) allows spouse transfers, as federally.
+            bool printed = this.F5773;
             // The PE return with check1 on P479 keeps the user-entered schedule 2 amounts on lines
             // 1 to 3 instead of the computed limits.
             bool prinedNB = this.ProvSymbol.Equals("PE") && this.IsChecked(P479, "check1");

@@ -870,7 +870,7 @@ namespace ZenleRex.TaxEngine
 			{
 				foreach (var name in new[]
 				                     {
-				                     	"LineCA", "LineRN", "LineRC", "LineRB", "LineRU", "LineRV", "LineRK", "LineRX", "LineRQ",
+				                     	"LineCA", "LineCC", "LineRN", "LineRC", "LineRB", "LineRU", "LineRV", "LineRK", "LineRX", "LineRQ",
 				                     	"LineRD"
 				                     })
 				{

@@ -15,15 +15,14 @@ namespace ZenleRex.TaxEngine
 				TaxQCDataRep.TP_D250Row d250 = _qcDataRep.TP_D250.Rows[0] as TaxQCDataRep.TP_D250Row;
 				TaxQCDataRep.TP_D246Row d246 = _qcDataRep.TP_D246.Rows[0] as TaxQCDataRep.TP_D246Row;
 
-				// The sum is taken from the row before lines 1 to 4 and 9 are refreshed below, so
-				// the returned total reflects the values stored on the previous pass, not the ones
-				// just written; moving this line after the assignments changes the result.
-				double sum = d276.Line1 + d276.Line2 + d276.Line3 + d276.Line4 + d276.Line5 + d276.Line6 + d276.Line7 + d276.Line9;
 				d276.Line1 = GetMultiValue(_qcDataRep.RL5,"LineI");
 				d276.Line2 = d246.L014;
 				d276.Line3 = d246.L017;
 				d276.Line4 = d250.L12_1;
 				d276.Line9 = GetValue(_qcDataRep.TP_N,"Line64");
+				// The sum is taken from the row after lines 1 to 4 and 9 are refreshed above, so
+				// the returned total reflects the values just written.
+				double sum = d276.Line1 + d276.Line2 + d276.Line3 + d276.Line4 + d276.Line5 + d276.Line6 + d276.Line7 + d276.Line9;
 					
 				// Provider code: the single line number when exactly one line is nonzero, 28 when
 				// two or more are, 0 when none. Example: only Line3 set gives 3; Line1 and Line9

@@ -473,6 +473,7 @@ namespace ZenleRex.TaxEngine
 						if (str.Length <= 15) // max per version -- check NetFileAppendixData.xml.
 						{
                             TP_J.AdStr1 = str;
+                            TP_J.AdStr2 = "";
 						}
 						else
 						{

@@ -39,7 +39,7 @@ namespace ZenleRex.TaxEngine
                     TP_O.Line10 = "Conjoint";
                     TP_O.Line12 = userInfo.IsSpouseLastNameNull() ? "" : userInfo.SpouseLastName;
                     TP_O.Line14 = userInfo.IsSpouseFirstNameNull() ? "" : userInfo.SpouseFirstName;
-                    TP_O.Line16 = userInfo.SpouseSIN;
+                    TP_O.Line16 = userInfo.IsSpouseSINNull() ? 0 : userInfo.SpouseSIN;
                     TP_O.Line18 = userInfo.IsSpouseDOBNull() ? "" : userInfo.SpouseDOB;
                 }
                 else

@@ -219,6 +219,8 @@ namespace ZenleRex.TaxEngine
                 LS.L103 = Sub(LS.L101, LS.L102);
                 LS.L105 = Sub(LS.L103, LS.L104);
                 LS.L107 = DolMultiply(LS.L105, .20);
+                if (LS.L107 > 10000)
+                    LS.L107 = 10000;
                 LS.L109 = Sub(LS.L107, LS.L108);
                 lQ += LS.L109;
             }

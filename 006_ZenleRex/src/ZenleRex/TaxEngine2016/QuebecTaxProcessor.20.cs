@@ -230,6 +230,10 @@ namespace ZenleRex.TaxEngine {
 					TP_T.Line38 = remPerte;
 					remPerte = 0.0;
 				}
+			} else {
+				remPerte -= Math.Min(TP_T.Line38, TP_T.Line37);
+				if (remPerte < 0.0)
+					remPerte = 0.0;
 			}
 			// Applies to both the computed and the entered Line38, so Line39 is never negative.
 			if (TP_T.Line38 > TP_T.Line37)

@@ -438,6 +438,7 @@ namespace ZenleRex.TaxEngine
             // schedule is worked through.
             if (!IsChecked(row, "UseIt") &&
                 Zero(taxrow.Line2) &&
+                Zero(taxrow.Line333) &&
                 Zero(taxrow.Line334) &&
                 Zero(row.Line3) &&
                 Zero(row.Line5a) &&

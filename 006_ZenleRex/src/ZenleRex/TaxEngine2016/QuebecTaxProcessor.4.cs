@@ -258,15 +258,15 @@ namespace ZenleRex.TaxEngine
             // A date must start with the tax year string, and each date field is checked on its
             // own. The year in the message is passed in so the expected format shows, for example,
             // 2016MMDD.
-            if (!TP75_L2.IsDtNull() && TP75_L2.Dt.Length > 1 && !TP75_L2.Dt.Substring(0, 4).Equals(TaxEngineManager.TAX_YEARST))
+            if (!TP75_L2.IsDtNull() && TP75_L2.Dt.Length > 1 && (TP75_L2.Dt.Length < 4 || !TP75_L2.Dt.Substring(0, 4).Equals(TaxEngineManager.TAX_YEARST)))
             {
                 errors.Add(String.Format(errorFormat, TP75_L2.Dt, TaxEngineManager.TAX_YEARST));
             }
-            if (!TP75_L2.IsDToNull() && TP75_L2.DTo.Length > 1 && !TP75_L2.DTo.Substring(0, 4).Equals(TaxEngineManager.TAX_YEARST))
+            if (!TP75_L2.IsDToNull() && TP75_L2.DTo.Length > 1 && (TP75_L2.DTo.Length < 4 || !TP75_L2.DTo.Substring(0, 4).Equals(TaxEngineManager.TAX_YEARST)))
             {
                 errors.Add(String.Format(errorFormat, TP75_L2.DTo, TaxEngineManager.TAX_YEARST));
             }
-            if (!TP75_L2.IsDFromNull() && TP75_L2.DFrom.Length > 1 && !TP75_L2.DFrom.Substring(0, 4).Equals(TaxEngineManager.TAX_YEARST))
+            if (!TP75_L2.IsDFromNull() && TP75_L2.DFrom.Length > 1 && (TP75_L2.DFrom.Length < 4 || !TP75_L2.DFrom.Substring(0, 4).Equals(TaxEngineManager.TAX_YEARST)))
             {
                 errors.Add(String.Format(errorFormat, TP75_L2.DFrom, TaxEngineManager.TAX_YEARST));
             }

@@ -554,15 +554,15 @@ namespace ZenleRex.TaxEngine
                 if (RequireST)
                 {
                     GenTable(myDataSet.AnnexeT, suppTable, submittedXML);
-                    // This element is built only when line 68 is non-zero. Unlike the names, the
-                    // relationship value is passed to GetXmlRel without a null check.
+                    // This element is built only when line 68 is non-zero. A missing name is sent
+                    // as an empty string, and a missing relationship leaves T684 at its default, 0.
                     if (Nzero(TP_T.Line68))
                     {
                         Declaration.Formulaire_TP1D.TP1D_Frais_scolarite_examen = new TP1DDeclarationFormulaire_TP1DTP1D_Frais_scolarite_examen();
                         Declaration.Formulaire_TP1D.TP1D_Frais_scolarite_examen = AddNode(Declaration.Formulaire_TP1D.TP1D_Frais_scolarite_examen, "T68", TP_T.Line68) as TP1DDeclarationFormulaire_TP1DTP1D_Frais_scolarite_examen;
-                        Declaration.Formulaire_TP1D.TP1D_Frais_scolarite_examen.T681 = TP_T.Lname;
-                        Declaration.Formulaire_TP1D.TP1D_Frais_scolarite_examen.T682 = TP_T.Fname;
-                        Declaration.Formulaire_TP1D.TP1D_Frais_scolarite_examen.T684 = GetXmlRel(TP_T.Rel);
+                        Declaration.Formulaire_TP1D.TP1D_Frais_scolarite_examen.T681 = (!TP_T.IsLnameNull()) ? TP_T.Lname : "";
+                        Declaration.Formulaire_TP1D.TP1D_Frais_scolarite_examen.T682 = (!TP_T.IsFnameNull()) ? TP_T.Fname : "";
+                        if (!TP_T.IsRelNull()) Declaration.Formulaire_TP1D.TP1D_Frais_scolarite_examen.T684 = GetXmlRel(TP_T.Rel);
                     }//endif
                 }
                 else

@@ -65,7 +65,7 @@ namespace ZenleRex.TaxEngine
                         {
                             if (psinStr.StartsWith("1") || psinStr.StartsWith("9"))
                             {
-                                psinStr += "0" + psinStr;
+                                psinStr = "0" + psinStr;
                             }
                         }
                         exConjoint.TP224 = psinStr;
@@ -90,7 +90,7 @@ namespace ZenleRex.TaxEngine
 
         /// <summary>
         /// Counts childcare-expense children: rows in DependExp with a non-blank first name and a
-        /// nonzero "exp" value.
+        /// nonzero "exp_qcT" value.
         /// </summary>
         int EnfantsFraisGarderie
         {
@@ -101,7 +101,7 @@ namespace ZenleRex.TaxEngine
                 for (int i = 0; i < numRows; ++i)
                 {
                     string strFirstName = engMgr.GetString("DependExp", "fname", i);
-                    double expense2015 = GetValue("DependExp", "exp", i);
+                    double expense2015 = GetValue("DependExp", "exp_qcT", i);
                     if (strFirstName.Trim().Length != 0 && Nzero(expense2015))
                     {
                         taxSlipsCount += 1;

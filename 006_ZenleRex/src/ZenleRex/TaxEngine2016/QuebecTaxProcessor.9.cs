@@ -38,9 +38,9 @@ namespace ZenleRex.TaxEngine
 		private void GenProfNetfile(MRQXML.TP1DDeclarationFormulaire_TP1D formulaire, NetfileProgress progress)
 		{
 
-			// Holds at most 10 statements in total across all four loops; an eleventh would
-			// overflow the array. folioNo numbers the statements in the order they are generated.
-			object[] childFormulaires = new object[10];
+			// Sized for every statement the four loops can produce. folioNo numbers the
+			// statements in the order they are generated.
+			object[] childFormulaires = new object[6 + 6 + 18 + TaxFormT776Processor.T776COUNT];
 			int formulaireCounter =0;
 
 			byte folioNo = 1;
@@ -513,15 +513,15 @@ namespace ZenleRex.TaxEngine
 				if(DCCStr == null || DCCStr.Equals(String.Empty))
 				{
 					// First use: the base is 111111 plus the computer id times 1,000,000. Example:
-					// id "21" gives 21111111. The stored value keeps that prefix, so the next read
-					// adds the prefix again.
+					// id "21" gives 21111111. Only the base is stored, since the next read adds
+					// the prefix.
 					DCN = 111111;
 
 					int transTypeMultiplier = 0;
 					if(Int32.TryParse(ComputerId + "000000", out transTypeMultiplier))
 						DCN += transTypeMultiplier;
 
-					ApplicationStorage.SetProperty("QC_DCN", Convert.ToString(DCN));
+					ApplicationStorage.SetProperty("QC_DCN", Convert.ToString(DCN - transTypeMultiplier));
 
 					return DCN;
 				}
@@ -573,6 +573,10 @@ namespace ZenleRex.TaxEngine
 
 		public override void GenQCNetFile(string fileName, NetfileProgress progress, bool forPrint)
 		{
+			double oldValueL9903 = 0.00;
+			double userNetIncomeL214 = 0.00;
+			double userTanResultL450 = 0.00;
+			bool saved = false;
 			try
 			{
                 // Notifications stay off while values are changed for the file; the finally block
@@ -588,10 +592,12 @@ namespace ZenleRex.TaxEngine
 
 
 				// Netfile.L9903, userNetIncome.Line214 and userTaxResult.Line450 are saved here
-				// and put back after the XML is written, so the overrides below only affect the
+				// and put back in the finally block, so the overrides below only affect the
 				// filed output.
-				double oldValueL9903 = Netfile.L9903;
-				double userNetIncomeL214 = userNetIncome.Line214;
+				oldValueL9903 = Netfile.L9903;
+				userNetIncomeL214 = userNetIncome.Line214;
+				userTanResultL450 = userTaxResult.Line450;
+				saved = true;
 
 				if(Zero(Netfile.L9903))
 				{
@@ -602,8 +608,6 @@ namespace ZenleRex.TaxEngine
 						userNetIncome.Line214 = 10.0;
 				}
 
-
-				double userTanResultL450 = userTaxResult.Line450;
 
 				// Line450 is sent as zero unless at least one of TP_R lines 24, 26, 30, 31 or 44
 				// is nonzero.
@@ -616,18 +620,19 @@ namespace ZenleRex.TaxEngine
 
 				GenXMLNetFileForMRQ(fileName, progress, forPrint);
 
-				Netfile.L9903 = oldValueL9903;
-
-				userNetIncome.Line214 = userNetIncomeL214;
-
-				//restore
-
-				userTaxResult.Line450 = userTanResultL450;
-
 			}
 			finally{
-				// Runs even if generation throws. In that case the saved values above are not
-				// restored, because the restore lines sit inside the try.
+				// Runs even if generation throws, so the saved values above are restored then too.
+				if(saved)
+				{
+					Netfile.L9903 = oldValueL9903;
+
+					userNetIncome.Line214 = userNetIncomeL214;
+
+					//restore
+
+					userTaxResult.Line450 = userTanResultL450;
+				}
 				PostProcessNetfile();
 
 				engMgr.DisableNotification = false;

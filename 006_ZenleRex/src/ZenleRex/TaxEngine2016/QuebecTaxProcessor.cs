@@ -235,6 +235,7 @@ namespace ZenleRex.TaxEngine
             tp1029bf_Row.L71_1_1 = tp1029bf_Row.L73_1_1 = tp1029bf_Row.L74_1_1 = tp1029bf_Row.L75_1_1 = tp1029bf_Row.L77_1_1 = 0;
             tp1029bf_Row.L71_1_2 = tp1029bf_Row.L72_2 = tp1029bf_Row.L73_1_2 = tp1029bf_Row.L74_1_2 = 0;
             tp1029bf_Row.L75_1_2 = tp1029bf_Row.L77_1_2 = tp1029bf_Row.L72_1 = 0;
+            tp1029bf_Row.Line77_1_2 = 0;
 
 
             if (isMaried)
@@ -675,14 +676,15 @@ namespace ZenleRex.TaxEngine
             tp_i_Row.Line14 = tp_i_Row.Line10 + tp_i_Row.Line12;
             tp_i_Row.Line20 = tp_i_Row.Line16 + tp_i_Row.Line18;
 
-            // Execution continues after this block, so the lines below set Line84, Line102,
-            // Line107 and TP_D.Line434 again.
+            // At or below the threshold, Line84, Line102, Line107 and TP_D.Line434 are zeroed
+            // and the method returns.
             if (tp_i_Row.Line14 <= 50545.00 || tp_i_Row.Line20 < 50545.00)
             {
                 tp_i_Row.Line80 = tp_i_Row.Line82 = tp_i_Row.Line83 = tp_i_Row.Line84 = 0.00;
                 tp_i_Row.Line85 = tp_i_Row.Line86 = tp_i_Row.Line88 = 0.00;
                 tp_i_Row.Line87 = tp_i_Row.Line102 = tp_i_Row.Line107 = 0;                
                 TP_D.Line434 = 0.00;
+                return;
             }
            
             if (tp_i_Row.Line40_1 > line80_8__5024Max)

@@ -480,6 +480,9 @@ namespace ZenleRex.TaxEngine
                case "String":
                   sql += "VARCHAR(128), ";
                   break;
+               default:
+                  sql += ", ";
+                  break;
             }
          }
 
@@ -641,7 +644,7 @@ namespace ZenleRex.TaxEngine
                            column.DataType.ToString().Equals("System.Int64"))
                   {
                      paramType.Value = DataRowType.INTEGER;
-                     if ((int)row[column.Ordinal] == 0)
+                     if (Convert.ToInt64(row[column.Ordinal]) == 0)
                      {
                         continue;
                      }
@@ -895,9 +898,9 @@ namespace ZenleRex.TaxEngine
             // no rows affected then it must be a new one
             if (recordsAffected != 1)
             {
-               // The row is inserted only when the table holds no row at all for this SIN.
-               // Otherwise the update is reported as failed.
-               SQLiteDataReader reader = new SQLiteCommand("SELECT SIN FROM " + table.TableName + " WHERE SIN = " + row["SIN"], _dbConnection).ExecuteReader();
+               // The row is inserted only when the table holds no row for this SIN (and Seq, when
+               // the table has that column). Otherwise the update is reported as failed.
+               SQLiteDataReader reader = new SQLiteCommand("SELECT SIN FROM " + table.TableName + " WHERE SIN = " + row["SIN"] + (hasSeq ? " AND Seq = " + (row.IsNull("Seq") ? 0 : (int)row["Seq"]) : ""), _dbConnection).ExecuteReader();
                if (reader == null || !reader.HasRows)
                {
                   // it does not exist - make it
@@ -1021,7 +1024,7 @@ namespace ZenleRex.TaxEngine
                             column.DataType.ToString().Equals("System.Int64"))
                   {
                      paramType.Value = DataRowType.INTEGER;
-                     if ((int)row[column.Ordinal] == 0)
+                     if (Convert.ToInt64(row[column.Ordinal]) == 0)
                      {
                         deleteCmd.ExecuteNonQuery();
                         continue;

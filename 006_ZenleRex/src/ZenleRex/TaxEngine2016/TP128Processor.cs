@@ -222,6 +222,10 @@ namespace ZenleRex.TaxEngine
                     // A change to the percentage itself rescales all mapped CCA cells.
                     if (tcol.Equals("L38")) //CCA Percentage
                     {
+                        foreach (DataRow c in mapping.Rows)
+                            if (((string)c["Tcol"]).StartsWith("A"))
+                                engMgr.SetData((string)c["Ttab"], (string)c["Tcol"], row,
+                                    engMgr.GetData((string)c["Ftab"], (string)c["Fcol"], row));
                         FixCCAAmounts();
                     }
                     break;
@@ -526,7 +530,7 @@ namespace ZenleRex.TaxEngine
 
             // The supplementary TP-1086.23.12A amounts 3 to 7 are added to the main form's total,
             // which is computed just above.
-            if (TP1086_23_12Arow != null)
+            if (TP1086_23_12Arow != null && tp1086_23_12row != null)
             {
                 // sum with TP-1086.23.12 amounts
                 tp1086_23_12row.Amt_T += TP1086_23_12Arow.Amt_3 +
@@ -651,7 +655,7 @@ namespace ZenleRex.TaxEngine
 
             // V900 is 1 when sole is checked and 3 when co-owner/partner is checked. It is set
             // only when there are TP-1086.23.12 amounts.
-            if (tp1086_23_12row.Amt_T > 0)
+            if (tp1086_23_12row != null && tp1086_23_12row.Amt_T > 0)
             {
                 if (!tp1086_23_12row.IsSoleNull() && IsChecked(tp1086_23_12row.Sole))
                     tp1086_23_12row.V900 = 1;
@@ -723,7 +727,7 @@ namespace ZenleRex.TaxEngine
 
             // The A form is processed only when the main form total is non-zero, and only for its
             // entries 3 to 7.
-            if (TP1086_23_12Arow != null && Nzero(tp1086_23_12row.Amt_T))
+            if (TP1086_23_12Arow != null && tp1086_23_12row != null && Nzero(tp1086_23_12row.Amt_T))
             {
                 if (!TP1086_23_12Arow.IsTVQ1_3Null() && !TP1086_23_12Arow.IsTVQ2_3Null())
                 {

@@ -1319,8 +1319,8 @@ namespace ZenleRex.TaxEngine
 		}
 
         /// <summary>
-        /// Resets every KEY80 row; a double column is set to 0.0 and then, falling through to the
-        /// else, to an empty string.
+        /// Resets every KEY80 row; a double column is set to 0.0, an int column to 0 and any other
+        /// column to an empty string.
         /// </summary>
         static public void ClearKeyingSummaryData()
         {
@@ -1338,7 +1338,7 @@ namespace ZenleRex.TaxEngine
                     if (dc.DataType == typeof(double))
                         engMgr.SetData(qcDataRep.KEY80, dc.ColumnName, i, 0.0);
 
-                    if (dc.DataType == typeof(int))
+                    else if (dc.DataType == typeof(int))
                         engMgr.SetData(qcDataRep.KEY80, dc.ColumnName, i, 0);
                     else
                         engMgr.SetData(qcDataRep.KEY80, dc.ColumnName, i, "");
@@ -1421,7 +1421,7 @@ namespace ZenleRex.TaxEngine
                     if (dc.DataType == typeof(double))
                         engMgr.SetData(_qcDataRep.KEY80, dc.ColumnName, idx, 0.0);
 
-                    if (dc.DataType == typeof(int))
+                    else if (dc.DataType == typeof(int))
                         engMgr.SetData(_qcDataRep.KEY80, dc.ColumnName, idx, 0);
                     else
                         engMgr.SetData(_qcDataRep.KEY80, dc.ColumnName, idx, "");

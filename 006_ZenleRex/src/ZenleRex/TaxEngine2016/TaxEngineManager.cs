@@ -905,6 +905,7 @@ namespace ZenleRex.TaxEngine
         public int NewRow(string tableName)
         {
             DataTable dt = FindTable(tableName);
+            bool olddis = disableNotification;
             disableNotification = true;
             DataRow dr = dt.NewRow();
             // The new row's Seq is the row count before it is added, so rows added only through
@@ -922,7 +923,7 @@ namespace ZenleRex.TaxEngine
             dr["SIN"] = curren;
             dr["Seq"] = newpos;
             dt.Rows.Add(dr);
-            disableNotification = false;
+            disableNotification = olddis;
             return newpos;
         }
 
@@ -1151,10 +1152,11 @@ namespace ZenleRex.TaxEngine
                 savecopy.SIN = _SIN;
                 savecopy.InitFromMemory(this);
                 savecopy.DbDriver = dbDriver;
-                savecopy.Save();
+                if (!savecopy.Save()) throw new Exception("Save failed");
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -1837,14 +1839,16 @@ namespace ZenleRex.TaxEngine
                     tabCost = dataCache.MemDatabase.GetFedTables();
                     foreach (DataTable tmpdt in tabCost)
                     {
-                        tmpdt.Rows[activeReturn]["SIN"] = val;
+                        foreach (DataRow tmprw in tmpdt.Rows)
+                            tmprw["SIN"] = val;
                     }
                     tabCost = dataCache.MemDatabase.GetProvTables();
                     if (tabCost != null)
                     {
                         foreach (DataTable tmpdt in tabCost)
                         {
-                            tmpdt.Rows[activeReturn]["SIN"] = val;
+                            foreach (DataRow tmprw in tmpdt.Rows)
+                                tmprw["SIN"] = val;
                         }
                     }
                     disableNotification = acceptRefresh;

@@ -28,7 +28,7 @@ namespace ZenleRex.TaxEngine
             // The bankrupt flag is read once here, and the bankruptcy checks near the end use this
             // copy.
             bool isBanrkupt = engMgr.IsBankrupt;
-            string dob = userInfo.DateOfBirth;
+            string dob = GetString(userInfo, "DateOfBirth");
             // The birth date is read as yyyyMMdd, and the day check runs only when the string is
             // exactly 8 characters. For example, "20150229" fails because February 2015 has 28
             // days.
@@ -40,7 +40,7 @@ namespace ZenleRex.TaxEngine
                 iDay = Convert.ToInt32(dob.Substring(6, 2));
                 iYear = Convert.ToInt32(dob.Substring(0, 4));
 
-                if (iDay > DateTime.DaysInMonth(iYear, iMonth))
+                if (iMonth < 1 || iMonth > 12 || iDay > DateTime.DaysInMonth(iYear, iMonth))
                     netfileErrorList.Add(TaxEngineNLS.ErrorMessage(MSGID.DOB_NOT_VALID));
             }
 
@@ -539,7 +539,7 @@ namespace ZenleRex.TaxEngine
             
 
             // The birth year may not be after the tax year, and the age may not be over 120.
-            if (Convert.ToInt32(userInfo.DateOfBirth.Substring(0, 4)) > TaxEngineManager.TAX_YEAR || UserAge() > 120)
+            if (userInfo.IsDateOfBirthNull() || userInfo.DateOfBirth.Length < 4 || Convert.ToInt32(userInfo.DateOfBirth.Substring(0, 4)) > TaxEngineManager.TAX_YEAR || UserAge() > 120)
                 netfileErrorList.Add(TaxEngineNLS.ErrorMessage(MSGID.AGE_ERROR));
 
             if (IsChecked(Netfile, "L488") && Zero(userTaxResult.Line484))

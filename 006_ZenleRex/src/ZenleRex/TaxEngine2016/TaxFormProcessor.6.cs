@@ -22,6 +22,8 @@ namespace ZenleRex.TaxEngine
             {
                 return false;
             }
+            if (!pin.All(ch => ch >= '0' && ch <= '9'))
+                return false;
 
             int i, j, len;
             string thePIN = pin;
@@ -230,9 +232,8 @@ namespace ZenleRex.TaxEngine
             {
                 try
                 {
-                    // Only cells boxed as int take part in the comparison. Other numeric types go
-                    // to the catch below, which adds them to the running value instead of
-                    // comparing.
+                    // Only cells boxed as int take part in the comparison here. Other numeric types
+                    // go to the catch below, which converts them before comparing.
                     if (!dt.Rows[i].IsNull(dt.Columns[columnName]) && (int)dt.Rows[i][columnName] > large)
                         large = (int)dt.Rows[i][columnName];
                 }
@@ -240,9 +241,10 @@ namespace ZenleRex.TaxEngine
                 {
                     try
                     {
-                        // Here the value is added, not compared, so the result for non-int cells
-                        // can exceed every single cell.
-                        large += Convert.ToInt32(dt.Rows[i][columnName]);
+                        // Here the converted value is compared in the same way.
+                        int conv = Convert.ToInt32(dt.Rows[i][columnName]);
+                        if (conv > large)
+                            large = conv;
                     }
                     catch (Exception ex)
                     {

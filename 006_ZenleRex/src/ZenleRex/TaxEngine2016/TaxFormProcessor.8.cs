@@ -154,7 +154,7 @@ namespace ZenleRex.TaxEngine
         protected void AddNode(XmlDocument xdoc, string name, string value)
         {
             XmlElement root = xdoc.DocumentElement;
-            XmlNode xn = root.SelectSingleNode("/" + root.Name + "/" + name);
+            XmlNode xn = root.SelectSingleNode("/" + root.Name + "/" + ElemName(name));
             if(xn != null)
             {
                 xn.InnerText = value;
@@ -243,7 +243,7 @@ namespace ZenleRex.TaxEngine
                 // The xsi declaration and schemaLocation are added by text replacement next to the
                 // ted declaration. If the serialized output has no such declaration, nothing is
                 // added.
-                return UTF8ByteArrayToString(memoryStream.ToArray()).Replace("xmlns:ted=\"http://www.revenuquebec.ca/T3\"", "xmlns:ted=\"http://www.revenuquebec.ca/T3\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:schemaLocation=\"http://www.revenuquebec.ca/T3 TedSchemaTransmission_2016.xsd\"");
+                return encode.GetString(memoryStream.ToArray()).Replace("xmlns:ted=\"http://www.revenuquebec.ca/T3\"", "xmlns:ted=\"http://www.revenuquebec.ca/T3\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:schemaLocation=\"http://www.revenuquebec.ca/T3 TedSchemaTransmission_2016.xsd\"");
             }
             catch (Exception)
             {

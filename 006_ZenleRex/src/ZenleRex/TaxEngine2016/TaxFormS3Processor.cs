@@ -26,8 +26,9 @@ namespace ZenleRex.TaxEngine
             DataTable tbl = engMgr.FindTable("T5008");
             if (tbl == null)
             {
-                // With no T5008 table, only Line131_8 and Line132_8 are reset. AC_8 and OE_8 keep
-                // their old values.
+                // With no T5008 table, all slot-8 amounts are reset.
+                userCapitalGain.AC_8 = ac;
+                userCapitalGain.OE_8 = oe;
                 userCapitalGain.Line131_8 = line131;
                 userCapitalGain.Line132_8 = line132;
                 return;

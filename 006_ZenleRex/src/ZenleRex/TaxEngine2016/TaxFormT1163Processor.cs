@@ -212,7 +212,7 @@ namespace ZenleRex.TaxEngine
 				// An entered claim above the maximum is lowered to the maximum in the table. A
 				// smaller entered claim is kept as it is.
 				if(t != null && dem_8 < GetValue("T1175P1" , "E9" + ccaRowIdx ))
-					t.Rows[0]["E9" + ccaRowIdx] = dem_8;
+					t.Rows[rowId]["E9" + ccaRowIdx] = dem_8;
 					
 				// The closing balance uses the claim after the cap, so the cap has to run first.
 				SetValue("T1175P1" , "E10" + ccaRowIdx, GetValue("T1175P1" , "E5" + ccaRowIdx ) - GetValue("T1175P1" , "E9" + ccaRowIdx ));
@@ -355,7 +355,7 @@ namespace ZenleRex.TaxEngine
 			row3.L9960 =intValue;
 
 			intValue = 0;
-			for(int i=2; i < 18  ; i++)
+			for(int i=2; i < 19  ; i++)
 				intValue += GetInt("T1163P3", "ex3" + i);
 
 			row3.TotalD = intValue + row3.L9661 + row3.L9662 + row3.L9663 + row3.L9665 + row3.L9713 + row3.L9714 + 

@@ -1156,7 +1156,7 @@ namespace ZenleRex.TaxEngine
       // list separated by "-" and ended by "-EOD".
       String bc = "5";
       bc += "  ";
-      if (row1.AccMethod.Equals("cash"))
+      if (GetString(row1, "AccMethod").Equals("cash"))
         bc += "2";
       else
         bc += "1";
@@ -1172,8 +1172,8 @@ namespace ZenleRex.TaxEngine
 
       bc += FixStrSize(value, 30);
       bc += FixStrSize(GetString(row1, "FPC"), 6, ' ');
-      bc += GetString(row1, "from");
-      bc += GetString(row1, "to");
+      bc += FixStrSize(GetString(row1, "from"), 8, ' ');
+      bc += FixStrSize(GetString(row1, "to"), 8, ' ');
       bc += FixStrSize(GetString(row1, "PartFilerId"), 9, '0');
       String str;
       str = "0000";

@@ -2504,8 +2504,8 @@ using System.IO;
             barCode += FixStrSize(this.MakeValidName(GetString(row1, "Bname")), 30);
             barCode += FixStrSize(this.MakeValidAddress(GetString(row1, "Baddr")), 30);
             barCode += FixStrSize(GetString(row1, "PC"), 6, ' ');
-            barCode += row1.Fdate;
-            barCode += row1.Tdate;
+            barCode += FixStrSize(GetString(row1, "Fdate"), 8, ' ');
+            barCode += FixStrSize(GetString(row1, "Tdate"), 8, ' ');
             barCode += FixStrSize(GetString(row1, "Pid"), 9, '0');
             
             string perc = "0000";

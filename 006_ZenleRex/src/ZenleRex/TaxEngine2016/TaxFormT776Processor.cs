@@ -1045,8 +1045,8 @@ namespace ZenleRex.TaxEngine {
             bar += FixStrSize(MakeValidName(GetString(row1, "BusName")), 30);		// len 30
             bar += FixStrSize(MakeValidAddress(GetString(row1, "PrAddr")), 30);		// len 30
             bar += FixStrSize(GetString(row1, "PrPC"), 6);					// len 6
-            bar += GetString(row1, "from");								// len 8
-            bar += GetString(row1, "to");								// len 8
+            bar += FixStrSize(GetString(row1, "from"), 8);								// len 8
+            bar += FixStrSize(GetString(row1, "to"), 8);								// len 8
             bar += FixStrSize(GetString(row1, "ParId"), 9, '0');						// len 9
             string Percent = "0000";
             if (!row1.IsPercNull() && Nzero(row1.Perc) && !DblEqual(row1.Perc, 100.0)) {

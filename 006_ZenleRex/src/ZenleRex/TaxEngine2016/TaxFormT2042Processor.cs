@@ -652,6 +652,7 @@ namespace ZenleRex.TaxEngine
 
       total = 0;
       if (Nzero(row5.La21)) total = row5.La11 / row5.La21;
+      if (total > 1) total = 1;
 
       row5.La121 = row5.La111 * total;
 
@@ -670,6 +671,7 @@ namespace ZenleRex.TaxEngine
 
       total = 0;
       if (Nzero(row5.La22)) total = row5.La12 / row5.La22;
+      if (total > 1) total = 1;
 
       row5.La122 = row5.La112 * total;
 

@@ -487,6 +487,10 @@ using System.IO;
             if (Nzero(row4.La22))
             {
                 tmp = ((double)row4.La12 / (double)row4.La22);
+                if (tmp > 1)
+                {
+                    tmp = 1;
+                }
             }
 
             row4.La122 = row4.La112 * tmp;

@@ -18,10 +18,8 @@ namespace ZenleRex.TaxEngine
 		/// </summary>
 		private void ProcessT2222Att( TaxDataRep.T2222Row t2222)
 		{
-			// Only a null guard on the row at rowId; the loop below reuses the variable for each
-			// row in turn.
-			TaxDataRep.T2222AttRow rowuser = engMgr.DataCache.T2222Att.Rows[rowId] as TaxDataRep.T2222AttRow;
-			if (rowuser == null) return;
+			// The loop below sets this variable to each row in turn.
+			TaxDataRep.T2222AttRow rowuser = null;
 			double col6Total = 0;
 			double col7Total = 0;
 
@@ -111,7 +109,8 @@ namespace ZenleRex.TaxEngine
 			// when a period turns invalid.
 			rowuser.NdA1 = rowuser.NdA2 = 0;
 			rowuser.NdB1 = rowuser.NdB2 = 0;
-			rowuser.Zn1 = "A"; rowuser.Zn2 = "B";
+			if (GetString(rowuser, "Zn1").Length == 0) rowuser.Zn1 = "A";
+			if (GetString(rowuser, "Zn2").Length == 0) rowuser.Zn2 = "B";
 
 			DateTime D1 = DateTime.Now, D2 = DateTime.Now, D3 = DateTime.Now, D4 = DateTime.Now;
 
@@ -276,9 +275,9 @@ namespace ZenleRex.TaxEngine
 			// count means a period did not.
 			if (nMonthDiff_1 != -1 && nMonthDiff_2 != -1)
 			{
-				// Strict comparisons, so periods that only share an end day are not treated as
-				// overlapping.
-				if ( (D1 > D3) && ( D1 < D4) || ( (D3 > D1) && ( D3 < D2) ) )
+				// Periods that only share an end day are not treated as overlapping; periods
+				// starting on the same day are.
+				if ( (D1 >= D3) && ( D1 < D4) || ( (D3 > D1) && ( D3 < D2) ) )
 				{
 					NdA1 = 0;
 					NdA2 = 0;

@@ -63,12 +63,12 @@ namespace ZenleRex.TaxEngine
         public override void WriteValue(decimal value)
         {
             // The "#.00" format turns 0 into ".00", not "0.00".
-            base.WriteValue(string.Format("{0:#.00}", value));
+            base.WriteValue(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:#.00}", value));
         }
 
         public override void WriteValue(double value)
         {
-            base.WriteValue(string.Format("{0:#.00}", value));
+            base.WriteValue(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:#.00}", value));
         }
 
         public override void WriteValue(string value)

@@ -665,9 +665,9 @@ namespace ZenleRex.TaxEngine
                         row2.Line9 = row2.L5883 + row2.L5897;
                         if (row2.Line9 > row2.L5882)
                         {
-                            // Sub is used when L5883 alone exceeds L5882; its result is then used
-                            // to compute L5897.
-                            if (row2.L5883 > row2.L5882) row2.L5883 = Sub(row2.L5882, row2.L5883);
+                            // L5883 is capped at L5882 when it alone exceeds L5882; the capped
+                            // value is then used to compute L5897.
+                            if (row2.L5883 > row2.L5882) row2.L5883 = row2.L5882;
                             row2.L5897 = Sub(row2.L5882, row2.L5883);
                             row2.Line9 = row2.L5883 + row2.L5897;
                         }

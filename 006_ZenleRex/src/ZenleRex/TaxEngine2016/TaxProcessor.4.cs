@@ -295,7 +295,7 @@ namespace ZenleRex.TaxEngine {
 			// An address over 25 characters is split at the first space found from position 20 on.
 			// The second part keeps that leading space. For example, a 30-character address with a
 			// space at 22 puts characters 0 to 21 in AD1 and the rest in AD2.
-			if (text2.Length > 25) {
+			if (text2.Length > 25 && text2.IndexOf(" ", 20, text2.Length - 20) >= 0) {
 				int num = text2.IndexOf(" ", 20, text2.Length - 20);
 				this.engMgr.SetData("FS5", fs5line + "AD1" + text, 0, text2.Substring(0, num));
 				this.engMgr.SetData("FS5", fs5line + "AD2" + text, 0, text2.Substring(num));
@@ -316,7 +316,7 @@ namespace ZenleRex.TaxEngine {
 			this.engMgr.SetData("FS5List", "NI", fsidx, this.engMgr.GetData(this.engMgr.DataCache.Dependant, "inc", index));
 			this.engMgr.SetData("FS5List", "IF", fsidx, this.engMgr.GetData(this.engMgr.DataCache.Dependant, "infdesc", index));
 			string text = this.engMgr.GetData(this.engMgr.DataCache.Dependant, "addr", index).ToString();
-			if (text.Length > 25) {
+			if (text.Length > 25 && text.IndexOf(" ", 20, text.Length - 20) >= 0) {
 				int num = text.IndexOf(" ", 20, text.Length - 20);
 				this.engMgr.SetData("FS5List", "AD1", fsidx, text.Substring(0, num));
 				this.engMgr.SetData("FS5List", "AD2", fsidx, text.Substring(num));

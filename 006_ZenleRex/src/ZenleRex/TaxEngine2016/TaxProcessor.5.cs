@@ -217,11 +217,11 @@ namespace ZenleRex.TaxEngine {
                     hasLine305AndClaimed = false;
                     if (!curRow.IsL306FNNull() && !curRow.IsL306LNNull() && (curRow.L306FN.Length > 0 && curRow.L306LN.Length > 0)) {
                         int dep_idx = FindT778Index(curRow.L306FN, curRow.L306LN);
-                        // If the name is not found, idx is -1 and Rows[-1] throws. The catch then
-                        // skips the row, leaving its L306 fields as they were.
+                        // If the name is not found, no dependant row is read, age stays 0 and the
+                        // row's L306 fields are cleared below.
                         int idx = dep_idx - 1;
-                        var dependantRow = engMgr.DataCache.Dependant.Rows[idx] as TaxDataRep.DependantRow;
-                        string dob = dependantRow.IsdobNull() ? "" : dependantRow.dob;
+                        var dependantRow = dep_idx != 0 ? engMgr.DataCache.Dependant.Rows[idx] as TaxDataRep.DependantRow : null;
+                        string dob = (dependantRow == null || dependantRow.IsdobNull()) ? "" : dependantRow.dob;
                         int age = 0;
                         if (dob.Length == 8 && int.TryParse(dob.Substring(0, 4), out age)) {
                             age = (TaxEngineManager.TAX_YEAR - age);
@@ -252,6 +252,7 @@ namespace ZenleRex.TaxEngine {
                                 string addr = dependantRow.IsaddrNull() ? "0" : dependantRow.addr;
                                 if (addr.Length > 25) {
                                     int index = addr.IndexOf(" ", 20, addr.Length - 20);
+                                    if (index < 0) index = 25;
                                     curRow.L306AD1 = addr.Substring(0, index);
                                     curRow.L306AD2 = addr.Substring(index);
                                 }
@@ -383,10 +384,11 @@ namespace ZenleRex.TaxEngine {
                         }
                         PWS.Line5872_2 = medInc;
                         double result = Sub(medical, medInc);
-                        // Children under 18 who pass ValidChild2 add their provincial amount to
-                        // Line330_D instead of the line 331 total.
+                        // Children under 18 who pass ValidChild2 add their federal amount to
+                        // Line330_D and their provincial amount to Line330_DP instead of the line
+                        // 331 total.
                         if (age < 18 && ValidChild2(curRow.relat)) {
-                            line330DTotal += curRow.medP;
+                            line330DTotal += curRow.med;
                             userFederalTax.Line330_DP += curRow.medP;
                         }
                         else {

@@ -585,7 +585,7 @@ namespace ZenleRex.TaxEngine
             row.Line13 += LifelongLearningPlan;
 
             userNetIncome.Line208 = row.Line13;
-            row.Line14 = row.Line9 - row.Line13 - LifelongLearningPlan;
+            row.Line14 = row.Line9 - (row.Line13 - LifelongLearningPlan);
 
             if (row.Line14 < 0)
                 row.Line14 = 0;

@@ -356,9 +356,9 @@ namespace ZenleRex.TaxEngine
             cur.Line25 = cur.Line7 = cur.L6834;
             // Line7 is the eligible dividend part and Line8 = Line6 − Line7 is the rest. Each is
             // multiplied by its own dividend credit rate.
-            cur.Line9 = DolMultiply(cur.Line7, dividOtherEligPer);
+            cur.Line9 = DolMultiply(cur.Line7, dividEligPer);
             cur.Line8 = Sub(cur.Line6, cur.Line7);
-            cur.Line10 = DolMultiply(cur.Line8, dividEligPer);
+            cur.Line10 = DolMultiply(cur.Line8, dividOtherEligPer);
 
             cur.Line11 = cur.Line9 + cur.Line10;
             cur.Line12 = Sub(cur.Line5, cur.Line11);

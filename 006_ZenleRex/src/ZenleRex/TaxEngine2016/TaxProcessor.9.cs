@@ -10,8 +10,7 @@ namespace ZenleRex.TaxEngine
             if (drT778 == null) return;
 
             bool zeroClaim = false;
-            // Line235 appears here and again in LineD21_1 below, so it is counted twice in that
-            // total.
+            // Line235 is included here, and this total is carried into LineD21_1 below.
             double net = userNetIncome.Line236 + userNetIncome.Line214 + userNetIncome.Line235;
             double spouceNet = userInfo.SpouceNetIncome;
             if (engMgr.IsLinkedReturns)
@@ -28,7 +27,7 @@ namespace ZenleRex.TaxEngine
 
             // LineD21_1 is set before the zero-claim branch, because that branch would clear it
             // along with the other Line columns.
-            drT778.LineD21_1 = net + userNetIncome.Line235;
+            drT778.LineD21_1 = net;
             bool taxCredit = IsChecked(drT778, "Ca") || IsChecked(drT778, "Cb") || IsChecked(drT778, "Cc") || IsChecked(drT778, "Cd") || IsChecked(drT778, "Ce") || IsChecked(drT778, "Cf");
             ClaimingT778Credit = !isHigher;
             drT778.exp6 = 0;

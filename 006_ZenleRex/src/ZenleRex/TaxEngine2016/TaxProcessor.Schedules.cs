@@ -245,6 +245,7 @@ namespace ZenleRex.TaxEngine
                 Netfile.L373 = 0;
                 Netfile.L399 = 0;
                 userNetIncome.Line222 = 0;
+                userTaxResult.Line421 = 0;
 
                 userFederalTax.Line310 = 0;
 
@@ -707,6 +708,7 @@ namespace ZenleRex.TaxEngine
             if (fs10.L3 > line2) fs10.L3 = line2;
             double Line379POST = 0;
             bool isTPEmpty = false;
+            fs10.L14 = allIncomes + fs10.L1_2 + fs10.L3_2;
             // Unless overridden, line 12 comes from TP_L Line27 and counts only when it reaches
             // 2000 together with L14. Otherwise L3 is zeroed too.
             if (!this.IsChecked(fs10, "L12Over"))

@@ -304,7 +304,7 @@ namespace ZenleRex.TaxEngine
 							{
 								// A dependant is excluded only when both first and last names
 								// match line 305.
-								if (!depRow.fname.Equals(childFN) || !(depRow.lname.Equals(childLN)))
+								if (depRow.IsfnameNull() || depRow.IslnameNull() || !depRow.fname.Equals(childFN) || !(depRow.lname.Equals(childLN)))
 								{
 									count++;
 								}

@@ -377,7 +377,7 @@ namespace ZenleRex.TaxEngine {
 
 		private void DoPensionIncome() {
 			TaxDataRep.UserFedWorkSheetRow row = engMgr.DataCache.UserFedWorkSheet.Rows[rowId] as TaxDataRep.UserFedWorkSheetRow;
-			string line16_1 = engMgr.FindTable("UserT4RSP").Rows[0]["Line16_1"].ToString();
+			string line16_1 = engMgr.FindTable("UserT4RSP").Rows.Count > 0 ? engMgr.FindTable("UserT4RSP").Rows[0]["Line16_1"].ToString() : "";
 			try {
 				if(engMgr.FindTable("UserT4RSP").Rows.Count > 1) {
 					string line16_12 = engMgr.FindTable("UserT4RSP").Rows[1]["Line16_1"].ToString();

@@ -449,11 +449,11 @@ namespace ZenleRex.TaxEngine
 		}
 		
 		/// <summary>
-		/// This clears the GSTC1 row, not a chart 3 row.
+		/// This clears the chart 3 row.
 		/// </summary>
 		private void ClearGSTClaim3()
 		{
-			TaxDataRep.GSTC1Row dr = engMgr.DataCache.GSTC1.Rows[rowId] as TaxDataRep.GSTC1Row;
+			TaxDataRep.GSTC3Row dr = engMgr.DataCache.GSTC3.Rows[rowId] as TaxDataRep.GSTC3Row;
 			if(dr == null)
 				return;
 			dr.Line3 = 0.0;
@@ -463,8 +463,8 @@ namespace ZenleRex.TaxEngine
 			dr.Line8 = 0.0;
 			dr.Line9 = 0.0;
 			dr.Line11 = 0.0;
-			dr.Line12 = 0.0;
 			dr.Line13 = 0.0;
+			dr.Line14 = 0.0;
 		}
 		/// <summary>
 		/// Chart 1 is for couples. Each chart clears the other two first, so only one chart holds

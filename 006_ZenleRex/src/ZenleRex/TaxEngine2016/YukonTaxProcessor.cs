@@ -243,15 +243,15 @@ using static ZenleRex.TaxEngine.TaxDataRep;
         }
 
         /// <summary>
-        /// Works like S11TaxOnTaxableIncome but uses the spouse's values, with the factor
-        /// 14.2045..., the inverse of 7.04%. The comparison uses this filer's own Line3_3.
+        /// Works like S11TaxOnTaxableIncome but uses the spouse's values, with the same factor
+        /// 15.625, the inverse of 6.4%. The comparison uses this filer's own Line3_3.
         /// </summary>
         protected override double SpS2Line6()
         {
             double spValue = (double) this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.UserTaxableIncome, "Line260");
             if (spValue > base.P428.Line3_3)
             {
-                return base.DolMultiply((double) this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.P428, "Line40"), 14.204545454545453);
+                return base.DolMultiply((double) this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.P428, "Line40"), 15.625);
             }
             return spValue;
         }
@@ -283,7 +283,6 @@ using static ZenleRex.TaxEngine.TaxDataRep;
                 num += this.GetValue("P428", "Line" + Convert.ToString(num2));
                 num2++;
             }
-            num += base.P428.L5833;
             num += base.P428.L5841;
             num += base.userFederalTax.Line367;
             num += base.userFederalTax.Line317;

@@ -63,6 +63,10 @@ namespace ZenleRex.Graphics
             {
 	            // visual hint; change the BackColor				
 	            DrawsBackground = false; 
+
+	            // If subclass has special event then do call
+	            if (ProcessLostFocus != null)
+	            	ProcessLostFocus();
             }
 
             return result;

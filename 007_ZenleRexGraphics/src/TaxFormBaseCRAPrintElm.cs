@@ -24,12 +24,13 @@ namespace ZenleRex.Graphics
 
         public override void Write(TaxFormWriterReader outFile)
         {
-            // Nothing is written, not even base data, when the list is null or empty.
-            if ((this._elements != null) && (this._elements.Count != 0))
+            // A null or empty list is written with a size of zero and no children.
+            int count = (this._elements != null) ? this._elements.Count : 0;
+            outFile.Write("TableName", this._tableName);
+            outFile.Write("ColName", this._colName);
+            outFile.Write("Size", count);
+            if (count != 0)
             {
-                outFile.Write("TableName", this._tableName);
-                outFile.Write("ColName", this._colName);
-                outFile.Write("Size", this._elements.Count);
                 // Each child is written inside its own NewForm/EndForm pair under its id.
                 foreach (TaxFormComponent component in this._elements)
                 {
@@ -37,8 +38,8 @@ namespace ZenleRex.Graphics
                     component.Write(outFile);
                     outFile.EndForm();
                 }
-                base.Write(outFile);
             }
+            base.Write(outFile);
         }
 
         /// <summary>
@@ -58,10 +59,10 @@ namespace ZenleRex.Graphics
                 if (child != null)
                 {
                     child.HasParent = true;
+                    this._elements.Add(child);
                 }
-                // A null result is still added to the list. Only non-null children are flagged
+                // A null result is not added to the list. Only non-null children are flagged
                 // HasParent.
-                this._elements.Add(child);
             }
             base.Read(inFile);
         }

@@ -71,8 +71,8 @@ namespace ZenleRex.Graphics
 
 			STPoint pt = inFile.ReadPoint("Origin");
 			origin = new CGPoint((int)pt.X, (int)pt.Y);
-			int width = inFile.ReadInt("Width");
-			int height = inFile.ReadInt("Height");
+			width = inFile.ReadInt("Width");
+			height = inFile.ReadInt("Height");
 
 			size = new CGSize(width, height);
 

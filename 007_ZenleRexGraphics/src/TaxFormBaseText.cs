@@ -259,7 +259,7 @@ namespace ZenleRex.Graphics
                 case 0:
                     if (txtArr.Length == 0 && (cc != '1' && cc != '2'))
                         return false;
-                    else if (txtArr.Length > 0 && ((txtArr [1] == '9' && cc != '1') || (txtArr[1] == '0' && cc != '2')))
+                    else if (txtArr.Length > 1 && ((txtArr [1] == '9' && cc != '1') || (txtArr[1] == '0' && cc != '2')))
                         return false; 
                     break;
                 // The year must begin with 19 or 20.

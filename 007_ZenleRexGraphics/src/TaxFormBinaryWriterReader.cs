@@ -99,7 +99,7 @@ namespace ZenleRex.Graphics
 
         public override int GetNewFormId(String name)
         {
-            return ReadInt(name);
+            return ReadByte(name);
         }
 
         public override String ReadString(String name)

@@ -74,7 +74,9 @@ namespace ZenleRex.Graphics
 				height = this.height,
 				TableName = this.TableName,
 				ColumnName = this.ColumnName,
-				ComponentFieldType = this.ComponentFieldType
+				ComponentFieldType = this.ComponentFieldType,
+				name = this.name,
+				FormLanguage = this.FormLanguage
 			};
 			tmp.Initialize ();
 
@@ -106,7 +108,7 @@ namespace ZenleRex.Graphics
 			checkBox.BezelStyle = NSBezelStyle.SmallSquare;
 			checkBox.Title = " ";
 			// Tag holds the checked state: 0 is unchecked and 1 is checked. Activated toggles it,
-			// while SetValue changes only the title.
+			// while SetValue sets it to match the title.
 			checkBox.Tag = 0;
 			checkBox.Bordered = false;
 
@@ -166,6 +168,7 @@ namespace ZenleRex.Graphics
 		{
 			// The mark shows only when the value's text equals this box's name.
 			checkBox.Title = name.Equals(val.ToString ()) ? "√" : " ";
+			checkBox.Tag = checkBox.Title == "√" ? 1 : 0;
 			NSMutableAttributedString tmp = new NSMutableAttributedString (checkBox.Title);
 			tmp.AddAttribute(NSStringAttributeKey.ForegroundColor, NSColor.Black, 
 				new NSRange(0, 1));

@@ -155,6 +155,8 @@ namespace ZenleRex.Graphics
 			TaxFormMacDrawContext mctx = (TaxFormMacDrawContext)ctx;
 			if (mctx.IsPrinting)
 				InitializeForPrint ();
+			else
+				imageForm.Image = (NSImage)ImageList [fileName];
 			// Subtracting the height places the bottom-left corner. Example: WorldHeight 1000,
 			// origin.Y 100, height 50 and scale 1 give 850.
 			CGPoint pt1 = new CGPoint(origin.X*(float)ctx.xScale, 
@@ -166,6 +168,8 @@ namespace ZenleRex.Graphics
 
 		public override void Print (TaxFormDrawContext ctx, int xoff, int yoff)
 		{
+			if (FormLanguage != TaxFormLanguage.Both && FormLanguage != ctx.drawLg)
+				return;
 			TaxFormMacDrawContext mctx = (TaxFormMacDrawContext)ctx;
 			CGPoint pt1 = new CGPoint(origin.X*mctx.xScale, 
 				((float)mctx.WorldHeight - origin.Y - size.Height)* (float)ctx.yScale);

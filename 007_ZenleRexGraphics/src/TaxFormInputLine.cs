@@ -163,13 +163,19 @@ namespace ZenleRex.Graphics
 
         }
         /// <summary>
-        /// Normalizes typed text before storing it. Commas are dropped, and a space three
+        /// Normalizes typed text before storing it. Commas are dropped, except that on French
+        /// T1KFS forms with a cent separator a comma before the last two digits is taken as the
+        /// decimal point. A space three
         /// characters from the end is taken as the decimal point: "1 234 56" becomes "1 234.56" and
         /// then "1234.56"; "1,234.56" becomes "1234.56".
         /// </summary>
         private void UpdateValue()
         {
-            var s = (txtField.StringValue.Trim().Replace(",", ""));
+            var s = txtField.StringValue.Trim();
+            if (TaxFormComponent.IsT1KFS && !_t1KSNoCentSep && _currentLG != TaxFormLanguage.English
+                && s.Length > 3 && s.Substring(s.Length - 3, 1).Equals(","))
+                s = s.Substring(0, s.Length - 3) + " " + s.Substring(s.Length - 2);
+            s = s.Replace(",", "");
             if (s.Length > 3 && s.Substring(s.Length - 3, 1).Equals(" "))
                 s = s.Substring(0, s.LastIndexOf(" ")).Trim() + "." + s.Substring(s.LastIndexOf(" ") + 1);
             s = s.Replace(" ", "");

@@ -55,6 +55,7 @@ namespace ZenleRex.Graphics
 			float dy = point2.Y - point1.Y;
 			TaxFormLine result = new TaxFormLine(new STPointF(pt1.X, pt1.Y),
 												 new STPointF(pt1.X + dx, pt1.Y + dy));
+			result.lineWidth = lineWidth;
 			return result;
 		}
 
@@ -62,6 +63,7 @@ namespace ZenleRex.Graphics
 		{
 			TaxFormLine result = new TaxFormLine(new STPointF(point1.X, point1.Y),
 												 new STPointF(point2.X, point2.Y));
+			result.lineWidth = lineWidth;
 			return result;
 		}
 

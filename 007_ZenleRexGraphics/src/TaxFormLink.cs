@@ -98,10 +98,10 @@ namespace ZenleRex.Graphics
 
 		public override TaxFormComponent Clone(STPointF pt1)
 		{
-			// fontFamily is parsed again by the substring rules, so "Arial Narrow" and "Webdings"
-			// survive. Italic is copied separately because no family name holds "Italic".
+			// The font is set again after construction, because the substring rules would reset
+			// families such as "Wingdings" to Arial.
 			TaxFormLink result = new TaxFormLink(pt1, label, size, isBold, fontFamily, FormLanguage);
-			result.IsItalic = IsItalic;
+			result.SetFont(fontFamily, isBold, isItalic);
 			result.URL = _url;
 			return result;
 		}
@@ -212,6 +212,7 @@ namespace ZenleRex.Graphics
 			newLink.SetFont(fontFamily, isBold, isItalic);
 			newLink.FormColor = FormColor;
 			newLink.size = size;
+			newLink.URL = _url;
 			return newLink;
 		}
 

@@ -16,6 +16,8 @@ namespace ZenleRex.Graphics
         int _pageID;
         TaxFormPage[] _tfps;
         NSView _canves;
+        ProcessEndRefresh _endRefreshHandler;
+        ProcessRequireRefresh _requireRefreshHandler;
 
         public static event ProcessRequireRefresh RequireRefresh;
         public delegate void ProcessRequireRefresh();
@@ -74,7 +76,7 @@ namespace ZenleRex.Graphics
             
             ZenleRex.TaxEngine.TaxApplication.ProcessEndProcessing += new ZenleRex.TaxEngine.TaxApplication.ProcessEndProcessingEventHandler(taxEngine_ProcessEndProcessing);
             EndRefresh += 
-                delegate
+                _endRefreshHandler = delegate
                 {
                     try
                     {
@@ -83,13 +85,13 @@ namespace ZenleRex.Graphics
                         scrollup();
 
                         foreach (TaxFormPage _tfp in _tfps)
-                            _tfp.DrawRect(new CGRect());
+                            _tfp.NeedsDisplay = true;
                     }
                     catch (Exception)
                     {
                     }
                 };
-            RequireRefresh +=   delegate
+            RequireRefresh +=   _requireRefreshHandler = delegate
                 {
                     foreach (TaxFormPage _tfp in _tfps)
                         _tfp.ResetScale();
@@ -171,6 +173,17 @@ namespace ZenleRex.Graphics
             // A canvas holding a single T-slip page never becomes the current canvas.
             if (_tfps.Length != 1 || !(_tfps[0].ForTslips))
                 CurrentPageID = _pageID;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                ZenleRex.TaxEngine.TaxApplication.ProcessEndProcessing -= new ZenleRex.TaxEngine.TaxApplication.ProcessEndProcessingEventHandler(taxEngine_ProcessEndProcessing);
+                EndRefresh -= _endRefreshHandler;
+                RequireRefresh -= _requireRefreshHandler;
+            }
+            base.Dispose(disposing);
         }
     }
 

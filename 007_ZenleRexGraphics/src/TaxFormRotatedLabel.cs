@@ -47,7 +47,7 @@ namespace ZenleRex.Graphics
 
 		public override void Read(TaxFormWriterReader inFile)
 		{
-			angle = inFile.ReadFloat("Size");
+			angle = inFile.ReadFloat("Angle");
 
 			base.Read(inFile);
 		}

@@ -125,7 +125,7 @@ namespace ZenleRex.Graphics
 						tmpVal = tmpVal.Substring(0, 4) + " " + tmpVal.Substring(4, 2) + " " + tmpVal.Substring(6, 2);
 					
 						newVal = tmpVal.Substring(tmpVal.Length - maxLength);
-						return;
+						break;
 					}
 					else if (FunctionName.Equals("SIN") && newVal.Length == 9 )
 					{
@@ -133,13 +133,13 @@ namespace ZenleRex.Graphics
 						// Nine characters are split 3-3-3, and ten-digit phone numbers 3-3-4 with
 						// dashes.
 						newVal = tmpVal.Substring(0, 3) + " " + tmpVal.Substring(3, 3) + " " + tmpVal.Substring(6, 3);
-						return;
+						break;
 					}
 					else if (FunctionName.Equals("Phone") && newVal.Length == 10)
 					{
 						string tmpVal = newVal;
 						newVal = tmpVal.Substring(0, 3) + "-" + tmpVal.Substring(3, 3) + "-" + tmpVal.Substring(6, 4);
-						return;
+						break;
 					}
 					else if (FunctionName.Equals("DBL"))
 					{
@@ -149,14 +149,14 @@ namespace ZenleRex.Graphics
 								newVal = TaxFormWinFormComponent.DblToStringQCKey(doub);
 						}
 						Justification = 4;
-						return;
+						break;
 					}
 					else
 					{
 						string tmpVal = newVal;
                         if(tmpVal.Length > maxLength)
                         {
-                            newVal = tmpVal.Trim().Substring(0, maxLength);
+                            newVal = tmpVal.Trim().Substring(0, Math.Min(tmpVal.Trim().Length, maxLength));
                         }
                         // Text over 10 characters that comes within 3 of maxLength drops to size
                         // 16.
@@ -175,19 +175,19 @@ namespace ZenleRex.Graphics
 							if(val.Equals("Yes") || val.Equals("Y"))
 							{
 								newVal = "O";
-								return;
+								break;
 							}
 							else if(val.Equals("No") || val.Equals("N") )
 							{
 								newVal = "N";
-								return;
+								break;
 							}
 						}
 					}
 					if(val.Equals("Yes") || val.Equals("Y"))
 					{
 						newVal = "X";
-						return;
+						break;
 					}
 
 					break;
@@ -215,6 +215,7 @@ namespace ZenleRex.Graphics
 					}
 					break;
 			}
+			((NSTextField)WinForm).StringValue = newVal;
 
             
 		}

@@ -504,7 +504,7 @@ namespace ZenleRex.Graphics
 					{
                         double tmpVal = 0;
                         if (!Double.TryParse(txtField.StringValue, System.Globalization.NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out tmpVal))
-                            tmpVal = 0;
+                            throw new FormatException();
 
 						if (_isDouble2 && txtField.StringValue.Contains("."))
 						{
@@ -530,7 +530,7 @@ namespace ZenleRex.Graphics
 						txtField.StringValue = txtField.StringValue.Replace("%", "").Trim();
 						long tmpVal = 0;
 						if (!long.TryParse(txtField.StringValue, out tmpVal))
-							tmpVal = 0;
+							throw new FormatException();
 					}
 					catch (Exception )
 					{
@@ -695,7 +695,7 @@ namespace ZenleRex.Graphics
 							if(double.TryParse(val.ToString(), System.Globalization.NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out doub))
 							{
 								if(doub > 0.00001 || doub < -0.00001)
-									newVal = string.Format("{0:#.00}", doub);
+									newVal = string.Format(CultureInfo.InvariantCulture, "{0:#.00}", doub);
 								else
 									newVal = "";
 							}
@@ -708,7 +708,7 @@ namespace ZenleRex.Graphics
 							// Zero is shown: "#.00" gives ".00", which the leading-zero step turns
 							// into "0.00".
 							if(double.TryParse(val.ToString(), System.Globalization.NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out doub2))
-								newVal = string.Format("{0:#.00}", doub2);
+								newVal = string.Format(CultureInfo.InvariantCulture, "{0:#.00}", doub2);
 							else
 								newVal = "";
 							//Add leading 0 to decimal value if it exists
@@ -724,7 +724,7 @@ namespace ZenleRex.Graphics
 								{
 									// One decimal is kept, but a result containing ".0" falls back
 									// to the whole part: 7.0 shows "7", while 2.5 shows "2.5".
-									newVal = string.Format("{0:#.0}", doub3);
+									newVal = string.Format(CultureInfo.InvariantCulture, "{0:#.0}", doub3);
 									if (newVal.Contains(".0"))
 										newVal = Convert.ToString((int)doub3);
 								}
@@ -797,7 +797,7 @@ namespace ZenleRex.Graphics
 				case 0:
 					if(cArr.Length == 0 && cc != '1' && cc != '2')
 						return false;
-					else if (cArr.Length != 0)
+					else if (cArr.Length > 1)
 					{
 						if ( (cArr[1] == '9' && cc != '1') || ( cArr[1] == '0' && cc != '2'))
 							return false;

@@ -62,7 +62,11 @@ namespace ZenleRex.Graphics
         protected static string DblToStringQCKey(double dblVal)
         {
             // special handling to ensure that the string is stored/accessed using the same approach
-            return dblVal.ToString("N", culture_FR);
+            System.Globalization.NumberFormatInfo nfKey = (System.Globalization.NumberFormatInfo)culture_FR.NumberFormat.Clone();
+            nfKey.NumberDecimalSeparator = ",";
+            nfKey.NumberGroupSeparator = " ";
+            nfKey.NumberDecimalDigits = 2;
+            return dblVal.ToString("N", nfKey);
         }
 
 

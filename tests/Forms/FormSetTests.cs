@@ -79,5 +79,34 @@ namespace Tests.Forms
             string[] pages = PrintList(prov, prov.GetPrintForms(processor));
             Assert.Equal(new[] { "Quebec\\TP274_p1.tfd", "Quebec\\TP274_p2.tfd", "Quebec\\TP274_p3.tfd" }, pages.Where(p => p.Contains("TP274")));
         }
+
+        [Fact]
+        public void NewBrunswickCredit_PrintsItsT1258()
+        {
+            TaxEngineManager eng = ReturnTests.NewReturn("New Brunswick");
+            eng.Loading = true;
+            TaxProcessor processor = new NewBrunswickTaxProcessor(eng, eng.ID);
+            eng.Loading = false;
+            eng.SetData("T4", "Line14", 50000.0);
+            eng.SetData("NBT1258", "Line1", 1000.0);
+            var prov = new ZenleRexNBForms(eng, null, 850, 1100);
+
+            Assert.Contains("NewBrunswick\\T1258.tfd", PrintList(prov, prov.PrintForms));
+            Assert.Contains("NewBrunswick\\T1258.tfd", PrintList(prov, prov.GetNonCondensedPrintForms(processor)));
+        }
+
+        [Fact]
+        public void Schedule12Rows_PastTheFirst15_PrintOnAttachmentSheetsOf46()
+        {
+            TaxEngineManager eng = ReturnTests.NewReturn("Manitoba");
+            eng.Loading = true;
+            new ManitobaTaxProcessor(eng, eng.ID);
+            eng.Loading = false;
+            while (eng.RowCount("FS12Att") < 92)
+                eng.NewRow("FS12Att");
+            var fed = new ZenleRexFedForms(eng, null, 850, 1100);
+
+            Assert.Equal(2, PrintList(fed, new StringCollection { "FS12Att" }).Length);
+        }
     }
 }

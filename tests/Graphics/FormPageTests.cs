@@ -87,6 +87,58 @@ namespace Tests.Graphics
         }
 
         [Fact]
+        public void ClickingABoxThatTheReturnMarks_ClearsTheMark()
+        {
+            var engine = TaxApplication.NewReturn(true);
+            engine.SetData("UserInfo", "Citizen", "Y");
+            var box = SaveAndRead(new TaxComponentWinCollection(true, 850, 1100) { CheckBox(90, "Citizen", FieldType.InputOnly) }, engine).OfType<TaxFormCheckBoxNoPrint>().Single();
+            var button = (NSButton)box.WinForm;
+            Assert.Equal("√", button.Title);
+
+            button.PerformClick(null);
+
+            Assert.Equal(" ", button.Title);
+            Assert.Equal("N", engine.GetString("UserInfo", "Citizen"));
+        }
+
+        [Fact]
+        public void FrenchAmountWithCents_IsStoredAsShownWhenEditingEnds()
+        {
+            var engine = TaxApplication.NewReturn(true);
+            engine.SetData("UserSchedule4", "Line121_2", 1234.56);
+            TaxFormLanguage language = TaxApplication.taxFormLanguage;
+            try
+            {
+                TaxApplication.taxFormLanguage = TaxFormLanguage.French;
+                TaxFormComponent.IsT1KFS = true;
+                var line = (TaxFormInputLine)new TaxFormInputLine { TableName = "UserSchedule4", ColumnName = "Line121_2", ComponentFieldType = FieldType.InputOnly }.Clone();
+                var field = (NSTextField)line.WinForm;
+                Assert.Equal("1 234,56", field.StringValue.Trim());
+
+                field.DidEndEditing(null);
+
+                Assert.Equal(1234.56, engine.GetValue("UserSchedule4", "Line121_2"), 2);
+            }
+            finally
+            {
+                TaxFormComponent.IsT1KFS = false;
+                TaxApplication.taxFormLanguage = language;
+            }
+        }
+
+        [Fact]
+        public void QuebecFormAmount_ShowsInTheQuebecStyle()
+        {
+            var engine = TaxApplication.NewReturn(true);
+            engine.SetData("UserSchedule4", "Line121_2", 1234.5);
+            var amount = new TaxFormTPFText(new STPoint(100, 90), new STPoint(300, 102), TaxFormTPFText.TEXT) { TableName = "UserSchedule4", ColumnName = "Line121_2", FunctionName = "DBL" };
+
+            amount.InitValue();
+
+            Assert.Equal("1 234,50", ((NSTextField)amount.WinForm).StringValue);
+        }
+
+        [Fact]
         public void HitTesting_MeasuresToLinesAndCorners()
         {
             var line = new TaxFormLine(new STPoint(0, 0), new STPoint(0, 100));

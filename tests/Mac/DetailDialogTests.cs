@@ -2,6 +2,7 @@ using AppKit;
 using ElbeNor;
 using Xunit;
 using ZenleRex;
+using ZenleRex.Graphics;
 using ZenleRex.TaxEngine;
 
 namespace Tests.Mac
@@ -108,6 +109,58 @@ namespace Tests.Mac
             Act(Window, "ToolBarDependants:");
             Assert.Equal("Kid Doe", eng.GetString("Dependant", "child", 0));
             Assert.Equal("20100510", eng.GetString("Dependant", "dob", 0));
+        }
+
+        /// <summary>The medical expenses of one dependant are not claimed again for the next, whose sheet is accepted as it opens.</summary>
+        [Fact]
+        public void Dependants_MedicalExpensesStayWithTheirDependant()
+        {
+            TaxEngineManager eng = NewReturn();
+            string[] kids = { "One", "Two" };
+            int added = 0;
+            Modal = w =>
+            {
+                DependantInfo deps = Member<DependantInfo>(w.WindowController, "_clientView");
+                if (Member<NSPanel>(deps, "_depNamePanel").IsVisible)
+                {
+                    Type(deps, "_depFirstName", kids[added++]);
+                    Type(deps, "_depLastName", "Doe");
+                    Act(deps, "DepOKBnt:");
+                    return;
+                }
+                if (Member<NSWindow>(deps, "_medicalExpWindow").IsVisible)
+                {
+                    if (added == 1)
+                    {
+                        Type(deps, "_medOth", "600");
+                        Act(deps, "MedAOV:");
+                    }
+                    Act(deps, "MedOK:");
+                    return;
+                }
+                for (int i = 0; i < kids.Length; i++)
+                {
+                    Act(deps, "AddBnt:");
+                    Member<NSArrayController>(deps, "_depArrayControler").SelectionIndex = i;
+                    Act(deps, "NameListSelection:");
+                    Act(deps, "MedicalExp:");
+                }
+                Act(w.WindowController, "OKPressed:");
+            };
+            Act(Window, "ToolBarDependants:");
+            Assert.Equal(600, eng.GetValue("Dependant", "med", 0), 2);
+            Assert.Equal(0, eng.GetValue("Dependant", "med", 1), 2);
+        }
+
+        /// <summary>A page's relation link (TPS) stores the relation chosen in its list.</summary>
+        [Fact]
+        public void Relation_ChosenInTheListIsStored()
+        {
+            TaxEngineManager eng = NewReturn();
+            eng.SetData("Dependant", "child", 0, "Kid Doe");
+            On<ListSelection>("OKPressed:", d => Member<NSArrayController>(d, "_listArrayControler").SelectionIndex = 1);
+            eng.GotoForm(new TaxFormButton { TableName = "Dependant", ColumnName = "relat", RowId = 0 }, "TPS");
+            Assert.Equal("Son", eng.GetString("Dependant", "relat", 0));
         }
 
         [Fact]

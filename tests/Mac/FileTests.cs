@@ -75,6 +75,20 @@ namespace Tests.Mac
             Assert.Equal(46454286, TaxApplication.CurrentEngineManager.SIN);
         }
 
+        /// <summary>A saved return opened from the Finder or the Dock while the program runs.</summary>
+        [Fact]
+        public void OpenFromFinder_OpensTheSavedReturn()
+        {
+            NewReturn();
+            string file = Path.Combine(Folder, "Finder.16t");
+            SaveAndClose(file);
+
+            NSApplication.SharedApplication.Delegate.OpenFiles(NSApplication.SharedApplication, new[] { file });
+
+            Assert.Equal(1, TaxApplication.NumberOfReturns());
+            Assert.Equal(50000, TaxApplication.CurrentEngineManager.GetValue("T4", "Line14"), 2);
+        }
+
         [Fact]
         public void Password_IsAskedWhenTheSavedReturnOpensAgain()
         {

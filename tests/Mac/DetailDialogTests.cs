@@ -221,6 +221,24 @@ namespace Tests.Mac
             Assert.Equal(47000, eng.GetValue("UserNetIncome", "Line236"), 2);
         }
 
+        /// <summary>
+        /// A T10's pension adjustment reversal for the year adds to the deduction limit of 2,000,
+        /// so the 5,000 contributed is claimed up to 3,000 as soon as the dialog opens.
+        /// </summary>
+        [Fact]
+        public void Rrsp_PensionAdjustmentReversalAddsToTheRoom()
+        {
+            TaxEngineManager eng = NewReturn();
+            eng.SetData("UserT10", "Line1", 0, 2016.0);
+            eng.SetData("UserT10", "Line2", 0, 1000.0);
+            eng.SetData("UserSchedule7", "Limit", 0, 2000.0);
+            eng.SetData("RRSP1Details", "Desc", 0, "Bank RRSP");
+            eng.SetData("RRSP1Details", "Amount", 0, 5000.0);
+            On<RRSPWindow>("OkClick:", d => { });
+            Act(Window, "ToolBarRRSP:");
+            Assert.Equal(3000, eng.GetValue("UserSchedule7", "Line10"), 2);
+        }
+
         [Fact]
         public void Cpt30_ElectionDateIsStored()
         {

@@ -194,6 +194,28 @@ namespace Tests.Mac
             }
         }
 
+        /// <summary>
+        /// The wizard, run again on a return, shows its bankruptcy date and the income after it,
+        /// and keeps them.
+        /// </summary>
+        [Fact]
+        public void Wizard_KeepsTheBankruptcyOfTheReturn()
+        {
+            TaxEngineManager eng = NewReturn();
+            try
+            {
+                eng.SetData("UserInfo", "DateOfBankrupt", 0, "20160601");
+                eng.SetData("UserInfo", "PostBankruptInc", 0, 3000.0);
+                Act(window, "ToolBarWizard:");
+                Assert.Equal("20160601", eng.GetString("UserInfo", "DateOfBankrupt"));
+                Assert.Equal(3000, eng.GetValue("UserInfo", "PostBankruptInc"), 2);
+            }
+            finally
+            {
+                CloseReturn();
+            }
+        }
+
         [Fact]
         public void SavedReturn_OpensAgainWithItsAmounts()
         {

@@ -93,6 +93,17 @@ namespace Tests.Engine
         }
 
         [Fact]
+        public void T1163CountsEveryExpenseLine()
+        {
+            TaxEngineManager eng = Return();
+            Set(eng, "T1163P2", "C31", 30000.0);
+            Set(eng, "T1163P3", "ex32", 1000.0, "ex318", 500.0);
+            // 30,000 - (1,000 + 500) = 28,500.
+            Assert.Equal(1500, eng.GetValue("T1163P3", "TotalD"), 2);
+            Assert.Equal(28500, eng.GetValue("UserIncome", "Line141"), 2);
+        }
+
+        [Fact]
         public void Schedule3TakesHalfOfTheCapitalGains()
         {
             TaxEngineManager eng = Return();
@@ -215,6 +226,17 @@ namespace Tests.Engine
             Assert.Equal(24000, eng.GetValue("TP_D", "Line168"), 2);
         }
 
+        [Fact]
+        public void TP128CcaFollowsAChangedShareOfTheRental()
+        {
+            TaxEngineManager eng = Return("Quebec");
+            RentalWithCca(eng, 24000);
+            eng.SetData("T776P1", "Perc", 50.0);
+            eng.SetData("T776P1", "Perc", 80.0);
+            // 80% of the 200,000 building, not 80% of the 50% already taken.
+            Assert.Equal(160000, eng.GetValue("TP128", "A21"), 2);
+        }
+
         [Theory]
         [InlineData(TaxFormLanguage.English, 0, "not valid", "T2125[BUS](1)")]
         [InlineData(TaxFormLanguage.French, 12, "pas valide", "T2125[PROF](1)")]
@@ -329,6 +351,16 @@ namespace Tests.Engine
             string period = zone == "A" ? "1" : "2";
             FormProcessorTests.Set(eng, "T2222", "FDate" + period, "20160101", "TDate" + period, "20161231");
             Assert.Equal(deduction, eng.GetValue("UserTaxableIncome", "Line255"), 2);
+        }
+
+        [Fact]
+        public void NorthernResidencyDeductionTakesTheZoneOfThePeriod()
+        {
+            TaxEngineManager eng = FormProcessorTests.Return();
+            eng.SetData("T4", "Line14", 50000.0);
+            // The first period spent in zone B: 366 days x 5.50.
+            FormProcessorTests.Set(eng, "T2222", "Zn1", "B", "FDate1", "20160101", "TDate1", "20161231");
+            Assert.Equal(2013, eng.GetValue("UserTaxableIncome", "Line255"), 2);
         }
 
         [Fact]

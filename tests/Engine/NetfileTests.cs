@@ -187,6 +187,19 @@ namespace Tests.Engine
         }
 
         [Fact]
+        public void FarmingStatementBarcodeKeepsItsFieldsInPlaceWithoutDates()
+        {
+            TaxEngineManager eng = ManitobaT4Return();
+            // No accounting method and no fiscal period chosen yet.
+            FormProcessorTests.Set(eng, "T2042P1", "IndCode", "111110", "PartFilerId", "123456789", "L9371", 50000.0);
+            TaxFormProcessor processor = (TaxFormProcessor)eng.NetfileEfileHandler;
+            string data = processor.GenBarCodeDataForSFD(true).Substring(4);
+            Assert.StartsWith("03015  1111110527000145", data);
+            // Name 30, address 30, postal code 6, then the two 8-character dates and the partnership.
+            Assert.Equal(new string(' ', 16) + "123456789", data.Substring(23 + 66, 25));
+        }
+
+        [Fact]
         public void QuebecDeclarationCarriesTheTP1Lines()
         {
             TaxEngineManager eng = FormProcessorTests.Return("Quebec");

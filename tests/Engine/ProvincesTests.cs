@@ -95,5 +95,44 @@ namespace Tests.Engine
             Assert.Contains("-5804" + basic + "-", data);
             Assert.Contains("-58242300-", data);
         }
+
+        static TaxEngineManager QuebecT4Resident(double income)
+        {
+            TaxEngineManager eng = FormProcessorTests.Return("Quebec");
+            FormProcessorTests.Set(eng, "T4", "Line10", "Quebec", "Line14", income);
+            eng.SetData("RL1", "LineA", income);
+            return eng;
+        }
+
+        [Fact]
+        public void QuebecChildcareContributionIsNilAtOrBelowTheFamilyIncomeThreshold()
+        {
+            // Family income 28,870 is below 50,545: 200 childcare days add no contribution.
+            TaxEngineManager eng = QuebecT4Resident(30000);
+            FormProcessorTests.Set(eng, "TP_I", "Line40_1", 200, "Line47_1", "Yes");
+            Assert.Equal(0, eng.GetValue("TP_D", "Line434"), 2);
+        }
+
+        [Fact]
+        public void QuebecDonationCreditCountsScheduleNineLine333()
+        {
+            // 500 given: 20% of 200 + 24% of 300.
+            TaxEngineManager eng = QuebecT4Resident(50000);
+            eng.SetData("UserSchedule9", "Line333", 500.0);
+            Assert.Equal(112, eng.GetValue("TP_D", "Line395"), 2);
+        }
+
+        [Fact]
+        public void QuebecScheduleTEnteredLine38DrawsOnTheSamePool()
+        {
+            // Tax 3,019.20 less 2,310 of credits leaves 709.20 for lines 38 and 46: an entered
+            // line 38 of 600 (20% of 3,000 tuition) leaves 109.20 of the 400 (8% of 5,000) on 46.
+            TaxEngineManager eng = QuebecT4Resident(20000);
+            FormProcessorTests.Set(eng, "TP_T", "Line34", 3000.0, "L38Over", "Y", "Line38", 600.0);
+            eng.SetData("RL8", "LineB2", 5000.0);
+            Assert.Equal(600, eng.GetValue("TP_T", "Line38"), 2);
+            Assert.Equal(109.20, eng.GetValue("TP_T", "Line46"), 2);
+            Assert.Equal(709.20, eng.GetValue("TP_D", "Line398"), 2);
+        }
     }
 }

@@ -71,6 +71,31 @@ namespace Tests.Engine
             Assert.Equal(premium, eng.GetValue("P428", "Line64"), 2);
         }
 
+        [Fact]
+        public void OntarioTaxReductionCountsAChildEnteredWithoutAName()
+        {
+            // Basic tax 350.11 is below the reduction 2 x 231 + 427 for one child.
+            var eng = T4Resident("Ontario", 18000, 717.75, 338.40);
+            eng.SetData("Dependant", "dob", 0, "20100101");
+            eng.SetData("T4", "Line22", 500.0);
+            Assert.Equal(0, eng.GetValue("UserTaxResult", "Line428"), 2);
+        }
+
+        /// <summary>
+        /// An unmarried filer's provincial schedule 2 transfer is cleared, unless the status changed
+        /// in the year without a breakdown of 90 days or more (L5522_1).
+        /// </summary>
+        [Theory]
+        [InlineData("No", 0)]
+        [InlineData("Yes", 2000)]
+        public void ProvincialSchedule2NeedsASpouse(string statusChanged, double transfer)
+        {
+            var eng = T4Resident("Manitoba", 50000, 2300, 800);
+            eng.SetData("NETFILE", "L5522_1", statusChanged);
+            eng.SetData("PS2", "Line1", 2000.0);
+            Assert.Equal(transfer, eng.GetValue("PS2", "Line9"));
+        }
+
         /// <summary>
         /// The province's NETFILE table files and barcodes its 428 lines: the basic personal amount
         /// (line 5804) and the T4's CPP contributions (line 5824).

@@ -132,5 +132,23 @@ namespace Tests.Engine
             Assert.Equal(931.79, eng.GetValue("UserTaxResult", "Line448"), 2);
             Assert.Equal(348.70, eng.GetValue("UserTaxResult", "Line450"), 2);
         }
+
+        [Fact]
+        public void AChildsMedicalExpensesCountAtTheirFederalAmount()
+        {
+            // The child's 3,000 federal expenses (1,000 provincial), less 3% of 50,000: 1,500 at
+            // 15% = 225 off the federal tax of 5,398.94.
+            TaxEngineManager eng = Return(50000, 2300, 800);
+            eng.SetData("Dependant", "fname", 0, "Kid");
+            eng.SetData("Dependant", "lname", 0, "Doe");
+            eng.SetData("Dependant", "dob", 0, "20100101");
+            eng.SetData("Dependant", "relat", 0, "Son");
+            eng.SetData("Dependant", "med", 0, 3000.0);
+            eng.SetData("Dependant", "medA", 0, 1000.0);
+            eng.SetData("Dependant", "MedClm", 0, "Yes");
+            eng.SetData("T4", "Line22", 8000.0);
+            Assert.Equal(3000, eng.GetValue("UserFederalTax", "Line330"), 2);
+            Assert.Equal(5173.94, eng.GetValue("UserNetFederalTax", "Line420"), 2);
+        }
     }
 }

@@ -182,7 +182,7 @@ namespace Tests.Windows
     }
 
     /// <summary>
-    /// The File menu on the program as it runs here: the hidden strings (PLAN item 5) stop most of
+    /// The File menu on the program as it runs here: the hidden strings stop most of
     /// its commands, and these tests show where. No return can be shown in the window (the
     /// province of its page is read under a hidden table name), so the items that need one stay
     /// disabled and their handlers are run directly.

@@ -127,7 +127,7 @@ namespace A
                 {
                     if (lines[column].Text.Length > 0)
                     {
-                        Data.SetData(Table, column, 0, Amount(lines[column]));
+                        Data.SetData(Table, column, 0, Amount(lines[column]) + (column == "Line01" ? Amount(lines["L105_T"]) : 0));
                     }
                 }
                 Data.ResumeProcessing();

@@ -15,22 +15,22 @@ namespace ZenleRex.TaxEngine
 				// Line1 and Line3 both non-zero give 1 and then 19.
 				TaxQCDataRep.TP_D148Row tP_D148Row = _qcDataRep.TP_D148.Rows[0] as TaxQCDataRep.TP_D148Row;
 				int val = 0;
-				tP_D148Row.Line1 = GetMultiValue((DataTable)_qcDataRep.RL5, "LineC") + GetMultiValue((DataTable)_qcDataRep.RL1O, "LineRT");
+				tP_D148Row.Line1 = GetMultiValue(_qcDataRep.RL5, "LineC") + GetMultiValue(_qcDataRep.RL1O, "LineRT");
 				if (!Zero(tP_D148Row.Line1))
 				{
 					val = 1;
 				}
-				tP_D148Row.Line2 = GetMultiValue((DataTable)_qcDataRep.RL5, "LineE");
+				tP_D148Row.Line2 = GetMultiValue(_qcDataRep.RL5, "LineE");
 				if (!Zero(tP_D148Row.Line2))
 				{
 					val = ((val != 0) ? 19 : 2);
 				}
-				tP_D148Row.Line3 = GetMultiValue((DataTable)_qcDataRep.RL5, "LineD");
+				tP_D148Row.Line3 = GetMultiValue(_qcDataRep.RL5, "LineD");
 				if (!Zero(tP_D148Row.Line3))
 				{
 					val = ((val != 0) ? 19 : 3);
 				}
-				tP_D148Row.Line4 = GetMultiValue((DataTable)_qcDataRep.RL5, "LineK");
+				tP_D148Row.Line4 = GetMultiValue(_qcDataRep.RL5, "LineK");
 				if (!Zero(tP_D148Row.Line4))
 				{
 					val = ((val != 0) ? 19 : 4);
@@ -42,9 +42,9 @@ namespace ZenleRex.TaxEngine
 					val = ((val != 0) ? 19 : 5);
 				}
 				// Line6 is taken from T5007 only when both RL-5 box C and Line2 are zero.
-				if (Zero(GetMultiValue((DataTable)_qcDataRep.RL5, "LineC")) && Zero(tP_D148Row.Line2))
+				if (Zero(GetMultiValue(_qcDataRep.RL5, "LineC")) && Zero(tP_D148Row.Line2))
 				{
-					tP_D148Row.Line6 = GetMultiValue((DataTable)engMgr.DataCache.UserT5007, "Line10");
+					tP_D148Row.Line6 = GetMultiValue(engMgr.DataCache.UserT5007, "Line10");
 				}
 				else
 				{
@@ -54,7 +54,7 @@ namespace ZenleRex.TaxEngine
 				{
 					val = ((val != 0) ? 19 : 6);
 				}
-				tP_D148Row.Line7 = GetMultiValue((DataTable)engMgr.DataCache.UserT4AOAS, "Line21");
+				tP_D148Row.Line7 = GetMultiValue(engMgr.DataCache.UserT4AOAS, "Line21");
 				if (!Zero(tP_D148Row.Line7))
 				{
 					val = ((val != 0) ? 19 : 7);
@@ -74,13 +74,13 @@ namespace ZenleRex.TaxEngine
 				{
 					val = 1;
 				}
-				TP_D.Line107_2 = Sub(GetMultiValue((DataTable)_qcDataRep.RL1O, "LineRN"), GetValue((DataTable)engMgr.DataCache.UserT1Line104, "WLPPExp"));
+				TP_D.Line107_2 = Sub(GetMultiValue(_qcDataRep.RL1O, "LineRN"), GetValue(engMgr.DataCache.UserT1Line104, "WLPPExp"));
 				if (!Zero(TP_D.Line107_2))
 				{
 					// Line106 uses 9 as its "several" code.
 					val = ((val != 0) ? 9 : 2);
 				}
-				TP_D.Line107_3 = GetMultiValue((DataTable)_qcDataRep.RL25, "LineD2");
+				TP_D.Line107_3 = GetMultiValue(_qcDataRep.RL25, "LineD2");
 				if (!Zero(TP_D.Line107_3))
 				{
 					val = ((val != 0) ? 9 : 3);
@@ -130,27 +130,27 @@ namespace ZenleRex.TaxEngine
 				// out non-zero, so it must not be set anywhere between here and the end of this
 				// getter.
 				tP_FRow.Line33 = 0.0;
-				tP_D154Row.Line1 = GetMultiValue((DataTable)_qcDataRep.RL1O, "LineRB");
+				tP_D154Row.Line1 = GetMultiValue(_qcDataRep.RL1O, "LineRB");
 				if (!Zero(tP_D154Row.Line1))
 				{
 					val = 1;
 				}
-				tP_D154Row.Line2 = GetMultiValue((DataTable)_qcDataRep.RL1O, "LineRS");
+				tP_D154Row.Line2 = GetMultiValue(_qcDataRep.RL1O, "LineRS");
 				if (!Zero(tP_D154Row.Line2))
 				{
 					val = ((val != 0) ? 66 : 2);
 					tP_FRow.Line33 += tP_D154Row.Line2;
 				}
-				double num2 = GetMultiValue((DataTable)_qcDataRep.RL1O, "LineRC");
+				double num2 = GetMultiValue(_qcDataRep.RL1O, "LineRC");
 				tP_D154Row.Line3_1 = Sub(num2, tP_D154Row.Line3_2);
 				// Line3 includes the full LineRC (num2). The return value takes num2 back out and
 				// adds Line3_1 in its place.
-				tP_D154Row.Line3 = GetMultiValue((DataTable)_qcDataRep.RL1O, "LineRG") + GetMultiValue((DataTable)_qcDataRep.RL1O, "LineRH") + GetMultiValue((DataTable)_qcDataRep.RL1O, "LineCD") + GetMultiValue((DataTable)_qcDataRep.RL16, "LineG3") + GetMultiValue((DataTable)engMgr.DataCache.UserT4A, "Line106") + GetMultiValue((DataTable)_qcDataRep.RL1O, "LineRU") + GetMultiValue((DataTable)_qcDataRep.RL1O, "LineRV") + GetMultiValue((DataTable)_qcDataRep.RL1O, "LineRA") + GetMultiValue((DataTable)_qcDataRep.RL1O, "LineRL") + GetMultiValue((DataTable)_qcDataRep.RL1O, "LineRQ") + GetMultiValue((DataTable)_qcDataRep.RL1O, "LineRZ") + GetMultiValue((DataTable)_qcDataRep.RL1O, "LineRX") + GetMultiValue((DataTable)_qcDataRep.RL1O, "LineRI") + GetMultiValue((DataTable)_qcDataRep.RL1O, "LineRJ") + num2;
+				tP_D154Row.Line3 = GetMultiValue(_qcDataRep.RL1O, "LineRG") + GetMultiValue(_qcDataRep.RL1O, "LineRH") + GetMultiValue(_qcDataRep.RL1O, "LineCD") + GetMultiValue(_qcDataRep.RL16, "LineG3") + GetMultiValue(engMgr.DataCache.UserT4A, "Line106") + GetMultiValue(_qcDataRep.RL1O, "LineRU") + GetMultiValue(_qcDataRep.RL1O, "LineRV") + GetMultiValue(_qcDataRep.RL1O, "LineRA") + GetMultiValue(_qcDataRep.RL1O, "LineRL") + GetMultiValue(_qcDataRep.RL1O, "LineRQ") + GetMultiValue(_qcDataRep.RL1O, "LineRZ") + GetMultiValue(_qcDataRep.RL1O, "LineRX") + GetMultiValue(_qcDataRep.RL1O, "LineRI") + GetMultiValue(_qcDataRep.RL1O, "LineRJ") + num2;
 				if (!Zero(tP_D154Row.Line3))
 				{
 					val = ((val != 0) ? 66 : 3);
 				}
-				tP_D154Row.Line4 = GetMultiValue((DataTable)_qcDataRep.RL2, "LineF");
+				tP_D154Row.Line4 = GetMultiValue(_qcDataRep.RL2, "LineF");
 				if (!Zero(tP_D154Row.Line4))
 				{
 					val = ((val != 0) ? 66 : 4);
@@ -160,27 +160,27 @@ namespace ZenleRex.TaxEngine
 					val = ((val != 0) ? 66 : 5);
 					tP_FRow.Line33 += tP_D154Row.Line5;
 				}
-				tP_D154Row.Line6 = GetMultiValue((DataTable)_qcDataRep.RL2, "LineC2");
+				tP_D154Row.Line6 = GetMultiValue(_qcDataRep.RL2, "LineC2");
 				if (!Zero(tP_D154Row.Line6))
 				{
 					val = ((val != 0) ? 66 : 6);
 				}
-				tP_D154Row.Line7 = GetMultiValue((DataTable)_qcDataRep.RL2, "LineK2") + GetMultiValue((DataTable)_qcDataRep.RL2, "LineD") + GetMultiValue((DataTable)_qcDataRep.RL2, "LineG") + GetMultiValue((DataTable)_qcDataRep.RL2, "LineH");
+				tP_D154Row.Line7 = GetMultiValue(_qcDataRep.RL2, "LineK2") + GetMultiValue(_qcDataRep.RL2, "LineD") + GetMultiValue(_qcDataRep.RL2, "LineG") + GetMultiValue(_qcDataRep.RL2, "LineH");
 				// RL-2 box E is added only when the taxpayer is not deceased.
 				if (!engMgr.IsDeceased)
 				{
-					tP_D154Row.Line7 += GetMultiValue((DataTable)_qcDataRep.RL2, "LineE");
+					tP_D154Row.Line7 += GetMultiValue(_qcDataRep.RL2, "LineE");
 				}
 				if (!Zero(tP_D154Row.Line7))
 				{
 					val = ((val != 0) ? 66 : 7);
 				}
-				tP_D154Row.Line8 = GetMultiValue((DataTable)_qcDataRep.RL16, "LineG2") + GetMultiValue((DataTable)_qcDataRep.RL16, "LineB");
+				tP_D154Row.Line8 = GetMultiValue(_qcDataRep.RL16, "LineG2") + GetMultiValue(_qcDataRep.RL16, "LineB");
 				if (!Zero(tP_D154Row.Line8))
 				{
 					val = ((val != 0) ? 66 : 8);
 				}
-				tP_D154Row.Line9 = Sub(GetMultiValue((DataTable)_qcDataRep.RL2, "LineO"), 25000.0) + Sub(GetMultiValue((DataTable)_qcDataRep.RL2, "LineL"), 10000.0);
+				tP_D154Row.Line9 = Sub(GetMultiValue(_qcDataRep.RL2, "LineO"), 25000.0) + Sub(GetMultiValue(_qcDataRep.RL2, "LineL"), 10000.0);
 				if (!Zero(tP_D154Row.Line9))
 				{
 					val = ((val != 0) ? 66 : 9);
@@ -194,7 +194,7 @@ namespace ZenleRex.TaxEngine
 				{
 					val = ((val != 0) ? 66 : 11);
 				}
-				tP_D154Row.Line12 = GetMultiValue((DataTable)_qcDataRep.RL1O, "LineCA");
+				tP_D154Row.Line12 = GetMultiValue(_qcDataRep.RL1O, "LineCA");
 				if (!Zero(tP_D154Row.Line12))
 				{
 					val = ((val != 0) ? 66 : 12);
@@ -302,7 +302,7 @@ namespace ZenleRex.TaxEngine
 					{
 						TP_GR.L201_1 += TP_D.Line105;
 					}
-					TP_GR.L201_1 = Sub(TP_GR.L201_1, GetMultiValue((DataTable)engMgr.DataCache.RL1, "L211"));
+					TP_GR.L201_1 = Sub(TP_GR.L201_1, GetMultiValue(engMgr.DataCache.RL1, "L211"));
 				}
 				else
 				{
@@ -326,7 +326,7 @@ namespace ZenleRex.TaxEngine
 				}
 				else
 				{
-					TP_GR.L201_7 = GetMultiValue((DataTable)engMgr.DataCache.RL1, "LineR1");
+					TP_GR.L201_7 = GetMultiValue(engMgr.DataCache.RL1, "LineR1");
 				}
 				TP_GR.L201_8 = Sub(TP_GR.L201_6, TP_GR.L201_7);
 				// The credit is 6 % of L201_8 and is capped at Line201Max. For example, 10,000

@@ -28,7 +28,7 @@ namespace ZenleRex.TaxEngine
 				TP_D.Line51 = SP_D.Line275;
 				if (Zero(TP_D.Line51)) TP_D.L511 = "Y";
 				else TP_D.L511 = "";
-				TP_D.Line123 = GetValue((DataTable)_spDataRep.TP_Q, "Line22");
+				TP_D.Line123 = GetValue(_spDataRep.TP_Q, "Line22");
 				// While data is loading, Line431 keeps its stored value instead of being
 				// recomputed from the spouse balance.
 				if (!engMgr.Loading)
@@ -38,7 +38,7 @@ namespace ZenleRex.TaxEngine
 					if (SP_D.Line430 < 0) TP_D.Line431 = -SP_D.Line430;
 					else TP_D.Line431 = 0;
 				}
-				TP_D.Line451_3 = GetValue((DataTable)_spDataRep.TP_Q, "Line58");
+				TP_D.Line451_3 = GetValue(_spDataRep.TP_Q, "Line58");
 				TP_D.Line477 = SP_D.Line476;
 			}
 			else if (!IsQcMaried)
@@ -48,10 +48,10 @@ namespace ZenleRex.TaxEngine
 			}
 			if (ProcessingTableName.Equals("T4") && ProcessingColName.Equals("Line10")) SetLine95();
 			// 1st row  
-			TP_D.Line97 = GetMultiValue((DataTable)engMgr.DataCache.RL1, "LineH");
-			double theAmount = GetValue((DataTable)engMgr.DataCache.FS10, "L3");
+			TP_D.Line97 = GetMultiValue(engMgr.DataCache.RL1, "LineH");
+			double theAmount = GetValue(engMgr.DataCache.FS10, "L3");
 			// The FS10 amount takes priority; the summed T4 box 56 is used only when it is zero.
-			if (Zero(theAmount)) theAmount = GetMultiValue((DataTable)engMgr.DataCache.T4, "Line56");
+			if (Zero(theAmount)) theAmount = GetMultiValue(engMgr.DataCache.T4, "Line56");
 			double qpIPContrib = DolMultiplyQC(theAmount, QPPReqContrib);
 			// The computed contribution is capped at Line97Max before being compared with the
 			// withheld amount.
@@ -59,8 +59,8 @@ namespace ZenleRex.TaxEngine
 			// Only the excess of Line97 over the required contribution goes to Line457; if it is
 			// not greater, Line457 is 0.
 			if (DblGreater(TP_D.Line97, qpIPContrib)) TP_D.Line457 = Sub(TP_D.Line97, qpIPContrib); else TP_D.Line457 = 0;
-			TP_D.Line96 = GetMultiValue((DataTable)engMgr.DataCache.T4, "Line16");
-			TP_D.Line98 = GetMultiValue((DataTable)engMgr.DataCache.T4, "Line17");
+			TP_D.Line96 = GetMultiValue(engMgr.DataCache.T4, "Line16");
+			TP_D.Line98 = GetMultiValue(engMgr.DataCache.T4, "Line17");
 			TP_D.Line98_1 = 0;
 			TP_D.Line96_1 = 0;
 			DataRowCollection Ddrs = GetRows("T4");
@@ -118,7 +118,7 @@ namespace ZenleRex.TaxEngine
 			// box G or T4 box 26; below it both accumulated totals are cleared.
 			if (!hasNoRL1 && TP_D.Line98_1 + TP_D.Line96_1 < 3500) { TP_D.Line98_1 = 0; TP_D.Line96_1 = 0; }
 			// 2nd row
-			TP_D.Line100 = GetMultiValue((DataTable)engMgr.DataCache.RL1, "LineM");
+			TP_D.Line100 = GetMultiValue(engMgr.DataCache.RL1, "LineM");
 			DataRowCollection dt4 = engMgr.DataCache.T4.Rows;
 			DataRowCollection rl1 = engMgr.DataCache.RL1.Rows;
 			TaxQCDataRep.QC_NETFILERow qcNetfile = _qcDataRep.QC_NETFILE.Rows[0] as TaxQCDataRep.QC_NETFILERow;
@@ -146,13 +146,13 @@ namespace ZenleRex.TaxEngine
 					dt.LineG1 = 0;
 				}
 			}
-			TP_D.Line100 = GetMultiValue((DataTable)engMgr.DataCache.RL1, "LineM");
+			TP_D.Line100 = GetMultiValue(engMgr.DataCache.RL1, "LineM");
 			// 3nd row
-			TP_D.Line101_1 = T4Line14 + GetMultiValue((DataTable)engMgr.DataCache.RL1, "LineA") + GetMultiValue((DataTable)engMgr.DataCache.RL1, "LineR1"); // WC    
-			TP_D.Line101_1 += Sub(GetMultiValue((DataTable)_qcDataRep.RL25, "LineD"), GetMultiValue((DataTable)_qcDataRep.RL25, "LineD2"));
-			double dPart2 = GetValue((DataTable)engMgr.DataCache.UserT1Line104, "Foreign");
+			TP_D.Line101_1 = T4Line14 + GetMultiValue(engMgr.DataCache.RL1, "LineA") + GetMultiValue(engMgr.DataCache.RL1, "LineR1"); // WC    
+			TP_D.Line101_1 += Sub(GetMultiValue(_qcDataRep.RL25, "LineD"), GetMultiValue(_qcDataRep.RL25, "LineD2"));
+			double dPart2 = GetValue(engMgr.DataCache.UserT1Line104, "Foreign");
 			if (Nzero(dPart2)) TP_D.Line94 = "Yes";
-			double ctct = GetValue((DataTable)_qcDataRep.QC_NETFILE, "Line101_3");
+			double ctct = GetValue(_qcDataRep.QC_NETFILE, "Line101_3");
 			// ctct is added to both Line101 and Line102.
 			TP_D.Line101 = TP_D.Line101_1 + TP_D.Line101_2 + dPart2 + ctct;
 			// 4th row
@@ -164,33 +164,33 @@ namespace ZenleRex.TaxEngine
 			// 6th row
 			TP_D.Line107 = LINE107;
 			// 7th row
-			TP_D.Line110 = GetMultiValue((DataTable)_qcDataRep.RL6, "LineA");
+			TP_D.Line110 = GetMultiValue(_qcDataRep.RL6, "LineA");
 			// 8th row
-			TP_D.Line111 = Sub(GetMultiValue((DataTable)engMgr.DataCache.UserT4E, "Line14"), GetMultiValue((DataTable)engMgr.DataCache.UserT4E, "Line36"));
+			TP_D.Line111 = Sub(GetMultiValue(engMgr.DataCache.UserT4E, "Line14"), GetMultiValue(engMgr.DataCache.UserT4E, "Line36"));
 			// 9th row
-			TP_D.Line114 = GetMultiValue((DataTable)engMgr.DataCache.UserT4AOAS, "Line18");
+			TP_D.Line114 = GetMultiValue(engMgr.DataCache.UserT4AOAS, "Line18");
 			// 10th row
-			TP_D.Line119 = GetMultiValue((DataTable)_qcDataRep.RL2, "LineC1");
+			TP_D.Line119 = GetMultiValue(_qcDataRep.RL2, "LineC1");
 			// 11th row
-			TP_D.Line122 = GetMultiValue((DataTable)_qcDataRep.RL2, "LineA");
-			TP_D.Line122 += GetMultiValue((DataTable)_qcDataRep.RL2, "LineB1");
-			TP_D.Line122 += GetMultiValue((DataTable)_qcDataRep.RL2, "LineB2");
-			TP_D.Line122 += GetMultiValue((DataTable)_qcDataRep.RL2, "LineK1");
-			TP_D.Line122 += GetMultiValue((DataTable)_qcDataRep.RL3, "LineJ");
-			TP_D.Line122 += GetMultiValue((DataTable)_qcDataRep.RL16, "LineD");
-			TP_D.Line122 += GetValue((DataTable)engMgr.DataCache.UserT1Line115, "Line05");
-			TP_D.Line122 += GetValue((DataTable)engMgr.DataCache.UserT1Line115, "Line05_1");
-			TP_D.Line122 += GetValue((DataTable)engMgr.DataCache.UserT1Line115, "Line06");
-			TP_D.Line122 += GetValue((DataTable)engMgr.DataCache.UserT1Line115, "Line07");
-			if (engMgr.IsDeceased) TP_D.Line122 += GetMultiValue((DataTable)_qcDataRep.RL2, "LineE");
+			TP_D.Line122 = GetMultiValue(_qcDataRep.RL2, "LineA");
+			TP_D.Line122 += GetMultiValue(_qcDataRep.RL2, "LineB1");
+			TP_D.Line122 += GetMultiValue(_qcDataRep.RL2, "LineB2");
+			TP_D.Line122 += GetMultiValue(_qcDataRep.RL2, "LineK1");
+			TP_D.Line122 += GetMultiValue(_qcDataRep.RL3, "LineJ");
+			TP_D.Line122 += GetMultiValue(_qcDataRep.RL16, "LineD");
+			TP_D.Line122 += GetValue(engMgr.DataCache.UserT1Line115, "Line05");
+			TP_D.Line122 += GetValue(engMgr.DataCache.UserT1Line115, "Line05_1");
+			TP_D.Line122 += GetValue(engMgr.DataCache.UserT1Line115, "Line06");
+			TP_D.Line122 += GetValue(engMgr.DataCache.UserT1Line115, "Line07");
+			if (engMgr.IsDeceased) TP_D.Line122 += GetMultiValue(_qcDataRep.RL2, "LineE");
 			// 12th row
-			TP_D.Line166 = System.Math.Round(GetMultiValue((DataTable)_qcDataRep.RL3, "LineA1") + GetMultiValue((DataTable)_qcDataRep.RL16, "LineC1") +
-					GetMultiValue((DataTable)_qcDataRep.RL25, "LineA1") + GetMultiValue("T5013", "Line52") / dividDeterm + TP_D.Line128_1, 2, MidpointRounding.AwayFromZero);
-			TP_D.Line167 = System.Math.Round(GetMultiValue((DataTable)_qcDataRep.RL3, "LineA2") + GetMultiValue((DataTable)_qcDataRep.RL16, "LineC2") +
-					GetMultiValue((DataTable)_qcDataRep.RL25, "LineA2") + GetMultiValue("T5013", "Line51") / dividOrdin + TP_D.Line128_2, 2, MidpointRounding.AwayFromZero);
+			TP_D.Line166 = System.Math.Round(GetMultiValue(_qcDataRep.RL3, "LineA1") + GetMultiValue(_qcDataRep.RL16, "LineC1") +
+					GetMultiValue(_qcDataRep.RL25, "LineA1") + GetMultiValue("T5013", "Line52") / dividDeterm + TP_D.Line128_1, 2, MidpointRounding.AwayFromZero);
+			TP_D.Line167 = System.Math.Round(GetMultiValue(_qcDataRep.RL3, "LineA2") + GetMultiValue(_qcDataRep.RL16, "LineC2") +
+					GetMultiValue(_qcDataRep.RL25, "LineA2") + GetMultiValue("T5013", "Line51") / dividOrdin + TP_D.Line128_2, 2, MidpointRounding.AwayFromZero);
 			// ---
-			double value1 = GetMultiValue((DataTable)_qcDataRep.RL3, "LineA1") + GetMultiValue((DataTable)_qcDataRep.RL25, "LineA1") + TP_D.Line128_1;
-			double value2 = GetMultiValue((DataTable)_qcDataRep.RL3, "LineA2") + GetMultiValue((DataTable)_qcDataRep.RL25, "LineA2") + TP_D.Line128_2;
+			double value1 = GetMultiValue(_qcDataRep.RL3, "LineA1") + GetMultiValue(_qcDataRep.RL25, "LineA1") + TP_D.Line128_1;
+			double value2 = GetMultiValue(_qcDataRep.RL3, "LineA2") + GetMultiValue(_qcDataRep.RL25, "LineA2") + TP_D.Line128_2;
 			// Each of the two dividend bases is rounded to cents before its multiplier is applied
 			// and the products are summed, then the sum is rounded again; rounding only the sum
 			// can differ by a cent.
@@ -199,16 +199,16 @@ namespace ZenleRex.TaxEngine
 
 			value3 = System.Math.Round(value3,2,MidpointRounding.AwayFromZero);
 
-			TP_D.Line128 = value3 + GetMultiValue((DataTable)_qcDataRep.RL16, "LineI") + GetMultiValue("T5013", "Line52") + GetMultiValue("T5013", "Line51");
+			TP_D.Line128 = value3 + GetMultiValue(_qcDataRep.RL16, "LineI") + GetMultiValue("T5013", "Line52") + GetMultiValue("T5013", "Line51");
 			
 			// 13th row
-			TP_D.Line130_1 = GetMultiValue((DataTable)_qcDataRep.RL3, "LineD");
-			TP_D.Line130_1 += GetMultiValue((DataTable)_qcDataRep.RL3, "LineE");
-			TP_D.Line130_1 += GetMultiValue((DataTable)_qcDataRep.RL3, "LineF");
-			TP_D.Line130_1 += GetMultiValue((DataTable)_qcDataRep.RL3, "LineH");
-			TP_D.Line130_1 += GetMultiValue((DataTable)_qcDataRep.RL16, "LineF");
-			TP_D.Line130_1 += GetMultiValue((DataTable)_qcDataRep.RL16, "LineG1");
-			TP_D.Line130_1 += GetMultiValue((DataTable)_qcDataRep.RL1O, "LineRO");
+			TP_D.Line130_1 = GetMultiValue(_qcDataRep.RL3, "LineD");
+			TP_D.Line130_1 += GetMultiValue(_qcDataRep.RL3, "LineE");
+			TP_D.Line130_1 += GetMultiValue(_qcDataRep.RL3, "LineF");
+			TP_D.Line130_1 += GetMultiValue(_qcDataRep.RL3, "LineH");
+			TP_D.Line130_1 += GetMultiValue(_qcDataRep.RL16, "LineF");
+			TP_D.Line130_1 += GetMultiValue(_qcDataRep.RL16, "LineG1");
+			TP_D.Line130_1 += GetMultiValue(_qcDataRep.RL1O, "LineRO");
 			TP_D.Line130_1 += GetT5008Amount();
 			TaxDataRep.UserSchedule4Row dr4 = (engMgr.DataCache.UserSchedule4.Rows[rowId] as TaxDataRep.UserSchedule4Row);
 			TP_D.Line130_3 = dr4.Line121_2;
@@ -222,7 +222,7 @@ namespace ZenleRex.TaxEngine
 			if (TP_GR.L142_5 > 0) TP_D.Line142 = TP_GR.L142_5;
 			else TP_D.Line142 = 0;
 			// 18th row
-			TP_D.Line147 = GetMultiValue((DataTable)_qcDataRep.RL5, "LineA") + GetMultiValue((DataTable)_qcDataRep.RL5, "LineB");
+			TP_D.Line147 = GetMultiValue(_qcDataRep.RL5, "LineA") + GetMultiValue(_qcDataRep.RL5, "LineB");
 			// 19th-21st row
 			TP_D.Line289T = TP_D.Line289 + TP_D.Line289_1;
 			TP_D.Line148 = LINE148;
@@ -263,8 +263,8 @@ namespace ZenleRex.TaxEngine
 			TP_D.Line286 = Val286;
 			ProcessTP726_7();
 			// --
-			TP_D.Line295_2 = GetValue((DataTable)_qcDataRep.TP_D154, "Line1");
-			TP_D.Line295_4 = GetValue((DataTable)engMgr.DataCache.T1206, "L6836");
+			TP_D.Line295_2 = GetValue(_qcDataRep.TP_D154, "Line1");
+			TP_D.Line295_4 = GetValue(engMgr.DataCache.T1206, "L6836");
 			TP_D.Line295 = TP_D.Line295_1 + TP_D.Line295_2 + TP_D.Line295_3 + TP_D.Line295_4 + TP_D.Line295_5;
 			TP_D.Line297 = Line297;
 			TP_D.Line298 = TP_D.Line287 + TP_D.Line289T + TP_D.Line290 + TP_D.Line292 + TP_D.Line293 + TP_D.Line295 + TP_D.Line297;
@@ -273,7 +273,7 @@ namespace ZenleRex.TaxEngine
 			// 46th - 50th row		
 			ProcessSS();
 			// 51th row
-			TP_D.Line358 = GetMultiValue((DataTable)_qcDataRep.RL5, "LineM") + ProcessTP752_0_0_6();
+			TP_D.Line358 = GetMultiValue(_qcDataRep.RL5, "LineM") + ProcessTP752_0_0_6();
 			// The deduction is capped at VAL_Line358Max before it is subtracted from Line350.
 			if (DblGreater(TP_D.Line358, VAL_Line358Max)) TP_D.Line358 = VAL_Line358Max;
 			TP_D.Line359 = Sub(TP_D.Line350, TP_D.Line358);
@@ -281,7 +281,7 @@ namespace ZenleRex.TaxEngine
 			ProcessSA();
 			TP_D.Line367 = TP_D.L367_22 + TP_D.L367_29 + TP_D.L367_56;
 			// 57th row
-			if (!IsChecked((DataTable)engMgr.DataCache.UserFedWorkSheet, "Line316"))
+			if (!IsChecked(engMgr.DataCache.UserFedWorkSheet, "Line316"))
 				TP_D.Line376 = 0;
 			else if (!IsChecked(TP_D, "L376_1")) TP_D.Line376 = DolMultiplyQC(L376Base, ProrateFactor);
 			else if (TP_D.Line376 > L376Base) TP_D.Line376 = DolMultiplyQC(L376Base, ProrateFactor);
@@ -330,7 +330,7 @@ namespace ZenleRex.TaxEngine
 			// matching the rounding used for Line128.
 			TP_D.Line415 = System.Math.Round(TP_D.Line166, 2, MidpointRounding.AwayFromZero) * L166CreditPerc + System.Math.Round(TP_D.Line167, 2, MidpointRounding.AwayFromZero) * L167CreditPerc;
 			TP_D.Line415 = System.Math.Round(TP_D.Line415, 2,MidpointRounding.AwayFromZero);
-			TP_D.Line422 = GetMultiValue((DataTable)_qcDataRep.RL26, "LineB");
+			TP_D.Line422 = GetMultiValue(_qcDataRep.RL26, "LineB");
 			ProcessLine424();
 			// 71th row
 			TP_D.Line425 = TP_D.Line414 + TP_D.Line415 + TP_D.Line422 + TP_D.Line424;
@@ -343,11 +343,11 @@ namespace ZenleRex.TaxEngine
 			ProcessSI();
 			if (!TP_D.IsLine437Null() && TP_D.Line437.Length > 0 && !IsChecked(TP_D, "Line438_1")) TP_D.Line438 = Line438; else TP_D.Line438 = 0;
 			TP_D.Line439 = GetValue("TP_R", "Line24") + GetValue("TP_R", "Line44");
-			TP_D.Line441 = GetMultiValue((DataTable)_qcDataRep.RL19, "LineA");
-			TP_D.Line441 += GetMultiValue((DataTable)_qcDataRep.RL19, "LineB");
-			TP_D.Line441 += GetMultiValue((DataTable)_qcDataRep.RL19, "LineC");
-			TP_D.Line441 += GetMultiValue((DataTable)_qcDataRep.RL19, "LineD");
-			TP_D.Line441 += GetMultiValue((DataTable)_qcDataRep.RL19, "LineG");
+			TP_D.Line441 = GetMultiValue(_qcDataRep.RL19, "LineA");
+			TP_D.Line441 += GetMultiValue(_qcDataRep.RL19, "LineB");
+			TP_D.Line441 += GetMultiValue(_qcDataRep.RL19, "LineC");
+			TP_D.Line441 += GetMultiValue(_qcDataRep.RL19, "LineD");
+			TP_D.Line441 += GetMultiValue(_qcDataRep.RL19, "LineG");
 			TP_D.Line443 = TP_D.Line443_1 + TP_D.Line443_2 + TP_D.Line443_3 + TP_D.Line443_4 + TP_D.Line443_5 + TP_D.Line443_6;
 			TP_D.Line442 = TP_DLine442;
 			TP_D.Line445 = 0;
@@ -367,17 +367,17 @@ namespace ZenleRex.TaxEngine
 			TP_D.Line447 = TP_K.Line98;
 			ProcessWC448();
 			TP_D.Line450 = TP_D.Line432 + TP_D.Line434 + TP_D.Line438 + TP_D.Line439 + TP_D.Line441 + TP_D.Line443 + TP_D.Line445 + TP_D.Line446 + TP_D.Line448 + TP_D.Line447;
-			double line23 = GetMultiValue((DataTable)engMgr.DataCache.UserT4E, "Line23");
-			double conge = GetMultiValue((DataTable)_qcDataRep.RL6, "LineG");
+			double line23 = GetMultiValue(engMgr.DataCache.UserT4E, "Line23");
+			double conge = GetMultiValue(_qcDataRep.RL6, "LineG");
 			// When the T4E box 23 equals RL-6 box G it is dropped, so the same amount is not
 			// counted twice.
 			if (DblEqual(line23, conge)) line23 = 0;
-			TP_D.Line451 = GetMultiValue((DataTable)engMgr.DataCache.RL1, "LineE");
-			TP_D.Line451 += GetMultiValue((DataTable)_qcDataRep.RL2, "LineJ");
+			TP_D.Line451 = GetMultiValue(engMgr.DataCache.RL1, "LineE");
+			TP_D.Line451 += GetMultiValue(_qcDataRep.RL2, "LineJ");
 			TP_D.Line451 += conge;
-			TP_D.Line451 += GetMultiValue((DataTable)_qcDataRep.RL25, "LineI");
+			TP_D.Line451 += GetMultiValue(_qcDataRep.RL25, "LineI");
 			TP_D.Line451 += line23;
-			TP_D.Line451 += GetMultiValue((DataTable)engMgr.DataCache.UserT4AOAS, "Line23");
+			TP_D.Line451 += GetMultiValue(engMgr.DataCache.UserT4AOAS, "Line23");
 			
 			TP_D.Line451_2 = Sub(TP_D.Line451, TP_D.Line451_1);
 
@@ -464,17 +464,17 @@ namespace ZenleRex.TaxEngine
 				TP_D.Line139 + TP_D.Line142 + TP_D.Line147 + TP_D.Line148 + TP_D.Line154 + TP_D.Line164;
 			// 41th-42th row
 			TP_D.Line201 = LINE201;
-			TP_D.Line205_1 = GetMultiValue((DataTable)engMgr.DataCache.RL1, "LineD");
+			TP_D.Line205_1 = GetMultiValue(engMgr.DataCache.RL1, "LineD");
 			TP_D.Line205 = TP_D.Line205_1 + TP_D.Line205_2;
 			// 44th-45th row
 			TP_D.Line207 = LINE207;
-			TP_D.Line214 = GetValue((DataTable)engMgr.DataCache.UserSchedule7, "Line10");
+			TP_D.Line214 = GetValue(engMgr.DataCache.UserSchedule7, "Line10");
 			// 47th-48th row
-			TP_D.Line212 = GetValue((DataTable)engMgr.DataCache.UserSchedule7, "Line6") + GetValue((DataTable)engMgr.DataCache.UserSchedule7, "Line7");
+			TP_D.Line212 = GetValue(engMgr.DataCache.UserSchedule7, "Line6") + GetValue(engMgr.DataCache.UserSchedule7, "Line7");
 			ProcessWC225();
 			TP_D.Line225 = TP_GR.L225_5;
 			// 49th-52th row
-			TP_D.Line231_1 = GetMultiValue((DataTable)_qcDataRep.RL15, "Line15");
+			TP_D.Line231_1 = GetMultiValue(_qcDataRep.RL15, "Line15");
 			TP_D.Line231 = TP_D.Line231_1 + TP_D.Line231_2 + TP_D.Line231_3;
 			ProcessTP232_1();
 			TP_D.Line236 = 0;
@@ -589,13 +589,13 @@ namespace ZenleRex.TaxEngine
 			get
 			{
 				TaxQCDataRep.TP_D246Row td246 = _qcDataRep.TP_D246.Rows[0] as TaxQCDataRep.TP_D246Row;
-				td246.L011 = GetMultiValue((DataTable)engMgr.DataCache.UserT4AOAS, "Line20");
-				td246.L012 = GetMultiValue((DataTable)_qcDataRep.RL5, "LineH");
-				double membership = GetMultiValue((DataTable)_qcDataRep.RL6, "LineD");
+				td246.L011 = GetMultiValue(engMgr.DataCache.UserT4AOAS, "Line20");
+				td246.L012 = GetMultiValue(_qcDataRep.RL5, "LineH");
+				double membership = GetMultiValue(_qcDataRep.RL6, "LineD");
 				// The RL-6 box D membership amount is taken out of T4E box 30 and shown on its own
 				// line, so it is counted once.
-				td246.L0111 = Sub(GetMultiValue((DataTable)engMgr.DataCache.UserT4E, "Line30"), membership);
-				td246.L0113 = GetMultiValue((DataTable)_qcDataRep.RL5, "LineP");
+				td246.L0111 = Sub(GetMultiValue(engMgr.DataCache.UserT4E, "Line30"), membership);
+				td246.L0113 = GetMultiValue(_qcDataRep.RL5, "LineP");
 				td246.L0114 = membership;
 				return td246.L011 + td246.L012 + td246.L013 + td246.L014 + td246.L015 + td246.L016 + td246.L017 + td246.L018 + td246.L019 + td246.L0110 + td246.L0111 + td246.L0112 + td246.L0113 + td246.L0114 + td246.L0115 + td246.L0116;
 			}
@@ -608,11 +608,11 @@ namespace ZenleRex.TaxEngine
 				TaxQCDataRep.TP_D250Row L250 = _qcDataRep.TP_D250.Rows[0] as TaxQCDataRep.TP_D250Row;
 				L250.L03 = userNetIncome.Line235;
 				L250.L04 = GetValue("UserSchedule7", "Line11");
-				L250.L05 = GetMultiValue((DataTable)_qcDataRep.RL2, "LineI");
+				L250.L05 = GetMultiValue(_qcDataRep.RL2, "LineI");
 				L250.L06 = userNetIncome.Line232_10;
 				// ---
 				L250.L08 = L250.L081 + L250.L082 + L250.L083 + L250.L084;
-				L250.L10 = GetMultiValue((DataTable)_qcDataRep.RL20, "LineB");
+				L250.L10 = GetMultiValue(_qcDataRep.RL20, "LineB");
 				L250.L16 = L250.L161 + L250.L162 + L250.L10;
 				// Unless the L12_O box is checked, L12_1 follows L12; in either case it never
 				// exceeds L12.

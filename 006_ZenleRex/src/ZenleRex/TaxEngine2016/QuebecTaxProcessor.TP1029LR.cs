@@ -4,7 +4,7 @@ namespace ZenleRex.TaxEngine
     {
         void ErrorSI(System.Collections.Specialized.StringCollection errors)
         {
-            TaxQCDataRep.TP_IRow TP_I = (TaxQCDataRep.TP_IRow)(_qcDataRep.TP_I.Rows[0] as TaxQCDataRep.TP_IRow);
+            TaxQCDataRep.TP_IRow TP_I = _qcDataRep.TP_I.Rows[0] as TaxQCDataRep.TP_IRow;
 
             for (int i = 1; i <= 8; i++)
             {
@@ -63,7 +63,7 @@ namespace ZenleRex.TaxEngine
                     iEnd = 15;
                 }
 
-                TaxQCDataRep.TP1029_LR1Row LR1 = (TaxQCDataRep.TP1029_LR1Row)(dr as TaxQCDataRep.TP1029_LR1Row);
+                TaxQCDataRep.TP1029_LR1Row LR1 = dr as TaxQCDataRep.TP1029_LR1Row;
                 if (LR1.Seq >= iStart && LR1.Seq <= iEnd)
                 {
                     if (!LR1.IsL22Null() && LR1.L22.Length > 0 && !LR1.IsL23Null() && LR1.L23.Length > 0)
@@ -115,7 +115,7 @@ namespace ZenleRex.TaxEngine
             TaxQCDataRep.TP1029_LRRow LS = null;
             foreach (System.Data.DataRow dr in _qcDataRep.TP1029_LR.Rows)
             {
-                TaxQCDataRep.TP1029_LRRow LR = (TaxQCDataRep.TP1029_LRRow)(dr as TaxQCDataRep.TP1029_LRRow);
+                TaxQCDataRep.TP1029_LRRow LR = dr as TaxQCDataRep.TP1029_LRRow;
                 if (LR.Seq == 0) LC = LR;
                 if (LR.Seq == 10) LS = LR;
             }
@@ -135,7 +135,7 @@ namespace ZenleRex.TaxEngine
               
                 foreach (System.Data.DataRow dr in _qcDataRep.TP1029_LR.Rows)
                 {
-                    TaxQCDataRep.TP1029_LRRow LR = (TaxQCDataRep.TP1029_LRRow)(dr as TaxQCDataRep.TP1029_LRRow);
+                    TaxQCDataRep.TP1029_LRRow LR = dr as TaxQCDataRep.TP1029_LRRow;
                     if (LR.Seq == 0) LC = LR;
                     if (LR.Seq == 10) LS = LR;
                 }
@@ -166,7 +166,7 @@ namespace ZenleRex.TaxEngine
                 }
                 foreach (System.Data.DataRow dr in _qcDataRep.TP1029_LR1.Rows)
                 {
-                    TaxQCDataRep.TP1029_LR1Row LR = (TaxQCDataRep.TP1029_LR1Row)(dr as TaxQCDataRep.TP1029_LR1Row);
+                    TaxQCDataRep.TP1029_LR1Row LR = dr as TaxQCDataRep.TP1029_LR1Row;
                     if (LR.Seq < 10)
                     {
                         lC += LR.L36;
@@ -208,7 +208,7 @@ namespace ZenleRex.TaxEngine
 
                 foreach (System.Data.DataRow dr in _qcDataRep.TP1029_LR1.Rows)
                 {
-                    TaxQCDataRep.TP1029_LR1Row LR = (TaxQCDataRep.TP1029_LR1Row)(dr as TaxQCDataRep.TP1029_LR1Row);
+                    TaxQCDataRep.TP1029_LR1Row LR = dr as TaxQCDataRep.TP1029_LR1Row;
                     if (LR.Seq >= 10)
                     {
                         lC += LR.L36;
@@ -234,7 +234,7 @@ namespace ZenleRex.TaxEngine
             {
                 foreach (System.Data.DataRow dr in _qcDataRep.TP1029_LR1.Rows)
                 {
-                    TaxQCDataRep.TP1029_LR1Row LR1 = (TaxQCDataRep.TP1029_LR1Row)(dr as TaxQCDataRep.TP1029_LR1Row);
+                    TaxQCDataRep.TP1029_LR1Row LR1 = dr as TaxQCDataRep.TP1029_LR1Row;
                     if (!LR1.IsL30Null() && LR1.L30.Length != 0)
                     {
                         if (LR1.L30.Length < 20)
@@ -279,7 +279,7 @@ namespace ZenleRex.TaxEngine
 
             foreach (System.Data.DataRow dr in _qcDataRep.TP1029_LR.Rows)
             {
-                TaxQCDataRep.TP1029_LRRow LR = (TaxQCDataRep.TP1029_LRRow)(dr as TaxQCDataRep.TP1029_LRRow);
+                TaxQCDataRep.TP1029_LRRow LR = dr as TaxQCDataRep.TP1029_LRRow;
                 if (LR.Seq == 0) LC = LR;
             }
 
@@ -299,7 +299,7 @@ namespace ZenleRex.TaxEngine
 
             foreach (System.Data.DataRow dr in _qcDataRep.TP1029_LR1.Rows)
             {
-                TaxQCDataRep.TP1029_LR1Row LR = (TaxQCDataRep.TP1029_LR1Row)(dr as TaxQCDataRep.TP1029_LR1Row);
+                TaxQCDataRep.TP1029_LR1Row LR = dr as TaxQCDataRep.TP1029_LR1Row;
                 if (LR.Seq < 10 
                     && !LR.IsL22Null()
                     && LR.L22.Length > 0
@@ -356,7 +356,7 @@ namespace ZenleRex.TaxEngine
 
                 foreach (System.Data.DataRow dr in _qcDataRep.TP1029_LR1.Rows)
                 {
-                    TaxQCDataRep.TP1029_LR1Row LR = (TaxQCDataRep.TP1029_LR1Row)(dr as TaxQCDataRep.TP1029_LR1Row);
+                    TaxQCDataRep.TP1029_LR1Row LR = dr as TaxQCDataRep.TP1029_LR1Row;
 
                     if (LR.Seq < 10
                         && !LR.IsL22Null()
@@ -392,7 +392,7 @@ namespace ZenleRex.TaxEngine
             int iC = 0;
             foreach (System.Data.DataRow dr in _qcDataRep.TP1029_LR1.Rows)
             {
-                TaxQCDataRep.TP1029_LR1Row LR = (TaxQCDataRep.TP1029_LR1Row)(dr as TaxQCDataRep.TP1029_LR1Row);
+                TaxQCDataRep.TP1029_LR1Row LR = dr as TaxQCDataRep.TP1029_LR1Row;
 
                 if (LR.Seq < 10)
                 {
@@ -511,7 +511,7 @@ namespace ZenleRex.TaxEngine
 
             foreach (System.Data.DataRow dr in _qcDataRep.TP1029_LR.Rows)
             {
-                TaxQCDataRep.TP1029_LRRow LR = (TaxQCDataRep.TP1029_LRRow)(dr as TaxQCDataRep.TP1029_LRRow);
+                TaxQCDataRep.TP1029_LRRow LR = dr as TaxQCDataRep.TP1029_LRRow;
                 if (LR.Seq == 10) LS = LR;
             }
 
@@ -531,7 +531,7 @@ namespace ZenleRex.TaxEngine
 
             foreach (System.Data.DataRow dr in _qcDataRep.TP1029_LR1.Rows)
             {
-                TaxQCDataRep.TP1029_LR1Row LR = (TaxQCDataRep.TP1029_LR1Row)(dr as TaxQCDataRep.TP1029_LR1Row);
+                TaxQCDataRep.TP1029_LR1Row LR = dr as TaxQCDataRep.TP1029_LR1Row;
                 if (LR.Seq >= 10
                     && !LR.IsL22Null()
                     && LR.L22.Length > 0
@@ -592,7 +592,7 @@ namespace ZenleRex.TaxEngine
 
                 foreach (System.Data.DataRow dr in _qcDataRep.TP1029_LR1.Rows)
                 {
-                    TaxQCDataRep.TP1029_LR1Row LR = (TaxQCDataRep.TP1029_LR1Row)(dr as TaxQCDataRep.TP1029_LR1Row);
+                    TaxQCDataRep.TP1029_LR1Row LR = dr as TaxQCDataRep.TP1029_LR1Row;
 
                     if (LR.Seq >= 10
                         && !LR.IsL22Null()
@@ -632,7 +632,7 @@ namespace ZenleRex.TaxEngine
 
             foreach (System.Data.DataRow dr in _qcDataRep.TP1029_LR1.Rows)
             {
-                TaxQCDataRep.TP1029_LR1Row LR = (TaxQCDataRep.TP1029_LR1Row)(dr as TaxQCDataRep.TP1029_LR1Row);
+                TaxQCDataRep.TP1029_LR1Row LR = dr as TaxQCDataRep.TP1029_LR1Row;
 
                 if (LR.Seq >= 10)
                 {

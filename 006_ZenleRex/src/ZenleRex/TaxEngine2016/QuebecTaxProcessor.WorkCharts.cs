@@ -161,7 +161,7 @@ namespace ZenleRex.TaxEngine
                 TP_GR.L3911 = TP_GR.L391_5;
             }
 
-            TP_GR.L391_6 = 5000;
+            TP_GR.L391_6 = L391_6;
             TP_GR.L391_5 = Sub(TP_GR.L391_3, TP_GR.L391_4);
             TP_GR.L391_7 = Sub(TP_GR.L391_5, TP_GR.L391_6);
             // Cap on L391_7 depends on age: Max1 at 65 or more, Max2 at exactly 64, and zero below
@@ -456,7 +456,7 @@ namespace ZenleRex.TaxEngine
                     isSumZero = true;
                     TP_D.Line448_2 = 14;
                 }
-                else if (UserAge() > 65 && d148.Line7 > 9287)
+                else if (UserAge() > 65 && d148.Line7 > Box27Threshold)
                 {
                     isSumZero = true;
                     TP_D.Line448_2 = 27;
@@ -484,17 +484,17 @@ namespace ZenleRex.TaxEngine
                     isSumZero = true;
                     TP_D.Line448_2 = 20;
                 }
-                else if (userAge > 65 && spouseAge > 65 && d148.Line7 > 5848)
+                else if (userAge > 65 && spouseAge > 65 && d148.Line7 > Box28Threshold)
                 {
                     isSumZero = true;
                     TP_D.Line448_2 = 28;
                 }
-                else if (userAge > 65 && spouseAge > 59 && spouseAge < 65 && d148.Line7 > 5397)
+                else if (userAge > 65 && spouseAge > 59 && spouseAge < 65 && d148.Line7 > Box29Threshold)
                 {
                     isSumZero = true;
                     TP_D.Line448_2 = 29;
                 }
-                else if (userAge > 65 && spouseAge > 59 && d148.Line7 > 8669)
+                else if (userAge > 65 && spouseAge > 59 && d148.Line7 > Box31Threshold)
                 {
                     isSumZero = true;
                     TP_D.Line448_2 = 31;

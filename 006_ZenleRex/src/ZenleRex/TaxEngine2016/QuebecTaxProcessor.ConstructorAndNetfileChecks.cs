@@ -816,7 +816,7 @@ namespace ZenleRex.TaxEngine
                 {
                     warning.Add(TaxEngineNLS.ErrorMessage(MSGID.TP_1029_TM));
                 }
-                if (GetMultiValue(engMgr.DataCache.T4,"Line85") > (double)1 ||
+                if (GetMultiValue(engMgr.DataCache.T4,"Line85") > 1 ||
                     GetMultiValue(engMgr.DataCache.UserT4A,"Line135") > 1)
                 {
                     if (TP_D.Line449 != 14)

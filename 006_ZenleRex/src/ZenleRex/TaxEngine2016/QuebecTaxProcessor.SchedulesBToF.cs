@@ -515,7 +515,7 @@ namespace ZenleRex.TaxEngine
             }
 
             // L92 is a percentage. Example: L85 = 9000 and L92 = 75 give L94 = 6750.
-            TP_C.L94 = DolMultiply(TP_C.L85, ((double)TP_C.L92)/100);
+            TP_C.L94 = DolMultiply(TP_C.L85, TP_C.L92/100);
 
 			// Outside loading, L96 can never exceed L94.
 			if ( TP_C.L96 > TP_C.L94 && !engMgr.Loading)
@@ -641,7 +641,7 @@ namespace ZenleRex.TaxEngine
         {
         	TaxQCDataRep.TP_ERow TP_E = (TaxQCDataRep.TP_ERow)_qcDataRep.TP_E.Rows[0];
 
-            DataTable t =(DataTable) dt.Copy();
+            DataTable t = dt.Copy();
             if (TP_E.Line10 == TP_E.Line18)
             {
             	foreach (DataRow dr in t.Select("CHAMP='E18'"))
@@ -801,7 +801,7 @@ namespace ZenleRex.TaxEngine
         {
         	TaxQCDataRep.TP_FRow TP_F = (TaxQCDataRep.TP_FRow)_qcDataRep.TP_F.Rows[0];
 
-            DataTable t = (DataTable)dt.Copy();
+            DataTable t = dt.Copy();
             // When Line80A is over VAL_SFLine82A, fields F76 and F80 have no source for electronic
             // filing.
             if (DblGreater(TP_F.Line80A, VAL_SFLine82A))

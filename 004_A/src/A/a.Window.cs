@@ -256,7 +256,7 @@ namespace A
 			// YFI.B 0 picks the first help file and any other value the second. Backslashes become
 			// the platform separator before the OJ.V(62102) prefix is added.
 			string helpPath = ZenleRex.TaxEngine.ApplicationStorage.InstallDir;
-			if (YFI.B == (KJI) 0)
+			if (YFI.B == KJI.English)
 			{
 				helpPath += OJ.V(62004);
 			}
@@ -274,7 +274,7 @@ namespace A
 		{
 			// Same as JN apart from the topic id.
 			string helpPath  = ZenleRex.TaxEngine.ApplicationStorage.InstallDir;
-			if (YFI.B == (KJI) 0)
+			if (YFI.B == KJI.English)
 			{
 				helpPath += OJ.V(62004);
 			}
@@ -292,7 +292,7 @@ namespace A
 		{
 			// Same as JN apart from the topic id.
 			string helpPath = ZenleRex.TaxEngine.ApplicationStorage.InstallDir;
-			if (YFI.B == (KJI) 0)
+			if (YFI.B == KJI.English)
 			{
 				helpPath += OJ.V(62004);
 			}
@@ -841,7 +841,7 @@ namespace A
 		/// </summary>
 		private void NE(bool O)
 		{
-			bool isFirstLanguage = YFI.B == (KJI) 0;
+			bool isFirstLanguage = YFI.B == KJI.English;
 			if (ZenleRex.TaxEngine.ApplicationStorage.OP())
 			{
 				this.OS();
@@ -888,7 +888,7 @@ namespace A
 		private void EE(string O, string P)
 		{
 			// O is used when YFI.B is 0, P otherwise.
-			if (YFI.B == (KJI) 0)
+			if (YFI.B == KJI.English)
 			{
 				DialogResult dialogResult = MessageBox.Show(this, string.Format(OJ.V(68506), O), OJ.V(69590), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}

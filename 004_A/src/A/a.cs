@@ -270,7 +270,7 @@ namespace A
             }
             catch (System.Exception fontError)
             {
-                CU(this, OJ.V(75862) + fontError.Message, OJ.V(76252) + fontError.Message, (CVI)2);
+                CU(this, OJ.V(75862) + fontError.Message, OJ.V(76252) + fontError.Message, CVI.Error);
             }
             try
             {
@@ -751,7 +751,7 @@ namespace A
                     if (DP.A(selected.L))
                     {
                         this.Cursor = Cursors.Default;
-                        OY.EY((CVI)2, (GVI)84);
+                        OY.EY(CVI.Error, (GVI)84);
                         return;
                     }
                 }

@@ -573,7 +573,7 @@ namespace A
                     }
                 }
             }
-            if (YFI.B == (KJI)1)
+            if (YFI.B == KJI.French)
             {
                 if (LP != null)
                 {
@@ -826,20 +826,20 @@ namespace A
             {
                 if (B == OV)
                 {
-                    YFI.B = (KJI)1;
+                    YFI.B = KJI.French;
                 }
                 else
                 {
-                    YFI.B = (KJI)0;
+                    YFI.B = KJI.English;
                 }
             }
             else
             {
-                YFI.B = YFI.B == (KJI)1 ? (KJI)0 : (KJI)1;
+                YFI.B = YFI.B == KJI.French ? KJI.English : KJI.French;
             }
             // YFI.B must be set before JE, which reads it to choose every label. FE stores the
             // choice in ApplicationStorage.
-            EP.C = YFI.B == (KJI)1 ? true : false;
+            EP.C = YFI.B == KJI.French ? true : false;
             FE = YFI.B;
             JE();
             // Only LM controls in AV are refreshed, and other controls there are left as they are.

@@ -352,7 +352,7 @@ namespace A {
 						int nOldSSN=this.OV;
 						this.IV=true;
 						ET.RP=nSSN;
-						ET.QZ(OJ.V(8146),OJ.V(48511),0,(object)nSSN);
+						ET.QZ(OJ.V(8146),OJ.V(48511),0,nSSN);
 						ET.RP=nSSN; // To set new SSN
 						this.OV=nSSN;
 						// In a coupled file with QV set, the other file OI is linked to the new
@@ -362,11 +362,11 @@ namespace A {
 							if(ET.QV!=-1) {
 								DFI dFI=ET.OI;
 
-								dFI.QZ(OJ.V(8146),OJ.V(48737),0,(object)nSSN);
+								dFI.QZ(OJ.V(8146),OJ.V(48737),0,nSSN);
 								if(this.VV==true) {
-									ET.QZ(OJ.V(8146),OJ.V(48737),0,(object)nOldSSN);
+									ET.QZ(OJ.V(8146),OJ.V(48737),0,nOldSSN);
 									dFI.RP=nOldSSN;
-									dFI.QZ(OJ.V(8146),OJ.V(48511),0,(object)nOldSSN);
+									dFI.QZ(OJ.V(8146),OJ.V(48511),0,nOldSSN);
 									dFI.RP=nOldSSN;
 									PV=nOldSSN;
 								}
@@ -376,7 +376,7 @@ namespace A {
 				}
 			}
 			if(this.WP.Equals(this.ZP.Text)==false) {
-				ET.QZ(OJ.V(8146),OJ.V(8163),0,(object)this.ZP.Text);
+				ET.QZ(OJ.V(8146),OJ.V(8163),0,this.ZP.Text);
 				if(ET.WV==true) {
 					if(ET.QV!=-1) {
 						ET.QZ(ET.QV,OJ.V(8146),OJ.V(63420),0,this.ZP.Text);
@@ -384,14 +384,14 @@ namespace A {
 				}
 			}
 			if(this.QP.Equals(this.UP.Text)==false) {
-				ET.QZ(OJ.V(8146),OJ.V(8185),0,(object)this.UP.Text);
+				ET.QZ(OJ.V(8146),OJ.V(8185),0,this.UP.Text);
 				if(ET.WV==true) {
 					if(ET.QV!=-1) {
 						ET.QZ(ET.QV,OJ.V(8146),OJ.V(71483),0,this.UP.Text);
 					}
 				}
 			}
-			ET.QZ(OJ.V(8146),OJ.V(195198),0,(object)this.AU.Text);
+			ET.QZ(OJ.V(8146),OJ.V(195198),0,this.AU.Text);
 
 			if(TU.Checked==true) {
 				ET.QZ(OJ.V(8146),OJ.V(352818),0,OJ.V(14625));
@@ -413,16 +413,16 @@ namespace A {
 				string sNewDOB = this.LP.Text + strMonth + strDay;
 				if(sNewDOB.Equals(strBirthDate)==false) {
 
-					ET.QZ(OJ.V(8146),OJ.V(352852),0,(object)sNewDOB);
+					ET.QZ(OJ.V(8146),OJ.V(352852),0,sNewDOB);
 					this.IV=true;
 					if(ET.WV==true) {
 						if(ET.QV!=-1) {
-							ET.QZ(ET.QV,OJ.V(8146),OJ.V(352965),0,(object)sNewDOB);
+							ET.QZ(ET.QV,OJ.V(8146),OJ.V(352965),0,sNewDOB);
 						}
 					}
 				}
 			}
-			ET.QZ(OJ.V(41602),OJ.V(352984),(object)(this.PM.Checked==true?OJ.V(14625):OJ.V(48756)));
+			ET.QZ(OJ.V(41602),OJ.V(352984),(this.PM.Checked==true?OJ.V(14625):OJ.V(48756)));
 			this.Cursor=Cursors.Default;
 		}
 
@@ -450,49 +450,49 @@ namespace A {
 					}
 				}
 				// Client data for any type, place it here to use for personal tax too
-				this.ET.QZ(OJ.V(8146),OJ.V(26146),0,(object)this.GV.Text);
-				this.ET.QZ(OJ.V(8146),OJ.V(352995),0,(object)this.IX.Text);
-				this.ET.QZ(OJ.V(8146),OJ.V(353010),0,(object)this.ZX.Text);
-				this.ET.QZ(OJ.V(8146),OJ.V(353031),0,(object)this.XV.Text);
-				this.ET.QZ(OJ.V(8146),OJ.V(353052),0,(object)this.FU.Text);
-				this.ET.QZ(OJ.V(8146),OJ.V(353063),0,(object)this.DE.Text);
-				this.ET.QZ(OJ.V(8146),OJ.V(353068),0,(object)this.VH.Text);
+				this.ET.QZ(OJ.V(8146),OJ.V(26146),0,this.GV.Text);
+				this.ET.QZ(OJ.V(8146),OJ.V(352995),0,this.IX.Text);
+				this.ET.QZ(OJ.V(8146),OJ.V(353010),0,this.ZX.Text);
+				this.ET.QZ(OJ.V(8146),OJ.V(353031),0,this.XV.Text);
+				this.ET.QZ(OJ.V(8146),OJ.V(353052),0,this.FU.Text);
+				this.ET.QZ(OJ.V(8146),OJ.V(353063),0,this.DE.Text);
+				this.ET.QZ(OJ.V(8146),OJ.V(353068),0,this.VH.Text);
 				this.ET.QZ(OJ.V(8146),OJ.V(26160),0,this.DV.SelectedItem);
 
 				// The work number is saved only with both 3-character parts; otherwise it is
 				// cleared. CK splits it back at 6 characters.
 				if(this.WI.Text.Length==3 && this.QI.Text.Length==3) {
 					string strWorkNumberPart = this.WI.Text + this.QI.Text;
-					this.ET.QZ(OJ.V(8146),OJ.V(25826),0,(object)strWorkNumberPart);
+					this.ET.QZ(OJ.V(8146),OJ.V(25826),0,strWorkNumberPart);
 				} else {
-					this.ET.QZ(OJ.V(8146),OJ.V(25826),0,(object)"");
+					this.ET.QZ(OJ.V(8146),OJ.V(25826),0,"");
 				}
 
 				// Home and cell numbers are saved only as 3+3+4 characters, matching the
 				// 10-character split in CK.
 				if(this.PZ.Text.Length==3 && this.JI.Text.Length==3 && this.VZ.Text.Length==4) {
 					string strHomeNumberPart = this.PZ.Text + this.JI.Text + this.VZ.Text;
-					this.ET.QZ(OJ.V(8146), OJ.V(195069), 0, (object)strHomeNumberPart);
+					this.ET.QZ(OJ.V(8146), OJ.V(195069), 0, strHomeNumberPart);
 				} else {
-					this.ET.QZ(OJ.V(8146),OJ.V(195069),0,(object)"");
+					this.ET.QZ(OJ.V(8146),OJ.V(195069),0,"");
 				}
 
 				if(this.OZ.Text.Length==3 && this.FI.Text.Length==3 && this.IZ.Text.Length==4) {
 					string strCellNumberPart = this.OZ.Text + this.FI.Text + this.IZ.Text;
-					this.ET.QZ(OJ.V(8146),OJ.V(195099),0,(object)strCellNumberPart);
+					this.ET.QZ(OJ.V(8146),OJ.V(195099),0,strCellNumberPart);
 					// The extension in SX is saved only when the cell number is complete and SX
 					// parses as an int. Non-numeric text leaves the stored value as it was.
 					if(this.SX.Text.Length!=0) {
 						int nPinPart = 0;
 						if(Int32.TryParse(this.SX.Text,out nPinPart)==true) {
-							this.ET.QZ(OJ.V(8146),OJ.V(353081),0,(object)this.SX.Text);
+							this.ET.QZ(OJ.V(8146),OJ.V(353081),0,this.SX.Text);
 						}
 					} else {
-						this.ET.QZ(OJ.V(8146),OJ.V(353081),0,(object)"");
+						this.ET.QZ(OJ.V(8146),OJ.V(353081),0,"");
 					}
 				} else {
-					this.ET.QZ(OJ.V(8146),OJ.V(195099),0,(object)"");
-					this.ET.QZ(OJ.V(8146),OJ.V(353081),0,(object)"");
+					this.ET.QZ(OJ.V(8146),OJ.V(195099),0,"");
+					this.ET.QZ(OJ.V(8146),OJ.V(353081),0,"");
 				}
 
 				if(this.AI.SelectedItem!=null && this.AI.SelectedIndex!=-1) {
@@ -533,9 +533,9 @@ namespace A {
 					}
 				}
 				if(this.MX.Checked==true) {
-					this.ET.QZ(OJ.V(8146),OJ.V(353120),(object)OJ.V(14625));
+					this.ET.QZ(OJ.V(8146),OJ.V(353120),OJ.V(14625));
 				} else if(this.GX.Checked==true) {
-					this.ET.QZ(OJ.V(8146),OJ.V(353120),(object)OJ.V(48756));
+					this.ET.QZ(OJ.V(8146),OJ.V(353120),OJ.V(48756));
 				}
 
 				if(this.KX.Checked==true) {
@@ -544,9 +544,9 @@ namespace A {
 					string strTerminationDate = System.Convert.ToString(this.TX.Value.Year) + 
 						(this.TX.Value.Month<10 ? OJ.V(10540):"") + System.Convert.ToString(this.TX.Value.Month) + 
 						(this.TX.Value.Day<10 ? OJ.V(10540):"") + System.Convert.ToString(this.TX.Value.Day);
-					this.ET.QZ(OJ.V(8146),OJ.V(353131),(object)strTerminationDate);
+					this.ET.QZ(OJ.V(8146),OJ.V(353131),strTerminationDate);
 				} else {
-					this.ET.QZ(OJ.V(8146),OJ.V(353131),(object)"");
+					this.ET.QZ(OJ.V(8146),OJ.V(353131),"");
 				}
 				this.Cursor=Cursors.Default;
 			} catch(Exception ex) {

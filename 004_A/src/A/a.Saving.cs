@@ -976,15 +976,15 @@ namespace A
         }
 
         /// <summary>
-        /// Product of 1 through O, by recursion: HN(5) = 5·4·3·2·1 = 120. The recursion ends only
+        /// Product of 1 through O, by recursion: Factorial(5) = 5·4·3·2·1 = 120. The recursion ends only
         /// for O of 1 or more; O below 1 recurses until the stack overflows. In the default
-        /// unchecked context, results past HN(20) wrap, since 21! exceeds long.
+        /// unchecked context, results past Factorial(20) wrap, since 21! exceeds long.
         /// </summary>
-        public static long HN(int O)
+        public static long Factorial(int O)
         {
             if (O != 1)
             {
-                return (long)O * a.HN(O - 1);
+                return (long)O * a.Factorial(O - 1);
             }
             return (long)O;
         }

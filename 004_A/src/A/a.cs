@@ -146,7 +146,7 @@ namespace A
 
             Top = workingArea.Top;
 
-            D = (int)HN(margin) - margin;
+            D = (int)Factorial(margin) - margin;
 
             Size = new Size(width, height);
             this.Closing += (o, e) => this.EH(o, e);

@@ -21,9 +21,9 @@ namespace A
             // Setting Text runs ApplicationTextChanged, which parses the formatted text back with
             // CG.L and stores it again under the same keys. Opening the panel therefore rewrites
             // each amount once.
-            applicationTextBox.Text = CG.N(this.taxData.MU(OJ.V(40664), OJ.V(194322)));
-            cpmTextBox.Text = CG.N(this.taxData.MU(OJ.V(40664), OJ.V(374728)));
-            expTextBox.Text = CG.N(this.taxData.MU(OJ.V(40664), OJ.V(374743)));
+            applicationTextBox.Text = CG.FormatAmount(this.taxData.MU(OJ.V(40664), OJ.V(194322)));
+            cpmTextBox.Text = CG.FormatAmount(this.taxData.MU(OJ.V(40664), OJ.V(374728)));
+            expTextBox.Text = CG.FormatAmount(this.taxData.MU(OJ.V(40664), OJ.V(374743)));
             // CheckedChanged fires only if the stored value differs from the box's current state,
             // which starts unchecked. Reading through FV and writing through QZ both use the key
             // pair 207827/374758.
@@ -281,7 +281,7 @@ namespace A
             // For a sender that is not a TextBox, Handled keeps its default of false, so the key
             // goes through.
             if (null == textBox) return;
-            if (CG.B(textBox.Text, e.KeyChar))
+            if (CG.AcceptsAmountKey(textBox.Text, e.KeyChar))
             {
                 e.Handled = false;
                 return;
@@ -310,7 +310,7 @@ namespace A
                 // An empty box is stored as 0.0 instead of being handed to CG.L.
                 if (applicationTextBox.Text.Length != 0)
                 {
-                    this.taxData.QZ(OJ.V(40664), OJ.V(194322), CG.L(applicationTextBox.Text));
+                    this.taxData.QZ(OJ.V(40664), OJ.V(194322), CG.ParseAmount(applicationTextBox.Text));
                 }
                 else
                 {
@@ -338,7 +338,7 @@ namespace A
             {
                 if (cpmTextBox.Text.Length != 0)
                 {
-                    this.taxData.QZ(OJ.V(40664), OJ.V(374728), CG.L(cpmTextBox.Text));
+                    this.taxData.QZ(OJ.V(40664), OJ.V(374728), CG.ParseAmount(cpmTextBox.Text));
                 }
                 else
                 {
@@ -360,7 +360,7 @@ namespace A
             {
                 if (expTextBox.Text.Length != 0)
                 {
-                    this.taxData.QZ(OJ.V(40664), OJ.V(374743), CG.L(expTextBox.Text));
+                    this.taxData.QZ(OJ.V(40664), OJ.V(374743), CG.ParseAmount(expTextBox.Text));
                 }
                 else
                 {

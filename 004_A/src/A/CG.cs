@@ -17,27 +17,27 @@ namespace A
             C.Images.AddStrip(System.Drawing.Image.FromStream(typeof(CG).Assembly.GetManifestResourceStream(typeof(CG), "CG.png")));
         }
 
-        /// <summary>An amount as shown in a box; L reads it back.</summary>
-        public static string N(double amount)
+        /// <summary>An amount as shown in a box; ParseAmount reads it back.</summary>
+        public static string FormatAmount(double amount)
         {
             return amount.ToString("N");
         }
 
         /// <summary>The amount typed in a box; an empty or unreadable text throws.</summary>
-        public static double L(string text)
+        public static double ParseAmount(string text)
         {
             return double.Parse(text, NumberStyles.Number);
         }
 
         /// <summary>Whether an amount box takes the key: digits, editing keys and one decimal separator.</summary>
-        public static bool B(string text, char key)
+        public static bool AcceptsAmountKey(string text, char key)
         {
             string separator = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
             return char.IsDigit(key) || char.IsControl(key) || key.ToString() == separator && !text.Contains(separator);
         }
 
         /// <summary>Gives a dialog button the theme colour of the tabs.</summary>
-        public static void S(ButtonBase button)
+        public static void SetThemeColor(ButtonBase button)
         {
             button.BackColor = Crownwood.Magic.Controls.TabControl.ThemeColor;
         }

@@ -5,7 +5,7 @@ namespace A {
 		public EY() {
 			InitializeComponent();
 			formsTree.ExpandAll();
-			CG.S(closeButton);
+			CG.SetThemeColor(closeButton);
 		}
 		/// <summary>
 		/// Static, so the choice outlives each window instance. It starts at the first form's name.

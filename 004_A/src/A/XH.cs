@@ -22,7 +22,7 @@ object sender,System.EventArgs e)
   {
 fileMenu.R=true;
 activeButton.Enabled=false;
-CG.S(activeButton);
+CG.SetThemeColor(activeButton);
 Assembly assembly=Assembly.GetExecutingAssembly();
 string
 assemblyName=assembly.GetName().Name;
@@ -80,7 +80,7 @@ if(efin.Length==8)
 efin=efin.Insert(6,"/");
 effectiveDateTextBox.Text=efin.Insert(4,"/");
 }
-if(effectiveFee!=0)effFeeTextBox.Text=CG.N(effectiveFee);
+if(effectiveFee!=0)effFeeTextBox.Text=CG.FormatAmount(effectiveFee);
  }
 bool ConfirmCancelled() 
 {

@@ -611,7 +611,7 @@ namespace A
                     }
                     else
                     {
-                        ET.QZ(global::A.OJ.V(40693), global::A.OJ.V(354597), 0, global::A.CG.L(this.IY.Text));
+                        ET.QZ(global::A.OJ.V(40693), global::A.OJ.V(354597), 0, global::A.CG.ParseAmount(this.IY.Text));
                     }
                     if (this.UY.Text.Length == 0)
                     {
@@ -619,7 +619,7 @@ namespace A
                     }
                     else
                     {
-                        ET.QZ(global::A.OJ.V(41570), global::A.OJ.V(354612), 0, global::A.CG.L(this.UY.Text));
+                        ET.QZ(global::A.OJ.V(41570), global::A.OJ.V(354612), 0, global::A.CG.ParseAmount(this.UY.Text));
                     }
                 }
                 catch (Exception)
@@ -705,7 +705,7 @@ namespace A
                     }
                     else
                     {
-                        ET.QZ(global::A.OJ.V(41172), global::A.OJ.V(157104), 0, global::A.CG.L(this.GB.Text));
+                        ET.QZ(global::A.OJ.V(41172), global::A.OJ.V(157104), 0, global::A.CG.ParseAmount(this.GB.Text));
                     }
                     if (this.DB.Text.Length == 0)
                     {
@@ -713,7 +713,7 @@ namespace A
                     }
                     else
                     {
-                        ET.QZ(global::A.OJ.V(41308), global::A.OJ.V(157104), 0, global::A.CG.L(this.DB.Text));
+                        ET.QZ(global::A.OJ.V(41308), global::A.OJ.V(157104), 0, global::A.CG.ParseAmount(this.DB.Text));
                     }
                 }
                 catch (Exception)

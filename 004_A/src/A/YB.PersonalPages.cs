@@ -669,7 +669,7 @@ namespace A {
 				if(this.NH.SelectedIndex!=-1) {
 					double nIncome=0;
 					if(VI.Text.Length!=0) {
-						nIncome=global::A.CG.L(this.VI.Text);
+						nIncome=global::A.CG.ParseAmount(this.VI.Text);
 					}
 					if(nIncome<1 && this.LY.Checked==false) {
 						// require income unless the minister box is checked

@@ -42,13 +42,13 @@ namespace A
             }
             ET.QZ(OJ.V(8146), OJ.V(358747), 0, MonthDay(XE.Value));
             try {
-                ET.QZ(OJ.V(40497), OJ.V(358766), 0, SC.Text.Length == 0 ? 0.0 : global::A.CG.L(SC.Text));
-                ET.QZ(OJ.V(40497), OJ.V(358777), 0, YC.Text.Length == 0 ? 0.0 : global::A.CG.L(YC.Text));
+                ET.QZ(OJ.V(40497), OJ.V(358766), 0, SC.Text.Length == 0 ? 0.0 : global::A.CG.ParseAmount(SC.Text));
+                ET.QZ(OJ.V(40497), OJ.V(358777), 0, YC.Text.Length == 0 ? 0.0 : global::A.CG.ParseAmount(YC.Text));
                 ET.QZ(OJ.V(40497), OJ.V(358788), 0, DG.Checked ? OJ.V(14625) : OJ.V(48756));
                 ET.QZ(OJ.V(40497), OJ.V(358805), 0, KG.Checked ? OJ.V(14625) : OJ.V(48756));
                 if (HW) {
-                    ET.QZ(OJ.V(40497), OJ.V(353271), 0, FC.Text.Length == 0 ? 0.0 : global::A.CG.L(FC.Text));
-                    ET.QZ(OJ.V(40497), OJ.V(353260), 0, WC.Text.Length == 0 ? 0.0 : global::A.CG.L(WC.Text));
+                    ET.QZ(OJ.V(40497), OJ.V(353271), 0, FC.Text.Length == 0 ? 0.0 : global::A.CG.ParseAmount(FC.Text));
+                    ET.QZ(OJ.V(40497), OJ.V(353260), 0, WC.Text.Length == 0 ? 0.0 : global::A.CG.ParseAmount(WC.Text));
                     ET.QZ(OJ.V(40497), OJ.V(358822), 0, KC.Checked ? OJ.V(14625) : OJ.V(48756));
                     ET.QZ(OJ.V(40497), OJ.V(358839), 0, MC.Checked ? OJ.V(14625) : OJ.V(48756));
                 } else {

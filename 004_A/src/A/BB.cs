@@ -19,7 +19,7 @@ namespace A
             InitializeComponent();
             this.taxData = data;
             // Setting Text runs ApplicationTextChanged, which parses the formatted text back with
-            // CG.L and stores it again under the same keys. Opening the panel therefore rewrites
+            // CG.ParseAmount and stores it again under the same keys. Opening the panel therefore rewrites
             // each amount once.
             applicationTextBox.Text = CG.FormatAmount(this.taxData.MU(OJ.V(40664), OJ.V(194322)));
             cpmTextBox.Text = CG.FormatAmount(this.taxData.MU(OJ.V(40664), OJ.V(374728)));
@@ -272,7 +272,7 @@ namespace A
         }
 
         /// <summary>
-        /// Shared by all three amount boxes. CG.B judges the key against the text as it stands
+        /// Shared by all three amount boxes. CG.AcceptsAmountKey judges the key against the text as it stands
         /// before the key is applied. Setting Handled to true drops the character.
         /// </summary>
         private void AmountKeyPress(object sender, KeyPressEventArgs e)
@@ -307,7 +307,7 @@ namespace A
         {
             try
             {
-                // An empty box is stored as 0.0 instead of being handed to CG.L.
+                // An empty box is stored as 0.0 instead of being handed to CG.ParseAmount.
                 if (applicationTextBox.Text.Length != 0)
                 {
                     this.taxData.QZ(OJ.V(40664), OJ.V(194322), CG.ParseAmount(applicationTextBox.Text));

@@ -207,7 +207,7 @@ namespace A
             if (dialog.Q == 'S' && this.OY.FV(OJ.V(41602), OJ.V(61697)))
             {
                 global::A.JS.OZ();
-                while (this.QB((double)this.OY.MU(OJ.V(8146), OJ.V(48546))) && !Convert.ToString(this.OY.JU(OJ.V(8146), OJ.V(61712))).StartsWith(OJ.V(8417)))
+                while (this.IsZero(this.OY.MU(OJ.V(8146), OJ.V(48546))) && !Convert.ToString(this.OY.JU(OJ.V(8146), OJ.V(61712))).StartsWith(OJ.V(8417)))
                 {
                     this.KZ(DVI.L(GVI.K));
                     global::A.JS.OZ();
@@ -335,7 +335,7 @@ namespace A
         /// Values strictly within 1e-6 of zero count as zero, so tiny floating-point leftovers on
         /// an amount read as empty.
         /// </summary>
-        private bool QB(double value)
+        private bool IsZero(double value)
         {
             return value > -1E-06 && value < 1E-06;
         }

@@ -164,7 +164,7 @@ namespace A
         public void MZ()
         {
             GG dialog = new GG();
-            System.Windows.Forms.DialogResult dialogResult = dialog.ShowDialog(this);
+            dialog.ShowDialog(this);
             dialog.Dispose();
             this.KE(null, null);
         }
@@ -179,7 +179,7 @@ namespace A
                 return;
             }
             EX messageDialog = new EX(O, P, V, Z);
-            System.Windows.Forms.DialogResult dialogResult = messageDialog.ShowDialog(this);
+            messageDialog.ShowDialog(this);
             messageDialog.Dispose();
         }
 
@@ -201,7 +201,7 @@ namespace A
             {
                 dialog.Q = 'S';
             }
-            System.Windows.Forms.DialogResult dialogResult = dialog.ShowDialog(this);
+            dialog.ShowDialog(this);
             // The loop keeps showing the message and calling JS.OZ until the MU amount is no
             // longer zero or field OJ.V(61712) starts with OJ.V(8417). It has no other exit.
             if (dialog.Q == 'S' && this.OY.FV(OJ.V(41602), OJ.V(61697)))
@@ -224,7 +224,7 @@ namespace A
         public void RZ()
         {
             WX dialog = new WX(this.OY);
-            System.Windows.Forms.DialogResult dialogResult = dialog.ShowDialog(this);
+            dialog.ShowDialog(this);
             dialog.Dispose();
         }
 
@@ -252,7 +252,7 @@ namespace A
         public void FZ()
         {
             EG dialog = new EG(this.OY);
-            System.Windows.Forms.DialogResult dialogResult = dialog.ShowDialog(this);
+            dialog.ShowDialog(this);
             dialog.Dispose();
         }
 
@@ -290,7 +290,7 @@ namespace A
         public void IU(string O, string P)
         {
             LU dialog = new LU(O, P);
-            System.Windows.Forms.DialogResult dialogResult = dialog.ShowDialog(this);
+            dialog.ShowDialog(this);
         }
 
         public void ZU()
@@ -312,7 +312,7 @@ namespace A
         public void UU()
         {
             JZ dialog = new JZ();
-            System.Windows.Forms.DialogResult dialogResult = dialog.ShowDialog(this);
+            dialog.ShowDialog(this);
             dialog.Dispose();
         }
 
@@ -392,7 +392,7 @@ namespace A
             }
             using (SL dialog = new SL(message, OJ.V(23484) + DFI.V + text, icon))
             {
-                System.Windows.Forms.DialogResult dialogResult = dialog.ShowDialog(this);
+                dialog.ShowDialog(this);
             }
         }
 
@@ -804,7 +804,7 @@ namespace A
             {
                 if (!Directory.Exists(directory))
                 {
-                    System.Windows.Forms.DialogResult dialogResult = System.Windows.Forms.MessageBox.Show(this, OJ.V(63176), OJ.V(23484) + DFI.V, System.Windows.Forms.MessageBoxButtons.OK);
+                    System.Windows.Forms.MessageBox.Show(this, OJ.V(63176), OJ.V(23484) + DFI.V, System.Windows.Forms.MessageBoxButtons.OK);
                 }
                 else
                 {

@@ -207,25 +207,25 @@ namespace A
     private void CH(object sender, System.EventArgs e)
     {
       KC kC = new KC();
-      System.Windows.Forms.DialogResult dialogResult = kC.ShowDialog(this);
+      kC.ShowDialog(this);
       kC.Dispose();
     }
     private void GH(object sender, System.EventArgs e)
     {
       EY eY = new EY();
-      System.Windows.Forms.DialogResult dialogResult = eY.ShowDialog(this);
+      eY.ShowDialog(this);
       eY.Dispose();
     }
     private void MH(object sender, System.EventArgs e)
     {
       if (!global::A.YN.BV)
       {
-        System.Windows.Forms.DialogResult dialogResult = System.Windows.Forms.MessageBox.Show(this, DVI.L(GVI.FHI), OJ.V(23484) + DFI.V, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+        System.Windows.Forms.MessageBox.Show(this, DVI.L(GVI.FHI), OJ.V(23484) + DFI.V, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
       }
       else
       {
         YN yN = new YN();
-        System.Windows.Forms.DialogResult dialogResult = yN.ShowDialog(this);
+        yN.ShowDialog(this);
         yN.Dispose();
       }
     }
@@ -256,17 +256,17 @@ namespace A
     private void RH(object sender, System.EventArgs e)
     {
       XN xN = new XN("", OJ.V(13042));
-      System.Windows.Forms.DialogResult dialogResult = xN.ShowDialog(this);
+      xN.ShowDialog(this);
     }
     private void AH(object sender, System.EventArgs e)
     {
       XN xN = new XN("", OJ.V(25591));
-      System.Windows.Forms.DialogResult dialogResult = xN.ShowDialog(this);
+      xN.ShowDialog(this);
     }
     private void JH(object sender, System.EventArgs e)
     {
       XN xN = new XN("", OJ.V(25564));
-      System.Windows.Forms.DialogResult dialogResult = xN.ShowDialog(this);
+      xN.ShowDialog(this);
     }
     private void FH(object sender, System.EventArgs e)
     {
@@ -276,7 +276,7 @@ namespace A
     private void WH(object sender, System.EventArgs e)
     {
       HH hH = new HH();
-      System.Windows.Forms.DialogResult dialogResult = hH.ShowDialog(this);
+      hH.ShowDialog(this);
     }
     private void QH(object sender, System.EventArgs e)
     {
@@ -298,7 +298,7 @@ namespace A
         return;
       }
       VU vU = new VU();
-      System.Windows.Forms.DialogResult dialogResult = vU.ShowDialog(this);
+      vU.ShowDialog(this);
     }
     private void PL(object sender, System.EventArgs e)
     {

@@ -814,7 +814,7 @@ namespace A
 				if (ex.Message.Equals(OJ.V(66914)) == false)
 				{
 					XG errorDialog = new XG(OJ.V(66933) + ex.Message + OJ.V(66968) + ex.Source + OJ.V(67003) + ex.StackTrace);
-					DialogResult dialogResult = errorDialog.ShowDialog();
+					errorDialog.ShowDialog();
 					errorDialog.Dispose();
 				}
 			}
@@ -869,7 +869,7 @@ namespace A
 				return;
 			}
 			TB transmitDialog = new TB(this.OY, this.A, this.JP, this.AP, this.V, O);
-			DialogResult dialogResult2 = transmitDialog.ShowDialog(this);
+			transmitDialog.ShowDialog(this);
 			// A non-empty VN list takes precedence and is shown with true; IN is looked at only
 			// when VN is null or empty.
 			if (transmitDialog.VN != null && transmitDialog.VN.Count > 0)
@@ -890,11 +890,11 @@ namespace A
 			// O is used when YFI.B is 0, P otherwise.
 			if (YFI.B == KJI.English)
 			{
-				DialogResult dialogResult = MessageBox.Show(this, string.Format(OJ.V(68506), O), OJ.V(69590), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show(this, string.Format(OJ.V(68506), O), OJ.V(69590), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 			else
 			{
-				DialogResult dialogResult = MessageBox.Show(this, string.Format(OJ.V(69625), P), OJ.V(70419), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show(this, string.Format(OJ.V(69625), P), OJ.V(70419), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 		}
 		private void HE(object O, EventArgs P)

@@ -456,7 +456,7 @@ namespace A
         private void YY(string[,] rows)
         {
             IG dialog = new IG(rows);
-            DialogResult result = dialog.ShowDialog(this);
+            dialog.ShowDialog(this);
             dialog.Dispose();
 
         }
@@ -464,7 +464,7 @@ namespace A
         private void SY(string[,] rows, int selectedIndex)
         {
             IG dialog = new IG(rows, selectedIndex);
-            DialogResult result = dialog.ShowDialog(this);
+            dialog.ShowDialog(this);
             dialog.Dispose();
         }
 

@@ -12,7 +12,7 @@ namespace A
         /// Paints a vertical gradient one pixel row at a time, and interpolates alpha along with
         /// red, green and blue. A Height of 0 draws nothing.
         /// </summary>
-        private void ES(Graphics graphics, Rectangle bounds, Color colorTop, Color colorBottom)
+        private void PaintVerticalGradient(Graphics graphics, Rectangle bounds, Color colorTop, Color colorBottom)
         {
             // One pen serves every row; only its colour changes from row to row.
             Pen pen = new Pen(Color.Empty);

@@ -9,7 +9,7 @@ using ZenleRex.TaxEngine;
 
 namespace A
 {
-    public partial class a : Form, TS, XS
+    public partial class a : Form, IFormLinkDriver, ITaxReturnsMgr
     {
         protected void QS()
         {

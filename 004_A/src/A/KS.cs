@@ -13,13 +13,13 @@ namespace A
     /// </summary>
     public class KS
     {
-        private readonly XS main;
+        private readonly ITaxReturnsMgr main;
         public int O;
         public IJ V;
         public string P;
         public StringCollection Z;
 
-        public KS(XS main) { this.main = main; }
+        public KS(ITaxReturnsMgr main) { this.main = main; }
 
         /// <summary>The details of an error opening a file: its message and the runtime version.</summary>
         public static string M(Exception error)
@@ -35,12 +35,12 @@ namespace A
         {
             if (!File.Exists(fileName))
             {
-                main.CU(DVI.C(GVI.ND, fileName), DVI.C(GVI.ND, fileName), CVI.B);
+                main.ReportError(DVI.C(GVI.ND, fileName), DVI.C(GVI.ND, fileName), CVI.B);
                 return false;
             }
             if (Z == null) Z = new StringCollection();
             if (Z.Contains(fileName)) return false;
-            main.XU(true);
+            main.SetCursor(true);
             try
             {
                 string password = "";
@@ -57,7 +57,7 @@ namespace A
                     while (true)
                     {
                         int choice;
-                        password = main.MU(message, "", out choice);
+                        password = main.GetPassword(message, "", out choice);
                         if (choice == 0) return false;
                         try
                         {
@@ -73,7 +73,7 @@ namespace A
                 }
                 List<CJI> taxpayers = file.UP(null);
                 if (taxpayers.Count == 0) throw new InvalidDataException(fileName);
-                if (main.EU != null && main.EU.A(taxpayers[0].L))
+                if (main.TaxFileExplorer != null && main.TaxFileExplorer.A(taxpayers[0].L))
                 {
                     YFI.NV.EY(CVI.B, GVI.Return_SINAlreadyUsed);
                     file.ZP();
@@ -102,15 +102,15 @@ namespace A
                     }
                 }
                 int sin = taxReturn.RP;
-                if (main.EU != null && (main.EU.A(sin) || taxReturn.WV && main.EU.A(taxReturn.OI.RP)))
+                if (main.TaxFileExplorer != null && (main.TaxFileExplorer.A(sin) || taxReturn.WV && main.TaxFileExplorer.A(taxReturn.OI.RP)))
                 {
                     taxReturn.EY(CVI.B, GVI.Return_SINAlreadyUsed);
                     if (taxReturn.WV) taxReturn.OI.WI();
                     taxReturn.WI();
                     return false;
                 }
-                main.DU();
-                MS returns = main.EU;
+                main.CreateReturnUI();
+                MS returns = main.TaxFileExplorer;
                 string name = taxReturn.JU(OJ.V(8146), OJ.V(8163)) + OJ.V(8182) + taxReturn.JU(OJ.V(8146), OJ.V(8185));
                 taxReturn.OV(fileName);
                 if (taxReturn.WV)
@@ -126,21 +126,21 @@ namespace A
                     returns.Q(taxReturn.VV, name, sin, V);
                 else
                     returns.W(name, sin, V);
-                main.RU(sin, V);
-                main.KU(false);
+                main.ReturnSelected(sin, V);
+                main.ReturnLoaded(false);
                 P = fileName;
                 Z.Add(fileName);
-                main.AU();
+                main.InitT183();
                 return true;
             }
             catch (Exception error)
             {
-                main.CU(DVI.C(GVI.NN, M(error)), DVI.C(GVI.NN, M(error)), CVI.B);
+                main.ReportError(DVI.C(GVI.NN, M(error)), DVI.C(GVI.NN, M(error)), CVI.B);
                 return false;
             }
             finally
             {
-                main.XU(false);
+                main.SetCursor(false);
             }
         }
     }

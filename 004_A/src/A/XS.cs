@@ -1,24 +1,24 @@
 namespace A
 {
     /// <summary>What the return-opening code asks of the main window (005's ITaxReturnsMgr).</summary>
-    public interface XS
+    public interface ITaxReturnsMgr
     {
-        MS EU { get; }
-        bool HU { get; }
-        bool LU { get; }
-        void XU(bool busy);
-        void CU(string message, string alternateMessage, CVI severity);
-        bool GU(string message, string title);
-        string MU(string message, string backupFile, out int choice);
-        void DU();
-        void TU(string title);
-        void KU(bool isNewReturn);
-        void RU(int sin, IJ page);
-        void AU();
+        MS TaxFileExplorer { get; }
+        bool Enterprise { get; }
+        bool DBServicesEnabled { get; }
+        void SetCursor(bool busy);
+        void ReportError(string message, string alternateMessage, CVI severity);
+        bool ShowMessage(string message, string title);
+        string GetPassword(string message, string backupFile, out int choice);
+        void CreateReturnUI();
+        void SetTitle(string title);
+        void ReturnLoaded(bool isNewReturn);
+        void ReturnSelected(int sin, IJ page);
+        void InitT183();
     }
 
     /// <summary>The main window as the forms' links see it (005's IFormLinkDriver).</summary>
-    public interface TS
+    public interface IFormLinkDriver
     {
     }
 }

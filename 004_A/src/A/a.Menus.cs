@@ -11,7 +11,7 @@ using System.Collections.Generic;
 
 namespace A
 {
-    public partial class a : Form, TS, XS
+    public partial class a : Form, IFormLinkDriver, ITaxReturnsMgr
     {
         private void MY(bool enabled)
         {

@@ -6,7 +6,7 @@ using Crownwood.Magic.Controls;
 
 namespace A
 {
-    public partial class a : Form, TS, XS
+    public partial class a : Form, IFormLinkDriver, ITaxReturnsMgr
     {
         /// <summary>
         /// Paints a vertical gradient one pixel row at a time, and interpolates alpha along with

@@ -5,7 +5,7 @@ using ZenleRex.TaxEngine;
 
 namespace A
 {
-    public partial class a : System.Windows.Forms.Form, TS, XS
+    public partial class a : System.Windows.Forms.Form, IFormLinkDriver, ITaxReturnsMgr
     {
         public void BZ()
         {

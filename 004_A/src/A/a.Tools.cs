@@ -11,7 +11,7 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 namespace A
 {
-  public partial class a : System.Windows.Forms.Form, TS, XS
+  public partial class a : System.Windows.Forms.Form, IFormLinkDriver, ITaxReturnsMgr
   {
     /// <summary>
     /// Pairs two strings so they can be stored together in a control's Tag.
@@ -387,21 +387,21 @@ namespace A
       {
       }
     }
-    public MS EU
+    public MS TaxFileExplorer
     {
       get
       {
         return this.DP;
       }
     }
-    public bool HU
+    public bool Enterprise
     {
       get
       {
         return LM.TP;
       }
     }
-    public bool LU
+    public bool DBServicesEnabled
     {
       get
       {
@@ -411,7 +411,7 @@ namespace A
     /// <summary>
     /// True shows the wait cursor, false restores the default one.
     /// </summary>
-    public void XU(bool O)
+    public void SetCursor(bool O)
     {
       System.Windows.Forms.Cursor cursor;
       if (!O)
@@ -424,21 +424,21 @@ namespace A
       }
       this.Cursor = cursor;
     }
-    public void CU(string O, string P, CVI V)
+    public void ReportError(string O, string P, CVI V)
     {
       CU(this, O, P, V);
     }
     /// <summary>
     /// True only when the user picks Yes.
     /// </summary>
-    public bool GU(string O, string P)
+    public bool ShowMessage(string O, string P)
     {
       return System.Windows.Forms.MessageBox.Show(O, P, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes;
     }
     /// <summary>
     /// V is 0 on Cancel, 2 on Retry (with an empty result), and otherwise 1 with jL.M returned.
     /// </summary>
-    public string MU(string O, string P, out int V)
+    public string GetPassword(string O, string P, out int V)
     {
       JL jL = new JL();
       V = 0;
@@ -458,18 +458,18 @@ namespace A
       V = 1;
       return jL.M;
     }
-    public void DU()
+    public void CreateReturnUI()
     {
       this.XY();
     }
-    public void TU(string O)
+    public void SetTitle(string O)
     {
       this.Text = O;
     }
     /// <summary>
     /// KV is always re-enabled; HP is cleared only when O is true.
     /// </summary>
-    public void KU(bool O)
+    public void ReturnLoaded(bool O)
     {
       this.KV.Enabled = true;
       this.MY(true);
@@ -478,14 +478,14 @@ namespace A
         this.HP = null;
       }
     }
-    public void RU(int O, IJ P)
+    public void ReturnSelected(int O, IJ P)
     {
       this.OH(this, O, P);
     }
     /// <summary>
     /// Does nothing unless LM.TP is true. Q.Tag gets a fresh pair on each call.
     /// </summary>
-    public void AU()
+    public void InitT183()
     {
       if (LM.TP)
       {

@@ -13,7 +13,7 @@ using Crownwood.Magic.Controls;
 
 namespace A
 {
-	public partial class a : System.Windows.Forms.Form, TS, XS
+	public partial class a : System.Windows.Forms.Form, IFormLinkDriver, ITaxReturnsMgr
 	{
 		/// <summary>
 		/// Saves the current return, and the linked one when OY.WV is set, to a user-chosen file,

@@ -13,7 +13,7 @@ using Crownwood.Magic.Controls;
 
 namespace A
 {
-    public partial class a : System.Windows.Forms.Form, TS, XS
+    public partial class a : System.Windows.Forms.Form, IFormLinkDriver, ITaxReturnsMgr
     {
         private void XE(System.Object O, System.EventArgs P)
         {

@@ -630,8 +630,8 @@ namespace ZenleRex.TaxEngine
                 return;
             //Line2
             double line2 = 71500;
-            double line12 = 50800;
-            double abateAmount = 772.16;
+            double line12 = T2204EIMax;
+            double abateAmount = T2204EIQcMax;
             fs10.L2 = fs10.L13 = line2;
             double line1_1 = this.GetMultiValue(this.engMgr.DataCache.UserT1Line104, "Foreign");
             double line3_1 = 0;
@@ -779,7 +779,7 @@ namespace ZenleRex.TaxEngine
             fs10.L7 = line1POST + fs10.L1_2 + fs10.L3_2;
             if (fs10.L7 > line12) fs10.L7 = line12;
             // Under 2000 gives no premium. The insurable amount is capped at line12 first.
-            if (fs10.L7 < 2000) fs10.L7 = 0;
+            if (fs10.L7 < T2204EIMin) fs10.L7 = 0;
             fs10.L8 = DolMultiply(fs10.L7, TaxProcessor.T2204EIQcPerc);
             if (fs10.L8 > abateAmount)
                 fs10.L8 = abateAmount;

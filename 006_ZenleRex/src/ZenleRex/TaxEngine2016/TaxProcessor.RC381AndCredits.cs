@@ -26,7 +26,7 @@ namespace ZenleRex.TaxEngine
             double T2204AmountNOT_QC = 0;
             double T2204AmountLimitedQC = 0;
             double T2204AmountLimitedNOT_QC = 0;
-            bool OoncePlan = false;
+            bool anyQuebecSlip = false;
             Netfile.L5554 = 0;
             L5549 = 0;
             L5548 = 0;
@@ -52,14 +52,14 @@ namespace ZenleRex.TaxEngine
                 bool isQC = (ProvicialSymbol(dr["Line10"].ToString()).Equals("QC")
                     && (line17_rl1 > 0 || (Zero(line16_rl1) && t4.Line14 > 1)));
                 // Latches once any slip is Quebec; at the end it forces L5548 to be non-zero.
-                if (OoncePlan == false & isQC)
+                if (anyQuebecSlip == false & isQC)
                 {
-                    OoncePlan = true;
+                    anyQuebecSlip = true;
                 }
-                double T4Line14AndLine18 = t4.Line14;
-                T4Line14AndLine18 += t4.Line81;//T4 amount (line 14 + line 81)
+                double T4Line14AndLine81 = t4.Line14;
+                T4Line14AndLine81 += t4.Line81;//T4 amount (line 14 + line 81)
                 bool T4Line28_1_CPPExime = IsChecked(dr, "Line28_1");
-                if (Nzero(T4Line14AndLine18))
+                if (Nzero(T4Line14AndLine81))
                 {
                     // The exempt flag of the last slip with earnings wins, not a combination
                     // across slips.
@@ -87,7 +87,7 @@ namespace ZenleRex.TaxEngine
                 foundPension = !foundPension && (L365 > 1);
                 if (Zero(L365) && !T4Line28_1_CPPExime)
                 {
-                    L365 += T4Line14AndLine18;
+                    L365 += T4Line14AndLine81;
                 }
                 if (T4Line28_1_CPPExime)
                 {
@@ -105,13 +105,13 @@ namespace ZenleRex.TaxEngine
                 if (age < 18 || (!isQC && age > 70))
                 {
                     L365 = 0;
-                    T4Line14AndLine18 = 0;
+                    T4Line14AndLine81 = 0;
                 }
                 // Each slip is capped on its own before summing, so totals across several slips
                 // can exceed T2204MaxLine1.
-                if (T4Line14AndLine18 > T2204MaxLine1)
+                if (T4Line14AndLine81 > T2204MaxLine1)
                 {
-                    T4Line14AndLine18 = T2204MaxLine1;
+                    T4Line14AndLine81 = T2204MaxLine1;
                 }
                 if (L365 > T2204MaxLine1)
                 {
@@ -121,11 +121,11 @@ namespace ZenleRex.TaxEngine
 
                 if (isQC)
                 {
-                    T2204AmountQC += T4Line14AndLine18;
+                    T2204AmountQC += T4Line14AndLine81;
                 }
                 else
                 {
-                    T2204AmountNOT_QC += T4Line14AndLine18;
+                    T2204AmountNOT_QC += T4Line14AndLine81;
                 }
                 if (isQC)
                 {
@@ -233,7 +233,7 @@ namespace ZenleRex.TaxEngine
             {
                 Netfile.L5549 = 1;
             }
-            if ((OoncePlan && Zero(Netfile.L5548)))
+            if ((anyQuebecSlip && Zero(Netfile.L5548)))
             {
                 Netfile.L5548 = 1;
             }

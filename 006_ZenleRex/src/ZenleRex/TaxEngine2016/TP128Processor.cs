@@ -774,7 +774,7 @@ namespace ZenleRex.TaxEngine
             // The financial block is serialized empty to obtain a root element. Mapped values are
             // appended as child elements, and the result is deserialized back into the typed
             // object.
-            XmlDocument xd = XmlDoc(SerializeObject((object)tp128.Informations_financieres)); // create template
+            XmlDocument xd = XmlDoc(SerializeObject(tp128.Informations_financieres)); // create template
             XmlElement root = xd.DocumentElement;
 
             // element values

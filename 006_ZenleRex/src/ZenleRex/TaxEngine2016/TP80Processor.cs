@@ -286,7 +286,7 @@ namespace ZenleRex.TaxEngine
                  // When L409 is unchecked the claim follows the computed maximum; notifications
                  // are forced on for this write so dependants see the change, and the previous
                  // setting is restored afterwards.
-                 if (!IsChecked((DataRow)row3, "L409"))
+                 if (!IsChecked(row3, "L409"))
                  {
                      bool bSaveNotifie = engMgr.EnableInMemDbNotification;
                      engMgr.EnableInMemDbNotification = true;
@@ -419,7 +419,7 @@ namespace ZenleRex.TaxEngine
 			{
         row1.L110 = T2124P1.La;
         // L114 keeps a value typed by hand while the L114_1 override box is checked.
-        if (!IsChecked((DataRow)row1, "L114_1"))
+        if (!IsChecked(row1, "L114_1"))
           row1.L114 = T2124P1.Lb1;
 				row1.L113 = T2124P1.Lb2;
 			}
@@ -533,10 +533,10 @@ namespace ZenleRex.TaxEngine
 			// except while loading.
 			double temp = DolMultiply(row4.L518, 0.50);
 
-			if (IsChecked((DataRow)row4, "L517"))
+			if (IsChecked(row4, "L517"))
 				temp = row4.L518;
 
-			if (!IsChecked((DataRow)row4, "L522_1"))
+			if (!IsChecked(row4, "L522_1"))
 				row4.L522 = temp;
 
 			if (row4.L522 > temp && !engMgr.Loading)
@@ -706,7 +706,7 @@ namespace ZenleRex.TaxEngine
 			outStream.Write("TIA*BTC**" + Convert.ToString(QcSfdId) + cr);
 			segCount++;
 
-			if (IsChecked((DataRow)row1, "L32"))
+			if (IsChecked(row1, "L32"))
 			{
 				outStream.Write("TIA*FYB**1" + cr);
 				segCount++;
@@ -928,7 +928,7 @@ namespace ZenleRex.TaxEngine
 			tp80.U28 = ToQCDate(row1.L28);
 			tp80.U30 = ToQCDate(row1.L30);
 
-			if (IsChecked((DataRow)row1, "L32"))
+			if (IsChecked(row1, "L32"))
 				tp80.U32 = MRQXML.indicateur.Item1;
 
 			uint ntmp = 0;

@@ -47,7 +47,7 @@ namespace ZenleRex.TaxEngine
 
         public bool canGenBarCode()
         {
-            string provInRes = ProvicialSymbol(GetString((DataRow)userInfo, "ResCur")).Trim();
+            string provInRes = ProvicialSymbol(GetString(userInfo, "ResCur")).Trim();
             if (provInRes.Length != 0 && !provInRes.Equals(ProvSymbol))
             {
                 return false;
@@ -358,7 +358,7 @@ namespace ZenleRex.TaxEngine
 
                 string SIN = userInfo.SIN.ToString();
 
-                string prov = ProvicialSymbol(GetString((DataRow)userInfo, "ResCur")).Trim();
+                string prov = ProvicialSymbol(GetString(userInfo, "ResCur")).Trim();
 
                 string discounterNum = "00000000";
 
@@ -438,14 +438,14 @@ namespace ZenleRex.TaxEngine
                 // Netfile L5522_2 is "Yes". Anything else keeps the zero and blank fillers.
                 if (userInfo.MaritalStatus.Equals("1") || userInfo.MaritalStatus.Equals("2") ||
                     ((userInfo.MaritalStatus.Equals("3")) &&
-                        GetString((DataRow)Netfile, "L5522_2").Equals("Yes")))
+                        GetString(Netfile, "L5522_2").Equals("Yes")))
                 {
                     tmpStr = Convert.ToString(userInfo.SpouseSIN);
                     // A SIN whose digit string is not nine long falls back to zeros. A
                     // leading-zero SIN stored as a number would fall back this way too.
                     if (tmpStr.Length != 9) tmpStr = "000000000";
 
-                    spouseName = GetString((DataRow)userInfo, "SpouseFirstName");
+                    spouseName = GetString(userInfo, "SpouseFirstName");
                     // Keeps four characters of the spouse's first name. An empty name keeps four
                     // spaces.
                     if (spouseName.Length == 0) spouseName = "    ";
@@ -576,12 +576,12 @@ namespace ZenleRex.TaxEngine
 
 
                 //Phone Number
-                tmpStr = GetString((DataRow)userInfo, "PhoneHome");
+                tmpStr = GetString(userInfo, "PhoneHome");
                 // Home phone is preferred and work phone is used as fallback. Neither counts
                 // unless it has ten characters; failing both gives ten zeros.
                 if (tmpStr.Length != 10)
                 {
-                    tmpStr = GetString((DataRow)userInfo, "PhoneWork");
+                    tmpStr = GetString(userInfo, "PhoneWork");
                 }
 
                 if (tmpStr.Length != 10)
@@ -614,7 +614,7 @@ namespace ZenleRex.TaxEngine
                 // zero-padded to nine. Zero or not married gives nine zeros.
                 if (IsNetfileMaried)
                 {
-                    if (!GetString((DataRow)userInfo, "SpouseNoInc").Equals("Yes") &&
+                    if (!GetString(userInfo, "SpouseNoInc").Equals("Yes") &&
                         !Zero(userInfo.SpouceNetIncome))
                     {
                         snincome = Convert.ToString((int)userInfo.SpouceNetIncome);
@@ -743,11 +743,11 @@ namespace ZenleRex.TaxEngine
 
                 //Citizenship
                 tmpStr2 = "0";
-                if (GetString((DataRow)userInfo, "Citizen").Equals("CitNo"))
+                if (GetString(userInfo, "Citizen").Equals("CitNo"))
                 {
                     tmpStr2 = "2";
                 }
-                else if (GetString((DataRow)userInfo, "Citizen").Equals("CitYes"))
+                else if (GetString(userInfo, "Citizen").Equals("CitYes"))
                 {
                     tmpStr2 = "1";
                 }
@@ -756,11 +756,11 @@ namespace ZenleRex.TaxEngine
 
                 //Elections Canada
                 tmpStr2 = "00";
-                if (GetString((DataRow)userInfo, "ElectionsCanada").Equals("ElectNo"))
+                if (GetString(userInfo, "ElectionsCanada").Equals("ElectNo"))
                 {
                     tmpStr2 = "02";
                 }
-                else if (GetString((DataRow)userInfo, "ElectionsCanada").Equals("ElectYes"))
+                else if (GetString(userInfo, "ElectionsCanada").Equals("ElectYes"))
                 {
                     tmpStr2 = "01";
                 }
@@ -781,7 +781,7 @@ namespace ZenleRex.TaxEngine
                 {
                     var tlicho = GetString("UserInfo", "Tlicho");
 
-                    tmpStr3 = GetString((DataRow)userInfo, "FirstNationId");
+                    tmpStr3 = GetString(userInfo, "FirstNationId");
                     if (tmpStr3.Length != 5)
                     {
                         tmpStr3 = "00000";
@@ -923,19 +923,19 @@ namespace ZenleRex.TaxEngine
                 }
 
 
-                string li487 = GetString((DataRow)Netfile, "L487");
+                string li487 = GetString(Netfile, "L487");
                 if (li487.Equals("Yes"))
                 {
                     barCode = barCode + "-4871";
                 }
 
-                string li9906 = GetString((DataRow)Netfile, "L9906");
+                string li9906 = GetString(Netfile, "L9906");
                 if (li9906.Equals("Yes"))
                 {
                     barCode = barCode + "-99067";
                 }
 
-                string li9905 = GetString((DataRow)Netfile, "L9905");
+                string li9905 = GetString(Netfile, "L9905");
                 if (li9905.Equals("Yes"))
                 {
                     barCode = barCode + "-99057";
@@ -951,11 +951,11 @@ namespace ZenleRex.TaxEngine
                 // 2 always overrides it to true.
                 if (IsMaried)
                 {
-                    tmpStr = GetString((DataRow)userInfo, "SpouseNoInc");
+                    tmpStr = GetString(userInfo, "SpouseNoInc");
                     if (tmpStr.Equals("Yes") && Zero(userInfo.SpouceNetIncome))
                     {
                         bool funcb21 = true;
-                        if (GetString((DataRow)Netfile, "L5522_1").Equals("Yes"))
+                        if (GetString(Netfile, "L5522_1").Equals("Yes"))
                         {
                             funcb21 = GenIfSupportField(5522);
                         }
@@ -1244,43 +1244,43 @@ namespace ZenleRex.TaxEngine
                 // Each part B category is checked in the T1135 grid and in its own detail table.
                 // Either one failing reports that line number.
                 if (!IsSectionValid("L1") ||
-                    !IsSectionValid((DataTable)engMgr.DataCache.T1135_AT1))
+                    !IsSectionValid(engMgr.DataCache.T1135_AT1))
                 {
                     validatekErr.Add(TaxEngineNLS.ErrorMessage1(MSGID.T1135_B_IncompleteLine, "1"));
                 }
 
                 if (!IsSectionValid("L2") ||
-                    !IsSectionValid((DataTable)engMgr.DataCache.T1135_AT2))
+                    !IsSectionValid(engMgr.DataCache.T1135_AT2))
                 {
                     validatekErr.Add(TaxEngineNLS.ErrorMessage1(MSGID.T1135_B_IncompleteLine, "2"));
                 }
 
                 if (!IsSectionValid("L3") ||
-                    !IsSectionValid((DataTable)engMgr.DataCache.T1135_AT3))
+                    !IsSectionValid(engMgr.DataCache.T1135_AT3))
                 {
                     validatekErr.Add(TaxEngineNLS.ErrorMessage1(MSGID.T1135_B_IncompleteLine, "3"));
                 }
 
                 if (!IsSectionValid("L4") ||
-                    !IsSectionValid((DataTable)engMgr.DataCache.T1135_AT4))
+                    !IsSectionValid(engMgr.DataCache.T1135_AT4))
                 {
                     validatekErr.Add(TaxEngineNLS.ErrorMessage1(MSGID.T1135_B_IncompleteLine, "4"));
                 }
 
                 if (!IsSectionValid("L5") ||
-                    !IsSectionValid((DataTable)engMgr.DataCache.T1135_AT5))
+                    !IsSectionValid(engMgr.DataCache.T1135_AT5))
                 {
                     validatekErr.Add(TaxEngineNLS.ErrorMessage1(MSGID.T1135_B_IncompleteLine, "5"));
                 }
 
                 if (!IsSectionValid("L6") ||
-                    !IsSectionValid((DataTable)engMgr.DataCache.T1135_AT6))
+                    !IsSectionValid(engMgr.DataCache.T1135_AT6))
                 {
                     validatekErr.Add(TaxEngineNLS.ErrorMessage1(MSGID.T1135_B_IncompleteLine, "6"));
                 }
 
                 if (!IsSectionValid("L7") ||
-                    !IsSectionValid((DataTable)engMgr.DataCache.T1135_AT7))
+                    !IsSectionValid(engMgr.DataCache.T1135_AT7))
                 {
                     validatekErr.Add(TaxEngineNLS.ErrorMessage1(MSGID.T1135_B_IncompleteLine, "7"));
                 }
@@ -1318,7 +1318,7 @@ namespace ZenleRex.TaxEngine
                 {
                     string keyname = string.Format("_{0}_{1}", j, i);
 
-                    if ((int)GetValue((DataTable)engMgr.DataCache.T1135, tabeid + keyname) != 0)
+                    if ((int)GetValue(engMgr.DataCache.T1135, tabeid + keyname) != 0)
                     {
                         filled = true;
                         break;

@@ -103,8 +103,8 @@ namespace ZenleRex.TaxEngine
                 // On linked returns the spouse's medical amounts are copied over first, because
                 // the spouse's Line330_FS is added into this return's medical total below. The
                 // spouse's values must already be worked out when this runs.
-                userFederalTax.Line330_FS = (double)spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, ("Line330_TF"));
-                userFederalTax.Line330_PS = (double)spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, ("Line330_TP"));
+                userFederalTax.Line330_FS = spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, ("Line330_TF"));
+                userFederalTax.Line330_PS = spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, ("Line330_TP"));
             }
 
             //Next page and the bottom
@@ -124,7 +124,7 @@ namespace ZenleRex.TaxEngine
             userFederalTax.Line330 += (userFederalTax.Line330_M > medMovMax ? medMovMax : userFederalTax.Line330_M)
                                       + (userFederalTax.Line330_M2 > medMovMax ? medMovMax : userFederalTax.Line330_M2);
 
-            userFederalTax.Line330_O = (double)GetDetailedAmount(engMgr.DataCache.MedDetails);
+            userFederalTax.Line330_O = GetDetailedAmount(engMgr.DataCache.MedDetails);
 
             userFederalTax.Line330 += userFederalTax.Line330_O;
 
@@ -390,8 +390,8 @@ namespace ZenleRex.TaxEngine
                 T1032.L437_1_3 = userTaxResult.Line437;
                 if (IsLinked)
                 {
-                    T1032.L437_2_1 = (double)spouseEngMgr.GetValue(spouseEngMgr.DataCache.T1032, "L437_2_1");
-                    T1032.L437_2_3 = (double)spouseEngMgr.GetValue(spouseEngMgr.DataCache.T1032, "L437_2_3");
+                    T1032.L437_2_1 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.T1032, "L437_2_1");
+                    T1032.L437_2_3 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.T1032, "L437_2_3");
                 }
                 else
                 {
@@ -405,8 +405,8 @@ namespace ZenleRex.TaxEngine
                 T1032.L437_2_3 = userTaxResult.Line437;
                 if (IsLinked)
                 {
-                    T1032.L437_1_1 = (double)spouseEngMgr.GetValue(spouseEngMgr.DataCache.T1032, "L437_1_1");
-                    T1032.L437_1_3 = (double)spouseEngMgr.GetValue(spouseEngMgr.DataCache.T1032, "L437_1_3");
+                    T1032.L437_1_1 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.T1032, "L437_1_1");
+                    T1032.L437_1_3 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.T1032, "L437_1_3");
                 }
                 else
                 {

@@ -234,12 +234,12 @@ using static ZenleRex.TaxEngine.TaxDataRep;
 
         protected override double SpS2Line1()
         {
-            return (double) this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.P428, "Line10");
+            return this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.P428, "Line10");
         }
 
         protected override double SpS2Line3()
         {
-            return (double) this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.P428, "Line22");
+            return this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.P428, "Line22");
         }
 
         /// <summary>
@@ -248,10 +248,10 @@ using static ZenleRex.TaxEngine.TaxDataRep;
         /// </summary>
         protected override double SpS2Line6()
         {
-            double spValue = (double) this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.UserTaxableIncome, "Line260");
+            double spValue = this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.UserTaxableIncome, "Line260");
             if (spValue > base.P428.Line3_3)
             {
-                return base.DolMultiply((double) this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.P428, "Line40"), 15.625);
+                return base.DolMultiply(this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.P428, "Line40"), 15.625);
             }
             return spValue;
         }
@@ -353,7 +353,7 @@ using static ZenleRex.TaxEngine.TaxDataRep;
             if (setFromSp)
             {
                 float num = base.ProrateFactor;
-                row.L5904 = base.DolMultiply((double) this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.UserFederalTax, "Line367"), (double) num);
+                row.L5904 = base.DolMultiply(this.spouseEngMgr.GetValue(this.spouseEngMgr.DataCache.UserFederalTax, "Line367"), (double) num);
                 base.InitSchedule2FromSp(row, setFromSp);
             }
             else

@@ -649,19 +649,19 @@ namespace ZenleRex.TaxEngine
             double medO = this.GetValue("Dependant", "medO", i);
 
             // override the max amount limit allowanable 
-            if (!ageOverNine && medA > 10000)
+            if (!ageOverNine && medA > TaxGlobalContants.MedicalExpAtt)
             {
-                medA = 10000;
+                medA = TaxGlobalContants.MedicalExpAtt;
             }
 
-            if (medV > 5000)
+            if (medV > TaxGlobalContants.MedicalExpVan)
             {
-                medV = 5000;
+                medV = TaxGlobalContants.MedicalExpVan;
             }
 
-            if (medM > 2000)
+            if (medM > TaxGlobalContants.MedicalExpMov)
             {
-                medM = 2000;
+                medM = TaxGlobalContants.MedicalExpMov;
             }
 
             this.SetValue("Dependant", "medP", i, medA + medV + medM + medO);

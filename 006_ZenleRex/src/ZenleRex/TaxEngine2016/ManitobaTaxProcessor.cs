@@ -1131,7 +1131,7 @@ namespace ZenleRex.TaxEngine
 
             // The cast to float drops precision from the prorate factor before it is used for the
             // accessibility credit.
-            double prorateFactor = (float)ProrateFactor;
+            double prorateFactor = ProrateFactor;
 
             // household member
             if (!IsMaried && UserAge() < 19)

@@ -778,18 +778,18 @@ namespace ZenleRex.TaxEngine
         private double GetPAR()
         {
             double tot = 0;
-            DataTable t5006 = engMgr.FindTable("UserT10");
-            if (t5006 == null) return 0;
-            for (int index = 0; index < t5006.Rows.Count; ++index)
+            DataTable t10 = engMgr.FindTable("UserT10");
+            if (t10 == null) return 0;
+            for (int index = 0; index < t10.Rows.Count; ++index)
             {
                 try
                 {
                     // Only rows for the current tax year with a Line2 amount are summed. Rows that
                     // fail to convert are skipped. A missing table gives 0.
-                    if (!t5006.Rows[index].IsNull(t5006.Columns["Line1"])
-                            && t5006.Rows[index]["Line1"].ToString().Equals(TaxEngineManager.TAX_YEARST)
-                            && !t5006.Rows[index].IsNull(t5006.Columns["Line2"]))
-                        tot += System.Convert.ToDouble(t5006.Rows[index]["Line2"]);
+                    if (!t10.Rows[index].IsNull(t10.Columns["Line1"])
+                            && t10.Rows[index]["Line1"].ToString().Equals(TaxEngineManager.TAX_YEARST)
+                            && !t10.Rows[index].IsNull(t10.Columns["Line2"]))
+                        tot += System.Convert.ToDouble(t10.Rows[index]["Line2"]);
                 }
                 catch (System.Exception)
                 {

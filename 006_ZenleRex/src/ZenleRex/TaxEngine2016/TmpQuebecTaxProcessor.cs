@@ -3,17 +3,17 @@ namespace ZenleRex.TaxEngine
     public class TmpQuebecTaxProcessor : QuebecTaxProcessor
     {
         /// <summary>
-        /// Passes P on to the QuebecTaxProcessor base with a zero setting and the flag off.
+        /// Passes currentEngineMgr on to the QuebecTaxProcessor base with row number 0 and newDb false.
         /// </summary>
-        public TmpQuebecTaxProcessor(TaxEngineManager P)
-            : base(P, 0, false)
+        public TmpQuebecTaxProcessor(TaxEngineManager currentEngineMgr)
+            : base(currentEngineMgr, 0, false)
         {
         }
 
         /// <summary>
         /// Empty override, so a state change has no effect here.
         /// </summary>
-        protected override void ProcessIncome(bool P)
+        protected override void ProcessIncome(bool processAll)
         {
         }
     }

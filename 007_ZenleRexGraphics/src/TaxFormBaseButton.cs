@@ -22,7 +22,7 @@ namespace ZenleRex.Graphics
 		public override void Write( TaxFormWriterReader outFile )
 		{
 			outFile.Write( "Location", origin );
-			outFile.Write( "Name", r );
+			outFile.Write( "Name", componentName );
 			outFile.Write( "TextEn",  englishText );
 			outFile.Write( "TextFr", francaisText );
 			outFile.Write( "Width", width );
@@ -34,7 +34,7 @@ namespace ZenleRex.Graphics
 		public override void Read( TaxFormWriterReader inFile )
 		{
 			origin = inFile.ReadPoint( "Location" );
-			r = inFile.ReadString( "Name" );
+			componentName = inFile.ReadString( "Name" );
 			englishText = inFile.ReadString( "TextEn" );
 			francaisText = inFile.ReadString( "TextFr" );
 			width = inFile.ReadInt( "Width" );

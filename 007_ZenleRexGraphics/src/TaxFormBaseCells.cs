@@ -144,7 +144,7 @@ namespace ZenleRex.Graphics
         public override void Write(TaxFormWriterReader outFile)
         {
             outFile.Write("Location", this.origin);
-            outFile.Write("Name", this.r);
+            outFile.Write("Name", this.componentName);
             outFile.Write("Width", this.width);
             outFile.Write("Height", this.height);
             outFile.Write("x_off", this.x_off);
@@ -158,7 +158,7 @@ namespace ZenleRex.Graphics
         public override void Read(TaxFormWriterReader inFile)
         {
             this.origin = inFile.ReadPoint("Location");
-            this.r = inFile.ReadString("Name");
+            this.componentName = inFile.ReadString("Name");
             this.width = inFile.ReadInt("Width");
             this.height = inFile.ReadInt("Height");
             this.size = new STSize(this.width, this.height);

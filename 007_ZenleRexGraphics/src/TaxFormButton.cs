@@ -30,7 +30,7 @@ namespace ZenleRex.Graphics
             width = Math.Abs(p2.X - p1.X);
             englishText = EnText;
             francaisText = FrText;
-            r = nme;
+            componentName = nme;
             height = Math.Abs(p2.Y - p1.Y);
             InitComp();
         }
@@ -42,7 +42,7 @@ namespace ZenleRex.Graphics
             this.height = height;
             englishText = EnText;
             francaisText = FrText;
-            r = nme;
+            componentName = nme;
             InitComp();
         }
 
@@ -52,7 +52,7 @@ namespace ZenleRex.Graphics
         /// </summary>
         public override TaxFormComponent Clone(STPointF pt1)
         {
-            return new TaxFormButton(new STPoint(origin.X+175, origin.Y), r + "2", "Clear", "Effacer", 22, 70);
+            return new TaxFormButton(new STPoint(origin.X+175, origin.Y), componentName + "2", "Clear", "Effacer", 22, 70);
         }
 
         protected override void InitComp()
@@ -138,8 +138,8 @@ namespace ZenleRex.Graphics
 
         public override String ComponentName
         {
-            get { return r; }
-            set { r = value; }
+            get { return componentName; }
+            set { componentName = value; }
         }
 
         public override Object WinForm

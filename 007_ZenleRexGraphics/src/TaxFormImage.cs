@@ -69,8 +69,8 @@ namespace ZenleRex.Graphics
 
 		public override String ComponentName
 		{
-			set {r = value;}
-			get {return r;}
+			set {componentName = value;}
+			get {return componentName;}
 		}
 
 		public override Object WinForm

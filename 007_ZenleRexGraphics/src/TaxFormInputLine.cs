@@ -311,8 +311,8 @@ namespace ZenleRex.Graphics
 
         public override String ComponentName
         {
-            get { return r; }
-            set { r = value; }
+            get { return componentName; }
+            set { componentName = value; }
 
 
         }

@@ -118,12 +118,12 @@ namespace ZenleRex.Graphics
 		{
 			get
 			{
-				return r;
+				return componentName;
 			}
 
 			set
 			{
-				r = value;
+				componentName = value;
 			}
 		}
 

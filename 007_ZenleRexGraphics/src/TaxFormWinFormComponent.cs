@@ -99,14 +99,14 @@ namespace ZenleRex.Graphics
         private object parentColor;
         private bool forPrintOnly;
         private bool _getSpouceValue;
-        protected string r;
+        protected string componentName;
 
         private static System.Globalization.CultureInfo culture_FR = System.Globalization.CultureInfo.CreateSpecificCulture("fr-CA");
         private static System.Globalization.CultureInfo culture_EN = System.Globalization.CultureInfo.CreateSpecificCulture("en-CA");
         
         public TaxFormWinFormComponent()
         {
-            r = "";
+            componentName = "";
             this.tableName = "";
             this.columnName = "";
             this.functionName = "";
@@ -162,8 +162,8 @@ namespace ZenleRex.Graphics
 
         public virtual string ComponentName
         {
-            get { return r; }
-            set { r = value; }
+            get { return componentName; }
+            set { componentName = value; }
         }
 
         /// <summary>
@@ -586,7 +586,7 @@ namespace ZenleRex.Graphics
                 // here on.
                 if (forPrintOnly)
                 {
-                    columnName = r;
+                    columnName = componentName;
                     return engMgr.GetPrintData(this.tableName, this.columnName);
                 }
 

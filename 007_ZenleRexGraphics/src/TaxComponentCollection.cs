@@ -570,7 +570,7 @@ namespace ZenleRex.Graphics
             int y = wr.ReadInt( "StartBorderY" );
             int bw = wr.ReadInt( "BorderWidth" );
             int bh = wr.ReadInt( "BorderHeight" );
-            string isfed = (string)wr.ReadString( "IsFedForm" );
+            string isfed = wr.ReadString( "IsFedForm" );
             bool land = false;
             // Only a two-letter flag carries landscape: "YL" gives landscape with isfed "Y". A
             // one-letter flag means portrait.
@@ -582,7 +582,7 @@ namespace ZenleRex.Graphics
                 }
                 isfed = isfed.Substring( 0, 1 );
             }
-            int count = (int)wr.ReadInt( "PrimitivesCount" );
+            int count = wr.ReadInt( "PrimitivesCount" );
             worldWidth = width;
             worldHeight = height;
             isFedForm = isfed.Equals( "Y" );

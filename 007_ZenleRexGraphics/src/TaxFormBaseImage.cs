@@ -70,7 +70,7 @@ namespace ZenleRex.Graphics
 			fileName = inFile.ReadString("FileName");
 
 			STPoint pt = inFile.ReadPoint("Origin");
-			origin = new CGPoint((int)pt.X, (int)pt.Y);
+			origin = new CGPoint(pt.X, pt.Y);
 			width = inFile.ReadInt("Width");
 			height = inFile.ReadInt("Height");
 

@@ -93,8 +93,8 @@ namespace ZenleRex.Graphics
         /// </summary>
         public override void Write(String name, STPointF val)
         {
-            outFile.Write((float)val.X);
-            outFile.Write((float)val.Y);
+            outFile.Write(val.X);
+            outFile.Write(val.Y);
         }
 
         public override int GetNewFormId(String name)
@@ -114,12 +114,12 @@ namespace ZenleRex.Graphics
 
         public override byte ReadByte(String name)
         {
-            return (byte)inFile.ReadByte();
+            return inFile.ReadByte();
         }
 
         public override int ReadInt(String name)
         {
-            return (int)inFile.ReadInt32();
+            return inFile.ReadInt32();
         }
 
         public override STPoint ReadPoint(String name)

@@ -159,8 +159,8 @@ namespace ZenleRex.Graphics
 				imageForm.Image = (NSImage)ImageList [fileName];
 			// Subtracting the height places the bottom-left corner. Example: WorldHeight 1000,
 			// origin.Y 100, height 50 and scale 1 give 850.
-			CGPoint pt1 = new CGPoint(origin.X*(float)ctx.xScale, 
-				((float)mctx.WorldHeight - origin.Y - size.Height)* (float)ctx.yScale);
+			CGPoint pt1 = new CGPoint(origin.X*ctx.xScale, 
+				((float)mctx.WorldHeight - origin.Y - size.Height)* ctx.yScale);
 			imageForm.SetFrameOrigin(pt1);
 			imageForm.SetFrameSize(new CGSize(size.Width * ctx.xScale, 
 				size.Height * ctx.yScale));
@@ -172,12 +172,12 @@ namespace ZenleRex.Graphics
 				return;
 			TaxFormMacDrawContext mctx = (TaxFormMacDrawContext)ctx;
 			CGPoint pt1 = new CGPoint(origin.X*mctx.xScale, 
-				((float)mctx.WorldHeight - origin.Y - size.Height)* (float)ctx.yScale);
+				((float)mctx.WorldHeight - origin.Y - size.Height)* ctx.yScale);
 
 			// Draws whichever image the view holds, which is the print image once Draw has run
 			// while printing.
-			mctx.context.DrawImage (new CGRect (pt1, new CGSize (size.Width * (float)ctx.xScale, 
-				size.Height * (float)ctx.yScale)),
+			mctx.context.DrawImage (new CGRect (pt1, new CGSize (size.Width * ctx.xScale, 
+				size.Height * ctx.yScale)),
 				imageForm.Image.CGImage);
 		}
 

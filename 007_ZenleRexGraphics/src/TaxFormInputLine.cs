@@ -185,9 +185,9 @@ namespace ZenleRex.Graphics
             localChange = true;
             // Text that does not parse is stored as 0.
             if (!Double.TryParse(s, out amt))
-                base.SetValue((object)0.0);
+                base.SetValue(0.0);
             else
-                base.SetValue((object)amt);
+                base.SetValue(amt);
             // Reads back what the base stored and redraws. localChange forces the redraw even when
             // the amount is equal.
             SetValue(GetValue());

@@ -182,8 +182,8 @@ namespace ElbeNor
 			// nothing and both lists stay as they were.
 			try {
 				NSDictionary dict = this._fedAvailArrayControler.ArrangedObjects () [this._fedAvailArrayControler.SelectionIndex] as NSDictionary;
-				string frm = (string) ((NSString) dict ["Form"]).ToString();
-				string desc = (string) ((NSString) dict ["Desc"]).ToString();
+				string frm = ((NSString) dict ["Form"]).ToString();
+				string desc = ((NSString) dict ["Desc"]).ToString();
 				for (int i = 0; i < fedForms.AllForms.Length; i++) {
 					if (fedForms.AllForms [i] != null && fedForms.AllForms [i].optional &&
 					    frm.Equals (fedForms.AllForms [i].ShortDesc) && desc.Equals (fedForms.AllForms [i].Desc)) {
@@ -216,8 +216,8 @@ namespace ElbeNor
 				return;
 			try {
 				NSDictionary dict = this._fedAddedArrayControler.ArrangedObjects () [this._fedAddedArrayControler.SelectionIndex] as NSDictionary;
-				string frm = (string) ((NSString) dict ["Form"]).ToString();
-				string desc = (string) ((NSString) dict ["Desc"]).ToString();
+				string frm = ((NSString) dict ["Form"]).ToString();
+				string desc = ((NSString) dict ["Desc"]).ToString();
 				for (int i = 0; i < fedForms.AllForms.Length; i++) {
 					if (fedForms.AllForms [i] != null && fedForms.AllForms [i].optional &&
 					    frm.Equals (fedForms.AllForms [i].ShortDesc) && desc.Equals (fedForms.AllForms [i].Desc)) {
@@ -251,8 +251,8 @@ namespace ElbeNor
 				return;
 			try {
 				NSDictionary dict = this._provAvailArrayControler.ArrangedObjects () [this._provAvailArrayControler.SelectionIndex] as NSDictionary;
-				string frm = (string) ((NSString) dict ["Form"]).ToString();
-				string desc = (string) ((NSString) dict ["Desc"]).ToString();
+				string frm = ((NSString) dict ["Form"]).ToString();
+				string desc = ((NSString) dict ["Desc"]).ToString();
 				for (int i = 0; i < provForms.AllForms.Length; i++) {
 					if (provForms.AllForms [i] != null && provForms.AllForms [i].optional &&
 					    frm.Equals (provForms.AllForms [i].ShortDesc) && desc.Equals (provForms.AllForms [i].Desc)) {
@@ -275,8 +275,8 @@ namespace ElbeNor
 				return;
 			try {
 				NSDictionary dict = this._provAddedArrayControler.ArrangedObjects () [this._provAddedArrayControler.SelectionIndex] as NSDictionary;
-				string frm = (string) ((NSString) dict ["Form"]).ToString();
-				string desc = (string) ((NSString) dict ["Desc"]).ToString();
+				string frm = ((NSString) dict ["Form"]).ToString();
+				string desc = ((NSString) dict ["Desc"]).ToString();
 				for (int i = 0; i < provForms.AllForms.Length; i++) {
 					if (provForms.AllForms [i] != null && provForms.AllForms [i].optional &&
 					    frm.Equals (provForms.AllForms [i].ShortDesc) && desc.Equals (provForms.AllForms [i].Desc)) {

@@ -226,7 +226,7 @@ namespace ElbeNor
 			{
 				// turn next on 
 				// But we must make sure the sin is unique
-				string sinStr =(string)_sin1.StringValue + (string)_sin2.StringValue + (string)_sin3.StringValue;
+				string sinStr =_sin1.StringValue + _sin2.StringValue + _sin3.StringValue;
 				int sinInt = 0;
 				// Reset on every check, so a swap agreed to earlier does not survive a later edit
 				// of the SIN.
@@ -287,7 +287,7 @@ namespace ElbeNor
 			// If SIN has changed, store it
 			if (! ((_sin1.StringValue.Length == 0) && (_sin2.StringValue.Length == 0) && (_sin3.StringValue.Length == 0)))
 			{
-				string sinStr =(string)_sin1.StringValue + (string)_sin2.StringValue + (string)_sin3.StringValue;
+				string sinStr =_sin1.StringValue + _sin2.StringValue + _sin3.StringValue;
 				int sinInt = Convert.ToInt32(sinStr);
 				if (sinStr.Length != 3*3 || sinInt == 0 || !TaxFormText.CheckMod10(sinInt) )
 				{
@@ -337,22 +337,22 @@ namespace ElbeNor
 			// Names are compared with the values read in PageEnter. A change is written to this
 			// return and, when returns are linked, to the spouse return's SpouseFirstName and
 			// SpouseLastName.
-			if (!firstName.Equals((string)_firstName.StringValue))
+			if (!firstName.Equals(_firstName.StringValue))
 			{
-				taxEngine.SetData("UserInfo", "FirstName", 0, (string)_firstName.StringValue);
+				taxEngine.SetData("UserInfo", "FirstName", 0, _firstName.StringValue);
 				if (taxEngine.IsLinkedReturns && (taxEngine.SpouseReturnId != -1) )
-					taxEngine.SetData(taxEngine.SpouseReturnId, "UserInfo", "SpouseFirstName", 0, (string)_firstName.StringValue);
+					taxEngine.SetData(taxEngine.SpouseReturnId, "UserInfo", "SpouseFirstName", 0, _firstName.StringValue);
 
 			}
-			if (!lastName.Equals((string)_lastName.StringValue))
+			if (!lastName.Equals(_lastName.StringValue))
 			{
-				taxEngine.SetData("UserInfo", "LastName", 0, (string)_lastName.StringValue);
+				taxEngine.SetData("UserInfo", "LastName", 0, _lastName.StringValue);
 				if (taxEngine.IsLinkedReturns && (taxEngine.SpouseReturnId != -1) )
-					taxEngine.SetData(taxEngine.SpouseReturnId, "UserInfo", "SpouseLastName", 0, (string)_lastName.StringValue);
+					taxEngine.SetData(taxEngine.SpouseReturnId, "UserInfo", "SpouseLastName", 0, _lastName.StringValue);
 
 			}
 
-			taxEngine.SetData("UserInfo", "Initial", 0, (string)_initial.StringValue);
+			taxEngine.SetData("UserInfo", "Initial", 0, _initial.StringValue);
 
 			// Writes exactly one of Yes, No or NA. With no radio on, NA is written.
 			if (_radio2.State == NSCellStateValue.On)

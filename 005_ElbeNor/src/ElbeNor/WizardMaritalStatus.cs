@@ -288,7 +288,7 @@ namespace ElbeNor
 				WizardController.SetBoxEnable(this._colorThemeBox,false);
 				this._maritalStatusChange.Enabled = false;
 			}
-			string L = ((object)this.taxEngine.GetData("Netfile","L5527_1")).ToString();
+			string L = this.taxEngine.GetData("Netfile","L5527_1").ToString();
 			// Only the exact text "Yes" turns the checkbox on; an empty or any other value leaves
 			// it off.
 			this._spouseNonRes.State = (L.Length == 0 || !L.Equals("Yes"))? NSCellStateValue.Off: NSCellStateValue.On;
@@ -645,7 +645,7 @@ namespace ElbeNor
 				double aDouble = this.taxEngine.GetValue("UserInfo", "SpouceNetIncome");
 				// Values within 0.001 of zero count as no income entered. The income dialog
 				// reopens until an amount is given or SpouseNoInc starts with "Y".
-				while(aDouble > -0.001 && aDouble < 0.001 && !(((object)this.taxEngine.GetData("UserInfo", "SpouseNoInc")).ToString().StartsWith("Y")) )
+				while(aDouble > -0.001 && aDouble < 0.001 && !(this.taxEngine.GetData("UserInfo", "SpouseNoInc").ToString().StartsWith("Y")) )
 				{
 					this.SendError(ZenleRex.TaxEngine.TaxEngineSeverity.ERROR, ZenleRex.TaxEngine.MSGID.NYI);
 					T1AdditionalInputManager.Show_SpouceInc();

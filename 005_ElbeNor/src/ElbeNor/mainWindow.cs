@@ -533,7 +533,7 @@ namespace ElbeNor
                 obj = dic.ObjectForKey((NSString)"NSScreenNumber");
                 // NSScreenNumber comes back boxed as a pointer-sized value. It is unboxed to the
                 // display id that CGDisplayScreenSize expects.
-                uint displayNum = (uint)(int)(System.IntPtr)((NSValue)obj).PointerValue;
+                uint displayNum = (uint)(int)((NSValue)obj).PointerValue;
                 // Without CoreGraphics (off macOS) the size is unknown; the zero width gives 96 dpi below.
                 CGSize scrMm; try { scrMm = CGDisplayScreenSize(displayNum); } catch (DllNotFoundException) { scrMm = new CGSize(0, 0); }
                 // Pixels divided by millimetres, times 25.4, gives dots per inch. For example,
@@ -1234,7 +1234,7 @@ namespace ElbeNor
                 _surveyCodes = diffChecker.SurveyCodes;
 
                 NSData aData = NSData.FromString(diffChecker.DiffHTMLContent);              
-                ((NSMutableAttributedString)_ReFileTextView.TextStorage).SetString(new NSMutableAttributedString(""));
+                _ReFileTextView.TextStorage.SetString(new NSMutableAttributedString(""));
                 NSDictionary attribs;
                 // The diff is HTML text converted to an attributed string; the base URL "/"
                 // resolves any relative references.
@@ -3273,7 +3273,7 @@ namespace ElbeNor
                 string st = "";
                 NSColor color = NSColor.Blue;
 
-                ((NSMutableAttributedString)_messagesTextView.TextStorage).SetString(new NSMutableAttributedString(""));
+                _messagesTextView.TextStorage.SetString(new NSMutableAttributedString(""));
 
                 if (errors.Count == 0)
                 {

@@ -647,7 +647,7 @@ namespace ZenleRex
 				if (T4.MunicipalOfficerExpenseAllowanceAmount != null) T4Table.Line70 = (double)T4.MunicipalOfficerExpenseAllowanceAmount.Value;
 				if (T4.IndianExemptIncomeEmploymentAmount != null) T4Table.Line71 = (double)T4.IndianExemptIncomeEmploymentAmount.Value;
 				if (T4.OverseaEmploymentTaxCreditAmount != null) AddLog(dataRep, "T4", "72", T4.OverseaEmploymentTaxCreditAmount.Value, null, false, "Section 122.3 income – Employment outside Canada – See Form T626", "Revenu selon l'article 122.3 – Emploi hors du Canada – Consultez le formulaire T626");
-				if (T4.OverseaEmploymentDayCount != null) AddLog(dataRep, "T4", "73", (decimal)0, T4.OverseaEmploymentDayCount.Value, false, "Number of days outside Canada – See Form T626", "Nombre de jours hors du Canada – Consultez le formulaire T626");
+				if (T4.OverseaEmploymentDayCount != null) AddLog(dataRep, "T4", "73", 0, T4.OverseaEmploymentDayCount.Value, false, "Number of days outside Canada – See Form T626", "Nombre de jours hors du Canada – Consultez le formulaire T626");
 				if (T4.PriorPastServiceRegisteredPensionPlanContributorAmount != null) AddLog(dataRep, "T4", "74", T4.PriorPastServiceRegisteredPensionPlanContributorAmount.Value, null, false, "Past service contributions for 1989 or earlier years while a contributor", "Services passés pour 1989 et les années précédentes pendant que l'employé cotisait");
 				if (T4.PriorPastServiceRegisteredPensionPlanNonContributorAmount != null) AddLog(dataRep, "T4", "75", T4.PriorPastServiceRegisteredPensionPlanNonContributorAmount.Value, null, false, "Past service contributions for 1989 or earlier years while not a contributor – See line 207 in your tax guide", "Services passés pour 1989 et les années précédentes pendant que l'employé ne cotisait pas – Lisez la ligne 207 de votre guide d'impôt");
 				
@@ -695,14 +695,14 @@ namespace ZenleRex
 				if (T4A.AnnuityIncomeAmount != null) T4ATable.Line24 = (double)T4A.AnnuityIncomeAmount.Value;
 				if (T4A.ServiceFeeIncomeAmount != null) T4ATable.Line48 = (double)T4A.ServiceFeeIncomeAmount.Value;
 				// Text-only boxes log a value of 0 and carry their content in strVal.
-				if (T4A.EmployerSponsoredPensionRecipientNumber != null) AddLog(dataRep, slip, "14", (decimal)0, T4A.EmployerSponsoredPensionRecipientNumber.Value, true, "Recipient number", "Numéro du bénéficiair");
+				if (T4A.EmployerSponsoredPensionRecipientNumber != null) AddLog(dataRep, slip, "14", 0, T4A.EmployerSponsoredPensionRecipientNumber.Value, true, "Recipient number", "Numéro du bénéficiair");
 				if (T4A.EligibleRetirementAllowanceAmount != null) T4ATable.Line26 = (double)T4A.EligibleRetirementAllowanceAmount.Value;
 				if (T4A.NonEligibleRetirementAllowanceAmount != null) T4ATable.Line27 = (double)T4A.NonEligibleRetirementAllowanceAmount.Value;
 				if (T4A.OtherIncomeAmount != null) T4ATable.Line28 = (double)T4A.OtherIncomeAmount.Value;
 				if (T4A.PatronageAllocationIncomeAmount != null) T4ATable.Line30 = (double)T4A.PatronageAllocationIncomeAmount.Value;
 				if (T4A.PastServicePensionPlanContributionAmount != null) T4ATable.Line32 = (double)T4A.PastServicePensionPlanContributionAmount.Value;
 				if (T4A.PensionAdjustmentAmount != null) T4ATable.Line34 = (double)T4A.PensionAdjustmentAmount.Value;
-				if (T4A.EmployerSponsoredPlanRegistrationNumber != null) AddLog(dataRep, slip, "36", (decimal)0, T4A.EmployerSponsoredPlanRegistrationNumber.Value, true, "Plan registration number", "Numéro d'agrément du régime");
+				if (T4A.EmployerSponsoredPlanRegistrationNumber != null) AddLog(dataRep, slip, "36", 0, T4A.EmployerSponsoredPlanRegistrationNumber.Value, true, "Plan registration number", "Numéro d'agrément du régime");
 				if (T4A.RESPAccumulatedIncomePaymentAmount != null) T4ATable.Line40 = (double)T4A.RESPAccumulatedIncomePaymentAmount.Value;
 				if (T4A.RESPEducationalAssistancePaymentAmount != null) T4ATable.Line42 = (double)T4A.RESPEducationalAssistancePaymentAmount.Value;
 				if (T4A.CharitableDonationAmount != null) T4ATable.Line46 = (double)T4A.CharitableDonationAmount.Value;
@@ -873,8 +873,8 @@ namespace ZenleRex
 				if (T5.ActualEligibleDividendAmount != null) T5Table.Line24 = (double)T5.ActualEligibleDividendAmount.Value;
 				if (T5.TaxableEligibleDividendAmount != null) T5Table.Line25 = (double)T5.TaxableEligibleDividendAmount.Value;
 				if (T5.EligibleDividentTaxCreditAmount != null) T5Table.Line26 = (double)T5.EligibleDividentTaxCreditAmount.Value;
-				if (T5.ReportedSlipRecipientTypeCode != null) AddLog(dataRep, slip, "23", (decimal)0, T5.ReportedSlipRecipientTypeCode.Value, false, "Beneficiary code", "Code du bénéficiaire");
-				if (T5.CurrencyTypeCode != null) AddLog(dataRep, slip, "27", (decimal)0, T5.CurrencyTypeCode.Value, false, "Foreign currency code - See box 27 in the T4015 guide.", "Devises étrangère - Voir les renseignements à la case 27 du guide T4015.");
+				if (T5.ReportedSlipRecipientTypeCode != null) AddLog(dataRep, slip, "23", 0, T5.ReportedSlipRecipientTypeCode.Value, false, "Beneficiary code", "Code du bénéficiaire");
+				if (T5.CurrencyTypeCode != null) AddLog(dataRep, slip, "27", 0, T5.CurrencyTypeCode.Value, false, "Foreign currency code - See box 27 in the T4015 guide.", "Devises étrangère - Voir les renseignements à la case 27 du guide T4015.");
 				if (T5.CanadianSourceOtherIncomeAmount != null) T5Table.Line14 = (double)T5.CanadianSourceOtherIncomeAmount.Value;
 				if (T5.ForeignIncomeTaxPaidAmount != null) T5Table.Line16 = (double)T5.ForeignIncomeTaxPaidAmount.Value;
 				if (T5.ForeignSourceIncomeAmount != null) T5Table.Line15 = (double)T5.ForeignSourceIncomeAmount.Value;
@@ -940,9 +940,9 @@ namespace ZenleRex
 				if (T4RIF.RIFDeregistrationAmount != null) T4RIFTable.Line20 = (double)T4RIF.RIFDeregistrationAmount.Value;
 				if (T4RIF.OtherIncomeDeductionAmount != null) T4RIFTable.Line22 = (double)T4RIF.OtherIncomeDeductionAmount.Value;
 				if (T4RIF.RIFExcessPaymentAmount != null) T4RIFTable.Line24 = (double)T4RIF.RIFExcessPaymentAmount.Value;
-				if (T4RIF.RIFSpouseContributionIndicator != null) AddLog(dataRep, slip, "26", (decimal)0, (int)T4RIF.RIFSpouseContributionIndicator.Value == 0 ? "Y" : "N", false, "Spousal or common-law partner RRIF", "FERR au profit de l'époux ou conjoint de fait");
+				if (T4RIF.RIFSpouseContributionIndicator != null) AddLog(dataRep, slip, "26", 0, (int)T4RIF.RIFSpouseContributionIndicator.Value == 0 ? "Y" : "N", false, "Spousal or common-law partner RRIF", "FERR au profit de l'époux ou conjoint de fait");
 				if (T4RIF.IncomeTaxDeductedAmount != null) T4RIFTable.Line28 = (double)T4RIF.IncomeTaxDeductedAmount.Value;
-				if (T4RIF.RIFDeceasedAnnuitantDate != null) AddLog(dataRep, slip, "30", (decimal)0, T4RIF.RIFDeceasedAnnuitantDate.Value.ToShortDateString(), false, "This is the RRIF annuitant's date of death", " Il s'agit de la date du décès du rentier du FERR");
+				if (T4RIF.RIFDeceasedAnnuitantDate != null) AddLog(dataRep, slip, "30", 0, T4RIF.RIFDeceasedAnnuitantDate.Value.ToShortDateString(), false, "This is the RRIF annuitant's date of death", " Il s'agit de la date du décès du rentier du FERR");
 				if (T4RIF.MarriageBreakdownTransferAmount != null) AddLog(dataRep, slip, "35", T4RIF.MarriageBreakdownTransferAmount.Value, null, true, "This is the RRIF annuitant's date of death", " Il s'agit de la date du décès du rentier du FERR");
 				if (T4RIF.RIFTaxPaidAmount != null) AddLog(dataRep, slip, "36", T4RIF.RIFTaxPaidAmount.Value, null, false, "Tax-paid amount - See Guide T4040", "Montant libéré d'impôt - consultez le guide T4040");
 
@@ -1011,9 +1011,9 @@ namespace ZenleRex
 				if (T3.EligibleDeathBenefitAmount != null) T3Table.Line35 = (double)T3.EligibleDeathBenefitAmount.Value;
 				if (T3.InsuranceSegregatedFundCapitalLossAmount != null) T3Table.Line37 = (double)T3.InsuranceSegregatedFundCapitalLossAmount.Value;
 				if (T3.InvestmentTaxCreditAmount != null) T3Table.Line41 = (double)T3.InvestmentTaxCreditAmount.Value;
-                if (T3.ReportedSlipRecipientTypeCode != null) AddLog(dataRep, slip, "18", (decimal)0, T3.ReportedSlipRecipientTypeCode.Value, false, "Beneficiary code", "Code du bénéficiaire");
+                if (T3.ReportedSlipRecipientTypeCode != null) AddLog(dataRep, slip, "18", 0, T3.ReportedSlipRecipientTypeCode.Value, false, "Beneficiary code", "Code du bénéficiaire");
 				if (T3.InvestmentTaxCreditCostAmount != null) AddLog(dataRep, slip, "40", T3.InvestmentTaxCreditCostAmount.Value, null, false, "Investment tax credit – Include this amount on Form T2038(IND)", "Crédit d'impôt à l'investissement – Utilisez ce montant pour remplir le formulaire T2038(IND)");
-				if (T3.InvestmentTaxCreditTypeCode != null) AddLog(dataRep, slip, "41", (decimal)0, T3.InvestmentTaxCreditTypeCode.Value, false, "  The investment code that should be identified as a footnote on this sl", "Le code de l'investissement qui devrait figurer dans l'espace réservé aux note");
+				if (T3.InvestmentTaxCreditTypeCode != null) AddLog(dataRep, slip, "41", 0, T3.InvestmentTaxCreditTypeCode.Value, false, "  The investment code that should be identified as a footnote on this sl", "Le code de l'investissement qui devrait figurer dans l'espace réservé aux note");
 				if (T3.PartXII2TrustTaxCreditAmount != null) T3Table.Line38 = (double)T3.PartXII2TrustTaxCreditAmount.Value;
 				if (T3.OtherTrustCreditAmount != null) AddLog(dataRep, slip, "45", T3.OtherTrustCreditAmount.Value, null, false, "Other credits – Include the footnoted amount on Form T1129 for Newfoundland and Labrador or Form T1232 for Yukon, whichever applies", "Autres crédits – Utilisez le montant indiqué dans l'espace réservé aux notes pour remplir le formulaire T1129, pour Terre-Neuve-et-Labrador, ou le  formulaire T1232, pour le Yukon, selon le cas");
 				if (T3.CostBaseAdjustmentAmount != null) T3Table.Line42 = (double)T3.CostBaseAdjustmentAmount.Value;
@@ -1043,18 +1043,18 @@ namespace ZenleRex
 
 				T5008Table.Desc = Desc;
 				if (T5008.IssuerName != null && T5008.IssuerName.Value != null) T5008Table.Desc = PayerName + T5008.IssuerName.Value;
-				if (T5008.CurrencyTypeCode != null) AddLog(dataRep, slip, "13", (decimal)0, T5008.CurrencyTypeCode.Value, false, "Foreign currency - you need to convert the amounts to Canadian dollars", "Devises étrangères - vous devez convertir les montants en dollars canadiens");
+				if (T5008.CurrencyTypeCode != null) AddLog(dataRep, slip, "13", 0, T5008.CurrencyTypeCode.Value, false, "Foreign currency - you need to convert the amounts to Canadian dollars", "Devises étrangères - vous devez convertir les montants en dollars canadiens");
 				if (T5008.SecuritySettlementAmount != null) T5008Table.Line21 = (double)T5008.SecuritySettlementAmount.Value;
 				if (T5008.SecurityFaceValueAmount != null) T5008Table.Line19 = (double)T5008.SecurityFaceValueAmount.Value;
 				if (T5008.SecurityBookValueAmount != null) T5008Table.Line20 = (double)T5008.SecurityBookValueAmount.Value;
 				if (T5008.DisposedSecurityQuantity != null) T5008Table.Line16 = (double)T5008.DisposedSecurityQuantity.Value;
 				if (T5008.DisposedSecurityDescription != null) T5008Table.Line17 = T5008.DisposedSecurityDescription.Value;
-				if (T5008.ReportedSlipRecipientTypeCode != null) AddLog(dataRep, slip, "11", (decimal)0, T5008.ReportedSlipRecipientTypeCode.Value, true, "Beneficiary code", "Code du bénéficiaire");
-				if (T5008.DisposedSecurityTypeCode != null) AddLog(dataRep, slip, "15", (decimal)0, T5008.DisposedSecurityTypeCode.Value, true, "Type code of securities", "Code de genre de titres");
-				if (T5008.DisposedSecurityIdentificationNumber != null) AddLog(dataRep, slip, "18", (decimal)0, T5008.DisposedSecurityIdentificationNumber.Value, true, "ISIN/CUSIP number", "Numéro ISIN/CUSIP");
+				if (T5008.ReportedSlipRecipientTypeCode != null) AddLog(dataRep, slip, "11", 0, T5008.ReportedSlipRecipientTypeCode.Value, true, "Beneficiary code", "Code du bénéficiaire");
+				if (T5008.DisposedSecurityTypeCode != null) AddLog(dataRep, slip, "15", 0, T5008.DisposedSecurityTypeCode.Value, true, "Type code of securities", "Code de genre de titres");
+				if (T5008.DisposedSecurityIdentificationNumber != null) AddLog(dataRep, slip, "18", 0, T5008.DisposedSecurityIdentificationNumber.Value, true, "ISIN/CUSIP number", "Numéro ISIN/CUSIP");
 				if (T5008.ReceivedSecurityQuantity != null) AddLog(dataRep, slip, "23", T5008.ReceivedSecurityQuantity.Value, null, true, "Quantity of securities received on settlement", "Quantité de titres reçus en guise de règlement");
-				if (T5008.ReceivedSecurityTypeCode != null) AddLog(dataRep, slip, "22", (decimal)0, T5008.ReceivedSecurityTypeCode.Value, true, "Type code of securities received on settlement", "Code de genre de titres reçus en guise de règlement");
-				if (T5008.ReceivedSecurityIdentificationNumber != null) AddLog(dataRep, slip, "24", (decimal)0, T5008.ReceivedSecurityIdentificationNumber.Value, true, "Identification of securities received on settlement", "Désignation des titres reçus en guise de règlement");
+				if (T5008.ReceivedSecurityTypeCode != null) AddLog(dataRep, slip, "22", 0, T5008.ReceivedSecurityTypeCode.Value, true, "Type code of securities received on settlement", "Code de genre de titres reçus en guise de règlement");
+				if (T5008.ReceivedSecurityIdentificationNumber != null) AddLog(dataRep, slip, "24", 0, T5008.ReceivedSecurityIdentificationNumber.Value, true, "Identification of securities received on settlement", "Désignation des titres reçus en guise de règlement");
 			}
 		}
 

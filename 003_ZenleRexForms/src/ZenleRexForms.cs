@@ -328,7 +328,7 @@ namespace ZenleRex.Forms
 				return (int)val;
 			} catch (Exception) {
 			}
-			return (double)0;
+			return 0;
 		}
 
 		protected double GetValue (string tableName, string columnName)

@@ -57,40 +57,40 @@ namespace ZenleRex.Graphics
 
         /// <summary>
         /// All border flags are cleared first, so each call replaces the previous set rather than
-        /// adding to it. The literals are the BORDER_OPT_LEFT, _BASE, _RIGHT and _BACK values.
+        /// adding to it.
         /// </summary>
         public void SetOptions(bool noLeftBorder, bool noBaseBorder, bool noRightBorder, bool noBackground)
         {
             this._borderDrawOpt = 0;
             if (noLeftBorder)
             {
-                this._borderDrawOpt |= 0x400;
+                this._borderDrawOpt |= BORDER_OPT_LEFT;
             }
             if (noBaseBorder)
             {
-                this._borderDrawOpt |= 0x100;
+                this._borderDrawOpt |= BORDER_OPT_BASE;
             }
             if (noRightBorder)
             {
-                this._borderDrawOpt |= 0x200;
+                this._borderDrawOpt |= BORDER_OPT_RIGHT;
             }
             if (noBackground)
             {
-                this._borderDrawOpt |= 0x800;
+                this._borderDrawOpt |= BORDER_OPT_BACK;
             }
         }
 
         public bool NoLeftBorder =>
-            ((this._borderDrawOpt & 0x400) != 0);
+            ((this._borderDrawOpt & BORDER_OPT_LEFT) != 0);
 
         public bool NoRightBorder =>
-            ((this._borderDrawOpt & 0x200) != 0);
+            ((this._borderDrawOpt & BORDER_OPT_RIGHT) != 0);
 
         public bool NoBaseBorder =>
-            ((this._borderDrawOpt & 0x100) != 0);
+            ((this._borderDrawOpt & BORDER_OPT_BASE) != 0);
 
         public bool NoBackground =>
-            ((this._borderDrawOpt & 0x800) != 0);
+            ((this._borderDrawOpt & BORDER_OPT_BACK) != 0);
 
         /// <summary>
         /// The fixed-year flags exclude each other. Every setter overwrites _fixedCellsOpt, and
@@ -100,40 +100,40 @@ namespace ZenleRex.Graphics
         public bool Year4Cell
         {
             get => 
-                (this._fixedCellsOpt == 0x1000);
+                (this._fixedCellsOpt == FIXED_YEAR4CELL);
             set
             {
-                this._fixedCellsOpt = value ? 0x1000 : 0;
+                this._fixedCellsOpt = value ? FIXED_YEAR4CELL : 0;
             }
         }
 
         public bool Year2Cell1
         {
             get => 
-                (this._fixedCellsOpt == 0x2000);
+                (this._fixedCellsOpt == FIXED_YEAR2CELL1);
             set
             {
-                this._fixedCellsOpt = value ? 0x2000 : 0;
+                this._fixedCellsOpt = value ? FIXED_YEAR2CELL1 : 0;
             }
         }
 
         public bool Year2Cell2
         {
             get => 
-                (this._fixedCellsOpt == 0x4000);
+                (this._fixedCellsOpt == FIXED_YEAR2CELL2);
             set
             {
-                this._fixedCellsOpt = value ? 0x4000 : 0;
+                this._fixedCellsOpt = value ? FIXED_YEAR2CELL2 : 0;
             }
         }
 
         public bool Year2Cell3
         {
             get => 
-                (this._fixedCellsOpt == 0x8000);
+                (this._fixedCellsOpt == FIXED_YEAR2CELL3);
             set
             {
-                this._fixedCellsOpt = value ? 0x8000 : 0;
+                this._fixedCellsOpt = value ? FIXED_YEAR2CELL3 : 0;
             }
         }
 
@@ -166,9 +166,9 @@ namespace ZenleRex.Graphics
             // Unpacks with the same masks used on save. 0x1409 reads back as 9 cells, border 0x400
             // and fixed 0x1000.
             int num = inFile.ReadInt("OPTS");
-            this.cellNumber = num & 0xff;
-            this._borderDrawOpt = num & 0xf00;
-            this._fixedCellsOpt = num & 0xf000;
+            this.cellNumber = num & LENGTH_MASK;
+            this._borderDrawOpt = num & BORDER_MASK;
+            this._fixedCellsOpt = num & FIXED_MASK;
             base.Read(inFile);
             // InitFields runs after this class and the base have loaded, so it sees the restored
             // cell count.
@@ -218,21 +218,21 @@ namespace ZenleRex.Graphics
             }
             // A fixed-year option replaces the leading characters with a fixed prefix and keeps
             // the rest. Year4Cell keeps the characters from index 4 on.
-            if ((this._fixedCellsOpt == 0x1000) && (str.Length > 4))
+            if ((this._fixedCellsOpt == FIXED_YEAR4CELL) && (str.Length > 4))
             {
                 str = TaxEngineManager.TAX_YEARST + str.Substring(4);
             }
-            else if ((this._fixedCellsOpt == 0x2000) && (str.Length > 2))
+            else if ((this._fixedCellsOpt == FIXED_YEAR2CELL1) && (str.Length > 2))
             {
                 // Year2Cell1 keeps the characters from index 3 on, after the three-character
                 // prefix.
                 str = "201" + str.Substring(3);
             }
-            else if ((this._fixedCellsOpt == 0x4000) && (str.Length > 2))
+            else if ((this._fixedCellsOpt == FIXED_YEAR2CELL2) && (str.Length > 2))
             {
                 str = "20" + str.Substring(2);
             }
-            else if ((this._fixedCellsOpt == 0x8000) && (str.Length > 2))
+            else if ((this._fixedCellsOpt == FIXED_YEAR2CELL3) && (str.Length > 2))
             {
                 str = "19" + str.Substring(2);
             }

@@ -253,7 +253,7 @@ namespace ElbeNor
         /// </summary>
         private void SetNextSurveyPage(int start)
         {
-            for(int i = start; i<5;i++)
+            for(int i = start; i<NUM_SURVEYS;i++)
             {
                 if (_surveyPages[i].Length > 0)
                 {

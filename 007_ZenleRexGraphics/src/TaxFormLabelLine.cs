@@ -51,8 +51,7 @@ namespace ZenleRex.Graphics
                 temp_labels[i] = _labels[i].Clone() as TaxFormLabel;
             }
 
-            TaxFormLabelLine tfl = new TaxFormLabelLine(temp_labels);
-            return tfl;
+            return new TaxFormLabelLine(temp_labels);
         }
 
         public override String ToString()

@@ -242,8 +242,7 @@ namespace ZenleRex.Graphics
 
 		public float NextPosition(TaxFormDrawContext ctx, int x_off, int y_off, bool forPrint)
 		{
-			float x = 0;
-			return x;
+			return 0;
 		}
 
 		public override void Draw(TaxFormDrawContext ctx)
@@ -265,8 +264,7 @@ namespace ZenleRex.Graphics
 		/*-------------------------------------------------------*/
 		public double SendToPdf(TaxFormDrawContext ctx, int x_off, int y_off)
 		{
-			double x = 0;
-			return x;
+			return 0;
 		}
 	}
 }

@@ -569,8 +569,7 @@ namespace ZenleRex.Graphics
         {
             get
             {
-                CGSize gsize = new CGSize((float)displayList.BorderWidth, (float)displayList.BorderHeight);
-                return gsize;
+                return new CGSize((float)displayList.BorderWidth, (float)displayList.BorderHeight);
             }
         }
 

@@ -725,8 +725,7 @@ namespace ElbeNor
                 // gives "Anne_MarieRoy.17t".
                 fileName = fileName.Replace(" ", "_");
                 fileName = fileName.Replace("-", "_");
-                string path = fileName;
-                return path;
+                return fileName;
             }
         }
         private void TaxFileSaveAs(NSObject sender)

@@ -554,8 +554,7 @@ namespace ZenleRex.Forms
         {
             get
             {
-                StringCollection col = new StringCollection();
-                return col;
+                return new StringCollection();
             }
         }
 

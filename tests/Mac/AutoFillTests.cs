@@ -77,6 +77,8 @@ namespace Tests.Mac
                                 .Invoke(Window, new object[] { new NSAppleEventDescriptor { StringValue = "zenlerex://signedin" }, null }) == null;
                         Thread.Sleep(100);
                     }
+                    // The completion handler writes its message just after it enables Close.
+                    Thread.Sleep(100);
                     shown = Member<NSTextField>(page, "_AFRMsgTest").StringValue;
                     Act(page, "ClosePressed:");
                 }

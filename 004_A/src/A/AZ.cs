@@ -433,7 +433,7 @@ namespace A
                 IB( true, false );
 
                 string name = this.OY.JU( OJ.V( 8146 ), OJ.V( 8163 ) ) + OJ.V( 8182 ) + this.OY.JU( OJ.V( 8146 ), OJ.V( 8185 ) );
-                Text = LM.TP ? OJ.V( 48268 ) + DFI.V + OJ.V( 48577 ) : OJ.V( 23484 ) + DFI.V + OJ.V( 48577 ) + name;
+                Text = LM.TP ? OJ.V( 48268 ) + TaxEngineManager.V + OJ.V( 48577 ) : OJ.V( 23484 ) + TaxEngineManager.V + OJ.V( 48577 ) + name;
 
                 this.OY.PV();
                 if( this.OY.WV )
@@ -508,7 +508,7 @@ namespace A
             if( firstName.Equals( OJ.V( 10540 ) ) || lastName.Equals( OJ.V( 10540 ) ) )
                 return;
 
-            DialogResult answer = MessageBox.Show( DVI.L( GVI.DataSaveQuestion ), OJ.V( 23484 ) + DFI.V, MessageBoxButtons.YesNo, MessageBoxIcon.Question );
+            DialogResult answer = MessageBox.Show( DVI.L( GVI.DataSaveQuestion ), OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.YesNo, MessageBoxIcon.Question );
             if( answer == DialogResult.No )
                 return;
 
@@ -544,7 +544,7 @@ namespace A
                 if( firstName.Equals( OJ.V( 10540 ) ) || lastName.Equals( OJ.V( 10540 ) ) )
                     return answer;
 
-                answer = MessageBox.Show( this, DVI.L( GVI.DataSaveAndAnalyzerQuestion ), OJ.V( 23484 ) + DFI.V, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question );
+                answer = MessageBox.Show( this, DVI.L( GVI.DataSaveAndAnalyzerQuestion ), OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question );
 
                 if( answer == DialogResult.Cancel )
                     return DialogResult.Cancel;
@@ -724,7 +724,7 @@ namespace A
                 {
                     Crownwood.Magic.Controls.TabControl.ThemeColor = System.Drawing.Color.LightSkyBlue;
                     CY();
-                    Text = LM.TP ? OJ.V( 48268 ) + DFI.V + OJ.V( 48577 ) : OJ.V( 23484 ) + DFI.V;
+                    Text = LM.TP ? OJ.V( 48268 ) + TaxEngineManager.V + OJ.V( 48577 ) : OJ.V( 23484 ) + TaxEngineManager.V;
                     HP = "";
                     if( JP != null )
                         JP.BY();
@@ -792,7 +792,7 @@ namespace A
             // The message text depends on whether YFI.B is KJI.Standard.
             message = YFI.B == KJI.Standard ? OJ.V( 60338 ) : OJ.V( 59760 );
 
-            DialogResult result = MessageBox.Show( this, message, OJ.V( 23484 ) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
+            DialogResult result = MessageBox.Show( this, message, OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
         }
 
 
@@ -804,7 +804,7 @@ namespace A
             else
                 message = OJ.V( 60756 );
 
-            MessageBox.Show( this, message, OJ.V( 23484 ) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
+            MessageBox.Show( this, message, OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
         }
 
 
@@ -812,7 +812,7 @@ namespace A
         {
             string message;
             message = YFI.B == KJI.Standard ? OJ.V( 61374 ) : OJ.V( 61158 );
-            DialogResult result = MessageBox.Show( this, message, OJ.V( 23484 ) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
+            DialogResult result = MessageBox.Show( this, message, OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
         }
 
         public void CI( int index )
@@ -840,7 +840,7 @@ namespace A
             if( this.OY.WV == false )
                 return false;
 
-            return MessageBox.Show( this, DVI.C( GVI.DeleteFormQuestion, formName ), OJ.V( 23484 ) + DFI.V, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) == DialogResult.Yes;
+            return MessageBox.Show( this, DVI.C( GVI.DeleteFormQuestion, formName ), OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) == DialogResult.Yes;
         }
 
 
@@ -851,7 +851,7 @@ namespace A
         //--------------------------
         public bool MI( string formName )
         {
-            return MessageBox.Show( this, DVI.C( GVI.CopyDataQuestion, formName ), OJ.V( 23484 ) + DFI.V, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) == DialogResult.Yes;
+            return MessageBox.Show( this, DVI.C( GVI.CopyDataQuestion, formName ), OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) == DialogResult.Yes;
         }
 
 

@@ -6,6 +6,7 @@ namespace A
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
+    using ZenleRex.TaxEngine;
 
     public class BB : UserControl
     {
@@ -14,7 +15,7 @@ namespace A
         /// InitializeComponent, so the assignments below already fire them. taxData must be set
         /// first, or those writes hit a null field and the handler's catch swallows the exception.
         /// </summary>
-        public BB (DFI data)
+        public BB (TaxEngineManager data)
         {
             InitializeComponent();
             this.taxData = data;
@@ -385,7 +386,7 @@ namespace A
             }
         }
 
-        private DFI taxData;
+        private TaxEngineManager taxData;
         private GroupBox applicationGroupBox;
         private TextBox applicationTextBox;
         private Label applicationLabel;

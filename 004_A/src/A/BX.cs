@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using ZenleRex.TaxEngine;
 
 namespace A
 {
@@ -33,7 +34,7 @@ namespace A
         private readonly Label result = new Label();
         private readonly bool french = YFI.B == KJI.French;
 
-        public DFI ZP { get; set; }
+        public TaxEngineManager ZP { get; set; }
 
         public BX()
         {

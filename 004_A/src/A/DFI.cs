@@ -4,8 +4,7 @@ using ZenleRex.TaxEngine;
 namespace A
 {
     /// <summary>
-    /// DFI is the engine's return object (TaxEngineManager, see Joins.cs); these are the names
-    /// 004_A gives its members.
+    /// The names 004_A gives the members of the engine's return object (TaxEngineManager).
     /// </summary>
     public static class DFIMembers
     {

@@ -1,6 +1,7 @@
 namespace A {
 	using System;
 	using System.Windows.Forms;
+	using ZenleRex.TaxEngine;
 	public class EY : System.Windows.Forms.Form {
 		public EY() {
 			InitializeComponent();
@@ -85,7 +86,7 @@ namespace A {
 				// choice. Names matching no branch are still recorded.
 				EY.lastSelectedNode = nodeName;
 			} catch (System.Exception ex) {
-				System.Windows.Forms.DialogResult result = MessageBox.Show((YFI.B == KJI.French ? OJ.V(113722) : OJ.V(113685)) + ex.Message, OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				System.Windows.Forms.DialogResult result = MessageBox.Show((YFI.B == KJI.French ? OJ.V(113722) : OJ.V(113685)) + ex.Message, OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 		private void Form_Load(object sender, System.EventArgs e) {

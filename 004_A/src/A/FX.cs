@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using ZenleRex.TaxEngine;
 
 namespace A
 {
@@ -14,7 +15,7 @@ namespace A
     /// </summary>
     public class FX : UserControl
     {
-        private readonly DFI data;
+        private readonly TaxEngineManager data;
         private readonly string table, column, form, yesText, noText;
         private readonly int value;
         private readonly Label text = new Label { AutoSize = true, MaximumSize = new Size(540, 0), Location = new Point(0, 0) };
@@ -27,18 +28,18 @@ namespace A
         /// <summary>Raised when the prompt is answered.</summary>
         public event EventHandler Answered;
 
-        public FX(DFI data, string table, string column, string form, int value) : this(data, table, column, form)
+        public FX(TaxEngineManager data, string table, string column, string form, int value) : this(data, table, column, form)
         {
             this.value = value;
         }
 
-        public FX(DFI data, string table, string column, string form, string yesText, string noText) : this(data, table, column, form)
+        public FX(TaxEngineManager data, string table, string column, string form, string yesText, string noText) : this(data, table, column, form)
         {
             this.yesText = yesText;
             this.noText = noText;
         }
 
-        private FX(DFI data, string table, string column, string form)
+        private FX(TaxEngineManager data, string table, string column, string form)
         {
             this.data = data;
             this.table = table;
@@ -99,7 +100,7 @@ namespace A
     /// <summary>A heading among the netfile prompts (an FFI whose N is FFI.O): its text is VP.</summary>
     public class JX : Label
     {
-        public JX(DFI data)
+        public JX(TaxEngineManager data)
         {
             AutoSize = true;
             MaximumSize = new Size(560, 0);

@@ -22,7 +22,7 @@ namespace A
             MaximizeBox = MinimizeBox = false;
             ShowInTaskbar = false;
             ClientSize = new Size(480, 320);
-            Text = OJ.V(23484) + DFI.V;
+            Text = OJ.V(23484) + TaxEngineManager.V;
             Controls.Add(Buttons);
         }
 
@@ -42,10 +42,10 @@ namespace A
     /// </summary>
     public class G4ReturnDialog : G4Dialog
     {
-        protected readonly DFI Data;
+        protected readonly TaxEngineManager Data;
         private TableLayoutPanel fields;
 
-        public G4ReturnDialog(DFI data)
+        public G4ReturnDialog(TaxEngineManager data)
         {
             Data = data;
         }
@@ -129,7 +129,7 @@ namespace A
     {
         protected string Choice = OJ.V(61617);
 
-        public G4FormChoice(DFI data) : base(data)
+        public G4FormChoice(TaxEngineManager data) : base(data)
         {
         }
 
@@ -146,14 +146,14 @@ namespace A
     /// T777), rental income (YG, T776), farming income (GL, T2042), and for RH the business form
     /// of its kind (0 T2124, 6 T2124C, 12 T2032, 18 T2121; any other kind opens nothing).
     /// </summary>
-    public class VN : G4FormChoice { public VN(DFI data) : base(data) { Offer("FT777(1)"); } public string DP { get { return Choice; } } }
-    public class YG : G4FormChoice { public YG(DFI data) : base(data) { Offer("FT776(1)"); } public string EV { get { return Choice; } } }
-    public class NG : G4FormChoice { public NG(DFI data) : base(data) { } public string EV { get { return Choice; } } }
-    public class GL : G4FormChoice { public GL(DFI data) : base(data) { Offer("FT2042(1)"); } public string KV { get { return Choice; } } }
+    public class VN : G4FormChoice { public VN(TaxEngineManager data) : base(data) { Offer("FT777(1)"); } public string DP { get { return Choice; } } }
+    public class YG : G4FormChoice { public YG(TaxEngineManager data) : base(data) { Offer("FT776(1)"); } public string EV { get { return Choice; } } }
+    public class NG : G4FormChoice { public NG(TaxEngineManager data) : base(data) { } public string EV { get { return Choice; } } }
+    public class GL : G4FormChoice { public GL(TaxEngineManager data) : base(data) { Offer("FT2042(1)"); } public string KV { get { return Choice; } } }
 
     public class RH : G4FormChoice
     {
-        public RH(DFI data, int kind) : base(data)
+        public RH(TaxEngineManager data, int kind) : base(data)
         {
             switch (kind)
             {
@@ -167,8 +167,8 @@ namespace A
         public string CV { get { return Choice; } }
     }
 
-    public class EG : G4ReturnDialog { public EG(DFI data) : base(data) { } }
-    public class WX : G4ReturnDialog { public WX(DFI data) : base(data) { } }
+    public class EG : G4ReturnDialog { public EG(TaxEngineManager data) : base(data) { } }
+    public class WX : G4ReturnDialog { public WX(TaxEngineManager data) : base(data) { } }
 
     public class OL : G4Dialog { }
     public class JE : G4Dialog { }
@@ -241,7 +241,7 @@ namespace A
         public HX()
         {
             ClientSize = new Size(420, 160);
-            breakdown.Text = "of 90 days or more that included December 31, " + DFI.V;
+            breakdown.Text = "of 90 days or more that included December 31, " + TaxEngineManager.V;
             Load += (s, e) => Init();
             Buttons.A += Save;
             widowed.CheckedChanged += (s, e) => WidowedChanged();
@@ -250,7 +250,7 @@ namespace A
 
         public char Q { get; set; }
 
-        private static DFI Data { get { return YFI.NV; } }
+        private static TaxEngineManager Data { get { return YFI.NV; } }
 
         /// <summary>True when a dependant has a child care expense above zero.</summary>
         private static bool HasChildCareExp
@@ -308,7 +308,7 @@ namespace A
                 if (widowed.Checked)
                 {
                     DateTime death = dateOfDeath.Value.Date;
-                    Data.QZ("NETFILE", "L5522_3", death < new DateTime(DFI.P, 6, 30) ? "Yes" : "No");
+                    Data.QZ("NETFILE", "L5522_3", death < new DateTime(TaxEngineManager.P, 6, 30) ? "Yes" : "No");
                     Data.QZ("NETFILE", "L5522_5", "Yes");
                     Data.QZ("UserInfo", "SpouseDOD", 0, death.ToString("yyyyMMdd"));
                 }
@@ -340,7 +340,7 @@ namespace A
     {
         private readonly ListBox list = new ListBox { Dock = DockStyle.Fill };
 
-        public OB(DFI data)
+        public OB(TaxEngineManager data)
         {
             foreach (System.Data.DataRow row in data.NZ("Dependant").Rows)
             {
@@ -420,7 +420,7 @@ namespace A
             grid.Columns.Add("Desc", "");
             grid.Columns.Add("Amount", "");
             grid.Columns[0].Width = 330;
-            DFI data = YFI.NV;
+            TaxEngineManager data = YFI.NV;
             for (int i = 0; i < data.PU(table); i++)
             {
                 double amount = data.MU(table, "Amount", i);
@@ -473,7 +473,7 @@ namespace A
         /// <summary>Clears the table's rows, then writes the entries in order (descriptions of up to 127 characters).</summary>
         public void Commit()
         {
-            DFI data = YFI.NV;
+            TaxEngineManager data = YFI.NV;
             data.StartTransaction();
             try
             {
@@ -556,7 +556,7 @@ namespace A
     {
         public UX()
         {
-            AddText(OJ.V(23484) + DFI.V + Environment.NewLine + VJ.JOP + Environment.NewLine + VJ.B);
+            AddText(OJ.V(23484) + TaxEngineManager.V + Environment.NewLine + VJ.JOP + Environment.NewLine + VJ.B);
         }
     }
 

@@ -19,7 +19,7 @@ namespace A
         private readonly Dictionary<string, TextBox> lines;
         private readonly TextBox grant, grantNet, wlpp, wlppNet, total;
 
-        public FB(DFI data) : base(data)
+        public FB(TaxEngineManager data) : base(data)
         {
             ClientSize = new Size(480, 520);
             lines = AddFields(Table, "Line01", "Line02", "Line03", "Line04", "Line05", "Line06", "Foreign", "GrantExp", "WLPPExp");
@@ -88,7 +88,7 @@ namespace A
         private readonly Dictionary<string, TextBox> lines;
         private readonly TextBox total;
 
-        public QB(DFI data) : base(data)
+        public QB(TaxEngineManager data) : base(data)
         {
             ClientSize = new Size(480, 480);
             Buttons.R = false;
@@ -140,7 +140,7 @@ namespace A
                 double recovery = Amount(lines["L6811"]) + Amount(lines["L6810"]);
                 if (recovery != 0 && recovery > income)
                 {
-                    MessageBox.Show(this, DVI.C(GVI.MSGID_RECOVERY_EXCEEDS_INCOME, Convert.ToString(income)), OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(this, DVI.C(GVI.MSGID_RECOVERY_EXCEEDS_INCOME, Convert.ToString(income)), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return;
                 }
             }
@@ -162,7 +162,7 @@ namespace A
         private readonly Dictionary<string, TextBox> lines;
         private readonly TextBox total;
 
-        public WB(DFI data) : base(data)
+        public WB(TaxEngineManager data) : base(data)
         {
             ClientSize = new Size(480, 400);
             lines = AddFields(Table, "Line01", "Line02", "Line03", "Line04", "Line05", "Line05_1", "Line07", "Line06");
@@ -215,7 +215,7 @@ namespace A
         private const string Table = "T1032";
         private readonly Dictionary<string, TextBox> lines;
 
-        public ZN(DFI data) : base(data)
+        public ZN(TaxEngineManager data) : base(data)
         {
             lines = AddFields(Table, "L6802", "L6802_1", "L6802_2", "L6802_3", "L6802_4", "L6802_5", "L6802_6");
             if (!data.IsChecked(Table, "LSplit"))
@@ -266,7 +266,7 @@ namespace A
         private readonly RadioButton fullYear = new RadioButton { Text = "0.0", Location = new Point(12, 30), AutoSize = true };
         private readonly TextBox fraction;
 
-        public LX(DFI data) : base(data)
+        public LX(TaxEngineManager data) : base(data)
         {
             ClientSize = new Size(360, 160);
             Buttons.R = false;
@@ -298,7 +298,7 @@ namespace A
             double part = Amount(fraction);
             if (fraction.Text.Length != 0 && (part < 0.0 || part > 1.0))
             {
-                MessageBox.Show(this, DVI.ErrorMessage2(GVI.EXC_FieldValue, "0", "1.0"), OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(this, DVI.ErrorMessage2(GVI.EXC_FieldValue, "0", "1.0"), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return;
             }
             Data.SetData(Table, "Line40MBS", "Y");
@@ -429,7 +429,7 @@ namespace A
         private readonly Dictionary<string, TextBox> typed = new Dictionary<string, TextBox>();
         private readonly TextBox total;
 
-        public G4Lines(DFI data, string table, string[] computed, string[] typedColumns, string line) : base(data)
+        public G4Lines(TaxEngineManager data, string table, string[] computed, string[] typedColumns, string line) : base(data)
         {
             this.table = table;
             this.line = line;
@@ -482,7 +482,7 @@ namespace A
                     double value = Amount(amount.Value);
                     if (value < 0 && !Data.CanBeNegative(table, amount.Key))
                     {
-                        MessageBox.Show(this, DVI.L(GVI.MsgNeg), OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        MessageBox.Show(this, DVI.L(GVI.MsgNeg), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         amount.Value.Text = "";
                         return;
                     }
@@ -506,13 +506,13 @@ namespace A
     /// <summary>Line 207, the registered pension plan deduction: from the slips and other.</summary>
     public class PN : G4Lines
     {
-        public PN(DFI data) : base(data, "UserNetIncome", new[] { "Line207_1" }, new[] { "Line207_O" }, "Line207") { }
+        public PN(TaxEngineManager data) : base(data, "UserNetIncome", new[] { "Line207_1" }, new[] { "Line207_O" }, "Line207") { }
     }
 
     /// <summary>Line 256, additional deductions: those of the slips and those typed.</summary>
     public class IN : G4Lines
     {
-        public IN(DFI data) : base(data, "UserTaxableIncome", new[] { "Line256_1", "Line256_2", "Line256_8" },
+        public IN(TaxEngineManager data) : base(data, "UserTaxableIncome", new[] { "Line256_1", "Line256_2", "Line256_8" },
             new[] { "Line256_7", "Line256_3", "Line256_4", "Line256_5", "Line256_6" }, "Line256") { }
     }
 
@@ -625,7 +625,7 @@ namespace A
             double contributions = Amount(unused) + Amount(periodOne) + Amount(periodTwo);
             if (Amount(limit) + Amount(transfers) == 0.0 && contributions > 0.0 && (int)contributions != (int)(Amount(hbpRepaid) + Amount(llpRepaid)))
             {
-                MessageBox.Show(this, DVI.L(GVI.RRSP_CLAIM_MIGHT_BE_INCORRECT), OJ.V(23484) + DFI.V, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk);
+                MessageBox.Show(this, DVI.L(GVI.RRSP_CLAIM_MIGHT_BE_INCORRECT), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk);
             }
         }
     }
@@ -649,7 +649,7 @@ namespace A
         private readonly TextBox careFed, careProv, vanFed, vanProv, movingFed, movingProv, otherFed, otherProv, slips, totalFed, totalProv;
         private bool calculating;
 
-        public XX(DFI data) : base(data)
+        public XX(TaxEngineManager data) : base(data)
         {
             ClientSize = new Size(520, 640);
             ontario = data.GetString("UserInfo", "ResDec31").Equals("Ontario");

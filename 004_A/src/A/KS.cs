@@ -81,7 +81,7 @@ namespace A
                 }
                 O = YFI.RV(file, taxpayers[0]);
                 YFI.TV(taxpayers[0].L);
-                DFI taxReturn = YFI.NV;
+                TaxEngineManager taxReturn = YFI.NV;
                 taxReturn.EI = password;
                 // A linked return's spouse is in the same file; without it the link is dropped.
                 if (taxReturn.RU(OJ.V(8146), OJ.V(48712)).Equals(OJ.V(14625)))
@@ -90,7 +90,7 @@ namespace A
                     CJI spouse = taxpayers.Find(entry => entry.L == spouseSin);
                     if (spouse != null)
                     {
-                        DFI spouseReturn = YFI.MV(YFI.RV(file, spouse));
+                        TaxEngineManager spouseReturn = YFI.MV(YFI.RV(file, spouse));
                         spouseReturn.EI = password;
                         spouseReturn.PI(taxReturn.RP);
                         taxReturn.PI(spouse.L);
@@ -115,7 +115,7 @@ namespace A
                 taxReturn.OV(fileName);
                 if (taxReturn.WV)
                 {
-                    DFI spouseReturn = taxReturn.OI;
+                    TaxEngineManager spouseReturn = taxReturn.OI;
                     taxReturn.PZ(spouseReturn.RP);
                     IJ spousePage = YFI.AV(spouseReturn, spouseReturn.AP);
                     returns.W(spouseReturn.JU(OJ.V(8146), OJ.V(8163)) + OJ.V(8182) + spouseReturn.JU(OJ.V(8146), OJ.V(8185)), spouseReturn.RP, spousePage);

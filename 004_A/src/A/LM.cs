@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using ZenleRex.TaxEngine;
 
 namespace A
 {
@@ -32,7 +33,7 @@ namespace A
 
         private readonly FlowLayoutPanel links = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, Padding = new Padding(40), AutoScroll = true };
 
-        public LM(DFI taxData)
+        public LM(TaxEngineManager taxData)
         {
             Dock = DockStyle.Fill;
             Controls.Add(links);

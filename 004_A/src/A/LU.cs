@@ -328,14 +328,14 @@ namespace A
 		}
 
 		/// <summary>
-		/// Builds the scan line as "&lt;id&gt;&lt;check&gt; &lt;DFI.V&gt; &lt;amount&gt;", followed
+		/// Builds the scan line as "&lt;id&gt;&lt;check&gt; &lt;TaxEngineManager.V&gt; &lt;amount&gt;", followed
 		/// by a check digit over the whole line.
 		/// </summary>
 		private static string ScanLine
 		{
 			get
 			{
-				DFI nV = YFI.NV;
+				TaxEngineManager nV = YFI.NV;
 				string format = "{0} {1} {2}";
 				string text = nV.RP.ToString().TrimEnd();
 				// An 8-character registration is widened to 9 by a leading "8". The check digit
@@ -352,7 +352,7 @@ namespace A
 				string input = num.ToString("0.00", CultureInfo.InvariantCulture);
 				input = input.Replace(".", "");
 				input = input.PadLeft(13, '0');
-				string text2 = string.Format(format, text + str, DFI.V, input);
+				string text2 = string.Format(format, text + str, TaxEngineManager.V, input);
 				// The closing check digit covers the line with spaces removed and its first two
 				// characters skipped.
 				return text2 + " " + Convert.ToString(ComputeCheckDigit(text2.Replace(" ", "").Substring(2)));
@@ -360,7 +360,7 @@ namespace A
 		}
 
 		/// <summary>
-		/// Builds the verification code: a prefix chosen by DFI.P, then "10", the registration, "0"
+		/// Builds the verification code: a prefix chosen by TaxEngineManager.P, then "10", the registration, "0"
 		/// and a check digit, grouped with spaces.
 		/// </summary>
 		private static string VerificationCode
@@ -399,9 +399,9 @@ namespace A
 				}
 				string text2 = "10" + text + "0";
 				string str = Convert.ToString(ComputeCheckDigit(text2));
-				// The array holds 22 entries, so DFI.P must lie between 2014 and 2035 or the
+				// The array holds 22 entries, so TaxEngineManager.P must lie between 2014 and 2035 or the
 				// lookup throws.
-				text2 = array[DFI.P - 2014] + text2 + str;
+				text2 = array[TaxEngineManager.P - 2014] + text2 + str;
 				// Spaces go in at 5, 11 and 17 of the growing string, so each group holds five
 				// characters counted from the start of the prefix. Insert throws if the string is
 				// shorter than the index.
@@ -419,7 +419,7 @@ namespace A
 		/// </summary>
 		private static void FillSignatureBlock()
 		{
-			DFI nV = YFI.NV;
+			TaxEngineManager nV = YFI.NV;
 			string value = "";
 			string value2 = "";
 			// When LM.TP is set, CA14 takes the CA10 value and CA16 takes YFI.HP. Otherwise CA14
@@ -1094,7 +1094,7 @@ namespace A
 		/// </summary>
 		private bool ValidateForm()
 		{
-			DFI nV = YFI.NV;
+			TaxEngineManager nV = YFI.NV;
 			StringCollection errors = ValidationErrors;
 			if (errors.Count == 0)
 			{

@@ -1,5 +1,6 @@
 using System;
 using ZenleRex.Forms;
+using ZenleRex.TaxEngine;
 
 namespace A
 {
@@ -16,11 +17,11 @@ namespace A
             get { return new[] { O, P, V, Z, U, S, B, N, L, C, M, D, T, K, R, A, W, Q, OP, PP, VP, IP, ZP, UP, YP, BP, NP, EP, HP, LP, XP, GP, MP, DP, TP, KP, RP, AP, JP, FP }; }
         }
 
-        public static void OV(global::A.S print, DFI data) { AddPrintInfo(print, data, true); }
+        public static void OV(global::A.S print, TaxEngineManager data) { AddPrintInfo(print, data, true); }
 
-        public static void QP(global::A.S print, DFI data) { AddPrintInfo(print, data, false); }
+        public static void QP(global::A.S print, TaxEngineManager data) { AddPrintInfo(print, data, false); }
 
-        private static void AddPrintInfo(ZenleRexDynamicFormMgr print, DFI data, bool releves)
+        private static void AddPrintInfo(ZenleRexDynamicFormMgr print, TaxEngineManager data, bool releves)
         {
             foreach (string[,] def in All)
             {

@@ -1,3 +1,5 @@
+using ZenleRex.TaxEngine;
+
 namespace A
 {
     public partial class LY
@@ -386,9 +388,9 @@ namespace A
                           { OJ.V(135796), OJ.V(135881), OJ.V(148789), OJ.V(148794), OJ.V(66911), OJ.V(25585), OJ.V(114684) }
                       };
             A = tableA;
-            // Rows 2 and 3 build their caption, description and default by concatenating DFI.V
+            // Rows 2 and 3 build their caption, description and default by concatenating TaxEngineManager.V
             // between two OJ.V results. The concatenation runs once, here, so W keeps whatever
-            // DFI.V held when LY was initialised; a later change to DFI.V does not reach these
+            // TaxEngineManager.V held when LY was initialised; a later change to TaxEngineManager.V does not reach these
             // cells. A null operand of string concatenation contributes nothing instead of
             // throwing. Rows 4 to 16 use input kinds other than 66911, and all except rows 11 and
             // 16 (defaults 150465 and 151221) have an empty default. From row 17 on, the usual
@@ -397,8 +399,8 @@ namespace A
                       {
                           { OJ.V(148807), OJ.V(148886), OJ.V(58019), OJ.V(58019), OJ.V(66911), OJ.V(25585), OJ.V(114684) },
                           { OJ.V(114687), OJ.V(114732), OJ.V(18426), OJ.V(78544), OJ.V(25600), OJ.V(25585), OJ.V(114684) },
-                          { OJ.V(148989) + DFI.V + OJ.V(149076), OJ.V(149087) + DFI.V + OJ.V(149076), OJ.V(18426), OJ.V(149180), OJ.V(112601), DFI.V + OJ.V(149195), OJ.V(114684) },
-                          { OJ.V(149208) + DFI.V + OJ.V(149291), OJ.V(149302) + DFI.V + OJ.V(149291), OJ.V(18426), OJ.V(149393), OJ.V(112601), DFI.V + OJ.V(149408), OJ.V(114684) },
+                          { OJ.V(148989) + TaxEngineManager.V + OJ.V(149076), OJ.V(149087) + TaxEngineManager.V + OJ.V(149076), OJ.V(18426), OJ.V(149180), OJ.V(112601), TaxEngineManager.V + OJ.V(149195), OJ.V(114684) },
+                          { OJ.V(149208) + TaxEngineManager.V + OJ.V(149291), OJ.V(149302) + TaxEngineManager.V + OJ.V(149291), OJ.V(18426), OJ.V(149393), OJ.V(112601), TaxEngineManager.V + OJ.V(149408), OJ.V(114684) },
                           { OJ.V(149421), OJ.V(149462), OJ.V(18426), OJ.V(149501), OJ.V(25600), "", OJ.V(114684) },
                           { OJ.V(149510), OJ.V(149557), OJ.V(18426), OJ.V(149610), OJ.V(25600), "", OJ.V(114684) },
                           { OJ.V(149621), OJ.V(149676), OJ.V(18426), OJ.V(149731), OJ.V(25600), "", OJ.V(114684) },

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Data;
 using System.Drawing;
 using System.ComponentModel;
+using ZenleRex.TaxEngine;
 
 namespace A
 {
@@ -21,7 +22,7 @@ namespace A
         /// code, [i, 5] is the choice list and [i, 6] is the detail marker.
         /// </summary>
         private string[,] metadata;
-        private DFI _forms;
+        private TaxEngineManager _forms;
         /// <summary>
         /// The cell last entered, read by dgv_PreviewKeyDown.
         /// </summary>
@@ -102,12 +103,12 @@ namespace A
             if (metadata[e.ColumnIndex, 4] == OJ.V(112601))                                // date data type won't work
             {
                 DialogResult dlgRslt = MessageBox.Show(a_Form ? OJ.V(112719) :
-                    OJ.V(112606), OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    OJ.V(112606), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
             else
             {
                 DialogResult dlgRslt = MessageBox.Show((a_Form ? OJ.V(112902) : OJ.V(112857)) + e.Exception.Message,
-                    OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
 
             // Clears the cell after the message, so the rejected value is not kept. A combo cell

@@ -1,6 +1,7 @@
 using System.Collections.Specialized;
 using System.Drawing;
 using System.Windows.Forms;
+using ZenleRex.TaxEngine;
 
 namespace A
 {
@@ -35,7 +36,7 @@ namespace A
             Controls.Clear();
             panel = new WN { Dock = DockStyle.Fill, R = L };
             Controls.Add(panel);
-            Text = OJ.V(23484) + DFI.V + (L ? " " + C : "");
+            Text = OJ.V(23484) + TaxEngineManager.V + (L ? " " + C : "");
             return true;
         }
     }

@@ -103,7 +103,7 @@ namespace A
         public T[] GZ = new T[0];
 
         /// <summary>The catalog is made once per view class; it reads the current return itself.</summary>
-        protected Q(DFI taxEngine, RP pages, int width, int height, Func<ZenleRexForms> catalog)
+        protected Q(TaxEngineManager taxEngine, RP pages, int width, int height, Func<ZenleRexForms> catalog)
         {
             lock (catalogs)
             {
@@ -116,7 +116,7 @@ namespace A
             TaxApplication.ProcessEndProcessing += Reload;
         }
 
-        private static DFI Engine { get { return TaxApplication.CurrentEngineManager; } }
+        private static TaxEngineManager Engine { get { return TaxApplication.CurrentEngineManager; } }
 
         /// <summary>The forms the return keeps open.</summary>
         protected virtual StringCollection Held { get { return Engine.GetFedForms(); } }
@@ -227,7 +227,7 @@ namespace A
 
         private void Reload(object sender)
         {
-            DFI engine = sender as DFI;
+            TaxEngineManager engine = sender as TaxEngineManager;
             if (TaxApplication.SuspendUI || engine != null && engine != Engine) return;
             foreach (T form in GZ)
                 if (form != null && form.Page != null && form.Page.B.Visible)
@@ -253,7 +253,7 @@ namespace A
     {
         private readonly ZenleRexProvForms province;
 
-        protected EP(DFI taxEngine, RP pages, int width, int height, Func<ZenleRexProvForms> catalog)
+        protected EP(TaxEngineManager taxEngine, RP pages, int width, int height, Func<ZenleRexProvForms> catalog)
             : base(taxEngine, pages, width, height, catalog)
         {
             province = (ZenleRexProvForms)forms;

@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using ZenleRex.TaxEngine;
 
 namespace A
 {
@@ -17,7 +18,7 @@ namespace A
         public string S = "";
 
         /// <summary>The pages edit the current return (taxData, YFI.NV), in panel.</summary>
-        public QY(DFI taxData, Control panel)
+        public QY(TaxEngineManager taxData, Control panel)
         {
             this.panel = panel;
         }

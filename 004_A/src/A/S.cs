@@ -1,6 +1,7 @@
 using System.Collections;
 using ZenleRex.Forms;
 using ZenleRex.Graphics;
+using ZenleRex.TaxEngine;
 
 namespace A
 {
@@ -11,7 +12,7 @@ namespace A
     /// </summary>
     public class S : ZenleRexDynamicFormMgr
     {
-        public S(DFI taxFile) : base(taxFile)
+        public S(TaxEngineManager taxFile) : base(taxFile)
         {
         }
 

@@ -17,8 +17,8 @@ namespace A
 
 		private void HandleLoad(object sender, EventArgs e)
 		{
-			DFI current = YFI.NV;
-			DFI partner = YFI.MV(current.QV);
+			TaxEngineManager current = YFI.NV;
+			TaxEngineManager partner = YFI.MV(current.QV);
 			this.currentData = current;
 			this.partnerData = partner;
 			this.currentIdv = (current.SZ["T1032"].Rows[0] as TaxDataRep.T1032Row);
@@ -569,7 +569,7 @@ namespace A
 			this.gbVAT.Enabled = this.cbZZD.Checked;
 			if ((int)this.currentIdv.WP != (int)this.currentIdv.WP || (int)this.currentIdv.WP == 0)
 			{
-				MessageBox.Show(DVI.L(GVI.PP), "СТУДИО Счетоводна къща" + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show(DVI.L(GVI.PP), "СТУДИО Счетоводна къща" + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 		}
 
@@ -1073,13 +1073,13 @@ namespace A
 
 		private double lastAmount;
 
-		private DFI currentData;
+		private TaxEngineManager currentData;
 
-		private DFI partnerData;
+		private TaxEngineManager partnerData;
 
-		private DFI firstData;
+		private TaxEngineManager firstData;
 
-		private DFI secondData;
+		private TaxEngineManager secondData;
 
 		private TaxDataRep.UserNetIncomeRow firstAkv;
 

@@ -35,7 +35,7 @@ namespace A
         private const int EmFormatRange = 1081;
 
         private IJ returnData;
-        private DFI taxFile;
+        private TaxEngineManager taxFile;
         private StringCollection errorList;
         private StringCollection warningList;
         private StringCollection reviewList;
@@ -171,11 +171,11 @@ namespace A
         private TextBox offsetXTextBox;
 
         /// <summary>
-        /// Static initializers run once, when TB is first used, so DFI.V and DFI.P + 1 are captured
+        /// Static initializers run once, when TB is first used, so TaxEngineManager.V and TaxEngineManager.P + 1 are captured
         /// at that moment.
         /// </summary>
-        private static string[] englishInstructions = new string[] { OJ.V(413213), string.Concat(new string[] { OJ.V(413371), DFI.V, OJ.V(413432), (DFI.P + 1).ToString(), OJ.V(413441) }), OJ.V(413589), OJ.V(413702), OJ.V(413821), OJ.V(413918), OJ.V(414076), OJ.V(414129), OJ.V(414220), OJ.V(414341), OJ.V(414448), OJ.V(414644), OJ.V(414705), OJ.V(414905), OJ.V(414940), OJ.V(415063), OJ.V(415184), OJ.V(415382), OJ.V(415433), OJ.V(415532), OJ.V(415682), OJ.V(415771), OJ.V(415937), OJ.V(416153) };
-        private static string[] frenchInstructions = new string[] { OJ.V(416311), string.Concat(new string[] { OJ.V(416511), DFI.V, OJ.V(416582), (DFI.P + 1).ToString(), OJ.V(416591) }), OJ.V(416793), OJ.V(416918), OJ.V(417045), OJ.V(417237), OJ.V(417397), OJ.V(417446), OJ.V(417573), OJ.V(417680), OJ.V(417836), OJ.V(418044), OJ.V(418163), OJ.V(418377), OJ.V(418492), OJ.V(418622), OJ.V(418818), OJ.V(418867), OJ.V(419037), OJ.V(419215), OJ.V(419377), OJ.V(419494), OJ.V(419662), OJ.V(419868) };
+        private static string[] englishInstructions = new string[] { OJ.V(413213), string.Concat(new string[] { OJ.V(413371), TaxEngineManager.V, OJ.V(413432), (TaxEngineManager.P + 1).ToString(), OJ.V(413441) }), OJ.V(413589), OJ.V(413702), OJ.V(413821), OJ.V(413918), OJ.V(414076), OJ.V(414129), OJ.V(414220), OJ.V(414341), OJ.V(414448), OJ.V(414644), OJ.V(414705), OJ.V(414905), OJ.V(414940), OJ.V(415063), OJ.V(415184), OJ.V(415382), OJ.V(415433), OJ.V(415532), OJ.V(415682), OJ.V(415771), OJ.V(415937), OJ.V(416153) };
+        private static string[] frenchInstructions = new string[] { OJ.V(416311), string.Concat(new string[] { OJ.V(416511), TaxEngineManager.V, OJ.V(416582), (TaxEngineManager.P + 1).ToString(), OJ.V(416591) }), OJ.V(416793), OJ.V(416918), OJ.V(417045), OJ.V(417237), OJ.V(417397), OJ.V(417446), OJ.V(417573), OJ.V(417680), OJ.V(417836), OJ.V(418044), OJ.V(418163), OJ.V(418377), OJ.V(418492), OJ.V(418622), OJ.V(418818), OJ.V(418867), OJ.V(419037), OJ.V(419215), OJ.V(419377), OJ.V(419494), OJ.V(419662), OJ.V(419868) };
 
         [DllImport("USER32.dll", EntryPoint = "SendMessage")]
         private static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
@@ -201,7 +201,7 @@ namespace A
         /// diagnostic lists gathered here decide which pages are skipped. previewOnly and pdfOnly
         /// preselect the output; previewOnly also locks it (see PreviewRadio_CheckedChanged).
         /// </summary>
-        public TB(DFI taxFile, IJ returnData, Q federalForms, EP provincialForms, bool previewOnly, bool pdfOnly)
+        public TB(TaxEngineManager taxFile, IJ returnData, Q federalForms, EP provincialForms, bool previewOnly, bool pdfOnly)
         {
             InitializeComponent();
             ShowInTaskbar = false;
@@ -236,12 +236,12 @@ namespace A
             printDocument.DefaultPageSettings.Margins.Right = 0;
             if (YFI.B == KJI.French)
             {
-                printDocument.DocumentName = OJ.V(412961) + this.taxFile.RU(OJ.V(8146), OJ.V(8163)) + OJ.V(8182) + this.taxFile.RU(OJ.V(8146), OJ.V(8185)) + OJ.V(412984) + DFI.V;
+                printDocument.DocumentName = OJ.V(412961) + this.taxFile.RU(OJ.V(8146), OJ.V(8163)) + OJ.V(8182) + this.taxFile.RU(OJ.V(8146), OJ.V(8185)) + OJ.V(412984) + TaxEngineManager.V;
                 Text = printDocument.DocumentName.Replace(OJ.V(412961), OJ.V(413033));
             }
             else
             {
-                printDocument.DocumentName = OJ.V(412961) + this.taxFile.RU(OJ.V(8146), OJ.V(8163)) + OJ.V(8182) + this.taxFile.RU(OJ.V(8146), OJ.V(8185)) + OJ.V(8182) + DFI.V + OJ.V(413058);
+                printDocument.DocumentName = OJ.V(412961) + this.taxFile.RU(OJ.V(8146), OJ.V(8163)) + OJ.V(8182) + this.taxFile.RU(OJ.V(8146), OJ.V(8185)) + OJ.V(8182) + TaxEngineManager.V + OJ.V(413058);
                 Text = printDocument.DocumentName.Replace(OJ.V(412961), OJ.V(413081));
             }
             formsDir = ApplicationStorage.InstallDir + OJ.V(75701);
@@ -3539,7 +3539,7 @@ namespace A
                     string fileName = firstName.Substring(0, firstLength) + lastName.Substring(0, lastLength);
                     fileName = fileName.Replace(OJ.V(8182), OJ.V(18423));
                     fileName = fileName.Replace(OJ.V(18426), OJ.V(18423));
-                    fileName = fileName.ToUpper() + OJ.V(18423) + DFI.V + (provincialRadio.Checked ? OJ.V(410067) : "") + OJ.V(38961);
+                    fileName = fileName.ToUpper() + OJ.V(18423) + TaxEngineManager.V + (provincialRadio.Checked ? OJ.V(410067) : "") + OJ.V(38961);
                     saveFileDialog.Filter = OJ.V(16317);
                     saveFileDialog.FileName = fileName;
                     string lastDirectory = ApplicationStorage.W(OJ.V(410074));

@@ -8,6 +8,7 @@ using System.Xml;
 using System.Text;
 using Crownwood.Magic.Controls;
 using System.Data;
+using ZenleRex.TaxEngine;
 using ZenleRex.WCFH_ServicesPrep;
 
 namespace A
@@ -132,7 +133,7 @@ namespace A
 
             if (this.BP.Length > 0)
             {
-                DialogResult R = MessageBox.Show(this, DVI.C((GVI)52, this.BP), OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                DialogResult R = MessageBox.Show(this, DVI.C((GVI)52, this.BP), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 
                 // désactiver la création de fichier nonfoncier :
                 this.KU.Enabled = false;
@@ -219,7 +220,7 @@ namespace A
                 this.OS.Text = OJ.V(473954); // ed_log pour .Z
                 foreach (CJI C in this.N)
                 {
-                    DFI VA = YFI.DV(C.L);
+                    TaxEngineManager VA = YFI.DV(C.L);
                     if (VA != null)
                     {
                         if (VG(VA))
@@ -234,7 +235,7 @@ namespace A
             catch (Exception L)
             {
                 this.Cursor = Cursors.Default;
-                MessageBox.Show(this, L.Message, OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(this, L.Message, OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -314,7 +315,7 @@ namespace A
 
             bool QZ = YFI.B == KJI.L;
 
-            DFI VA = YFI.NV;
+            TaxEngineManager VA = YFI.NV;
             if (munNo != null)
             {
                 if (munNo.Length > 0)
@@ -610,7 +611,7 @@ namespace A
             }
         }
 
-        private static string VM(XmlNodeList nodes, string header, DFI declaration)
+        private static string VM(XmlNodeList nodes, string header, TaxEngineManager declaration)
         {
             bool QZ = YFI.B == KJI.L;
 
@@ -868,7 +869,7 @@ namespace A
             {
                 this.Cursor = Cursors.Default;
                 this.PN.Text = (YFI.B == KJI.L ? OJ.V(479992) : OJ.V(479977)) + L.Message;
-                MessageBox.Show(this, L.Message, OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(this, L.Message, OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 

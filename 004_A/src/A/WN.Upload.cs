@@ -194,7 +194,7 @@ namespace A
 
 		private static string GetTransmitterSection(string password)
 			{
-			DFI settings = YFI.NV;
+			TaxEngineManager settings = YFI.NV;
 			string company = settings.RU(OJ.V(41551), OJ.V(480371));
 			string companyId = "";
 			if((int)settings.MU(OJ.V(395897), OJ.V(395906)) != 0)

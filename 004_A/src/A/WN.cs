@@ -5,6 +5,7 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using ZenleRex.TaxEngine;
 using ApplicationStorage = ZenleRex.TaxEngine.ApplicationStorage;
 using WizardControl = Crownwood.Magic.Controls.WizardControl;
 using WizardPage = Crownwood.Magic.Controls.WizardPage;
@@ -198,7 +199,7 @@ namespace A
             {
                 return;
             }
-            DFI activeReturn = YFI.NV;
+            TaxEngineManager activeReturn = YFI.NV;
             P = activeReturn.FP;
             Z = P.FA(L && KS.Checked);
             // When messages are found, L with KS keeps WP; otherwise every page but ZI is skipped.
@@ -277,7 +278,7 @@ namespace A
         {
             if (V)
             {
-                DFI activeReturn = YFI.NV;
+                TaxEngineManager activeReturn = YFI.NV;
                 activeReturn.MZ = true;
                 P.OJ();
                 V = false;
@@ -289,7 +290,7 @@ namespace A
         {
             if (V)
             {
-                DFI activeReturn = YFI.NV;
+                TaxEngineManager activeReturn = YFI.NV;
                 activeReturn.MZ = true;
                 P.OJ();
                 V = false;
@@ -451,7 +452,7 @@ namespace A
                 return false;
             }
             YFI.JP = 0;
-            DFI activeReturn = YFI.NV;
+            TaxEngineManager activeReturn = YFI.NV;
             activeReturn.QZ(OJ.V(254656), OJ.V(353120), EN.Checked ? OJ.V(14625) : OJ.V(48756));
             activeReturn.QZ(OJ.V(8137), OJ.V(472403), JS.Checked ? OJ.V(14625) : OJ.V(48756));
             // All three values are reset before the options are applied, so a choice from an
@@ -513,7 +514,7 @@ namespace A
             {
                 // MZ is cleared here because the exception may have left it set.
                 activeReturn.MZ = false;
-                MessageBox.Show(this, DVI.C(GVI.FileCreationError, ex.Message), OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(this, DVI.C(GVI.FileCreationError, ex.Message), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 XX(OV);
                 CX(ZI);
                 return false;
@@ -753,7 +754,7 @@ namespace A
             }
         }
 
-        internal static bool VG(DFI taxReturn)
+        internal static bool VG(TaxEngineManager taxReturn)
         {
             // True when IP is null or does not report the return's RP. Only then is WI called for
             // a failed return.
@@ -774,7 +775,7 @@ namespace A
                 }
                 CJI item = N[index];
                 int returnId = YFI.RV(item.K, item);
-                DFI taxReturn = YFI.MV(returnId);
+                TaxEngineManager taxReturn = YFI.MV(returnId);
                 IJ view = YFI.AV(taxReturn, returnId);
                 taxReturn.JZ(OJ.V(8146));
                 JJI processor = taxReturn.FP;
@@ -892,7 +893,7 @@ namespace A
             this.JZ.CancelAsync();
         }
 
-        private string NG(DFI taxReturn, out string displayName)
+        private string NG(TaxEngineManager taxReturn, out string displayName)
         {
             // displayName keeps both parts in full; only the file name is shortened.
             string firstPart = taxReturn.JU(OJ.V(8146), OJ.V(8163)).ToString();
@@ -930,7 +931,7 @@ namespace A
             YFI.JP = 0;
             foreach (CJI item in this.N)
             {
-                DFI taxReturn = YFI.DV(item.L);
+                TaxEngineManager taxReturn = YFI.DV(item.L);
                 if (taxReturn != null)
                 {
                     JJI processor = taxReturn.FP;

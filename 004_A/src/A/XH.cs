@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
+using ZenleRex.TaxEngine;
 namespace A {
 public class
 XH:Form {
@@ -171,7 +172,7 @@ object sender,System.EventArgs e)
   {
 if(!ValidateForm())
 return;
-DFI data=YFI.NV;
+TaxEngineManager data=YFI.NV;
 string request = System.String.Format(requestTemplate,YFI.YP,YFI.LP,
 "<?xml version=\"1.0\" encoding=\"UTF-8\"?>",
 "<OBTRequest>",

@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using ZenleRex.TaxEngine;
 
 namespace A
 {
@@ -34,7 +35,7 @@ namespace A
             public IJ Page;
         }
 
-        public XL(DFI taxData)
+        public XL(TaxEngineManager taxData)
         {
             Controls.Add(returns);
             Controls.Add(forms);

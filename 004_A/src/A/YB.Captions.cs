@@ -79,12 +79,12 @@ namespace A
             QV.Text = OJ.V(305602);
             OI.Text = OJ.V(305645);
             IS.CaptionTitle = IS.SubTitle = OJ.V(305690);
-            // DFI.V is joined to the fragments around it with no separator, so any spacing has to
+            // TaxEngineManager.V is joined to the fragments around it with no separator, so any spacing has to
             // come from the fragment text itself.
-            FV.Text = OJ.V(305711) + DFI.V + OJ.V(305794);
+            FV.Text = OJ.V(305711) + TaxEngineManager.V + OJ.V(305794);
             AV.Text = OJ.V(305936);
-            RV.Text = OJ.V(306146) + DFI.V;
-            KX.Text = OJ.V(306288) + DFI.V + OJ.V(306411);
+            RV.Text = OJ.V(306146) + TaxEngineManager.V;
+            KX.Text = OJ.V(306288) + TaxEngineManager.V + OJ.V(306411);
             DX.Text = OJ.V(306494);
             JU.Text = OJ.V(306648);
             CV.Text = OJ.V(306653);
@@ -95,10 +95,10 @@ namespace A
             BY.Text = OJ.V(306794);
             GX.Text = HY.Text = OJ.V(113025);
             MX.Text = EY.Text = OJ.V(113018);
-            NY.Text = OJ.V(306855) + DFI.V + OJ.V(307051);
+            NY.Text = OJ.V(306855) + TaxEngineManager.V + OJ.V(307051);
             UZ.Text = ZS.Text = OJ.V(307054);
             XY.Text = OJ.V(307115);
-            PI.Text = OJ.V(307120) + DFI.V + OJ.V(93538);
+            PI.Text = OJ.V(307120) + TaxEngineManager.V + OJ.V(93538);
             BS.Text = OJ.V(10584);
             ES.Text = OJ.V(303315);
             LS.Text = OJ.V(303358);
@@ -131,7 +131,7 @@ namespace A
             MI.Text = OJ.V(309775);
             DI.Text = OJ.V(113025);
             TI.Text = OJ.V(113018);
-            KI.Text = OJ.V(309814) + DFI.V + OJ.V(307051);
+            KI.Text = OJ.V(309814) + TaxEngineManager.V + OJ.V(307051);
             TH.Text = OJ.V(310016);
             KH.Text = OJ.V(310143);
             MH.Text = OJ.V(310367);
@@ -141,10 +141,10 @@ namespace A
             XU.Text = OJ.V(310879);
             EU.Text = OJ.V(311343);
             LU.Text = OJ.V(311440);
-            HU.Text = OJ.V(311756) + DFI.V;
-            // The caption ends with one less than DFI.P, written by int.ToString, so a DFI.P of 10
+            HU.Text = OJ.V(311756) + TaxEngineManager.V;
+            // The caption ends with one less than TaxEngineManager.P, written by int.ToString, so a TaxEngineManager.P of 10
             // gives a trailing "9".
-            CB.Text = OJ.V(311984) + (DFI.P - 1).ToString();
+            CB.Text = OJ.V(311984) + (TaxEngineManager.P - 1).ToString();
             TB.Text = OJ.V(312254);
             KB.Text = OJ.V(312287);
             AX.Text = OJ.V(312326);
@@ -182,7 +182,7 @@ namespace A
             NG.Text = OJ.V(316511);
             EG.Text = OJ.V(113018);
             XG.Text = OJ.V(316618);
-            HE.Text = OJ.V(316673) + DFI.V + OJ.V(316807);
+            HE.Text = OJ.V(316673) + TaxEngineManager.V + OJ.V(316807);
             ME.Text = OJ.V(316826);
             GE.Text = OJ.V(316867);
             DH.Text = OJ.V(296667);
@@ -243,7 +243,7 @@ namespace A
             OC.Text = OJ.V(321385);
             UC.Text = OJ.V(321557);
             ZC.Text = OJ.V(321751);
-            NC.Text = OJ.V(321943) + DFI.V + OJ.V(322044);
+            NC.Text = OJ.V(321943) + TaxEngineManager.V + OJ.V(322044);
             CC.Text = OJ.V(322085);
             RC.Text = OJ.V(322204);
             JC.Text = OJ.V(322342);
@@ -253,9 +253,9 @@ namespace A
             AG.Text = OJ.V(322636);
             CY.SubTitle = OJ.V(322735);
             YM.SubTitle = OJ.V(85708);
-            LY.Text = OJ.V(322768) + DFI.V + OJ.V(322861);
+            LY.Text = OJ.V(322768) + TaxEngineManager.V + OJ.V(322861);
             HX.Text = OJ.V(322910);
-            II.Text = OJ.V(322969) + DFI.V;
+            II.Text = OJ.V(322969) + TaxEngineManager.V;
             BM.Text = OJ.V(323082);
             OH.Text = OJ.V(323238);
             CX.Text = OJ.V(323378);
@@ -297,7 +297,7 @@ namespace A
         /// This reads YFI.NV on every access and caches nothing, so it always reflects the current
         /// value.
         /// </summary>
-        private DFI CurrentState
+        private TaxEngineManager CurrentState
         {
             get
             {

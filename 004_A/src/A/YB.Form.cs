@@ -267,7 +267,7 @@ namespace A
             {
                 text = global::A.OJ.V(354442);
             }
-            if (MessageBox.Show(text, global::A.OJ.V(23484) + DFI.V, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            if (MessageBox.Show(text, global::A.OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 FP = true;
                 this.SH.Checked = true;
@@ -748,14 +748,14 @@ namespace A
                     if (YFI.B == KJI.US)
                     {
                         this.BY.Text = global::A.OJ.V(338353);
-                        this.NY.Text = global::A.OJ.V(354632) + DFI.V + global::A.OJ.V(307051);
+                        this.NY.Text = global::A.OJ.V(354632) + TaxEngineManager.V + global::A.OJ.V(307051);
                         this.EY.Text = global::A.OJ.V(354836);
                         this.HY.Text = global::A.OJ.V(354933);
                     }
                     else
                     {
                         this.BY.Text = global::A.OJ.V(306794);
-                        this.NY.Text = global::A.OJ.V(355042) + DFI.V + global::A.OJ.V(307051);
+                        this.NY.Text = global::A.OJ.V(355042) + TaxEngineManager.V + global::A.OJ.V(307051);
                         this.EY.Text = global::A.OJ.V(355240);
                         this.HY.Text = global::A.OJ.V(355363);
                     }
@@ -774,14 +774,14 @@ namespace A
                     if (YFI.B == KJI.US)
                     {
                         this.BY.Text = global::A.OJ.V(355499);
-                        this.NY.Text = global::A.OJ.V(355608) + DFI.V + global::A.OJ.V(307051);
+                        this.NY.Text = global::A.OJ.V(355608) + TaxEngineManager.V + global::A.OJ.V(307051);
                         this.EY.Text = global::A.OJ.V(355770);
                         this.HY.Text = global::A.OJ.V(355942);
                     }
                     else
                     {
                         this.BY.Text = global::A.OJ.V(356124);
-                        this.NY.Text = global::A.OJ.V(356272) + DFI.V + global::A.OJ.V(307051);
+                        this.NY.Text = global::A.OJ.V(356272) + TaxEngineManager.V + global::A.OJ.V(307051);
                         this.EY.Text = global::A.OJ.V(356492);
                         this.HY.Text = global::A.OJ.V(356702);
                     }
@@ -800,14 +800,14 @@ namespace A
                     if (YFI.B == KJI.US)
                     {
                         this.BY.Text = global::A.OJ.V(356924);
-                        this.NY.Text = global::A.OJ.V(356983) + DFI.V + global::A.OJ.V(307051);
+                        this.NY.Text = global::A.OJ.V(356983) + TaxEngineManager.V + global::A.OJ.V(307051);
                         this.EY.Text = global::A.OJ.V(357088);
                         this.HY.Text = global::A.OJ.V(357195);
                     }
                     else
                     {
                         this.BY.Text = global::A.OJ.V(357314);
-                        this.NY.Text = global::A.OJ.V(357385) + DFI.V + global::A.OJ.V(307051);
+                        this.NY.Text = global::A.OJ.V(357385) + TaxEngineManager.V + global::A.OJ.V(307051);
                         this.EY.Text = global::A.OJ.V(357490);
                         this.HY.Text = global::A.OJ.V(357615);
                     }
@@ -931,30 +931,30 @@ namespace A
 
         private void ZF(object O, EventArgs P)
         {
-            // Every V(295181) in these texts becomes DFI.V.
-            this.D.Title = this.D.Title.Replace(global::A.OJ.V(295181), DFI.V);
-            this.KX.Text = this.KX.Text.Replace(global::A.OJ.V(295181), DFI.V);
-            this.RV.Text = this.RV.Text.Replace(global::A.OJ.V(295181), DFI.V);
-            this.HE.Text = this.HE.Text.Replace(global::A.OJ.V(295181), DFI.V);
-            this.NC.Text = this.NC.Text.Replace(global::A.OJ.V(295181), DFI.V);
-            this.LY.Text = this.LY.Text.Replace(global::A.OJ.V(295181), DFI.V);
-            this.PI.Text = this.PI.Text.Replace(global::A.OJ.V(295181), DFI.V);
-            this.II.Text = this.II.Text.Replace(global::A.OJ.V(295181), DFI.V);
-            this.NY.Text = this.NY.Text.Replace(global::A.OJ.V(295181), DFI.V);
-            this.KI.Text = this.KI.Text.Replace(global::A.OJ.V(295181), DFI.V);
-            this.HU.Text = this.HU.Text.Replace(global::A.OJ.V(295181), DFI.V);
+            // Every V(295181) in these texts becomes TaxEngineManager.V.
+            this.D.Title = this.D.Title.Replace(global::A.OJ.V(295181), TaxEngineManager.V);
+            this.KX.Text = this.KX.Text.Replace(global::A.OJ.V(295181), TaxEngineManager.V);
+            this.RV.Text = this.RV.Text.Replace(global::A.OJ.V(295181), TaxEngineManager.V);
+            this.HE.Text = this.HE.Text.Replace(global::A.OJ.V(295181), TaxEngineManager.V);
+            this.NC.Text = this.NC.Text.Replace(global::A.OJ.V(295181), TaxEngineManager.V);
+            this.LY.Text = this.LY.Text.Replace(global::A.OJ.V(295181), TaxEngineManager.V);
+            this.PI.Text = this.PI.Text.Replace(global::A.OJ.V(295181), TaxEngineManager.V);
+            this.II.Text = this.II.Text.Replace(global::A.OJ.V(295181), TaxEngineManager.V);
+            this.NY.Text = this.NY.Text.Replace(global::A.OJ.V(295181), TaxEngineManager.V);
+            this.KI.Text = this.KI.Text.Replace(global::A.OJ.V(295181), TaxEngineManager.V);
+            this.HU.Text = this.HU.Text.Replace(global::A.OJ.V(295181), TaxEngineManager.V);
             this.HG.MaxDate = DateTime.Today;
             // MaxDate is set before MinDate because a DateTimePicker throws when MinDate would
             // exceed MaxDate. These pickers then run from January 1 to December 31 (0x1f) of year
-            // DFI.P.
-            this.HC.MaxDate = this.YG.MaxDate = CE.MaxDate = this.XE.MaxDate = TX.MaxDate = new DateTime(DFI.P, 12, 0x1f, 0, 0, 0, 0);
-            this.HC.MinDate = this.HG.MinDate = this.YG.MinDate = CE.MinDate = this.XE.MinDate = TX.MinDate = TX.Value = new DateTime(DFI.P, 1, 1, 0, 0, 0, 0);
-            // Every picker here except TX starts at December 31 of DFI.P. TX got January 1 through
+            // TaxEngineManager.P.
+            this.HC.MaxDate = this.YG.MaxDate = CE.MaxDate = this.XE.MaxDate = TX.MaxDate = new DateTime(TaxEngineManager.P, 12, 0x1f, 0, 0, 0, 0);
+            this.HC.MinDate = this.HG.MinDate = this.YG.MinDate = CE.MinDate = this.XE.MinDate = TX.MinDate = TX.Value = new DateTime(TaxEngineManager.P, 1, 1, 0, 0, 0, 0);
+            // Every picker here except TX starts at December 31 of TaxEngineManager.P. TX got January 1 through
             // the chain above.
-            this.HC.Value = this.HG.Value = this.YG.Value = CE.Value = this.XE.Value = new DateTime(DFI.P, 12, 0x1f, 0, 0, 0, 0);
+            this.HC.Value = this.HG.Value = this.YG.Value = CE.Value = this.XE.Value = new DateTime(TaxEngineManager.P, 12, 0x1f, 0, 0, 0, 0);
             // The form is kept 20 pixels shorter than the primary screen's working area.
             this.MaximumSize = new Size(Screen.PrimaryScreen.WorkingArea.Width, Screen.PrimaryScreen.WorkingArea.Height - 20);
-            // With BV, the title is built from a prefix (V(48268) when LM.TP), DFI.V and a suffix
+            // With BV, the title is built from a prefix (V(48268) when LM.TP), TaxEngineManager.V and a suffix
             // chosen by YFI.B. Otherwise NK gets two stored values.
             if (BV)
             {
@@ -965,11 +965,11 @@ namespace A
                 }
                 if (YFI.B == KJI.US)
                 {
-                    this.Text = this.D.Title = str + DFI.V + global::A.OJ.V(358181);
+                    this.Text = this.D.Title = str + TaxEngineManager.V + global::A.OJ.V(358181);
                 }
                 else
                 {
-                    this.Text = this.D.Title = str + DFI.V + global::A.OJ.V(358220);
+                    this.Text = this.D.Title = str + TaxEngineManager.V + global::A.OJ.V(358220);
                 }
             }
             else
@@ -1003,8 +1003,8 @@ namespace A
                 this.GN.Items.AddRange(YB.O);
                 this.KN.Items.Clear();
                 this.KN.Items.AddRange(V);
-                // This text uses the year before DFI.P.
-                this.CB.Text = global::A.OJ.V(358259) + Convert.ToString(DFI.P - 1) + global::A.OJ.V(358354);
+                // This text uses the year before TaxEngineManager.P.
+                this.CB.Text = global::A.OJ.V(358259) + Convert.ToString(TaxEngineManager.P - 1) + global::A.OJ.V(358354);
             }
             else
             {
@@ -1029,11 +1029,11 @@ namespace A
                 this.GN.Items.AddRange(YB.P);
                 this.KN.Items.Clear();
                 this.KN.Items.AddRange(Z);
-                // PH follows the same order: max, then value, then min. For a DFI.P of N, PH runs
+                // PH follows the same order: max, then value, then min. For a TaxEngineManager.P of N, PH runs
                 // from January 1 of N+1 to December 31 of N+10 and starts at December 31 of N+1.
-                this.PH.MaxDate = new DateTime(DFI.P + 10, 12, 0x1f, 0, 0, 0, 0);
-                this.PH.Value = new DateTime(DFI.P + 1, 12, 0x1f, 0, 0, 0, 0);
-                this.PH.MinDate = new DateTime(DFI.P + 1, 1, 1, 0, 0, 0, 0);
+                this.PH.MaxDate = new DateTime(TaxEngineManager.P + 10, 12, 0x1f, 0, 0, 0, 0);
+                this.PH.Value = new DateTime(TaxEngineManager.P + 1, 12, 0x1f, 0, 0, 0, 0);
+                this.PH.MinDate = new DateTime(TaxEngineManager.P + 1, 1, 1, 0, 0, 0, 0);
                 this.InitializeComponentResources();
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using ZenleRex.TaxEngine;
 
 namespace A
 {
@@ -15,11 +16,11 @@ namespace A
                 String value = System.Convert.ToString(HG.Value.Year) + (HG.Value.Month < 10 ? OJ.V(10540) : "") + System.Convert.ToString(HG.Value.Month) + (HG.Value.Day < 10 ? OJ.V(10540) : "") + System.Convert.ToString(HG.Value.Day);
                 if (ET.WV)
                 {
-                    // Dates on or before 31 December of the year before DFI.P are rejected. The
+                    // Dates on or before 31 December of the year before TaxEngineManager.P are rejected. The
                     // handler warns, unchecks EG and returns before anything is stored.
-                    if (HG.Value.Date <= new DateTime(DFI.P - 1, 12, 31))
+                    if (HG.Value.Date <= new DateTime(TaxEngineManager.P - 1, 12, 31))
                     {
-                        ET.XY(CVI.Warning, GVI.AuthorizationDateOutOfRange, DFI.V);
+                        ET.XY(CVI.Warning, GVI.AuthorizationDateOutOfRange, TaxEngineManager.V);
                         EG.Checked = false;
                         return;
                     }
@@ -32,19 +33,19 @@ namespace A
                 ET.QZ(OJ.V(8146), OJ.V(358483), 0, value);
                 if (ET.WV)
                 {
-                    // Only dates up to 31 December of DFI.P are copied to ET.OI. The flags below
+                    // Only dates up to 31 December of TaxEngineManager.P are copied to ET.OI. The flags below
                     // are set only when the date also falls on or after 1 January of that year.
-                    if (HG.Value.Date <= new DateTime(DFI.P, 12, 31))
+                    if (HG.Value.Date <= new DateTime(TaxEngineManager.P, 12, 31))
                     {
-                        DFI gf = ET.OI;
+                        TaxEngineManager gf = ET.OI;
                         gf.QZ(OJ.V(8146), OJ.V(358464), 0, value);
-                        if (HG.Value >= new DateTime(DFI.P, 1, 1))
+                        if (HG.Value >= new DateTime(TaxEngineManager.P, 1, 1))
                         {
                             gf.QZ(OJ.V(41602), OJ.V(353170), OJ.V(14625));
                             gf.QZ(OJ.V(41602), OJ.V(61697), OJ.V(14625));
                             // A date from 1 July onward sets one more flag. A date of 30 June does
                             // not.
-                            if (HG.Value.Date > new DateTime(DFI.P, 6, 30))
+                            if (HG.Value.Date > new DateTime(TaxEngineManager.P, 6, 30))
                             {
                                 gf.QZ(OJ.V(41602), OJ.V(354537), OJ.V(14625));
                             }
@@ -62,9 +63,9 @@ namespace A
             }
             if (this.BG.Checked)
             {
-                // The year part is always DFI.V, not YG's own year. Only YG's month and day are
+                // The year part is always TaxEngineManager.V, not YG's own year. Only YG's month and day are
                 // taken from the picker.
-                String value = DFI.V + (YG.Value.Month < 10 ? OJ.V(10540) : "") + System.Convert.ToString(YG.Value.Month) + (YG.Value.Day < 10 ? OJ.V(10540) : "") + System.Convert.ToString(YG.Value.Day);
+                String value = TaxEngineManager.V + (YG.Value.Month < 10 ? OJ.V(10540) : "") + System.Convert.ToString(YG.Value.Month) + (YG.Value.Day < 10 ? OJ.V(10540) : "") + System.Convert.ToString(YG.Value.Day);
                 ET.QZ(OJ.V(8146), OJ.V(360499), 0, value);
                 double dt = 0;
                 // Empty text, or text that fails to parse under the current culture, is stored as
@@ -98,7 +99,7 @@ namespace A
             // checkbox used in HOP.
             if (global::A.LM.TP)
             {
-                DialogResult dlgResult = MessageBox.Show(YFI.B == KJI.English ? OJ.V(361105) : OJ.V(360559), OJ.V(359276) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                DialogResult dlgResult = MessageBox.Show(YFI.B == KJI.English ? OJ.V(361105) : OJ.V(360559), OJ.V(359276) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
 
@@ -182,7 +183,7 @@ namespace A
 
             if (CM.Checked)
             {
-                DialogResult dr = System.Windows.Forms.MessageBox.Show(YFI.B == KJI.English ? OJ.V(361727) + FD : OJ.V(361507) + WD, OJ.V(359276) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                DialogResult dr = System.Windows.Forms.MessageBox.Show(YFI.B == KJI.English ? OJ.V(361727) + FD : OJ.V(361507) + WD, OJ.V(359276) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
             // GW runs after the flags field has been updated.
             GW();
@@ -235,7 +236,7 @@ namespace A
                 }
 
                 DialogResult ee = MessageBox.Show(message + (YFI.B == KJI.English ? QD + FD : VT + WD),
-                                                  OJ.V(359276) + DFI.V,
+                                                  OJ.V(359276) + TaxEngineManager.V,
                                                   MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
             GW();
@@ -287,7 +288,7 @@ namespace A
                 }
 
                 MessageBox.Show(message + (YFI.B == KJI.English ? OJ.V(364034) + FD : OJ.V(363484) + WD),
-                                OJ.V(359276) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                OJ.V(359276) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
             GW();
         }
@@ -323,7 +324,7 @@ namespace A
                 bool e16 = ET.RU(OJ.V(40618), OJ.V(361955)).Equals(OJ.V(14625));
                 MessageBox.Show(YFI.B == KJI.English ? OJ.V(365254) :
                                                        OJ.V(364500),
-                                OJ.V(359276) + DFI.V, MessageBoxButtons.OK,
+                                OJ.V(359276) + TaxEngineManager.V, MessageBoxButtons.OK,
                                 MessageBoxIcon.Asterisk);
             }
             GW();

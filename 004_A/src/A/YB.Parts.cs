@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using ZenleRex.TaxEngine;
 
 namespace A
 {
@@ -33,7 +34,7 @@ namespace A
     /// <summary>The panel of page WB (section DH of page GH) for a return: BI saves it when the page is left.</summary>
     public class RB : UserControl
     {
-        public RB(DFI data) { Size = new Size(693, 468); }
+        public RB(TaxEngineManager data) { Size = new Size(693, 468); }
         public void BI() { }
     }
 
@@ -68,7 +69,7 @@ namespace A
 
         protected void AddYesNo(string column)
         {
-            DFI data = YFI.NV;
+            TaxEngineManager data = YFI.NV;
             string answer = data.GetString("UserInfo", column);
             RadioButton yes = new RadioButton { Text = "Yes", Location = new Point(306, 0), AutoSize = true, Checked = answer.Equals("Yes") };
             RadioButton no = new RadioButton { Text = "No", Location = new Point(386, 0), AutoSize = true, Checked = answer.Equals("No") };
@@ -79,7 +80,7 @@ namespace A
 
         protected void AddText(string column, int length)
         {
-            DFI data = YFI.NV;
+            TaxEngineManager data = YFI.NV;
             TextBox box = new TextBox { MaxLength = length, Text = data.GetString("UserInfo", column), Location = new Point(306, 0), Width = 80 };
             box.TextChanged += (s, e) => data.SetData("UserInfo", column, 0, box.Text);
             AddRow(column, box);
@@ -99,11 +100,11 @@ namespace A
         public delegate void EB(HB sender);
         public event EB BP;
 
-        private readonly DFI taxData;
+        private readonly TaxEngineManager taxData;
         private readonly RadioButton first = new RadioButton { Location = new Point(40, 40), AutoSize = true };
         private readonly RadioButton second = new RadioButton { Location = new Point(40, 70), AutoSize = true };
 
-        public HB(DFI data)
+        public HB(TaxEngineManager data)
         {
             taxData = data;
             Size = new Size(693, 468);
@@ -126,12 +127,12 @@ namespace A
     }
 
     /// <summary>The province page JB's panel for the return's province (one class per province it has).</summary>
-    public class MC : UserControl { public MC(DFI data) { } }
-    public class HC : UserControl { public HC(DFI data) { } }
-    public class XC : UserControl { public XC(DFI data) { } }
-    public class CC : UserControl { public CC(DFI data) { } }
-    public class GC : UserControl { public GC(DFI data) { } }
-    public class DC : UserControl { public DC(DFI data) { } }
+    public class MC : UserControl { public MC(TaxEngineManager data) { } }
+    public class HC : UserControl { public HC(TaxEngineManager data) { } }
+    public class XC : UserControl { public XC(TaxEngineManager data) { } }
+    public class CC : UserControl { public CC(TaxEngineManager data) { } }
+    public class GC : UserControl { public GC(TaxEngineManager data) { } }
+    public class DC : UserControl { public DC(TaxEngineManager data) { } }
 
     /// <summary>Asks for one line of text: M is the text shown and typed; OK or Cancel closes it.</summary>
     public class IU : Form

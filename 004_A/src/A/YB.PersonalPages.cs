@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Crownwood.Magic.Controls;
+using ZenleRex.TaxEngine;
 namespace A {
 	public partial class YB:Form {
 		private void GT(object sender, System.EventArgs e) {
@@ -80,7 +81,7 @@ namespace A {
 					if(ET.WV==true) {
 						// When WV is set, matching numbers may be a couple; answering Yes records
 						// that in VV and clears the duplicate flag.
-						DialogResult result=System.Windows.Forms.MessageBox.Show(DVI.L(GVI.CoupleClientQuestion),OJ.V(23484)+DFI.V,MessageBoxButtons.YesNo,MessageBoxIcon.Question);
+						DialogResult result=System.Windows.Forms.MessageBox.Show(DVI.L(GVI.CoupleClientQuestion),OJ.V(23484)+TaxEngineManager.V,MessageBoxButtons.YesNo,MessageBoxIcon.Question);
 						this.VV=(result==DialogResult.Yes);
 						bChecked=!this.VV;
 					}
@@ -105,7 +106,7 @@ namespace A {
 			// this checks if the birth date is already valid
 			if(this.LP.Text.Length==4 && this.PS.SelectedIndex!=-1 && this.GP.SelectedIndex!=-1) {
 				int nYear=0;
-				if(Int32.TryParse(this.LP.Text,out nYear)==false || nYear<1900 || nYear>DFI.P) {
+				if(Int32.TryParse(this.LP.Text,out nYear)==false || nYear<1900 || nYear>TaxEngineManager.P) {
 					ET.EY(CVI.Error,GVI.InvalidYear);
 					this.LP.Text="";
 					return;
@@ -217,7 +218,7 @@ namespace A {
 			if(YFI.B==KJI.French) {
 				strQuestion=OJ.V(352562);
 			}
-			DialogResult result=MessageBox.Show(strQuestion,OJ.V(23484)+DFI.V,MessageBoxButtons.YesNo);
+			DialogResult result=MessageBox.Show(strQuestion,OJ.V(23484)+TaxEngineManager.V,MessageBoxButtons.YesNo);
 			if(result==DialogResult.Yes) {
 				return true;
 			}
@@ -326,9 +327,9 @@ namespace A {
 			}
 
 			if(YFI.B==KJI.English) {
-				this.Text=((this.D.Title=sTitle+DFI.V+OJ.V(352875)+firstName+OJ.V(8182)+lastName));
+				this.Text=((this.D.Title=sTitle+TaxEngineManager.V+OJ.V(352875)+firstName+OJ.V(8182)+lastName));
 			} else {
-				this.Text=((this.D.Title=sTitle+DFI.V+OJ.V(352920)+firstName+OJ.V(8182)+lastName));
+				this.Text=((this.D.Title=sTitle+TaxEngineManager.V+OJ.V(352920)+firstName+OJ.V(8182)+lastName));
 			}
 		}
 
@@ -360,7 +361,7 @@ namespace A {
 						// number instead and PV records it.
 						if(ET.WV==true) {
 							if(ET.QV!=-1) {
-								DFI dFI=ET.OI;
+								TaxEngineManager dFI=ET.OI;
 
 								dFI.QZ(OJ.V(8146),OJ.V(48737),0,nSSN);
 								if(this.VV==true) {
@@ -512,7 +513,7 @@ namespace A {
 						this.ZV=new ZJI(ET);
 					}
 					if(this.ET.WV==true) {
-						DFI uET=this.ET.OI;
+						TaxEngineManager uET=this.ET.OI;
 						if(uET!=null) {
 							uET.BV();
 							if(this.BV==true && this.UV==null) {

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using A;
+using ZenleRex.TaxEngine;
 
 namespace A 
 {
@@ -218,7 +219,7 @@ namespace A
         /// OJ.V(8185), OJ.V(48511) and OJ.V(352852) becomes the name, ID and birth date fields that
         /// SF reads in O.
         /// </summary>
-        private void CF(DFI O)
+        private void CF(TaxEngineManager O)
         {
             O.QZ(OJ.V(8146), OJ.V(63420), 0, ET.JU(OJ.V(8146), OJ.V(8163)));
             O.QZ(OJ.V(8146), OJ.V(71483), 0, ET.JU(OJ.V(8146), OJ.V(8185)));
@@ -373,7 +374,7 @@ namespace A
                     }
                     ET.QZ(OJ.V(8146), OJ.V(48712), 0, OJ.V(14625));
                     ET.QZ(OJ.V(8146), OJ.V(73306), 0, YL.BackColor.ToArgb());
-                    DFI returnObj = YFI.MV(iDataId);
+                    TaxEngineManager returnObj = YFI.MV(iDataId);
                     returnObj.QZ(OJ.V(8146), OJ.V(48511), 0, iSSN);
                     returnObj.RP = iSSN;
 
@@ -481,7 +482,7 @@ namespace A
                 XB.FileName = filePath.Substring(filePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
             }
             // Keeps all but the first two digits of P - 1: P = 4321 gives "20".
-            string taxYear = Convert.ToString(DFI.P-1).Substring(2);
+            string taxYear = Convert.ToString(TaxEngineManager.P-1).Substring(2);
             if (global::A.LM.TP) {
                 XB.Filter = string.Format(OJ.V(59634), taxYear);
             } else {
@@ -693,12 +694,12 @@ namespace A
             }
             KD = true;
             string marriedDateString = ET.JU(OJ.V(8146), OJ.V(71167)).ToString();
-            // Stored as MMdd in 4 characters and placed in year DFI.P: "0315" gives March 15.
+            // Stored as MMdd in 4 characters and placed in year TaxEngineManager.P: "0315" gives March 15.
             if (marriedDateString.Length == 4) {
                 int month = Convert.ToInt32(marriedDateString.Substring(0, 2));
                 int day = Convert.ToInt32(marriedDateString.Substring(2, 2));
                 GE.Checked = true;
-                CE.Value = new System.DateTime(DFI.P, month, day);
+                CE.Value = new System.DateTime(TaxEngineManager.P, month, day);
             } else {
                 GE.Checked = false;
                 CE.Enabled = false;
@@ -709,7 +710,7 @@ namespace A
                 int month2 = Convert.ToInt32(marriedDateString.Substring(0, 2));
                 int day2 = Convert.ToInt32(marriedDateString.Substring(2, 2));
                 ME.Checked = true;
-                XE.Value = new System.DateTime(DFI.P, month2, day2);
+                XE.Value = new System.DateTime(TaxEngineManager.P, month2, day2);
                 SC.Text = string.Format(OJ.V(8427), ET.JU(OJ.V(40497), OJ.V(358766)).ToString());
                 YC.Text = string.Format(OJ.V(8427), ET.JU(OJ.V(40497), OJ.V(358777)).ToString());
                 DG.Checked = ET.JU(OJ.V(40497), OJ.V(358788)).ToString().Equals(OJ.V(14625));

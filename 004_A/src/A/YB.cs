@@ -4,6 +4,7 @@ namespace A
 	using System.Collections.Specialized;
 	using System.Drawing;
 	using System.Windows.Forms;
+	using ZenleRex.TaxEngine;
 
 	public partial class YB : Form
     {
@@ -426,12 +427,12 @@ namespace A
 			base.ShowInTaskbar = false;
 			// MaxDate is set before MinDate on TX. The DateTimePicker MinDate setter throws
 			// ArgumentOutOfRangeException when the value is later than MaxDate, so January 1 of
-			// year DFI.P must not be after today.
+			// year TaxEngineManager.P must not be after today.
 			this.HG.MaxDate = DateTime.Today;
 			this.TX.MaxDate = DateTime.Today;
-			// TX accepts dates from January 1 of year DFI.P through today. A current value outside
+			// TX accepts dates from January 1 of year TaxEngineManager.P through today. A current value outside
 			// that range is pulled to the nearest bound.
-			this.TX.MinDate = new DateTime(DFI.P, 1, 1);
+			this.TX.MinDate = new DateTime(TaxEngineManager.P, 1, 1);
 			// All seven pickers share one format string. CustomFormat only takes effect because
 			// Format is set to Custom on the line before it.
 			string dateFormat = OJ.V(365926);
@@ -512,7 +513,7 @@ namespace A
 			this.D.HelpButton.Click += new System.EventHandler(this.HelpButtonClick);
 		}
 
-		private DFI ET
+		private TaxEngineManager ET
 		{
 			get { return CurrentState; }
 		}

@@ -9,14 +9,14 @@ namespace A
     /// </summary>
     public static partial class YFI
     {
-        public static DFI NV { get { return TaxApplication.CurrentEngineManager; } }
-        public static DFI MV(int id) { return TaxApplication.EngineForId(id); }
-        public static DFI DV(int sin) { return TaxApplication.Engine(sin); }
+        public static TaxEngineManager NV { get { return TaxApplication.CurrentEngineManager; } }
+        public static TaxEngineManager MV(int id) { return TaxApplication.EngineForId(id); }
+        public static TaxEngineManager DV(int sin) { return TaxApplication.Engine(sin); }
         public static int TV(int sin) { return TaxApplication.Activate(sin); }
-        public static DFI BV(bool activate) { return TaxApplication.NewReturn(activate); }
+        public static TaxEngineManager BV(bool activate) { return TaxApplication.NewReturn(activate); }
         public static void XV(int id) { TaxApplication.RemoveReturnById(id); }
         public static int RV(DJI file, CJI taxpayer) { return TaxApplication.Load(file, taxpayer); }
-        public static void JV(DFI engine) { TaxApplication.InitListOfdependants(engine); }
+        public static void JV(TaxEngineManager engine) { TaxApplication.InitListOfdependants(engine); }
         public static KJI B { get { return TaxApplication.taxFormLanguage; } set { TaxApplication.taxFormLanguage = value; } }
         public static StringCollection UV { get { return TaxApplication.RecentReturns; } }
         public static bool NP { get { return TaxApplication.IsProductVersionNetfile; } }
@@ -25,7 +25,7 @@ namespace A
         /// The province processor of a loaded return, chosen and set up as the main window's ZB
         /// does it for a page it builds.
         /// </summary>
-        public static IJ AV(DFI taxReturn, int returnId)
+        public static IJ AV(TaxEngineManager taxReturn, int returnId)
         {
             string pageType = taxReturn.JU(returnId, OJ.V(8146), OJ.V(58629)).ToString();
             taxReturn.UZ = true;

@@ -18,12 +18,12 @@ namespace A
     /// </summary>
     public class ZOS : UserControl
     {
-        private readonly DFI taxFile;
+        private readonly TaxEngineManager taxFile;
         private readonly EQY displayList;
         private int deviceWidth;
         private int deviceHeight;
 
-        public ZOS(DFI taxFile, int row, int width, int height, int pageIndex, string fileName, bool bIsInternet)
+        public ZOS(TaxEngineManager taxFile, int row, int width, int height, int pageIndex, string fileName, bool bIsInternet)
         {
             this.taxFile = taxFile;
             try
@@ -40,7 +40,7 @@ namespace A
             Initialize(width, height, bIsInternet);
         }
 
-        public ZOS(DFI taxFile, int row, int width, int height, int pageIndex, EQY page, bool bIsInternet)
+        public ZOS(TaxEngineManager taxFile, int row, int width, int height, int pageIndex, EQY page, bool bIsInternet)
         {
             this.taxFile = taxFile;
             displayList = page;

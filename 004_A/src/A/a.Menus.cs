@@ -73,18 +73,18 @@ namespace A
         {
             get
             {
-                // Substring throws if DFI.V is shorter than two characters. A four-character value
+                // Substring throws if TaxEngineManager.V is shorter than two characters. A four-character value
                 // keeps only its last two characters.
-                return DFI.V.Substring(2);
+                return TaxEngineManager.V.Substring(2);
             }
         }
 
         protected ToolStripMenuItem TY()        
         {
             ToolStripMenuItem menu = new ToolStripMenuItem(OJ.V(49140));
-            // One less than DFI.P, written as decimal text, is used in both the caption and the
+            // One less than TaxEngineManager.P, written as decimal text, is used in both the caption and the
             // Tag of the previous-year save item.
-            string previousYear = Convert.ToString(DFI.P - 1);
+            string previousYear = Convert.ToString(TaxEngineManager.P - 1);
 
             ToolStripMenuItem item1 = new ToolStripMenuItem(OJ.V(49151), RP.C.Images[5], UB);
  
@@ -599,8 +599,8 @@ namespace A
         protected ToolStripMenuItem ZS()
         {
             ToolStripMenuItem menu = new ToolStripMenuItem(OJ.V(54680));
-            ToolStripMenuItem item1 = new ToolStripMenuItem(OJ.V(54691) + DFI.V + OJ.V(49187), RP.C.Images[8], AN);
-            ToolStripMenuItem item2 = new ToolStripMenuItem(OJ.V(54726) + DFI.V + OJ.V(54749), null, JN);
+            ToolStripMenuItem item1 = new ToolStripMenuItem(OJ.V(54691) + TaxEngineManager.V + OJ.V(49187), RP.C.Images[8], AN);
+            ToolStripMenuItem item2 = new ToolStripMenuItem(OJ.V(54726) + TaxEngineManager.V + OJ.V(54749), null, JN);
             
             ToolStripMenuItem item3 = new ToolStripMenuItem(OJ.V(54766), null, FN);
 
@@ -615,10 +615,10 @@ namespace A
             menu.Tag = new b(OJ.V(54939),
                 OJ.V(54948));
 
-            item1.Tag = new b(OJ.V(54691) + DFI.V + OJ.V(49187),
-                OJ.V(54957) + DFI.V + OJ.V(49187));
-            item2.Tag = new b(OJ.V(54726) + DFI.V + OJ.V(54749),
-                OJ.V(55004) + DFI.V + OJ.V(49187));
+            item1.Tag = new b(OJ.V(54691) + TaxEngineManager.V + OJ.V(49187),
+                OJ.V(54957) + TaxEngineManager.V + OJ.V(49187));
+            item2.Tag = new b(OJ.V(54726) + TaxEngineManager.V + OJ.V(54749),
+                OJ.V(55004) + TaxEngineManager.V + OJ.V(49187));
             item6.Tag =
                 new b(
                     OJ.V(54902), OJ.V(55043));

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Crownwood.Magic.Controls;
+using ZenleRex.TaxEngine;
 
 namespace A
 {
@@ -647,10 +648,10 @@ namespace A
             tab2.N = OJ.V(58242);
             tab3.N = OJ.V(58251);
             tab4.N = OJ.V(58260);
-            JP.GZ[0] = new T(1, tab1.N, AP.KZ, OJ.V(58269) + DFI.V, OJ.V(58314) + DFI.V, bIsRealTime: false);
-            JP.GZ[1] = new T(2, tab2.N, AP.EU, OJ.V(58359) + DFI.V, OJ.V(58404) + DFI.V, bIsRealTime: false);
-            JP.GZ[2] = new T(3, tab3.N, AP.HU, OJ.V(58449) + DFI.V, OJ.V(58494) + DFI.V, bIsRealTime: false);
-            JP.GZ[3] = new T(4, tab4.N, AP.BU, OJ.V(58539) + DFI.V, OJ.V(58584) + DFI.V, bIsRealTime: false);
+            JP.GZ[0] = new T(1, tab1.N, AP.KZ, OJ.V(58269) + TaxEngineManager.V, OJ.V(58314) + TaxEngineManager.V, bIsRealTime: false);
+            JP.GZ[1] = new T(2, tab2.N, AP.EU, OJ.V(58359) + TaxEngineManager.V, OJ.V(58404) + TaxEngineManager.V, bIsRealTime: false);
+            JP.GZ[2] = new T(3, tab3.N, AP.HU, OJ.V(58449) + TaxEngineManager.V, OJ.V(58494) + TaxEngineManager.V, bIsRealTime: false);
+            JP.GZ[3] = new T(4, tab4.N, AP.BU, OJ.V(58539) + TaxEngineManager.V, OJ.V(58584) + TaxEngineManager.V, bIsRealTime: false);
             tabGroupLeaf.TabPages.Add(tab1.B as Crownwood.Magic.Controls.TabPage);
             tabGroupLeaf.TabPages.Add(tab2.B as Crownwood.Magic.Controls.TabPage);
             tabGroupLeaf.TabPages.Add(tab3.B as Crownwood.Magic.Controls.TabPage);

@@ -218,7 +218,7 @@ namespace A
 
         public void KZ(string O)
         {
-            System.Windows.Forms.MessageBox.Show(this, O, OJ.V(23484) + DFI.V, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+            System.Windows.Forms.MessageBox.Show(this, O, OJ.V(23484) + TaxEngineManager.V, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
         }
 
         public void RZ()
@@ -362,7 +362,7 @@ namespace A
                     text2 = OJ.V(62201);
                     break;
             }
-            using (SL dialog = (YFI.B != KJI.P) ? (new SL(alternateMessage, OJ.V(23484) + DFI.V + text2, icon)) : (new SL(message, OJ.V(23484) + DFI.V + text, icon)))
+            using (SL dialog = (YFI.B != KJI.P) ? (new SL(alternateMessage, OJ.V(23484) + TaxEngineManager.V + text2, icon)) : (new SL(message, OJ.V(23484) + TaxEngineManager.V + text, icon)))
             {
                 dialog.ShowDialog(this);
             }
@@ -390,7 +390,7 @@ namespace A
                     text = OJ.V(62159);
                     break;
             }
-            using (SL dialog = new SL(message, OJ.V(23484) + DFI.V + text, icon))
+            using (SL dialog = new SL(message, OJ.V(23484) + TaxEngineManager.V + text, icon))
             {
                 dialog.ShowDialog(this);
             }
@@ -572,7 +572,7 @@ namespace A
                         int partnerId = this.OY.QV;
                         if (partnerId != -1)
                         {
-                            DFI partner = YFI.MV(partnerId);
+                            TaxEngineManager partner = YFI.MV(partnerId);
                             if (partner.JP == null)
                             {
                                 partner.JP = LM.RP;
@@ -804,7 +804,7 @@ namespace A
             {
                 if (!Directory.Exists(directory))
                 {
-                    System.Windows.Forms.MessageBox.Show(this, OJ.V(63176), OJ.V(23484) + DFI.V, System.Windows.Forms.MessageBoxButtons.OK);
+                    System.Windows.Forms.MessageBox.Show(this, OJ.V(63176), OJ.V(23484) + TaxEngineManager.V, System.Windows.Forms.MessageBoxButtons.OK);
                 }
                 else
                 {
@@ -872,7 +872,7 @@ namespace A
                     int partnerId = this.OY.QV;
                     if (partnerId != -1)
                     {
-                        DFI partner = YFI.MV(partnerId);
+                        TaxEngineManager partner = YFI.MV(partnerId);
                         partner.RI(taxFile);
                         // The partner takes this return's EI, so both hold the same value after
                         // the write.
@@ -935,7 +935,7 @@ namespace A
             {
                 return;
             }
-            DFI partner = YFI.DV(num);
+            TaxEngineManager partner = YFI.DV(num);
             if (partner == null || partner.AP == -1)
             {
                 CU(this, DVI.L(GVI.N), CVI.B);
@@ -1168,7 +1168,7 @@ namespace A
                             ApplicationStorage.TaxFileSaveDir = this.HP.Substring(0, this.HP.LastIndexOf(Path.DirectorySeparatorChar));
                             string text4 = Convert.ToString(this.OY.JU(OJ.V(8146), OJ.V(8163)));
                             string text5 = Convert.ToString(this.OY.JU(OJ.V(8146), OJ.V(8185)));
-                            this.Text = ((!LM.TP) ? OJ.V(23484) : OJ.V(48268)) + DFI.V + OJ.V(48577) + text4 + OJ.V(8182) + text5 + OJ.V(48577) + this.HP;
+                            this.Text = ((!LM.TP) ? OJ.V(23484) : OJ.V(48268)) + TaxEngineManager.V + OJ.V(48577) + text4 + OJ.V(8182) + text5 + OJ.V(48577) + this.HP;
                             this.OY.OV(this.HP);
                             if (flag)
                             {

@@ -220,7 +220,7 @@ namespace A
     {
       if (!global::A.YN.BV)
       {
-        System.Windows.Forms.MessageBox.Show(this, DVI.L(GVI.FHI), OJ.V(23484) + DFI.V, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+        System.Windows.Forms.MessageBox.Show(this, DVI.L(GVI.FHI), OJ.V(23484) + TaxEngineManager.V, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
       }
       else
       {

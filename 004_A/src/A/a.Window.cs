@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Globalization;
 using Microsoft.Win32;
 using Crownwood.Magic.Controls;
+using ZenleRex.TaxEngine;
 
 
 namespace A
@@ -821,7 +822,7 @@ namespace A
 		}
 		private void YE(object O, EventArgs P)
 		{
-			this.Text = OJ.V(48268) + DFI.V;
+			this.Text = OJ.V(48268) + TaxEngineManager.V;
 			// A new thread is a foreground thread by default, so the process stays alive until IL
 			// returns, even after the window closes.
 			Thread thread = new Thread(new ThreadStart(IL));

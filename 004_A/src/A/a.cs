@@ -107,9 +107,9 @@ namespace A
 
 
             if (LM.TP)
-                Text = OJ.V(48268) + DFI.V;
+                Text = OJ.V(48268) + TaxEngineManager.V;
             else
-                Text = OJ.V(23484) + DFI.V;
+                Text = OJ.V(23484) + TaxEngineManager.V;
 
             Assembly assembly = Assembly.GetExecutingAssembly();
             Stream iconStream;
@@ -283,9 +283,9 @@ namespace A
                 if (DateTime.Now < new DateTime(Convert.ToInt32(year), Convert.ToInt32(month), Convert.ToInt32(day)))
                 {
                     if (YFI.B == KJI.L)
-                        MessageBox.Show(OJ.V(76604), OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(OJ.V(76604), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     else
-                        MessageBox.Show(OJ.V(76890), OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(OJ.V(76890), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
             catch (Exception)
@@ -300,15 +300,15 @@ namespace A
             if (separatorIndex > 0)
                 M = mainModule.FileName.Substring(0, separatorIndex);
             M += OJ.V(77226);
-            // When O is set, passing day 5 of month 3 in year DFI.P + 1 shows the warning and then
+            // When O is set, passing day 5 of month 3 in year TaxEngineManager.P + 1 shows the warning and then
             // calls VL.
             if (O)
-                if (System.DateTime.Now > new System.DateTime(Convert.ToInt32(DFI.P + 1), Convert.ToInt32(3), Convert.ToInt32(5)))
+                if (System.DateTime.Now > new System.DateTime(Convert.ToInt32(TaxEngineManager.P + 1), Convert.ToInt32(3), Convert.ToInt32(5)))
                 {
                     if (YFI.B == KJI.L)
-                        MessageBox.Show(OJ.V(77271), OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(OJ.V(77271), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     else
-                        MessageBox.Show(OJ.V(77791), OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(OJ.V(77791), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     VL(null, null);
 
                 }
@@ -333,7 +333,7 @@ namespace A
             // JU is always false, so only the other three conditions decide whether this message
             // appears.
             if (ApplicationStorage.IsForCRAEnabled || IJ.RUP || JU || global::A.XH.UP)
-                MessageBox.Show(OJ.V(78405), OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show(OJ.V(78405), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
   
 
         }
@@ -445,7 +445,7 @@ namespace A
                 if (process.ProcessName.Contains(OJ.V(47131)))
                 {
 
-                    MessageBox.Show(this, (isDefaultLanguage) ? OJ.V(47704) : OJ.V(47160), OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(this, (isDefaultLanguage) ? OJ.V(47704) : OJ.V(47160), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
                 }
             }
@@ -474,7 +474,7 @@ namespace A
         /// Re-read from YFI.NV on every access, so after TV, PZ or RV it refers to whatever return
         /// YFI now holds.
         /// </summary>
-        DFI OY { get { return YFI.NV; } }
+        TaxEngineManager OY { get { return YFI.NV; } }
 
         /// <summary>
         /// Swaps the first top-level menu between the BI and NI item sets. It needs FP.Items[0] to
@@ -510,7 +510,7 @@ namespace A
             this.Cursor = Cursors.WaitCursor;
             try
             {
-                DFI closedReturn = YFI.DV(returnId);
+                TaxEngineManager closedReturn = YFI.DV(returnId);
                 if (closedReturn == null)
                     return;
 
@@ -524,9 +524,9 @@ namespace A
                     Crownwood.Magic.Controls.TabControl.ThemeColor = Color.LightSkyBlue;
                     CY();
                     if (LM.TP)
-                        Text = OJ.V(48268) + DFI.V;
+                        Text = OJ.V(48268) + TaxEngineManager.V;
                     else
-                        Text = OJ.V(23484) + DFI.V;
+                        Text = OJ.V(23484) + TaxEngineManager.V;
 
                     // HP is cleared so that the empty-window state matches the constructor's.
                     HP = "";
@@ -665,9 +665,9 @@ namespace A
                 returnName = OY.JU(OJ.V(8146), OJ.V(8163))?.ToString() + OJ.V(8182) + OY.JU(OJ.V(8146), OJ.V(8185))?.ToString();
 
                 if (LM.TP)
-                    Text = OJ.V(48268) + DFI.V + OJ.V(48577) + returnName;
+                    Text = OJ.V(48268) + TaxEngineManager.V + OJ.V(48577) + returnName;
                 else
-                    Text = OJ.V(23484) + DFI.V + OJ.V(48577) + returnName;
+                    Text = OJ.V(23484) + TaxEngineManager.V + OJ.V(48577) + returnName;
                 OY.PV();
 
                 // A spousal pair is registered in DP through Q with VV; a single return through W.
@@ -722,7 +722,7 @@ namespace A
                     if (JP != null)
                         JP.PY(OJ.V(48533));
                 }
-                if (MessageBox.Show(this, DVI.L((GVI)21), OJ.V(23484) + DFI.V, MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
+                if (MessageBox.Show(this, DVI.L((GVI)21), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
                     IN(null, null);
 
             }
@@ -758,7 +758,7 @@ namespace A
 
 
                 UP = YFI.RV(owner, selected);
-                DFI openedReturn = YFI.DV(selected.L);
+                TaxEngineManager openedReturn = YFI.DV(selected.L);
 
 
                 // For a return marked as linked, the spouse is looked up by id among the owner's
@@ -778,7 +778,7 @@ namespace A
                     }
                     if (spouseEntry != null)
                     {
-                        DFI spouseReturn = YFI.MV(YFI.RV(owner, spouseEntry));
+                        TaxEngineManager spouseReturn = YFI.MV(YFI.RV(owner, spouseEntry));
                         spouseReturn.PI(openedReturn.RP);
                         openedReturn.PI(spouseReturn.RP);
                     }
@@ -794,7 +794,7 @@ namespace A
 
 
 
-                Text = OJ.V(48268) + DFI.V + OJ.V(48577) + returnName;
+                Text = OJ.V(48268) + TaxEngineManager.V + OJ.V(48577) + returnName;
 
                 int returnId = Convert.ToInt32(OY.JU(OJ.V(8146), OJ.V(48511)));
                 if (OY.WV)
@@ -922,7 +922,7 @@ namespace A
                 // All others are dropped silently.
                 if (error.Message.Contains(OJ.V(48825)))
                 {
-                    MessageBox.Show(this, (isDefaultLanguage) ? OJ.V(48915) : OJ.V(48854) + global::A.KS.M(error), OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(this, (isDefaultLanguage) ? OJ.V(48915) : OJ.V(48854) + global::A.KS.M(error), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                 }
             }

@@ -308,7 +308,7 @@ namespace A
                 // the return.
                 if ((GE(T, OY.JU(OJ.V(8146), OJ.V(58629)).ToString())) != true)
                 {
-                    MessageBox.Show(this, DVI.L((GVI)50), OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    MessageBox.Show(this, DVI.L((GVI)50), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     A.OYP();
                     this.A = null;
                     OY.HY();
@@ -511,7 +511,7 @@ namespace A
                                     if (OWC != -1)
                                     {
                                         // This step is skipped when OY.QV is -1.
-                                        DFI O1;
+                                        TaxEngineManager O1;
                                         O1 = YFI.MV(OWC);
                                         O1.RI(O2);
                                         O1.EI = O0.R;
@@ -535,7 +535,7 @@ namespace A
                     }
                 }
                 OY.EI = PreviousPassword;
-                MessageBox.Show(this, E.Message, OJ.V(23484) + DFI.V, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(this, E.Message, OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -1032,18 +1032,18 @@ namespace A
             {
                 if (LM.KP)
                 {
-                    Text = OJ.V(48268) + DFI.V + OJ.V(48577) + E + OJ.V(8182) + Z;
+                    Text = OJ.V(48268) + TaxEngineManager.V + OJ.V(48577) + E + OJ.V(8182) + Z;
                 }
                 else
                 {
                     HP = OY.YV(X);
-                    Text = OJ.V(48268) + DFI.V + OJ.V(48577) + E + OJ.V(8182) + Z + OJ.V(48577) + HP;
+                    Text = OJ.V(48268) + TaxEngineManager.V + OJ.V(48577) + E + OJ.V(8182) + Z + OJ.V(48577) + HP;
                 }
             }
             else
             {
                 HP = OY.YV(X);
-                Text = OJ.V(23484) + DFI.V + OJ.V(48577) + E + OJ.V(8182) + Z + OJ.V(48577) + HP;
+                Text = OJ.V(23484) + TaxEngineManager.V + OJ.V(48577) + E + OJ.V(8182) + Z + OJ.V(48577) + HP;
             }
             Cursor = Cursors.Default;
             DP.MP(JP, AP);

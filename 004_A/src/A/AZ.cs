@@ -91,7 +91,7 @@ namespace A
                 BV.ImageIndex = 20;
             }
             else
-                CU(this, OJ.V(59223) + pageType + OJ.V(59268), OJ.V(59305) + pageType + OJ.V(59352), CVI.PU);
+                CU(this, OJ.V(59223) + pageType + OJ.V(59268), OJ.V(59305) + pageType + OJ.V(59352), TaxEngineSeverity.PU);
 
             // FU runs before WZ.
             if (AP != null)
@@ -243,7 +243,7 @@ namespace A
             else if (pageType == OJ.V(59208))
                 page = new ZII(this.OY, taxpayerIndex);
             else
-                CU(this, OJ.V(59223) + pageType + OJ.V(59268), OJ.V(59305) + pageType + OJ.V(59352), CVI.PU);
+                CU(this, OJ.V(59223) + pageType + OJ.V(59268), OJ.V(59305) + pageType + OJ.V(59352), TaxEngineSeverity.PU);
 
             // initialize is false when a page is rebuilt for a taxpayer that already has data, so
             // JJ runs only for pages that ask for it.
@@ -306,7 +306,7 @@ namespace A
                 if( KP >= required || GP && XP.IsTrialActive == false || GP && XP.IsHacked )
                 {
                     string requiredText = Convert.ToString( required );
-                    CU( this, OJ.V( 48311 ) + requiredText + OJ.V( 48388 ), OJ.V( 48413 ) + requiredText + OJ.V( 48484 ), CVI.PU );
+                    CU( this, OJ.V( 48311 ) + requiredText + OJ.V( 48388 ), OJ.V( 48413 ) + requiredText + OJ.V( 48484 ), TaxEngineSeverity.PU );
                     return;
                 }
             }
@@ -508,7 +508,7 @@ namespace A
             if( firstName.Equals( OJ.V( 10540 ) ) || lastName.Equals( OJ.V( 10540 ) ) )
                 return;
 
-            DialogResult answer = MessageBox.Show( DVI.L( GVI.DataSaveQuestion ), OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.YesNo, MessageBoxIcon.Question );
+            DialogResult answer = MessageBox.Show( TaxEngineNLS.L( MSGID.DataSaveQuestion ), OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.YesNo, MessageBoxIcon.Question );
             if( answer == DialogResult.No )
                 return;
 
@@ -544,7 +544,7 @@ namespace A
                 if( firstName.Equals( OJ.V( 10540 ) ) || lastName.Equals( OJ.V( 10540 ) ) )
                     return answer;
 
-                answer = MessageBox.Show( this, DVI.L( GVI.DataSaveAndAnalyzerQuestion ), OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question );
+                answer = MessageBox.Show( this, TaxEngineNLS.L( MSGID.DataSaveAndAnalyzerQuestion ), OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question );
 
                 if( answer == DialogResult.Cancel )
                     return DialogResult.Cancel;
@@ -638,7 +638,7 @@ namespace A
                 // Errors are shown only when a report was requested. A failed silent copy is
                 // dropped.
                 if( createReport == true )
-                    CU( this, OJ.V( 59402 ) + ex.Message, OJ.V( 59402 ) + ex.Message, CVI.PU );
+                    CU( this, OJ.V( 59402 ) + ex.Message, OJ.V( 59402 ) + ex.Message, TaxEngineSeverity.PU );
             }
         }
 
@@ -789,8 +789,8 @@ namespace A
         private void TB()
         {
             string message;
-            // The message text depends on whether YFI.B is KJI.Standard.
-            message = YFI.B == KJI.Standard ? OJ.V( 60338 ) : OJ.V( 59760 );
+            // The message text depends on whether YFI.B is TaxFormLanguage.Standard.
+            message = YFI.B == TaxFormLanguage.Standard ? OJ.V( 60338 ) : OJ.V( 59760 );
 
             DialogResult result = MessageBox.Show( this, message, OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
         }
@@ -799,7 +799,7 @@ namespace A
         private void KB()
         {
             string message;
-            if( YFI.B == KJI.Standard )
+            if( YFI.B == TaxFormLanguage.Standard )
                 message = OJ.V( 60968 );
             else
                 message = OJ.V( 60756 );
@@ -811,7 +811,7 @@ namespace A
         private void RB()
         {
             string message;
-            message = YFI.B == KJI.Standard ? OJ.V( 61374 ) : OJ.V( 61158 );
+            message = YFI.B == TaxFormLanguage.Standard ? OJ.V( 61374 ) : OJ.V( 61158 );
             DialogResult result = MessageBox.Show( this, message, OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
         }
 
@@ -840,7 +840,7 @@ namespace A
             if( this.OY.WV == false )
                 return false;
 
-            return MessageBox.Show( this, DVI.C( GVI.DeleteFormQuestion, formName ), OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) == DialogResult.Yes;
+            return MessageBox.Show( this, TaxEngineNLS.C( MSGID.DeleteFormQuestion, formName ), OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) == DialogResult.Yes;
         }
 
 
@@ -851,7 +851,7 @@ namespace A
         //--------------------------
         public bool MI( string formName )
         {
-            return MessageBox.Show( this, DVI.C( GVI.CopyDataQuestion, formName ), OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) == DialogResult.Yes;
+            return MessageBox.Show( this, TaxEngineNLS.C( MSGID.CopyDataQuestion, formName ), OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) == DialogResult.Yes;
         }
 
 
@@ -882,8 +882,8 @@ namespace A
         {
             ZL dataForm = new ZL( title );
 
-            // The value shown depends on whether YFI.B is KJI.Standard.
-            if( YFI.B == KJI.Standard )
+            // The value shown depends on whether YFI.B is TaxFormLanguage.Standard.
+            if( YFI.B == TaxFormLanguage.Standard )
                 dataForm.U = standardValue;
             else
                 dataForm.U = otherValue;

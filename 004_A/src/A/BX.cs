@@ -32,7 +32,7 @@ namespace A
         private readonly RadioButton[] yes = new RadioButton[3];
         private readonly RadioButton[] no = new RadioButton[3];
         private readonly Label result = new Label();
-        private readonly bool french = YFI.B == KJI.French;
+        private readonly bool french = YFI.B == TaxFormLanguage.French;
 
         public TaxEngineManager ZP { get; set; }
 

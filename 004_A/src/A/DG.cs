@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
+using ZenleRex.TaxEngine;
 
 using PdfSharp.Pdf;
 using PdfSharp.Drawing;
@@ -526,7 +527,7 @@ namespace A
 		{
 			// Only French switches the texts; every other language keeps the texts set in
 			// InitializeComponent.
-			if (YFI.B == KJI.French)
+			if (YFI.B == TaxFormLanguage.French)
 			{
 				upperCodeColumn.HeaderText = RG.O;
 				upperFieldColumn.HeaderText = RG.P;

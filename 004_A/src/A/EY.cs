@@ -86,7 +86,7 @@ namespace A {
 				// choice. Names matching no branch are still recorded.
 				EY.lastSelectedNode = nodeName;
 			} catch (System.Exception ex) {
-				System.Windows.Forms.DialogResult result = MessageBox.Show((YFI.B == KJI.French ? OJ.V(113722) : OJ.V(113685)) + ex.Message, OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				System.Windows.Forms.DialogResult result = MessageBox.Show((YFI.B == TaxFormLanguage.French ? OJ.V(113722) : OJ.V(113685)) + ex.Message, OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 		private void Form_Load(object sender, System.EventArgs e) {
@@ -111,7 +111,7 @@ namespace A {
 			} else {
 				formsTree.SelectedNode = formsTree.Nodes[OJ.V(113774)].Nodes[previousNode];
 			}
-			if (YFI.B == KJI.French) {
+			if (YFI.B == TaxFormLanguage.French) {
 				closeButton.Text = OJ.V(92789);
 				this.Text = OJ.V(113787);
 				formsTree.Nodes[OJ.V(113774)].Text = OJ.V(73056);

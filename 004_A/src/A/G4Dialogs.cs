@@ -600,7 +600,7 @@ namespace A
         {
             if (!BP.IsValid(serial.Text))
             {
-                MessageBox.Show(this, DVI.L(GVI.InvalidPin), Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(this, TaxEngineNLS.L(MSGID.InvalidPin), Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return;
             }
             for (int i = 0; i < SerialKeys.Length; i++)

@@ -140,7 +140,7 @@ namespace A
                 double recovery = Amount(lines["L6811"]) + Amount(lines["L6810"]);
                 if (recovery != 0 && recovery > income)
                 {
-                    MessageBox.Show(this, DVI.C(GVI.MSGID_RECOVERY_EXCEEDS_INCOME, Convert.ToString(income)), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(this, TaxEngineNLS.C(MSGID.MSGID_RECOVERY_EXCEEDS_INCOME, Convert.ToString(income)), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return;
                 }
             }
@@ -298,7 +298,7 @@ namespace A
             double part = Amount(fraction);
             if (fraction.Text.Length != 0 && (part < 0.0 || part > 1.0))
             {
-                MessageBox.Show(this, DVI.ErrorMessage2(GVI.EXC_FieldValue, "0", "1.0"), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(this, TaxEngineNLS.ErrorMessage2(MSGID.EXC_FieldValue, "0", "1.0"), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return;
             }
             Data.SetData(Table, "Line40MBS", "Y");
@@ -482,7 +482,7 @@ namespace A
                     double value = Amount(amount.Value);
                     if (value < 0 && !Data.CanBeNegative(table, amount.Key))
                     {
-                        MessageBox.Show(this, DVI.L(GVI.MsgNeg), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        MessageBox.Show(this, TaxEngineNLS.L(MSGID.MsgNeg), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         amount.Value.Text = "";
                         return;
                     }
@@ -625,7 +625,7 @@ namespace A
             double contributions = Amount(unused) + Amount(periodOne) + Amount(periodTwo);
             if (Amount(limit) + Amount(transfers) == 0.0 && contributions > 0.0 && (int)contributions != (int)(Amount(hbpRepaid) + Amount(llpRepaid)))
             {
-                MessageBox.Show(this, DVI.L(GVI.RRSP_CLAIM_MIGHT_BE_INCORRECT), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk);
+                MessageBox.Show(this, TaxEngineNLS.L(MSGID.RRSP_CLAIM_MIGHT_BE_INCORRECT), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk);
             }
         }
     }

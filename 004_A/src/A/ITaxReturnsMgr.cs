@@ -1,3 +1,5 @@
+using ZenleRex.TaxEngine;
+
 namespace A
 {
     /// <summary>What the return-opening code asks of the main window (005's ITaxReturnsMgr).</summary>
@@ -7,7 +9,7 @@ namespace A
         bool Enterprise { get; }
         bool DBServicesEnabled { get; }
         void SetCursor(bool busy);
-        void ReportError(string message, string alternateMessage, CVI severity);
+        void ReportError(string message, string alternateMessage, TaxEngineSeverity severity);
         bool ShowMessage(string message, string title);
         string GetPassword(string message, string backupFile, out int choice);
         void CreateReturnUI();

@@ -48,7 +48,7 @@ namespace A
         /// <summary>Captions the links in the current language and lists the recent returns.</summary>
         public void NV()
         {
-            bool french = YFI.B == KJI.French;
+            bool french = YFI.B == TaxFormLanguage.French;
             links.Controls.Clear();
             Add(french ? OJ.V(49355) : OJ.V(49151), () => BP?.Invoke(this, false));
             Add(french ? OJ.V(49421) : OJ.V(49194), () => NP?.Invoke(this));
@@ -61,7 +61,7 @@ namespace A
             }
             Add(french ? OJ.V(54665) : OJ.V(54648), () =>
             {
-                YFI.B = french ? KJI.English : KJI.French;
+                YFI.B = french ? TaxFormLanguage.English : TaxFormLanguage.French;
                 EP?.Invoke(this);
             });
             Add(french ? OJ.V(55043) : OJ.V(54902), () => HP?.Invoke(this));

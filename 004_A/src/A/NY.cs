@@ -90,7 +90,7 @@ namespace A
         /// </summary>
         private bool a_Form
         {
-            get { return YFI.B == KJI.LLC; }
+            get { return YFI.B == TaxFormLanguage.LLC; }
         }
         #endregion
         #region Private Event Handlers
@@ -463,7 +463,7 @@ namespace A
             {
                 if (_forms.RU(OJ.V(48707), OJ.V(112503), e.RowIndex).Length == 0)
                 {
-                    DialogResult dlgRslt = MessageBox.Show(this, DVI.L((GVI)349),
+                    DialogResult dlgRslt = MessageBox.Show(this, TaxEngineNLS.L((MSGID)349),
                         OJ.V(54081),
                         MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
@@ -1074,14 +1074,14 @@ namespace A
             internal static string GP(string stored)
             {
                 int i = Find(ChoiceList, stored);
-                return i == -1 ? stored : OJ.V(ChoiceList[YFI.B == KJI.LLC ? 1 : 0, i]);
+                return i == -1 ? stored : OJ.V(ChoiceList[YFI.B == TaxFormLanguage.LLC ? 1 : 0, i]);
             }
 
             /// <summary>A stored position of the three-way list, shown as its text ("" when none).</summary>
             internal static string LP(string stored)
             {
                 int i;
-                return int.TryParse(stored, out i) && i >= 0 && i < 3 ? OJ.V(Choice3[YFI.B == KJI.LLC ? 1 : 0, i]) : "";
+                return int.TryParse(stored, out i) && i >= 0 && i < 3 ? OJ.V(Choice3[YFI.B == TaxFormLanguage.LLC ? 1 : 0, i]) : "";
             }
 
             /// <summary>The position stored for a text of the three-way list ("" when none).</summary>

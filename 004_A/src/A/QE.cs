@@ -1,3 +1,5 @@
+using ZenleRex.TaxEngine;
+
 namespace A
 {
     /// <summary>
@@ -6,7 +8,7 @@ namespace A
     /// </summary>
     public class QE : MG
     {
-        public QE() : base(YFI.B == KJI.French
+        public QE() : base(YFI.B == TaxFormLanguage.French
             ? "Les déclarations fédérale et du Québec seront imprimées ensemble. La déclaration du Québec est imprimée à partir de son fichier de transmission, sans code à barres 2D."
             : "The federal and Quebec returns will be printed together. The Quebec return is printed from its net file, without 2D barcodes.")
         {

@@ -74,7 +74,7 @@ namespace A
 			this.currentBalance -= this.currentFrv.TP;
 			this.partnerBalance = this.partnerFrv.KP;
 			this.partnerBalance -= this.partnerFrv.TP;
-			if (YFI.B == KJI.T)
+			if (YFI.B == TaxFormLanguage.T)
 			{
 				this.LocalizeTexts();
 			}
@@ -105,7 +105,7 @@ namespace A
 			this.trZZD.Value = (int)percent;
 			this.lblIn.Text = this.FormatNumber(percent) + "%";
 			double total = this.CurrentNetAmount + this.PartnerNetAmount;
-			bool localized = YFI.B == KJI.T;
+			bool localized = YFI.B == TaxFormLanguage.T;
 			// The sign only picks the label text; the box always shows the magnitude.
 			if (total < 0.0)
 			{
@@ -569,7 +569,7 @@ namespace A
 			this.gbVAT.Enabled = this.cbZZD.Checked;
 			if ((int)this.currentIdv.WP != (int)this.currentIdv.WP || (int)this.currentIdv.WP == 0)
 			{
-				MessageBox.Show(DVI.L(GVI.PP), "СТУДИО Счетоводна къща" + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show(TaxEngineNLS.L(MSGID.PP), "СТУДИО Счетоводна къща" + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 		}
 

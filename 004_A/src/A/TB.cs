@@ -234,7 +234,7 @@ namespace A
             printDocument.DefaultPageSettings.Margins.Top = 0;
             printDocument.DefaultPageSettings.Margins.Left = 0;
             printDocument.DefaultPageSettings.Margins.Right = 0;
-            if (YFI.B == KJI.French)
+            if (YFI.B == TaxFormLanguage.French)
             {
                 printDocument.DocumentName = OJ.V(412961) + this.taxFile.RU(OJ.V(8146), OJ.V(8163)) + OJ.V(8182) + this.taxFile.RU(OJ.V(8146), OJ.V(8185)) + OJ.V(412984) + TaxEngineManager.V;
                 Text = printDocument.DocumentName.Replace(OJ.V(412961), OJ.V(413033));
@@ -271,7 +271,7 @@ namespace A
             // the errors page be skipped.
             if (errorList.Count != 0)
             {
-                string notice = DVI.L(GVI.ReviewNotice);
+                string notice = TaxEngineNLS.L(MSGID.ReviewNotice);
                 if (errorList.Contains(notice))
                 {
                     errorList.Remove(notice);
@@ -360,7 +360,7 @@ namespace A
             try
             {
                 string helpPage = ApplicationStorage.InstallDir;
-                if (YFI.B == KJI.English)
+                if (YFI.B == TaxFormLanguage.English)
                 {
                     helpPage += OJ.V(413107);
                 }
@@ -492,7 +492,7 @@ namespace A
                 // form drawn on the same Graphics.
                 GraphicsState state = graphics.Save();
                 PointF position = new PointF(0f, 0f);
-                if (YFI.B == KJI.English)
+                if (YFI.B == TaxFormLanguage.English)
                 {
                     graphics.TranslateTransform(50f, 800f);
                 }
@@ -503,7 +503,7 @@ namespace A
                 graphics.RotateTransform(-50f);
                 Font font = new Font(new FontFamily(OJ.V(10286)), 35f, FontStyle.Bold, GraphicsUnit.Point);
                 SolidBrush brush = new SolidBrush(Color.LightGray);
-                if (YFI.B == KJI.English)
+                if (YFI.B == TaxFormLanguage.English)
                 {
                     if (status == OJ.V(14068))
                     {
@@ -556,7 +556,7 @@ namespace A
                 XGraphics graphics = args.D;
                 graphics.Save();
                 PointF position = new PointF(0f, 0f);
-                if (YFI.B == KJI.English)
+                if (YFI.B == TaxFormLanguage.English)
                 {
                     graphics.TranslateTransform(50d, 600d);
                 }
@@ -567,7 +567,7 @@ namespace A
                 graphics.RotateTransform(-50d);
                 XFont font = new XFont(OJ.V(10286), 35d, XFontStyle.Bold, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
                 XSolidBrush brush = new XSolidBrush(XColors.LightGray);
-                if (YFI.B == KJI.English)
+                if (YFI.B == TaxFormLanguage.English)
                 {
                     position = new PointF(0f, 90f);
                     graphics.DrawString(OJ.V(14157), font, brush, new XPoint(position.X, position.Y));
@@ -1797,7 +1797,7 @@ namespace A
             {
                 if (!previewRadio.Checked)
                 {
-                    if (YFI.B == KJI.English)
+                    if (YFI.B == TaxFormLanguage.English)
                     {
                         MessageBox.Show(this, OJ.V(392830), OJ.V(67490), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
@@ -1817,14 +1817,14 @@ namespace A
         /// </summary>
         private void TB_Load(object sender, EventArgs e)
         {
-            if (YFI.B == KJI.English)
+            if (YFI.B == TaxFormLanguage.English)
             {
                 if (LM.TP)
                 {
                     introLabel.Text = OJ.V(394666);
                 }
             }
-            if (YFI.B == KJI.French)
+            if (YFI.B == TaxFormLanguage.French)
             {
                 ApplyFrenchText();
             }
@@ -1920,7 +1920,7 @@ namespace A
                 FillListBox(errorsListBox, errorList);
                 for (int index = 0; index < errorList.Count; index++)
                 {
-                    if (!errorList[index].Equals(DVI.L(GVI.MissingPhoneNumber)) && !errorList[index].Equals(DVI.L(GVI.MissingEmailAddress)))
+                    if (!errorList[index].Equals(TaxEngineNLS.L(MSGID.MissingPhoneNumber)) && !errorList[index].Equals(TaxEngineNLS.L(MSGID.MissingEmailAddress)))
                     {
                         barcodeAllowed = false;
                         return;
@@ -1967,7 +1967,7 @@ namespace A
                     }
                 }
             }
-            if (YFI.B == KJI.English)
+            if (YFI.B == TaxFormLanguage.English)
             {
                 return string.Format(OJ.V(13135), Convert.ToString(formNumber), pageCount);
             }
@@ -2129,7 +2129,7 @@ namespace A
                 // heightRatio relates page.T to a 1100 base. page.T 1100 gives 1.0 and page.T 1650
                 // gives 1.5.
                 float heightRatio = page.T / 1100f;
-                bool english = YFI.B == KJI.English;
+                bool english = YFI.B == TaxFormLanguage.English;
                 bool fullFederalReturn = !clientCopyRadio.Checked && !selectedFormsRadio.Checked && federalRadio.Checked;
                 // This writes the field, not a local. Once a client-copy page renders, barcodes
                 // stay off until OptionsPage_Leave or SelectedFormsRadio_CheckedChanged assigns
@@ -2619,7 +2619,7 @@ namespace A
                         if (preparerId.Length > 4)
                         {
                             string header = "";
-                            if (YFI.B == KJI.French)
+                            if (YFI.B == TaxFormLanguage.French)
                             {
                                 header += string.Format(OJ.V(395196), preparerId, preparerName);
                             }
@@ -2704,7 +2704,7 @@ namespace A
                 {
                     PointF position = new PointF(530f, pageHeight - 20);
                     string footer = OJ.V(395595);
-                    if (YFI.B == KJI.French)
+                    if (YFI.B == TaxFormLanguage.French)
                     {
                         position = new PointF(470f, pageHeight - 20);
                         footer = OJ.V(395658);
@@ -2716,7 +2716,7 @@ namespace A
                     else
                     {
                         position = new PointF(430f, pageHeight - 40);
-                        if (YFI.B == KJI.French)
+                        if (YFI.B == TaxFormLanguage.French)
                         {
                             position = new PointF(370f, pageHeight - 40);
                         }
@@ -2850,7 +2850,7 @@ namespace A
                             {
                                 if (YFI.S.W.Length == 8)
                                 {
-                                    string label = (YFI.B == KJI.French ? OJ.V(395942) : OJ.V(395917)) + YFI.S.W;
+                                    string label = (YFI.B == TaxFormLanguage.French ? OJ.V(395942) : OJ.V(395917)) + YFI.S.W;
                                     PointF labelPosition = new PointF(40f, 100f);
                                     if (printArgs != null)
                                     {
@@ -3027,7 +3027,7 @@ namespace A
                 }
                 printStarting = true;
                 pageIndex = 0;
-                taxFile.XY(CVI.Error, GVI.PrintError, ex.Message);
+                taxFile.XY(TaxEngineSeverity.Error, MSGID.PrintError, ex.Message);
             }
         }
 
@@ -3037,7 +3037,7 @@ namespace A
         /// </summary>
         private void WriteSummaryHeader()
         {
-            bool english = YFI.B == KJI.English;
+            bool english = YFI.B == TaxFormLanguage.English;
             bool combined = provincialRadio.Checked;
             string initial = "";
             try
@@ -3154,7 +3154,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                taxFile.XY(CVI.Error, GVI.PrintError, ex.Message + OJ.V(88429) + ex.StackTrace);
+                taxFile.XY(TaxEngineSeverity.Error, MSGID.PrintError, ex.Message + OJ.V(88429) + ex.StackTrace);
             }
         }
 
@@ -3204,7 +3204,7 @@ namespace A
         /// </summary>
         private void BuildPageList(object sender, EventArgs e)
         {
-            bool english = YFI.B == KJI.English;
+            bool english = YFI.B == TaxFormLanguage.English;
             bool combined = provincialRadio.Checked;
             pageFiles = new StringCollection();
             schedules = null;
@@ -3370,7 +3370,7 @@ namespace A
             }
             summaryTextBox.SelectionBullet = false;
             summaryTextBox.SelectionFont = new Font(OJ.V(395978), 10f, FontStyle.Bold);
-            if (YFI.B == KJI.English)
+            if (YFI.B == TaxFormLanguage.English)
             {
                 summaryTextBox.SelectedText = OJ.V(404468);
                 summaryTextBox.SelectionBullet = true;
@@ -3447,7 +3447,7 @@ namespace A
             wizard.ShowNextButton = WizardControl.Status.No;
             wizard.ShowCancelButton = WizardControl.Status.No;
             wizard.EnableFinishButton = WizardControl.Status.No;
-            if (YFI.B == KJI.English)
+            if (YFI.B == TaxFormLanguage.English)
             {
                 if (printRadio.Checked)
                 {
@@ -3489,10 +3489,10 @@ namespace A
                     }
                     catch (Exception ex)
                     {
-                        taxFile.XY(CVI.Error, GVI.PrintError, ex.Message);
+                        taxFile.XY(TaxEngineSeverity.Error, MSGID.PrintError, ex.Message);
                     }
                 }
-                if (YFI.B == KJI.English)
+                if (YFI.B == TaxFormLanguage.English)
                 {
                     printStatusLabel.Text = OJ.V(409453);
                 }
@@ -3517,9 +3517,9 @@ namespace A
                 }
                 catch (Exception ex)
                 {
-                    taxFile.XY(CVI.Error, GVI.PrintError, ex.Message);
+                    taxFile.XY(TaxEngineSeverity.Error, MSGID.PrintError, ex.Message);
                 }
-                if (YFI.B == KJI.English)
+                if (YFI.B == TaxFormLanguage.English)
                 {
                     printStatusLabel.Text = OJ.V(409745);
                 }
@@ -3554,7 +3554,7 @@ namespace A
                     if (saveFileDialog.ShowDialog(this) == DialogResult.Cancel)
                     {
                         wizard.EnableFinishButton = WizardControl.Status.Yes;
-                        if (YFI.B == KJI.English)
+                        if (YFI.B == TaxFormLanguage.English)
                         {
                             printStatusLabel.Text = OJ.V(410087);
                         }
@@ -3585,13 +3585,13 @@ namespace A
                 }
                 catch (Exception ex)
                 {
-                    taxFile.XY(CVI.Error, GVI.PrintError, ex.Message);
+                    taxFile.XY(TaxEngineSeverity.Error, MSGID.PrintError, ex.Message);
                 }
                 finally
                 {
                     this.Cursor = Cursors.Default;
                 }
-                if (YFI.B == KJI.English)
+                if (YFI.B == TaxFormLanguage.English)
                 {
                     printStatusLabel.Text = OJ.V(410297);
                 }
@@ -3683,7 +3683,7 @@ namespace A
         {
             instructionsTextBox.Clear();
             string[] lines;
-            if (YFI.B == KJI.French)
+            if (YFI.B == TaxFormLanguage.French)
             {
                 lines = frenchInstructions;
             }
@@ -4070,7 +4070,7 @@ namespace A
 
         private void HelpLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            if (YFI.B == KJI.French)
+            if (YFI.B == TaxFormLanguage.French)
             {
                 Help.ShowHelp(this, OJ.V(408419));
                 return;
@@ -4147,7 +4147,7 @@ namespace A
 
         private void ClientCopyLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            if (YFI.B == KJI.French)
+            if (YFI.B == TaxFormLanguage.French)
             {
                 Help.ShowHelp(this, OJ.V(381938));
                 return;

@@ -428,7 +428,7 @@ namespace A
         {
             U.Clear();
             S.Clear();
-            bool alternateText = YFI.B == KJI.CWP;
+            bool alternateText = YFI.B == TaxFormLanguage.CWP;
             if (L)
             {
                 // TrimEnd with an empty array trims white space, so a setting made only of spaces
@@ -514,7 +514,7 @@ namespace A
             {
                 // MZ is cleared here because the exception may have left it set.
                 activeReturn.MZ = false;
-                MessageBox.Show(this, DVI.C(GVI.FileCreationError, ex.Message), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(this, TaxEngineNLS.C(MSGID.FileCreationError, ex.Message), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 XX(OV);
                 CX(ZI);
                 return false;
@@ -657,7 +657,7 @@ namespace A
                 HI.FileName = NI.Text.Replace(OJ.V(472591), OJ.V(472598));
                 HI.Filter = OJ.V(472605);
             }
-            if (YFI.B == KJI.DWP)
+            if (YFI.B == TaxFormLanguage.DWP)
             {
                 HI.Title = OJ.V(472632);
             }

@@ -275,9 +275,9 @@ namespace A
         private void HelpButtonClick(object sender, EventArgs e)
         {
             string helpFile = ApplicationStorage.InstallDir;
-            // Any value of YFI.B other than KJI.English, including a language added later, falls
+            // Any value of YFI.B other than TaxFormLanguage.English, including a language added later, falls
             // through to the second help file.
-            if (YFI.B == KJI.English)
+            if (YFI.B == TaxFormLanguage.English)
             {
                 helpFile += OJ.V(62004);
             }

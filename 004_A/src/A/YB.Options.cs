@@ -20,7 +20,7 @@ namespace A
                     // handler warns, unchecks EG and returns before anything is stored.
                     if (HG.Value.Date <= new DateTime(TaxEngineManager.P - 1, 12, 31))
                     {
-                        ET.XY(CVI.Warning, GVI.AuthorizationDateOutOfRange, TaxEngineManager.V);
+                        ET.XY(TaxEngineSeverity.Warning, MSGID.AuthorizationDateOutOfRange, TaxEngineManager.V);
                         EG.Checked = false;
                         return;
                     }
@@ -99,7 +99,7 @@ namespace A
             // checkbox used in HOP.
             if (global::A.LM.TP)
             {
-                DialogResult dlgResult = MessageBox.Show(YFI.B == KJI.English ? OJ.V(361105) : OJ.V(360559), OJ.V(359276) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                DialogResult dlgResult = MessageBox.Show(YFI.B == TaxFormLanguage.English ? OJ.V(361105) : OJ.V(360559), OJ.V(359276) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
 
@@ -117,7 +117,7 @@ namespace A
 
         private void YOP(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
         {
-            if (YFI.B == KJI.French)
+            if (YFI.B == TaxFormLanguage.French)
             {
                 Help.ShowHelp(this, OJ.V(82905));
             }
@@ -183,7 +183,7 @@ namespace A
 
             if (CM.Checked)
             {
-                DialogResult dr = System.Windows.Forms.MessageBox.Show(YFI.B == KJI.English ? OJ.V(361727) + FD : OJ.V(361507) + WD, OJ.V(359276) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                DialogResult dr = System.Windows.Forms.MessageBox.Show(YFI.B == TaxFormLanguage.English ? OJ.V(361727) + FD : OJ.V(361507) + WD, OJ.V(359276) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
             // GW runs after the flags field has been updated.
             GW();
@@ -228,14 +228,14 @@ namespace A
                 String message = "";
                 if (e16)
                 {
-                    message = YFI.B == KJI.English ? OJ.V(362374) : OJ.V(361972);
+                    message = YFI.B == TaxFormLanguage.English ? OJ.V(362374) : OJ.V(361972);
                 }
                 else
                 {
-                    message = YFI.B == KJI.English ? OJ.V(362886) : OJ.V(362672);
+                    message = YFI.B == TaxFormLanguage.English ? OJ.V(362886) : OJ.V(362672);
                 }
 
-                DialogResult ee = MessageBox.Show(message + (YFI.B == KJI.English ? QD + FD : VT + WD),
+                DialogResult ee = MessageBox.Show(message + (YFI.B == TaxFormLanguage.English ? QD + FD : VT + WD),
                                                   OJ.V(359276) + TaxEngineManager.V,
                                                   MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
@@ -280,14 +280,14 @@ namespace A
                 // has length 5 and gets the longer message.
                 if (e16)
                 {
-                    message = YFI.B == KJI.English ? OJ.V(363272) + QD : OJ.V(363056) + VT;
+                    message = YFI.B == TaxFormLanguage.English ? OJ.V(363272) + QD : OJ.V(363056) + VT;
                 }
                 else if (k20Amount.Length > 4)
                 {
-                    message = YFI.B == KJI.English ? OJ.V(362886) + QD : OJ.V(362672) + VT;
+                    message = YFI.B == TaxFormLanguage.English ? OJ.V(362886) + QD : OJ.V(362672) + VT;
                 }
 
-                MessageBox.Show(message + (YFI.B == KJI.English ? OJ.V(364034) + FD : OJ.V(363484) + WD),
+                MessageBox.Show(message + (YFI.B == TaxFormLanguage.English ? OJ.V(364034) + FD : OJ.V(363484) + WD),
                                 OJ.V(359276) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
             GW();
@@ -322,7 +322,7 @@ namespace A
             if (HM.Checked)
             {
                 bool e16 = ET.RU(OJ.V(40618), OJ.V(361955)).Equals(OJ.V(14625));
-                MessageBox.Show(YFI.B == KJI.English ? OJ.V(365254) :
+                MessageBox.Show(YFI.B == TaxFormLanguage.English ? OJ.V(365254) :
                                                        OJ.V(364500),
                                 OJ.V(359276) + TaxEngineManager.V, MessageBoxButtons.OK,
                                 MessageBoxIcon.Asterisk);

@@ -81,13 +81,13 @@ namespace A {
 					if(ET.WV==true) {
 						// When WV is set, matching numbers may be a couple; answering Yes records
 						// that in VV and clears the duplicate flag.
-						DialogResult result=System.Windows.Forms.MessageBox.Show(DVI.L(GVI.CoupleClientQuestion),OJ.V(23484)+TaxEngineManager.V,MessageBoxButtons.YesNo,MessageBoxIcon.Question);
+						DialogResult result=System.Windows.Forms.MessageBox.Show(TaxEngineNLS.L(MSGID.CoupleClientQuestion),OJ.V(23484)+TaxEngineManager.V,MessageBoxButtons.YesNo,MessageBoxIcon.Question);
 						this.VV=(result==DialogResult.Yes);
 						bChecked=!this.VV;
 					}
 				}
 				if(bChecked==true) {
-					ET.EY(CVI.Error,GVI.DuplicatePin);
+					ET.EY(TaxEngineSeverity.Error,MSGID.DuplicatePin);
 					// A rejected number empties all three boxes so the user retypes it from the
 					// first box.
 					this.RP.Text=this.AP.Text=this.JP.Text="";
@@ -97,7 +97,7 @@ namespace A {
 			}
 
 			if(nSSN==0 || HOS.QN(nSSN)==false) {
-				ET.EY(CVI.Error,GVI.InvalidPin);
+				ET.EY(TaxEngineSeverity.Error,MSGID.InvalidPin);
 				this.RP.Text=this.AP.Text=this.JP.Text="";
 				this.RP.Focus();
 				return;
@@ -107,7 +107,7 @@ namespace A {
 			if(this.LP.Text.Length==4 && this.PS.SelectedIndex!=-1 && this.GP.SelectedIndex!=-1) {
 				int nYear=0;
 				if(Int32.TryParse(this.LP.Text,out nYear)==false || nYear<1900 || nYear>TaxEngineManager.P) {
-					ET.EY(CVI.Error,GVI.InvalidYear);
+					ET.EY(TaxEngineSeverity.Error,MSGID.InvalidYear);
 					this.LP.Text="";
 					return;
 				}
@@ -158,7 +158,7 @@ namespace A {
             {
                 if (this.AD != null && this.AD.VP == true)
                 {
-                    if (YFI.B == KJI.English)
+                    if (YFI.B == TaxFormLanguage.English)
                     {
                         DialogResult result = System.Windows.Forms.MessageBox.Show(this, OJ.V(351989));
                     }
@@ -215,7 +215,7 @@ namespace A {
 		/// <summary>Asks a user to confirm entry abort.</summary>
 		private bool ZK() {
 			string strQuestion=OJ.V(352449);
-			if(YFI.B==KJI.French) {
+			if(YFI.B==TaxFormLanguage.French) {
 				strQuestion=OJ.V(352562);
 			}
 			DialogResult result=MessageBox.Show(strQuestion,OJ.V(23484)+TaxEngineManager.V,MessageBoxButtons.YesNo);
@@ -253,7 +253,7 @@ namespace A {
 			this.ZP.Text=ET.JU(OJ.V(8146),OJ.V(8163)).ToString();
 			this.UP.Text=ET.JU(OJ.V(8146),OJ.V(8185)).ToString();
 			if(this.ZP.Text.Length!=0) {
-				if(YFI.B==KJI.English) {
+				if(YFI.B==TaxFormLanguage.English) {
 					this.Text=OJ.V(352692)+this.ZP.Text+OJ.V(8182)+this.UP.Text;
 				}else{
 					this.Text=OJ.V(352755)+this.ZP.Text+OJ.V(8182)+this.UP.Text;
@@ -326,7 +326,7 @@ namespace A {
 				sTitle=OJ.V(48268);
 			}
 
-			if(YFI.B==KJI.English) {
+			if(YFI.B==TaxFormLanguage.English) {
 				this.Text=((this.D.Title=sTitle+TaxEngineManager.V+OJ.V(352875)+firstName+OJ.V(8182)+lastName));
 			} else {
 				this.Text=((this.D.Title=sTitle+TaxEngineManager.V+OJ.V(352920)+firstName+OJ.V(8182)+lastName));
@@ -347,7 +347,7 @@ namespace A {
 				int nSSN=System.Convert.ToInt32(strPIN);
 				// The length is checked on the text because the int drops leading zeros.
 				if(strPIN.Length!=9 || nSSN==0 || HOS.QN(nSSN)==false) {
-					ET.EY(CVI.Error,GVI.InvalidPin);
+					ET.EY(TaxEngineSeverity.Error,MSGID.InvalidPin);
 				} else {
 					if(this.OV!=nSSN) {
 						int nOldSSN=this.OV;

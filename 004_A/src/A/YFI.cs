@@ -17,7 +17,7 @@ namespace A
         public static void XV(int id) { TaxApplication.RemoveReturnById(id); }
         public static int RV(DJI file, CJI taxpayer) { return TaxApplication.Load(file, taxpayer); }
         public static void JV(TaxEngineManager engine) { TaxApplication.InitListOfdependants(engine); }
-        public static KJI B { get { return TaxApplication.taxFormLanguage; } set { TaxApplication.taxFormLanguage = value; } }
+        public static TaxFormLanguage B { get { return TaxApplication.taxFormLanguage; } set { TaxApplication.taxFormLanguage = value; } }
         public static StringCollection UV { get { return TaxApplication.RecentReturns; } }
         public static bool NP { get { return TaxApplication.IsProductVersionNetfile; } }
 

@@ -397,13 +397,13 @@ namespace A
         /// <summary>
         /// Click handler of BP. While N is set it only shows a notice and returns, so neither OS
         /// nor LM.WP runs. Which notice appears depends on whether YFI.B still equals the default
-        /// value of KJI.
+        /// value of TaxFormLanguage.
         /// </summary>
         private void LS(object sender, System.EventArgs e)
         {
             if (N)
             {
-                if (YFI.B == default(KJI))
+                if (YFI.B == default(TaxFormLanguage))
                 {
                     MessageBox.Show(this, OJ.V(56818), OJ.V(57240), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }

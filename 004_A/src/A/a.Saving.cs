@@ -209,7 +209,7 @@ namespace A
                 global::A.JS.OZ();
                 while (this.IsZero(this.OY.MU(OJ.V(8146), OJ.V(48546))) && !Convert.ToString(this.OY.JU(OJ.V(8146), OJ.V(61712))).StartsWith(OJ.V(8417)))
                 {
-                    this.KZ(DVI.L(GVI.K));
+                    this.KZ(TaxEngineNLS.L(MSGID.K));
                     global::A.JS.OZ();
                 }
             }
@@ -228,7 +228,7 @@ namespace A
             dialog.Dispose();
         }
 
-        public void KZ(string O, string P, CVI V)
+        public void KZ(string O, string P, TaxEngineSeverity V)
         {
             CU(this, O, P, V);
         }
@@ -279,7 +279,7 @@ namespace A
 
         public void VU()
         {
-            if (YFI.B == KJI.P)
+            if (YFI.B == TaxFormLanguage.P)
             {
                 System.Windows.Forms.Help.ShowHelp(this, OJ.V(61740));
                 return;
@@ -296,7 +296,7 @@ namespace A
         public void ZU()
         {
             string text = ApplicationStorage.InstallDir;
-            if (YFI.B == KJI.P)
+            if (YFI.B == TaxFormLanguage.P)
             {
                 text += OJ.V(62004);
             }
@@ -341,28 +341,28 @@ namespace A
         }
 
         /// <summary>
-        /// Shows message when YFI.B is KJI.P and alternateMessage otherwise. The title and icon
+        /// Shows message when YFI.B is TaxFormLanguage.P and alternateMessage otherwise. The title and icon
         /// follow severity, defaulting to error.
         /// </summary>
-        private void CU(object owner, string message, string alternateMessage, CVI severity)
+        private void CU(object owner, string message, string alternateMessage, TaxEngineSeverity severity)
         {
             System.Drawing.Icon icon = System.Drawing.SystemIcons.Error;
             string text = OJ.V(62131);
             string text2 = OJ.V(62144);
             switch (severity)
             {
-                case CVI.P:
+                case TaxEngineSeverity.P:
                     icon = System.Drawing.SystemIcons.Information;
                     text = OJ.V(62159);
                     text2 = OJ.V(62159);
                     break;
-                case CVI.V:
+                case TaxEngineSeverity.V:
                     icon = System.Drawing.SystemIcons.Warning;
                     text = OJ.V(62184);
                     text2 = OJ.V(62201);
                     break;
             }
-            using (SL dialog = (YFI.B != KJI.P) ? (new SL(alternateMessage, OJ.V(23484) + TaxEngineManager.V + text2, icon)) : (new SL(message, OJ.V(23484) + TaxEngineManager.V + text, icon)))
+            using (SL dialog = (YFI.B != TaxFormLanguage.P) ? (new SL(alternateMessage, OJ.V(23484) + TaxEngineManager.V + text2, icon)) : (new SL(message, OJ.V(23484) + TaxEngineManager.V + text, icon)))
             {
                 dialog.ShowDialog(this);
             }
@@ -371,21 +371,21 @@ namespace A
         /// <summary>
         /// Shows the same message whatever YFI.B is; only the default error title depends on it.
         /// </summary>
-        private void CU(object owner, string message, CVI severity)
+        private void CU(object owner, string message, TaxEngineSeverity severity)
         {
             System.Drawing.Icon icon = System.Drawing.SystemIcons.Error;
             string text = OJ.V(62131);
-            if (YFI.B == KJI.V)
+            if (YFI.B == TaxFormLanguage.V)
             {
                 text = OJ.V(62144);
             }
             switch (severity)
             {
-                case CVI.P:
+                case TaxEngineSeverity.P:
                     icon = System.Drawing.SystemIcons.Information;
                     text = OJ.V(62159);
                     break;
-                case CVI.V:
+                case TaxEngineSeverity.V:
                     icon = System.Drawing.SystemIcons.Warning;
                     text = OJ.V(62159);
                     break;
@@ -466,7 +466,7 @@ namespace A
                 {
                     if (enumerator.Current.L == returnId)
                     {
-                        this.OY.XY(CVI.B, GVI.U, Convert.ToString(returnId));
+                        this.OY.XY(TaxEngineSeverity.B, MSGID.U, Convert.ToString(returnId));
                         return true;
                     }
                 }
@@ -497,7 +497,7 @@ namespace A
                     {
                         if (LM.RP == null)
                         {
-                            CU(this, OJ.V(62230), OJ.V(62376), CVI.B);
+                            CU(this, OJ.V(62230), OJ.V(62376), TaxEngineSeverity.B);
                             return;
                         }
                         flag2 = true;
@@ -544,17 +544,17 @@ namespace A
                             {
                                 this.KP = num;
                                 this.BH();
-                                string text = DVI.C(GVI.R, Convert.ToString(num));
+                                string text = TaxEngineNLS.C(MSGID.R, Convert.ToString(num));
                                 string text2 = "";
-                                // CU shows its first text only when YFI.B is KJI.P and its second
-                                // text otherwise, so for KJI.V the text is moved into the second
+                                // CU shows its first text only when YFI.B is TaxFormLanguage.P and its second
+                                // text otherwise, so for TaxFormLanguage.V the text is moved into the second
                                 // slot.
-                                if (YFI.B == KJI.V)
+                                if (YFI.B == TaxFormLanguage.V)
                                 {
                                     text2 = text;
                                     text = "";
                                 }
-                                CU(this, text, text2, CVI.B);
+                                CU(this, text, text2, TaxEngineSeverity.B);
                                 return;
                             }
                         }
@@ -649,9 +649,9 @@ namespace A
                         {
                             num3 = this.XP.UsageLeft;
                         }
-                        string text3 = DVI.M(GVI.S, Convert.ToString(num2), Convert.ToString(num3));
+                        string text3 = TaxEngineNLS.M(MSGID.S, Convert.ToString(num2), Convert.ToString(num3));
                         string text4 = "";
-                        if (YFI.B == KJI.V)
+                        if (YFI.B == TaxFormLanguage.V)
                         {
                             text4 = text3;
                             text3 = "";
@@ -660,7 +660,7 @@ namespace A
                         {
                             if (num3 < num2)
                             {
-                                CU(this, text3, text4, CVI.P);
+                                CU(this, text3, text4, TaxEngineSeverity.P);
                             }
                         }
                     }
@@ -700,14 +700,14 @@ namespace A
                                 }
                                 if (num5 >= num4 || this.KP >= num4 || (this.XP != null && (!this.XP.IsTrialActive || this.XP.IsHacked)))
                                 {
-                                    string text5 = DVI.C(GVI.L, Convert.ToString(num4));
+                                    string text5 = TaxEngineNLS.C(MSGID.L, Convert.ToString(num4));
                                     string text6 = "";
-                                    if (YFI.B == KJI.V)
+                                    if (YFI.B == TaxFormLanguage.V)
                                     {
                                         text6 = text5;
                                         text5 = "";
                                     }
-                                    CU(this, text5, text6, CVI.B);
+                                    CU(this, text5, text6, TaxEngineSeverity.B);
                                     return;
                                 }
                             }
@@ -773,14 +773,14 @@ namespace A
                             {
                                 num6 = this.XP.UsageLeft;
                             }
-                            string text7 = DVI.C(GVI.M, Convert.ToString(num6));
+                            string text7 = TaxEngineNLS.C(MSGID.M, Convert.ToString(num6));
                             string text8 = "";
-                            if (YFI.B == KJI.V)
+                            if (YFI.B == TaxFormLanguage.V)
                             {
                                 text8 = text7;
                                 text7 = "";
                             }
-                            CU(this, text7, text8, CVI.P);
+                            CU(this, text7, text8, TaxEngineSeverity.P);
                         }
                     }
                     this.BH();
@@ -790,7 +790,7 @@ namespace A
             {
                 // The report carries VJ.JOP, VJ.B and the runtime version along with the exception
                 // text.
-                CU(this, OJ.V(62581) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(62884) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), CVI.B);
+                CU(this, OJ.V(62581) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(62884) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), TaxEngineSeverity.B);
             }
         }
 
@@ -844,7 +844,7 @@ namespace A
             }
             catch (System.Exception ex)
             {
-                CU(this, OJ.V(63460) + ex.Message, OJ.V(63545) + ex.Message, CVI.B);
+                CU(this, OJ.V(63460) + ex.Message, OJ.V(63545) + ex.Message, TaxEngineSeverity.B);
             }
         }
 
@@ -889,7 +889,7 @@ namespace A
                 {
                     File.Copy(text, this.HP, true);
                 }
-                CU(this, OJ.V(63625), OJ.V(63839), CVI.B);
+                CU(this, OJ.V(63625), OJ.V(63839), TaxEngineSeverity.B);
             }
             finally
             {
@@ -938,18 +938,18 @@ namespace A
             TaxEngineManager partner = YFI.DV(num);
             if (partner == null || partner.AP == -1)
             {
-                CU(this, DVI.L(GVI.N), CVI.B);
+                CU(this, TaxEngineNLS.L(MSGID.N), TaxEngineSeverity.B);
             }
             else if (!this.OY.UI.Equals(partner.UI))
             {
-                CU(this, DVI.L(GVI.O), CVI.B);
+                CU(this, TaxEngineNLS.L(MSGID.O), TaxEngineSeverity.B);
             }
             else
             {
                 int num2 = partner.AU(OJ.V(8146), OJ.V(48737));
                 if (!partner.GV || num2 != this.OY.RP)
                 {
-                    CU(this, DVI.L(GVI.P), CVI.B);
+                    CU(this, TaxEngineNLS.L(MSGID.P), TaxEngineSeverity.B);
                 }
                 else
                 {
@@ -969,7 +969,7 @@ namespace A
                     // linking.
                     if (num3 != 0 || num4 != 0)
                     {
-                        System.Windows.Forms.MessageBox.Show(DVI.L(GVI.Q));
+                        System.Windows.Forms.MessageBox.Show(TaxEngineNLS.L(MSGID.Q));
                     }
                 }
             }
@@ -1064,7 +1064,7 @@ namespace A
                         // refused.
                         if (text.Substring(text.Length - 4).ToUpper().Equals(OJ.V(64277)))
                         {
-                            CU(this, OJ.V(64286), OJ.V(64968), CVI.B);
+                            CU(this, OJ.V(64286), OJ.V(64968), TaxEngineSeverity.B);
                             this.MV.Dispose();
                         }
                         else
@@ -1099,14 +1099,14 @@ namespace A
                                     {
                                         this.KP = num;
                                         this.BH();
-                                        string text2 = DVI.C(GVI.L, Convert.ToString(num));
+                                        string text2 = TaxEngineNLS.C(MSGID.L, Convert.ToString(num));
                                         string text3 = "";
-                                        if (YFI.B == KJI.V)
+                                        if (YFI.B == TaxFormLanguage.V)
                                         {
                                             text3 = text2;
                                             text2 = "";
                                         }
-                                        CU(this, text2, text3, CVI.B);
+                                        CU(this, text2, text3, TaxEngineSeverity.B);
                                         this.MV.Dispose();
                                         return;
                                     }
@@ -1177,16 +1177,16 @@ namespace A
                                 {
                                     num3 = this.XP.UsageLeft;
                                 }
-                                string text6 = DVI.C(GVI.M, Convert.ToString(num3));
+                                string text6 = TaxEngineNLS.C(MSGID.M, Convert.ToString(num3));
                                 string text7 = "";
-                                if (YFI.B == KJI.V)
+                                if (YFI.B == TaxFormLanguage.V)
                                 {
                                     text7 = text6;
                                     text6 = "";
                                 }
                                 if (!this.GP || this.XP != null)
                                 {
-                                    CU(this, text6, text7, CVI.P);
+                                    CU(this, text6, text7, TaxEngineSeverity.P);
                                 }
                             }
                         }
@@ -1200,11 +1200,11 @@ namespace A
                 // of the bare message.
                 if (ex.Message.Contains(OJ.V(48825)))
                 {
-                    CU(this, OJ.V(65550) + file + global::A.KS.M(ex) + OJ.V(65629) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(65672) + file + global::A.KS.M(ex) + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), CVI.B);
+                    CU(this, OJ.V(65550) + file + global::A.KS.M(ex) + OJ.V(65629) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(65672) + file + global::A.KS.M(ex) + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), TaxEngineSeverity.B);
                 }
                 else
                 {
-                    CU(this, OJ.V(65550) + file + OJ.V(65753) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(65672) + file + OJ.V(65788) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), CVI.B);
+                    CU(this, OJ.V(65550) + file + OJ.V(65753) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(65672) + file + OJ.V(65788) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), TaxEngineSeverity.B);
                 }
             }
         }

@@ -67,16 +67,16 @@ namespace A
 									// is.
 									if (this.KP >= limit || (this.XP != null && (this.XP.IsTrialActive == false || this.XP.IsHacked == true)))
 									{
-										string message = DVI.C((GVI)212, Convert.ToString(limit));
+										string message = TaxEngineNLS.C((MSGID)212, Convert.ToString(limit));
 										string altMessage = "";
 										// CU takes the text in one of two slots; when YFI.B is 1
 										// it goes in the second and the first is left empty.
-										if (YFI.B == (KJI) 1)
+										if (YFI.B == (TaxFormLanguage) 1)
 										{
 											altMessage = message;
 											message = "";
 										}
-										CU(this, message, altMessage, (CVI) 2);
+										CU(this, message, altMessage, (TaxEngineSeverity) 2);
 										// This early return does not reach the Dispose further
 										// down.
 										this.MV.Dispose();
@@ -147,16 +147,16 @@ namespace A
 										remaining = this.XP.UsageLeft;
 									}
 								}
-								string message = DVI.C((GVI)210, Convert.ToString(remaining));
+								string message = TaxEngineNLS.C((MSGID)210, Convert.ToString(remaining));
 								string altMessage = "";
-								if (YFI.B == (KJI) 1)
+								if (YFI.B == (TaxFormLanguage) 1)
 								{
 									altMessage = message;
 									message = "";
 								}
 								if (this.GP == false || this.XP != null)
 								{
-									CU(this, message, altMessage, (CVI) 0);
+									CU(this, message, altMessage, (TaxEngineSeverity) 0);
 								}
 							}
 						}
@@ -168,7 +168,7 @@ namespace A
 			{
 				// Both CU slots get the same details: file name, exception message, VJ.JOP, VJ.B
 				// and the runtime version.
-				CU(this, OJ.V(65807) + shownName + OJ.V(65753) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + Environment.Version.ToString(), OJ.V(65672) + shownName + OJ.V(65788) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + Environment.Version.ToString(), (CVI) 2);
+				CU(this, OJ.V(65807) + shownName + OJ.V(65753) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + Environment.Version.ToString(), OJ.V(65672) + shownName + OJ.V(65788) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + Environment.Version.ToString(), (TaxEngineSeverity) 2);
 			}
 		}
 
@@ -257,7 +257,7 @@ namespace A
 			// YFI.B 0 picks the first help file and any other value the second. Backslashes become
 			// the platform separator before the OJ.V(62102) prefix is added.
 			string helpPath = ZenleRex.TaxEngine.ApplicationStorage.InstallDir;
-			if (YFI.B == KJI.English)
+			if (YFI.B == TaxFormLanguage.English)
 			{
 				helpPath += OJ.V(62004);
 			}
@@ -275,7 +275,7 @@ namespace A
 		{
 			// Same as JN apart from the topic id.
 			string helpPath  = ZenleRex.TaxEngine.ApplicationStorage.InstallDir;
-			if (YFI.B == KJI.English)
+			if (YFI.B == TaxFormLanguage.English)
 			{
 				helpPath += OJ.V(62004);
 			}
@@ -293,7 +293,7 @@ namespace A
 		{
 			// Same as JN apart from the topic id.
 			string helpPath = ZenleRex.TaxEngine.ApplicationStorage.InstallDir;
-			if (YFI.B == KJI.English)
+			if (YFI.B == TaxFormLanguage.English)
 			{
 				helpPath += OJ.V(62004);
 			}
@@ -799,7 +799,7 @@ namespace A
 				}
 				Application.EnableVisualStyles();
 				Application.DoEvents();
-				DVI.Z();
+				TaxEngineNLS.Z();
 				mainForm = new a(O);
 				Application.Run(mainForm);
 			}
@@ -842,7 +842,7 @@ namespace A
 		/// </summary>
 		private void NE(bool O)
 		{
-			bool isFirstLanguage = YFI.B == KJI.English;
+			bool isFirstLanguage = YFI.B == TaxFormLanguage.English;
 			if (ZenleRex.TaxEngine.ApplicationStorage.OP())
 			{
 				this.OS();
@@ -889,7 +889,7 @@ namespace A
 		private void EE(string O, string P)
 		{
 			// O is used when YFI.B is 0, P otherwise.
-			if (YFI.B == KJI.English)
+			if (YFI.B == TaxFormLanguage.English)
 			{
 				MessageBox.Show(this, string.Format(OJ.V(68506), O), OJ.V(69590), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}

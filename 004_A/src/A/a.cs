@@ -97,7 +97,7 @@ namespace A
         public a(string[] args)
         {
             // YFI.B is set from FE before anything reads it, because later messages choose their
-            // text by comparing YFI.B with KJI.L.
+            // text by comparing YFI.B with TaxFormLanguage.L.
             YFI.B = FE;
             RP = new CG();
             // PY reads RP.C, so RP must be created first.
@@ -200,7 +200,7 @@ namespace A
             MP = 1f;
             // Any horizontal DPI other than 96 raises the display warning.
             if ((graphics != null) && (96 != (int)graphics.DpiX))
-                CU(this, OJ.V(74815), OJ.V(75217), CVI.L);
+                CU(this, OJ.V(74815), OJ.V(75217), TaxEngineSeverity.L);
 
 
             IP = ApplicationStorage.InstallDir + OJ.V(75701);
@@ -270,7 +270,7 @@ namespace A
             }
             catch (System.Exception fontError)
             {
-                CU(this, OJ.V(75862) + fontError.Message, OJ.V(76252) + fontError.Message, CVI.Error);
+                CU(this, OJ.V(75862) + fontError.Message, OJ.V(76252) + fontError.Message, TaxEngineSeverity.Error);
             }
             try
             {
@@ -282,7 +282,7 @@ namespace A
                 string year = VJ.B.Substring(6, 4);
                 if (DateTime.Now < new DateTime(Convert.ToInt32(year), Convert.ToInt32(month), Convert.ToInt32(day)))
                 {
-                    if (YFI.B == KJI.L)
+                    if (YFI.B == TaxFormLanguage.L)
                         MessageBox.Show(OJ.V(76604), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     else
                         MessageBox.Show(OJ.V(76890), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -305,7 +305,7 @@ namespace A
             if (O)
                 if (System.DateTime.Now > new System.DateTime(Convert.ToInt32(TaxEngineManager.P + 1), Convert.ToInt32(3), Convert.ToInt32(5)))
                 {
-                    if (YFI.B == KJI.L)
+                    if (YFI.B == TaxFormLanguage.L)
                         MessageBox.Show(OJ.V(77271), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     else
                         MessageBox.Show(OJ.V(77791), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -340,7 +340,7 @@ namespace A
 
         private static bool JU { get { return false; } }
 
-        public static KJI FU { get { return YFI.B; } set { YFI.B = value; } }
+        public static TaxFormLanguage FU { get { return YFI.B; } set { YFI.B = value; } }
 
         private void PY()
         {
@@ -369,7 +369,7 @@ namespace A
                 {
                     II.SelectionColor = Color.Blue;
                     II.SelectionFont = new System.Drawing.Font(OJ.V(10286), 9f, FontStyle.Bold);
-                    II.SelectedText += OJ.V(47093) + DVI.L((GVI)53);
+                    II.SelectedText += OJ.V(47093) + TaxEngineNLS.L((MSGID)53);
                     return;
                 }
                 II.SelectionFont = new System.Drawing.Font(OJ.V(10286), 9f, FontStyle.Bold);
@@ -379,14 +379,14 @@ namespace A
                     // When LM.TP is set, the error heading has two substrings replaced before
                     // display.
                     if (LM.TP)
-                        II.SelectedText += DVI.L((GVI)466).Replace(OJ.V(41602), OJ.V(47096)).Replace(OJ.V(47107), OJ.V(47124));
+                        II.SelectedText += TaxEngineNLS.L((MSGID)466).Replace(OJ.V(41602), OJ.V(47096)).Replace(OJ.V(47107), OJ.V(47124));
                     else
-                        II.SelectedText += DVI.L((GVI)466);
+                        II.SelectedText += TaxEngineNLS.L((MSGID)466);
                 }
                 else
                 {
                     II.SelectionColor = Color.Blue;
-                    II.SelectedText += DVI.L((GVI)467);
+                    II.SelectedText += TaxEngineNLS.L((MSGID)467);
                 }
                 System.Drawing.Font itemFont = new System.Drawing.Font(OJ.V(10286), 9f, FontStyle.Regular);
                 II.SelectionColor = Color.Black;
@@ -438,7 +438,7 @@ namespace A
         /// </summary>
         public void IY()
         {
-            Boolean isDefaultLanguage = YFI.B == KJI.L;
+            Boolean isDefaultLanguage = YFI.B == TaxFormLanguage.L;
             Process[] processes = System.Diagnostics.Process.GetProcesses();
             foreach (var process in processes)
             {
@@ -567,7 +567,7 @@ namespace A
                 if ((this.KP >= maxReturns) || (GP && !XP.IsTrialActive || GP && XP.IsHacked))
                 {
                     string limit = Convert.ToString(maxReturns);
-                    CU(this, OJ.V(48311) + limit + OJ.V(48388), OJ.V(48413) + limit + OJ.V(48484), (CVI)2);
+                    CU(this, OJ.V(48311) + limit + OJ.V(48388), OJ.V(48413) + limit + OJ.V(48484), (TaxEngineSeverity)2);
 
                     return;
                 }
@@ -722,7 +722,7 @@ namespace A
                     if (JP != null)
                         JP.PY(OJ.V(48533));
                 }
-                if (MessageBox.Show(this, DVI.L((GVI)21), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
+                if (MessageBox.Show(this, TaxEngineNLS.L((MSGID)21), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
                     IN(null, null);
 
             }
@@ -751,7 +751,7 @@ namespace A
                     if (DP.A(selected.L))
                     {
                         this.Cursor = Cursors.Default;
-                        OY.EY(CVI.Error, (GVI)84);
+                        OY.EY(TaxEngineSeverity.Error, (MSGID)84);
                         return;
                     }
                 }
@@ -891,7 +891,7 @@ namespace A
                 II.SelectionColor = Color.Blue;
                 II.SelectionFont = new
                 System.Drawing.Font(OJ.V(10286), 10.0f);
-                II.SelectedText += OJ.V(48791) + DVI.L((GVI)492);
+                II.SelectedText += OJ.V(48791) + TaxEngineNLS.L((MSGID)492);
                 this.YS();
                 this.TS();
 
@@ -916,7 +916,7 @@ namespace A
 
             catch (System.Exception error)
             {
-                Boolean isDefaultLanguage = YFI.B == KJI.L;
+                Boolean isDefaultLanguage = YFI.B == TaxFormLanguage.L;
 
                 // Only exceptions whose message contains the OJ.V(48825) text produce a message.
                 // All others are dropped silently.

@@ -33,7 +33,7 @@ namespace A
                     }
                     catch (System.Exception E)
                     {
-                        CU(this, OJ.V(70458), OJ.V(70660), CVI.A);
+                        CU(this, OJ.V(70458), OJ.V(70660), TaxEngineSeverity.A);
                     }
                     if (OY.WP == false) return;
 
@@ -142,7 +142,7 @@ namespace A
                     }
                     catch (System.Exception E)
                     {
-                        CU(this, OJ.V(70458), OJ.V(70660), CVI.A);
+                        CU(this, OJ.V(70458), OJ.V(70660), TaxEngineSeverity.A);
                     }
                     // OY.MZ is raised only around DA, BA and OJ and is lowered before any message
                     // is shown.
@@ -154,14 +154,14 @@ namespace A
                     // A nonempty list from BA stops here and calls HE.
                     if (I.Count != 0)
                     {
-                        CU(this, OJ.V(70873), OJ.V(71005), CVI.A);
+                        CU(this, OJ.V(70873), OJ.V(71005), TaxEngineSeverity.A);
                         HE(null, null);
                         return;
                     }
                     // Four or more entries from OY.RU block the dialog.
                     if (OY.RU(OJ.V(8146), OJ.V(71167)).Length >= 4)
                     {
-                        CU(this, OJ.V(71194), OJ.V(71293), CVI.A);
+                        CU(this, OJ.V(71194), OJ.V(71293), TaxEngineSeverity.A);
                         return;
                     }
                     XU L = new XU();
@@ -308,7 +308,7 @@ namespace A
                 // the return.
                 if ((GE(T, OY.JU(OJ.V(8146), OJ.V(58629)).ToString())) != true)
                 {
-                    MessageBox.Show(this, DVI.L((GVI)50), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    MessageBox.Show(this, TaxEngineNLS.L((MSGID)50), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     A.OYP();
                     this.A = null;
                     OY.HY();
@@ -573,7 +573,7 @@ namespace A
                     }
                 }
             }
-            if (YFI.B == KJI.French)
+            if (YFI.B == TaxFormLanguage.French)
             {
                 if (LP != null)
                 {
@@ -582,7 +582,7 @@ namespace A
                 OV.Checked = true;
                 PV.Checked = false;
                 YP.Text = OJ.V(54665);
-                DVI.U = true;
+                TaxEngineNLS.U = true;
 
                 foreach (ToolStripItem K in FP.Items)
                 {
@@ -704,7 +704,7 @@ namespace A
                 OV.Checked = false;
                 PV.Checked = true;
                 YP.Text = OJ.V(54648);
-                DVI.U = false;
+                TaxEngineNLS.U = false;
                 foreach (ToolStripItem K in FP.Items)
                 {
                     B = K as ToolStripMenuItem;
@@ -805,7 +805,7 @@ namespace A
         /// This static property reads and writes ApplicationStorage.Language directly, so every
         /// window shares one value.
         /// </summary>
-        public static KJI FE
+        public static TaxFormLanguage FE
         {
             get
             {
@@ -826,20 +826,20 @@ namespace A
             {
                 if (B == OV)
                 {
-                    YFI.B = KJI.French;
+                    YFI.B = TaxFormLanguage.French;
                 }
                 else
                 {
-                    YFI.B = KJI.English;
+                    YFI.B = TaxFormLanguage.English;
                 }
             }
             else
             {
-                YFI.B = YFI.B == KJI.French ? KJI.English : KJI.French;
+                YFI.B = YFI.B == TaxFormLanguage.French ? TaxFormLanguage.English : TaxFormLanguage.French;
             }
             // YFI.B must be set before JE, which reads it to choose every label. FE stores the
             // choice in ApplicationStorage.
-            EP.C = YFI.B == KJI.French ? true : false;
+            EP.C = YFI.B == TaxFormLanguage.French ? true : false;
             FE = YFI.B;
             JE();
             // Only LM controls in AV are refreshed, and other controls there are left as they are.

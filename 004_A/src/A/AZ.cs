@@ -610,13 +610,13 @@ namespace A
             {
                 if( createReport == true )
                 {
-                    LJI report = null;
+                    SQLiteDbDriver report = null;
 
                     // The report uses OY.EI only when it is non-empty.
                     if( this.OY.EI != null && this.OY.EI.Length != 0 )
-                        report = new LJI( HP, this.OY.EI );
+                        report = new SQLiteDbDriver( HP, this.OY.EI );
                     else
-                        report = new LJI( HP );
+                        report = new SQLiteDbDriver( HP );
 
                     report.VP();
                     report.ZP();

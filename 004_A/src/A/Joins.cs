@@ -1,8 +1,5 @@
 // 004_A names the engine's classes and members by other names. Here they are joined: each
 // name is the engine's class, and each member stands for the engine's member of the same job.
-global using LJI = ZenleRex.TaxEngine.SQLiteDbDriver;
-global using DJI = ZenleRex.TaxEngine.DbDriverInterface;
-global using CJI = ZenleRex.TaxEngine.UserId;
 global using IJ = ZenleRex.TaxEngine.TaxProcessor;
 global using VJ = ZenleRex.TaxEngine.TaxFormProcessor;
 global using JJI = ZenleRex.TaxEngine.NetfileEfileHandlerInterface;

@@ -44,7 +44,7 @@ namespace A
             try
             {
                 string password = "";
-                LJI file = new LJI(fileName);
+                SQLiteDbDriver file = new SQLiteDbDriver(fileName);
                 try
                 {
                     file.VP();
@@ -61,7 +61,7 @@ namespace A
                         if (choice == 0) return false;
                         try
                         {
-                            file = new LJI(fileName, password);
+                            file = new SQLiteDbDriver(fileName, password);
                             file.VP();
                             break;
                         }
@@ -71,7 +71,7 @@ namespace A
                         }
                     }
                 }
-                List<CJI> taxpayers = file.UP(null);
+                List<UserId> taxpayers = file.UP(null);
                 if (taxpayers.Count == 0) throw new InvalidDataException(fileName);
                 if (main.TaxFileExplorer != null && main.TaxFileExplorer.A(taxpayers[0].L))
                 {
@@ -87,7 +87,7 @@ namespace A
                 if (taxReturn.RU(OJ.V(8146), OJ.V(48712)).Equals(OJ.V(14625)))
                 {
                     int spouseSin = Convert.ToInt32(taxReturn.JU(OJ.V(8146), OJ.V(48737)));
-                    CJI spouse = taxpayers.Find(entry => entry.L == spouseSin);
+                    UserId spouse = taxpayers.Find(entry => entry.L == spouseSin);
                     if (spouse != null)
                     {
                         TaxEngineManager spouseReturn = YFI.MV(YFI.RV(file, spouse));

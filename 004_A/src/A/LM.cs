@@ -19,7 +19,7 @@ namespace A
         public delegate void Clicked(object sender);
 
         public static event UM ZP;
-        public static DJI RP;
+        public static DbDriverInterface RP;
         public static object JP;
         public static Control AP;
         private static readonly System.Collections.Generic.List<LM> pages = new System.Collections.Generic.List<LM>();
@@ -94,12 +94,12 @@ namespace A
             using (Form picker = new Form { StartPosition = FormStartPosition.CenterParent, Size = new System.Drawing.Size(400, 300) })
             {
                 ListBox list = new ListBox { Dock = DockStyle.Fill, DisplayMember = "SIN" };
-                foreach (CJI entry in RP.UP(null))
+                foreach (UserId entry in RP.UP(null))
                     list.Items.Add(entry);
                 list.DoubleClick += (s, e) => picker.DialogResult = DialogResult.OK;
                 picker.Controls.Add(list);
                 if (picker.ShowDialog() == DialogResult.OK && list.SelectedItem != null)
-                    YH.OV(RP, (CJI)list.SelectedItem);
+                    YH.OV(RP, (UserId)list.SelectedItem);
             }
         }
 
@@ -110,7 +110,7 @@ namespace A
             {
                 if (dialog.ShowDialog() != DialogResult.OK) return;
                 QP();
-                LJI database = new LJI(dialog.FileName);
+                SQLiteDbDriver database = new SQLiteDbDriver(dialog.FileName);
                 database.VP();
                 RP = database;
             }

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Specialized;
 using System.Windows.Forms;
+using ZenleRex.TaxEngine;
 
 namespace A
 {
@@ -11,7 +12,7 @@ namespace A
     public class PM : Form
     {
         private readonly VC buttons = new VC { Dock = DockStyle.Bottom, Height = 40, R = true };
-        private CJI item;
+        private UserId item;
 
         public PM()
         {
@@ -20,7 +21,7 @@ namespace A
             Controls.Add(buttons);
         }
 
-        public void U(CJI item)
+        public void U(UserId item)
         {
             this.item = item;
             Text = item.O + " " + item.P;

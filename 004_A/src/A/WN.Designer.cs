@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using ZenleRex.TaxEngine;
 using WizardControl = Crownwood.Magic.Controls.WizardControl;
 using WizardPage = Crownwood.Magic.Controls.WizardPage;
 
@@ -38,7 +39,7 @@ namespace A
         private JJI P;
         private StringCollection Z, U, S;
         private ArrayList B;
-        private List<CJI> N = new List<CJI>();
+        private List<UserId> N = new List<UserId>();
         private StringDictionary YP = new StringDictionary();
         private string BP = "";
         private ZM ZP;
@@ -296,7 +297,7 @@ namespace A
                 Controls.Add(list);
             }
 
-            public DJI YP
+            public DbDriverInterface YP
             {
                 set
                 {
@@ -305,21 +306,21 @@ namespace A
                     {
                         return;
                     }
-                    foreach (CJI taxpayer in value.UP(null))
+                    foreach (UserId taxpayer in value.UP(null))
                     {
                         list.Items.Add(new ListViewItem(new string[] { taxpayer.O, taxpayer.P, taxpayer.L.ToString() }) { Tag = taxpayer });
                     }
                 }
             }
 
-            public List<CJI> MP
+            public List<UserId> MP
             {
                 get
                 {
-                    List<CJI> selected = new List<CJI>();
+                    List<UserId> selected = new List<UserId>();
                     foreach (ListViewItem item in list.SelectedItems)
                     {
-                        selected.Add((CJI)item.Tag);
+                        selected.Add((UserId)item.Tag);
                     }
                     return selected;
                 }
@@ -330,7 +331,7 @@ namespace A
             {
                 foreach (ListViewItem item in list.Items)
                 {
-                    if (((CJI)item.Tag).L == sin)
+                    if (((UserId)item.Tag).L == sin)
                     {
                         list.Items.Remove(item);
                         return;

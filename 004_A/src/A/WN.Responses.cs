@@ -44,8 +44,8 @@ namespace A
                 }
 
                 // effacer aussi de la liste N
-                CJI K = null;
-                foreach (CJI k in N)
+                UserId K = null;
+                foreach (UserId k in N)
                 {
                     if (k.L == ID)
                     {
@@ -94,7 +94,7 @@ namespace A
             {
                 if (I < this.N.Count)
                 {
-                    CJI C = this.N[I];
+                    UserId C = this.N[I];
                     int i = this.UZ.Rows.Add();
                     DataGridViewRow dr = this.UZ.Rows[i];
                     dr.Cells[OJ.V(472978)].Value = C.O;
@@ -112,7 +112,7 @@ namespace A
 
             if (I < this.N.Count - 1)
             {
-                CJI C = this.N[I + 1];
+                UserId C = this.N[I + 1];
                 string s = OJ.V(473055) + (I + 1) + OJ.V(473092) + N.Count;
                 string o = OJ.V(472861) + C.O + OJ.V(8182) + C.P;
                 this.ZP.M(s, o, (I + 1));
@@ -147,7 +147,7 @@ namespace A
                     bool Po = true;
                     for (int I = 0; I < this.N.Count; I++)
                     {
-                        CJI C = this.N[I];
+                        UserId C = this.N[I];
                         if (C.T == XJI.Ld || C.T == XJI.Vb)
                         {
                             Po = false;
@@ -218,7 +218,7 @@ namespace A
 
                 this.WY.Text = OJ.V(473851); // ed_log pour impression
                 this.OS.Text = OJ.V(473954); // ed_log pour .Z
-                foreach (CJI C in this.N)
+                foreach (UserId C in this.N)
                 {
                     TaxEngineManager VA = YFI.DV(C.L);
                     if (VA != null)
@@ -321,7 +321,7 @@ namespace A
                 if (munNo.Length > 0)
                 {
                     // search raw declaration des this.N
-                    foreach (CJI N in this.N)
+                    foreach (UserId N in this.N)
                     {
                         if ((N.O + OJ.V(8182) + N.P).ToUpper().Equals(munNo.ToUpper()))
                         {

@@ -523,7 +523,7 @@ namespace A
 
         private void NC(object sender, EventArgs e)
         {
-            List<CJI> selected = WI.MP;
+            List<UserId> selected = WI.MP;
             // The limit counts the returns already listed plus the whole selection, before HC
             // drops repeats. For example, 25 listed and 6 selected make 31, so none of the 6 is
             // added.
@@ -532,13 +532,13 @@ namespace A
                 DialogResult dialogResult = MessageBox.Show(OJ.V(472447) + Convert.ToString(N.Count + selected.Count) + OJ.V(472506), OJ.V(472070), MessageBoxButtons.OK);
                 return;
             }
-            foreach (CJI item in selected)
+            foreach (UserId item in selected)
             {
                 HC(item);
             }
         }
 
-        private void EC(CJI item)
+        private void EC(UserId item)
         {
             // The cell keyed by OJ.V(472555) holds L, the id that XC, CC and GC use to find rows.
             int index = RI.Rows.Add();
@@ -549,10 +549,10 @@ namespace A
             RI.ClearSelection();
         }
 
-        private void HC(CJI item)
+        private void HC(UserId item)
         {
             // Returns are unique by L, and a repeat is ignored without notice.
-            foreach (CJI existing in N)
+            foreach (UserId existing in N)
             {
                 if (existing.L == item.L)
                 {
@@ -581,8 +581,8 @@ namespace A
             {
                 RI.Rows.Remove(rowToRemove);
             }
-            CJI itemToRemove = null;
-            foreach (CJI item in N)
+            UserId itemToRemove = null;
+            foreach (UserId item in N)
             {
                 if (item.L == returnId)
                 {
@@ -621,7 +621,7 @@ namespace A
         {
             foreach (object value in BE.O.Values)
             {
-                DJI category = value as DJI;
+                DbDriverInterface category = value as DbDriverInterface;
                 if (category != null)
                 {
                     KI.Items.Add(category.OP);
@@ -638,7 +638,7 @@ namespace A
             }
             // The grid is rebuilt from N, so rows always follow N's order.
             RI.Rows.Clear();
-            foreach (CJI item in N)
+            foreach (UserId item in N)
             {
                 EC(item);
             }
@@ -705,9 +705,9 @@ namespace A
 
         private void RC(object sender, EventArgs e)
         {
-            DJI selected = BE.O[KI.SelectedItem] as DJI;
+            DbDriverInterface selected = BE.O[KI.SelectedItem] as DbDriverInterface;
             WI.YP = selected;
-            foreach (CJI item in N)
+            foreach (UserId item in N)
             {
                 if (item.K.OP.Equals(KI.SelectedItem))
                 {
@@ -716,7 +716,7 @@ namespace A
             }
         }
 
-        private void JC(CJI item)
+        private void JC(UserId item)
         {
             HC(item);
         }
@@ -773,7 +773,7 @@ namespace A
                     this.Invoke(new MethodInvoker(delegate { PG(index); }));
                     return;
                 }
-                CJI item = N[index];
+                UserId item = N[index];
                 int returnId = YFI.RV(item.K, item);
                 TaxEngineManager taxReturn = YFI.MV(returnId);
                 IJ view = YFI.AV(taxReturn, returnId);
@@ -880,7 +880,7 @@ namespace A
             this.ZP = new ZM();
             this.ZP.O += this.BG;
             this.ZP.C(this.N.Count);
-            CJI first = this.N[0];
+            UserId first = this.N[0];
             string progressTitle = OJ.V(472814) + this.N.Count.ToString();
             string progressText = OJ.V(472861) + first.O + OJ.V(8182) + first.P;
             this.ZP.M(progressTitle, progressText, 0);
@@ -929,7 +929,7 @@ namespace A
             // not find is skipped without a report.
             int progress = 1;
             YFI.JP = 0;
-            foreach (CJI item in this.N)
+            foreach (UserId item in this.N)
             {
                 TaxEngineManager taxReturn = YFI.DV(item.L);
                 if (taxReturn != null)
@@ -989,7 +989,7 @@ namespace A
             {
                 PM pm = new PM();
                 // The row index is used directly as an index into N.
-                CJI item = this.N[e.RowIndex];
+                UserId item = this.N[e.RowIndex];
                 pm.U(item);
                 DialogResult dialogResult = pm.ShowDialog();
                 bool allResolved = true;
@@ -1021,7 +1021,7 @@ namespace A
                     DataGridViewButtonCell dataGridViewButtonCell = this.UZ[0, e.RowIndex] as DataGridViewButtonCell;
                     if (dataGridViewButtonCell.Tag != null)
                     {
-                        CJI item = dataGridViewButtonCell.Tag as CJI;
+                        UserId item = dataGridViewButtonCell.Tag as UserId;
                         int imageIndex = 0;
                         switch (item.T)
                         {
@@ -1082,7 +1082,7 @@ namespace A
             this.ZP = new ZM();
             this.ZP.O += this.BG;
             this.ZP.C(this.N.Count);
-            CJI first = this.N[0];
+            UserId first = this.N[0];
             string progressTitle = OJ.V(472814) + this.N.Count.ToString();
             string progressText = OJ.V(472861) + first.O + OJ.V(8182) + first.P;
             this.ZP.M(progressTitle, progressText, 0);

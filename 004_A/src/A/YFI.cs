@@ -15,7 +15,7 @@ namespace A
         public static int TV(int sin) { return TaxApplication.Activate(sin); }
         public static TaxEngineManager BV(bool activate) { return TaxApplication.NewReturn(activate); }
         public static void XV(int id) { TaxApplication.RemoveReturnById(id); }
-        public static int RV(DJI file, CJI taxpayer) { return TaxApplication.Load(file, taxpayer); }
+        public static int RV(DbDriverInterface file, UserId taxpayer) { return TaxApplication.Load(file, taxpayer); }
         public static void JV(TaxEngineManager engine) { TaxApplication.InitListOfdependants(engine); }
         public static TaxFormLanguage B { get { return TaxApplication.taxFormLanguage; } set { TaxApplication.taxFormLanguage = value; } }
         public static StringCollection UV { get { return TaxApplication.RecentReturns; } }

@@ -1,3 +1,5 @@
+using ZenleRex.TaxEngine;
+
 namespace A
 {
     /// <summary>
@@ -6,17 +8,17 @@ namespace A
     /// </summary>
     public static class YH
     {
-        public delegate void Open(DJI database, CJI taxpayer);
-        public delegate void Start(DJI database);
-        public delegate void Close(DJI database, int sin);
+        public delegate void Open(DbDriverInterface database, UserId taxpayer);
+        public delegate void Start(DbDriverInterface database);
+        public delegate void Close(DbDriverInterface database, int sin);
 
         public static event Open O;
         public static event Start V;
         public static event Close P;
 
-        internal static void OV(DJI database, CJI taxpayer) { O?.Invoke(database, taxpayer); }
-        internal static void NV(DJI database) { V?.Invoke(database); }
-        internal static void PV(DJI database, int sin) { P?.Invoke(database, sin); }
+        internal static void OV(DbDriverInterface database, UserId taxpayer) { O?.Invoke(database, taxpayer); }
+        internal static void NV(DbDriverInterface database) { V?.Invoke(database); }
+        internal static void PV(DbDriverInterface database, int sin) { P?.Invoke(database, sin); }
     }
 
     /// <summary>Kinds of message the main window shows: P in the short dialog, the others in the long one.</summary>

@@ -460,7 +460,7 @@ namespace A
             {
                 return false;
             }
-            using (List<CJI>.Enumerator enumerator = LM.RP.UP((string)null).GetEnumerator())
+            using (List<UserId>.Enumerator enumerator = LM.RP.UP((string)null).GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
@@ -826,7 +826,7 @@ namespace A
                     {
                         File.Delete(text4);
                     }
-                    LJI backupFile = new LJI(text4, global::A.AE.DV.BP);
+                    SQLiteDbDriver backupFile = new SQLiteDbDriver(text4, global::A.AE.DV.BP);
                     backupFile.RP(true);
                     backupFile.VP();
                     this.OY.DI(backupFile);
@@ -864,7 +864,7 @@ namespace A
                 // HP, at the side copy, or both.
                 File.Copy(this.HP, text, true);
                 File.Delete(this.HP);
-                LJI taxFile = new LJI(this.HP, this.OY.EI);
+                SQLiteDbDriver taxFile = new SQLiteDbDriver(this.HP, this.OY.EI);
                 taxFile.RP();
                 this.OY.RI(taxFile);
                 if (this.OY.WV)
@@ -1113,13 +1113,13 @@ namespace A
                                 }
                             }
                             file = text;
-                            // An existing file at the path is deleted first, so LJI starts on an
+                            // An existing file at the path is deleted first, so SQLiteDbDriver starts on an
                             // empty path.
                             if (File.Exists(text))
                             {
                                 File.Delete(text);
                             }
-                            LJI taxFile = new LJI(text, this.OY.EI);
+                            SQLiteDbDriver taxFile = new SQLiteDbDriver(text, this.OY.EI);
                             taxFile.RP();
                             this.OY.RI(taxFile);
                             if (this.HP == null || this.A.PYP)

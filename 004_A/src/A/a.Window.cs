@@ -91,7 +91,7 @@ namespace A
 							{
 								File.Delete(fileName);
 							}
-							LJI writer = new LJI(fileName);
+							SQLiteDbDriver writer = new SQLiteDbDriver(fileName);
 							writer.RP(true);
 							writer.VP();
 							// The linked return goes through the same writer after OY's own, so

@@ -503,7 +503,7 @@ namespace A
         /// entries left, the window goes back to its start-page layout; otherwise DP selects entry
         /// 0. Exceptions are swallowed, and the cursor is always restored.
         /// </summary>
-        private void EY(DJI owner, int returnId)
+        private void EY(DbDriverInterface owner, int returnId)
         {
             if (OY.OZ() == 0)
                 return;
@@ -559,7 +559,7 @@ namespace A
         /// is null. It blocks when KP has reached WB(), or, when GP is set, when the trial is
         /// inactive or hacked.
         /// </summary>
-        private void HY(DJI owner)
+        private void HY(DbDriverInterface owner)
         {
             int maxReturns = WB();
             if (!GP || XP != null)
@@ -740,7 +740,7 @@ namespace A
         /// opened. Only ArgumentException is caught; other exceptions leave the method with the
         /// cursor restored by the finally block.
         /// </summary>
-        private void LY(DJI owner, CJI selected)
+        private void LY(DbDriverInterface owner, UserId selected)
         {
             try
             {
@@ -767,8 +767,8 @@ namespace A
                 if (openedReturn.RU(OJ.V(8146), OJ.V(48712)).Equals(OJ.V(14625)))
                 {
                     int spouseId = Convert.ToInt32(openedReturn.JU(OJ.V(8146), OJ.V(48737)));
-                    CJI spouseEntry = null;
-                    foreach (CJI entry in owner.UP(null))
+                    UserId spouseEntry = null;
+                    foreach (UserId entry in owner.UP(null))
                     {
                         if (entry.L == spouseId)
                         {

@@ -500,7 +500,7 @@ namespace A
                                 // any restore.
                                 File.Copy(HP, OutputPath, true);
                                 File.Delete(HP);
-                                LJI O2 = new LJI(HP, OY.EI);
+                                SQLiteDbDriver O2 = new SQLiteDbDriver(HP, OY.EI);
                                 O2.RP();
                                 OY.RI(O2);
 

@@ -202,46 +202,46 @@ namespace A
 
             // OY.FU follows the page that was just built, so it must be set after this.A is
             // replaced.
-            this.OY.FU = ((VJ)this.A).LIP();
+            this.OY.FU = ((TaxFormProcessor)this.A).LIP();
         }
 
-        private IJ ZB(bool newPage, int taxpayerIndex, bool initialize)
+        private TaxProcessor ZB(bool newPage, int taxpayerIndex, bool initialize)
         {
             string pageType = this.OY.JU(taxpayerIndex, OJ.V(8146), OJ.V(58629)).ToString();
             // UZ stays true while the page is built and the forms are recalculated. It is cleared
             // just before the page is returned.
             this.OY.UZ = true;
 
-            IJ page = null;
+            TaxProcessor page = null;
 
             // These pageType tests match the ones in QS. A type added in one place needs a branch
             // in the other.
             if (pageType == OJ.V(58646))
-                page = new YII(this.OY, taxpayerIndex);
+                page = new OntarioTaxProcessor(this.OY, taxpayerIndex);
             else if (pageType == OJ.V(58661))
-                page = new WVI(this.OY, taxpayerIndex);
+                page = new AlbertaTaxProcessor(this.OY, taxpayerIndex);
             else if (pageType == OJ.V(58676) || pageType == OJ.V(58709))
-                page = new QVI(this.OY, taxpayerIndex);
+                page = new BCTaxProcessor(this.OY, taxpayerIndex);
             else if (pageType == OJ.V(58750) || pageType == OJ.V(58801))
-                page = new VII(this.OY, taxpayerIndex);
+                page = new NewfoundlandTaxProcessor(this.OY, taxpayerIndex);
             else if (pageType == OJ.V(58848) || pageType == OJ.V(58889))
-                page = new SII(this.OY, taxpayerIndex);
+                page = new PEITaxProcessor(this.OY, taxpayerIndex);
             else if (pageType == OJ.V(58932) || pageType == OJ.V(58955))
-                page = new III(this.OY, taxpayerIndex);
+                page = new NovascotiaTaxProcessor(this.OY, taxpayerIndex);
             else if (pageType == OJ.V(58986) || pageType == OJ.V(59013))
-                page = new PII(this.OY, taxpayerIndex);
+                page = new NewBrunswickTaxProcessor(this.OY, taxpayerIndex);
             else if (pageType == OJ.V(59048))
-                page = new ZJ(this.OY, taxpayerIndex, newPage);
+                page = new QuebecTaxProcessor(this.OY, taxpayerIndex, newPage);
             else if (pageType == OJ.V(59061))
-                page = new OII(this.OY, taxpayerIndex);
+                page = new ManitobaTaxProcessor(this.OY, taxpayerIndex);
             else if (pageType == OJ.V(59078))
-                page = new YJI(this.OY, taxpayerIndex);
+                page = new SaskatchewanTaxProcessor(this.OY, taxpayerIndex);
             else if (pageType == OJ.V(59103) || pageType == OJ.V(59146))
-                page = new UII(this.OY, taxpayerIndex);
+                page = new NWTTaxProcessor(this.OY, taxpayerIndex);
             else if (pageType == OJ.V(59197))
-                page = new SJI(this.OY, taxpayerIndex);
+                page = new YukonTaxProcessor(this.OY, taxpayerIndex);
             else if (pageType == OJ.V(59208))
-                page = new ZII(this.OY, taxpayerIndex);
+                page = new NunavutTaxProcessor(this.OY, taxpayerIndex);
             else
                 CU(this, OJ.V(59223) + pageType + OJ.V(59268), OJ.V(59305) + pageType + OJ.V(59352), TaxEngineSeverity.PU);
 
@@ -444,7 +444,7 @@ namespace A
                 else
                     DP.W( name, newTaxpayer, this.A );
 
-                if( ((VJ)this.A).RVP == false )
+                if( ((TaxFormProcessor)this.A).RVP == false )
                     this.A.DJ( true );
 
                 if( formsToCalculate != null )
@@ -706,7 +706,7 @@ namespace A
                     // focus. DP.HP may return null.
                     int restoreIndex = this.OY.GU( OJ.V( 8146 ), OJ.V( 48737 ) );
 
-                    IJ focusForm = DP.HP( restoreIndex );
+                    TaxProcessor focusForm = DP.HP( restoreIndex );
                     if( focusForm != null )
                         focusForm.OYP();
                 }

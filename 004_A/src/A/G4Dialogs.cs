@@ -556,7 +556,7 @@ namespace A
     {
         public UX()
         {
-            AddText(OJ.V(23484) + TaxEngineManager.V + Environment.NewLine + VJ.JOP + Environment.NewLine + VJ.B);
+            AddText(OJ.V(23484) + TaxEngineManager.V + Environment.NewLine + TaxFormProcessor.JOP + Environment.NewLine + TaxFormProcessor.B);
         }
     }
 

@@ -1,4 +1,5 @@
 using System.Collections.Specialized;
+using ZenleRex.TaxEngine;
 
 namespace A
 {
@@ -8,9 +9,9 @@ namespace A
     /// </summary>
     public class HS
     {
-        private readonly IJ page;
+        private readonly TaxProcessor page;
 
-        public HS(IJ page) { this.page = page; }
+        public HS(TaxProcessor page) { this.page = page; }
 
         public void P(Q federal, EP provincial)
         {

@@ -15,7 +15,7 @@ namespace A
         void CreateReturnUI();
         void SetTitle(string title);
         void ReturnLoaded(bool isNewReturn);
-        void ReturnSelected(int sin, IJ page);
+        void ReturnSelected(int sin, TaxProcessor page);
         void InitT183();
     }
 

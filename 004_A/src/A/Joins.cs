@@ -1,24 +1,6 @@
 // 004_A names the engine's classes and members by other names. Here they are joined: each
 // name is the engine's class, and each member stands for the engine's member of the same job.
-global using IJ = ZenleRex.TaxEngine.TaxProcessor;
-global using VJ = ZenleRex.TaxEngine.TaxFormProcessor;
 global using JJI = ZenleRex.TaxEngine.NetfileEfileHandlerInterface;
-global using ZJI = ZenleRex.TaxEngine.TmpQuebecTaxProcessor;
-// The provincial processors that AZ.ZB builds by province, in the order 005's FormTabPages tests the
-// same provinces (the two-name provinces are the ones ZB tests under two names; ZJ takes newDb).
-global using YII = ZenleRex.TaxEngine.OntarioTaxProcessor;
-global using WVI = ZenleRex.TaxEngine.AlbertaTaxProcessor;
-global using QVI = ZenleRex.TaxEngine.BCTaxProcessor;
-global using VII = ZenleRex.TaxEngine.NewfoundlandTaxProcessor;
-global using SII = ZenleRex.TaxEngine.PEITaxProcessor;
-global using III = ZenleRex.TaxEngine.NovascotiaTaxProcessor;
-global using PII = ZenleRex.TaxEngine.NewBrunswickTaxProcessor;
-global using ZJ = ZenleRex.TaxEngine.QuebecTaxProcessor;
-global using OII = ZenleRex.TaxEngine.ManitobaTaxProcessor;
-global using YJI = ZenleRex.TaxEngine.SaskatchewanTaxProcessor;
-global using UII = ZenleRex.TaxEngine.NWTTaxProcessor;
-global using SJI = ZenleRex.TaxEngine.YukonTaxProcessor;
-global using ZII = ZenleRex.TaxEngine.NunavutTaxProcessor;
 
 using System.Collections;
 using System.Collections.Generic;

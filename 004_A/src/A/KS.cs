@@ -15,7 +15,7 @@ namespace A
     {
         private readonly ITaxReturnsMgr main;
         public int O;
-        public IJ V;
+        public TaxProcessor V;
         public string P;
         public StringCollection Z;
 
@@ -117,7 +117,7 @@ namespace A
                 {
                     TaxEngineManager spouseReturn = taxReturn.OI;
                     taxReturn.PZ(spouseReturn.RP);
-                    IJ spousePage = YFI.AV(spouseReturn, spouseReturn.AP);
+                    TaxProcessor spousePage = YFI.AV(spouseReturn, spouseReturn.AP);
                     returns.W(spouseReturn.JU(OJ.V(8146), OJ.V(8163)) + OJ.V(8182) + spouseReturn.JU(OJ.V(8146), OJ.V(8185)), spouseReturn.RP, spousePage);
                 }
                 O = taxReturn.PZ(sin);

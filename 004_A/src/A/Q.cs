@@ -237,12 +237,12 @@ namespace A
 
         /// <summary>The print lists of the catalog: the forms printed as they are (DZ), the full set (TZ), the condensed set (QZ), the client copy (IU).</summary>
         public StringCollection DZ { get { return forms.PrintForms; } }
-        public StringCollection TZ(IJ processor) { return forms.GetNonCondensedPrintForms(processor); }
-        public StringCollection QZ(IJ processor) { return forms.GetPrintForms(processor); }
-        public StringCollection IU(IJ processor) { return forms.GetRecordPrintForms(processor); }
+        public StringCollection TZ(TaxProcessor processor) { return forms.GetNonCondensedPrintForms(processor); }
+        public StringCollection QZ(TaxProcessor processor) { return forms.GetPrintForms(processor); }
+        public StringCollection IU(TaxProcessor processor) { return forms.GetRecordPrintForms(processor); }
 
         /// <summary>Adds the catalog's condensed pages to the schedule set.</summary>
-        public void OU(IJ processor, S schedules) { forms.BuildCondensedPrintForms(processor, schedules); }
+        public void OU(TaxProcessor processor, S schedules) { forms.BuildCondensedPrintForms(processor, schedules); }
     }
 
     /// <summary>

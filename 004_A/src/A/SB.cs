@@ -43,11 +43,11 @@ namespace A
 			this.secondIsSenior = (this.secondData.YI() >= 65);
 			if (this.firstIsSenior && this.secondIsSenior)
 			{
-				this.seniorLimit = IJ.DV;
+				this.seniorLimit = TaxProcessor.DV;
 			}
 			else if (this.firstIsSenior || this.secondIsSenior)
 			{
-				this.seniorLimit = IJ.TV;
+				this.seniorLimit = TaxProcessor.TV;
 			}
 			// The limit is stored as a base, so excess * 0.15 can never exceed the configured
 			// relief. For example, a relief of 300 gives a limit of 2000, and 2000 * 0.15 = 300.
@@ -263,10 +263,10 @@ namespace A
 					result -= this.partnerFrv.TP;
 				}
 				double income = this.secondAkv.PV - this.secondDeduction;
-				if (this.secondIsSenior && income > IJ.GV)
+				if (this.secondIsSenior && income > TaxProcessor.GV)
 				{
-					double excess = income - IJ.GV;
-					if (income > IJ.MV)
+					double excess = income - TaxProcessor.GV;
+					if (income > TaxProcessor.MV)
 					{
 						excess = this.seniorLimit;
 					}
@@ -277,10 +277,10 @@ namespace A
 					result -= excess * 0.15;
 				}
 				income = this.firstAkv.PV - this.firstDeduction;
-				if (this.firstIsSenior && income > IJ.GV)
+				if (this.firstIsSenior && income > TaxProcessor.GV)
 				{
-					double excess = income - IJ.GV;
-					if (income > IJ.MV)
+					double excess = income - TaxProcessor.GV;
+					if (income > TaxProcessor.MV)
 					{
 						excess = this.seniorLimit;
 					}

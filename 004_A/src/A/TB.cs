@@ -34,7 +34,7 @@ namespace A
         /// </summary>
         private const int EmFormatRange = 1081;
 
-        private IJ returnData;
+        private TaxProcessor returnData;
         private TaxEngineManager taxFile;
         private StringCollection errorList;
         private StringCollection warningList;
@@ -201,7 +201,7 @@ namespace A
         /// diagnostic lists gathered here decide which pages are skipped. previewOnly and pdfOnly
         /// preselect the output; previewOnly also locks it (see PreviewRadio_CheckedChanged).
         /// </summary>
-        public TB(TaxEngineManager taxFile, IJ returnData, Q federalForms, EP provincialForms, bool previewOnly, bool pdfOnly)
+        public TB(TaxEngineManager taxFile, TaxProcessor returnData, Q federalForms, EP provincialForms, bool previewOnly, bool pdfOnly)
         {
             InitializeComponent();
             ShowInTaskbar = false;
@@ -245,17 +245,17 @@ namespace A
                 Text = printDocument.DocumentName.Replace(OJ.V(412961), OJ.V(413081));
             }
             formsDir = ApplicationStorage.InstallDir + OJ.V(75701);
-            diagnosticItems = ((VJ)this.returnData).NA();
-            warningList = ((VJ)this.returnData).XA();
-            reviewList = ((VJ)this.returnData).QA;
+            diagnosticItems = ((TaxFormProcessor)this.returnData).NA();
+            warningList = ((TaxFormProcessor)this.returnData).XA();
+            reviewList = ((TaxFormProcessor)this.returnData).QA;
             // This MZ/DA ... OJ/MZ bracket recurs around the barcode and schedule calls later on.
             // Keep the four steps paired and in this order.
             this.taxFile.MZ = true;
-            ((VJ)this.returnData).DA();
+            ((TaxFormProcessor)this.returnData).DA();
             // provincialRadio is read before the user can change it, so it still holds the
             // designer default here.
-            errorList = ((VJ)this.returnData).BA(taxFile.UI.Equals(OJ.V(58061)) && provincialRadio.Checked);
-            ((VJ)this.returnData).OJ();
+            errorList = ((TaxFormProcessor)this.returnData).BA(taxFile.UI.Equals(OJ.V(58061)) && provincialRadio.Checked);
+            ((TaxFormProcessor)this.returnData).OJ();
             this.taxFile.MZ = false;
             if (!this.taxFile.FP.HA())
             {
@@ -2141,7 +2141,7 @@ namespace A
                 bool printBarcode;
                 // A barcode needs all of: the No choice not selected, barcodeAllowed, DQ() true
                 // and the federal return type. It is never printed for selected forms.
-                if (!barcodeNoRadio.Checked && barcodeAllowed && ((VJ)returnData).DQ() && federalRadio.Checked)
+                if (!barcodeNoRadio.Checked && barcodeAllowed && ((TaxFormProcessor)returnData).DQ() && federalRadio.Checked)
                 {
                     printBarcode = !selectedFormsRadio.Checked;
                 }
@@ -2159,9 +2159,9 @@ namespace A
                 if (pageIndex == 0 & printBarcode)
                 {
                     taxFile.MZ = true;
-                    ((VJ)returnData).DA();
-                    string barcodeData = ((VJ)returnData).FQ();
-                    ((VJ)returnData).OJ();
+                    ((TaxFormProcessor)returnData).DA();
+                    string barcodeData = ((TaxFormProcessor)returnData).FQ();
+                    ((TaxFormProcessor)returnData).OJ();
                     taxFile.MZ = false;
                     // Data shorter than 668 characters gives one symbol. Data shorter than 1336 (2
                     // × 668) gives the split form. Anything longer draws no barcode, and
@@ -2458,31 +2458,31 @@ namespace A
                 }
                 // Second barcode pass at pageIndex 1. TQ gives the count. Each data string must be
                 // at most 860 characters; if either is longer, neither is drawn.
-                if (barcodeDrawn && !externalPrinted && pageIndex == 1 && ((VJ)returnData).DQ() && barcodeAllowed)
+                if (barcodeDrawn && !externalPrinted && pageIndex == 1 && ((TaxFormProcessor)returnData).DQ() && barcodeAllowed)
                 {
-                    int barcodeCount = ((VJ)returnData).TQ;
+                    int barcodeCount = ((TaxFormProcessor)returnData).TQ;
                     if (barcodeCount != 0)
                     {
                         if (!taxFile.KV)
                         {
                             taxFile.MZ = true;
-                            ((VJ)returnData).DA();
+                            ((TaxFormProcessor)returnData).DA();
                             string secondData = "";
                             bool fits = true;
-                            string firstData = ((VJ)returnData).JQ(true);
+                            string firstData = ((TaxFormProcessor)returnData).JQ(true);
                             if (firstData.Length > 860)
                             {
                                 fits = false;
                             }
                             if (barcodeCount == 2)
                             {
-                                secondData = ((VJ)returnData).JQ(false);
+                                secondData = ((TaxFormProcessor)returnData).JQ(false);
                                 if (secondData.Length > 860)
                                 {
                                     fits = false;
                                 }
                             }
-                            ((VJ)returnData).OJ();
+                            ((TaxFormProcessor)returnData).OJ();
                             taxFile.MZ = false;
                             if (fits)
                             {
@@ -2901,7 +2901,7 @@ namespace A
                 if (isSchedule)
                 {
                     taxFile.MZ = true;
-                    ((VJ)returnData).DA();
+                    ((TaxFormProcessor)returnData).DA();
                 }
                 try
                 {
@@ -2917,7 +2917,7 @@ namespace A
                 {
                     if (isSchedule)
                     {
-                        ((VJ)returnData).OJ();
+                        ((TaxFormProcessor)returnData).OJ();
                         taxFile.MZ = false;
                     }
                 }
@@ -3239,7 +3239,7 @@ namespace A
                     count = 2;
                     S scheduleSet = new S(taxFile);
                     taxFile.MZ = true;
-                    ((VJ)returnData).DA();
+                    ((TaxFormProcessor)returnData).DA();
                     try
                     {
                         // Errors while collecting schedules are ignored. The bracket is always
@@ -3252,7 +3252,7 @@ namespace A
                     }
                     finally
                     {
-                        ((VJ)returnData).OJ();
+                        ((TaxFormProcessor)returnData).OJ();
                         taxFile.MZ = false;
                     }
                     schedules = scheduleSet.SV;

@@ -776,7 +776,7 @@ namespace A
                 UserId item = N[index];
                 int returnId = YFI.RV(item.K, item);
                 TaxEngineManager taxReturn = YFI.MV(returnId);
-                IJ view = YFI.AV(taxReturn, returnId);
+                TaxProcessor view = YFI.AV(taxReturn, returnId);
                 taxReturn.JZ(OJ.V(8146));
                 JJI processor = taxReturn.FP;
                 StringCollection messages = processor.FA(false);

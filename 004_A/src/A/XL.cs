@@ -7,8 +7,8 @@ namespace A
     public interface MS
     {
         bool A(int sin);
-        void W(string name, int sin, IJ page);
-        void Q(string coupleName, string name, int sin, IJ page);
+        void W(string name, int sin, TaxProcessor page);
+        void Q(string coupleName, string name, int sin, TaxProcessor page);
         int OP { get; }
         void PP(int index);
     }
@@ -20,7 +20,7 @@ namespace A
     /// </summary>
     public class XL : UserControl, MS
     {
-        public delegate void Chosen(object sender, int sin, IJ page);
+        public delegate void Chosen(object sender, int sin, TaxProcessor page);
         public delegate void FormChosen(object sender, string form);
 
         public event Chosen Z;
@@ -32,7 +32,7 @@ namespace A
         private class Entry
         {
             public int Sin;
-            public IJ Page;
+            public TaxProcessor Page;
         }
 
         public XL(TaxEngineManager taxData)
@@ -43,7 +43,7 @@ namespace A
             forms.DoubleClick += (s, e) => { T form = forms.SelectedItem as T; if (form != null) U?.Invoke(this, form.D); };
         }
 
-        private static TreeNode Node(string name, int sin, IJ page)
+        private static TreeNode Node(string name, int sin, TaxProcessor page)
         {
             return new TreeNode(name) { Tag = new Entry { Sin = sin, Page = page } };
         }
@@ -70,14 +70,14 @@ namespace A
         public bool A(int sin) { return Find(sin) != null; }
 
         /// <summary>The province page of a return, null when it is not open.</summary>
-        public IJ HP(int sin)
+        public TaxProcessor HP(int sin)
         {
             TreeNode node = Find(sin);
             return node == null ? null : ((Entry)node.Tag).Page;
         }
 
         /// <summary>Adds a return on its own and makes it the current one.</summary>
-        public void W(string name, int sin, IJ page)
+        public void W(string name, int sin, TaxProcessor page)
         {
             TreeNode node = Node(name, sin, page);
             returns.Nodes.Add(node);
@@ -86,7 +86,7 @@ namespace A
         }
 
         /// <summary>Adds a return as the partner of the last one added, in a couple entry.</summary>
-        public void Q(string coupleName, string name, int sin, IJ page)
+        public void Q(string coupleName, string name, int sin, TaxProcessor page)
         {
             TreeNode partner = returns.Nodes[returns.Nodes.Count - 1];
             returns.Nodes.Remove(partner);
@@ -171,13 +171,13 @@ namespace A
         }
 
         /// <summary>A return got a new page: the one of that SIN (NP) or the current one (BP).</summary>
-        public void NP(int sin, IJ page)
+        public void NP(int sin, TaxProcessor page)
         {
             TreeNode node = Find(sin);
             if (node != null) ((Entry)node.Tag).Page = page;
         }
 
-        public void BP(int sin, IJ page)
+        public void BP(int sin, TaxProcessor page)
         {
             Entry entry = Selected;
             entry.Sin = sin;

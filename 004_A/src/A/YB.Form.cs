@@ -38,7 +38,7 @@ namespace A
                 this.QM = true;
                 if (AI.SelectedItem != null)
                 {
-                    // When AI holds the V(59048) item, IJ.PHP runs on ET before the page is
+                    // When AI holds the V(59048) item, TaxProcessor.PHP runs on ET before the page is
                     // loaded.
                     if (AI.SelectedItem.Equals(global::A.OJ.V(59048)))
                     {

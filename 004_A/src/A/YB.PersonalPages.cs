@@ -510,14 +510,14 @@ namespace A {
 				if(this.AI.SelectedItem!=null && this.AI.SelectedItem.Equals(OJ.V(59048))) {
 					this.ET.BV();
 					if(this.BV==true && this.ZV==null) {
-						this.ZV=new ZJI(ET);
+						this.ZV=new TmpQuebecTaxProcessor(ET);
 					}
 					if(this.ET.WV==true) {
 						TaxEngineManager uET=this.ET.OI;
 						if(uET!=null) {
 							uET.BV();
 							if(this.BV==true && this.UV==null) {
-								this.UV=new ZJI(uET);
+								this.UV=new TmpQuebecTaxProcessor(uET);
 							}
 						}
 					}

@@ -384,9 +384,9 @@ namespace A
                     ET.QZ(iDataId, OJ.V(8146), OJ.V(73306), 0, UL.BackColor.ToArgb());
 
                     CF(returnObj);
-                    // ZJI is built at most once, while UV is null.
+                    // TmpQuebecTaxProcessor is built at most once, while UV is null.
                     if (BV && UV == null && AI.SelectedItem.Equals(OJ.V(59048))) {
-                        UV = new ZJI(returnObj);
+                        UV = new TmpQuebecTaxProcessor(returnObj);
                     }
                 } else {
                     // OJ.V(48756) is the value SF treats as SH unchecked.

@@ -43,8 +43,8 @@ namespace A
 		private int PV;
 		private bool VV;
 		private bool IV;
-		private IJ ZV;
-		private IJ UV;
+		private TaxProcessor ZV;
+		private TaxProcessor UV;
 		private bool YV;
 		private bool SV;
 		private bool BV;

@@ -25,37 +25,37 @@ namespace A
         /// The province processor of a loaded return, chosen and set up as the main window's ZB
         /// does it for a page it builds.
         /// </summary>
-        public static IJ AV(TaxEngineManager taxReturn, int returnId)
+        public static TaxProcessor AV(TaxEngineManager taxReturn, int returnId)
         {
             string pageType = taxReturn.JU(returnId, OJ.V(8146), OJ.V(58629)).ToString();
             taxReturn.UZ = true;
-            IJ page = null;
+            TaxProcessor page = null;
             if (pageType == OJ.V(58646))
-                page = new YII(taxReturn, returnId);
+                page = new OntarioTaxProcessor(taxReturn, returnId);
             else if (pageType == OJ.V(58661))
-                page = new WVI(taxReturn, returnId);
+                page = new AlbertaTaxProcessor(taxReturn, returnId);
             else if (pageType == OJ.V(58676) || pageType == OJ.V(58709))
-                page = new QVI(taxReturn, returnId);
+                page = new BCTaxProcessor(taxReturn, returnId);
             else if (pageType == OJ.V(58750) || pageType == OJ.V(58801))
-                page = new VII(taxReturn, returnId);
+                page = new NewfoundlandTaxProcessor(taxReturn, returnId);
             else if (pageType == OJ.V(58848) || pageType == OJ.V(58889))
-                page = new SII(taxReturn, returnId);
+                page = new PEITaxProcessor(taxReturn, returnId);
             else if (pageType == OJ.V(58932) || pageType == OJ.V(58955))
-                page = new III(taxReturn, returnId);
+                page = new NovascotiaTaxProcessor(taxReturn, returnId);
             else if (pageType == OJ.V(58986) || pageType == OJ.V(59013))
-                page = new PII(taxReturn, returnId);
+                page = new NewBrunswickTaxProcessor(taxReturn, returnId);
             else if (pageType == OJ.V(59048))
-                page = new ZJ(taxReturn, returnId, false);
+                page = new QuebecTaxProcessor(taxReturn, returnId, false);
             else if (pageType == OJ.V(59061))
-                page = new OII(taxReturn, returnId);
+                page = new ManitobaTaxProcessor(taxReturn, returnId);
             else if (pageType == OJ.V(59078))
-                page = new YJI(taxReturn, returnId);
+                page = new SaskatchewanTaxProcessor(taxReturn, returnId);
             else if (pageType == OJ.V(59103) || pageType == OJ.V(59146))
-                page = new UII(taxReturn, returnId);
+                page = new NWTTaxProcessor(taxReturn, returnId);
             else if (pageType == OJ.V(59197))
-                page = new SJI(taxReturn, returnId);
+                page = new YukonTaxProcessor(taxReturn, returnId);
             else if (pageType == OJ.V(59208))
-                page = new ZII(taxReturn, returnId);
+                page = new NunavutTaxProcessor(taxReturn, returnId);
             JV(taxReturn);
             taxReturn.JZ(OJ.V(40497));
             taxReturn.FZ();

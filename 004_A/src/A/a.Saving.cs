@@ -235,8 +235,8 @@ namespace A
 
         public void AZ()
         {
-            // The cast throws if A is not a VJ.
-            if (((VJ)this.A).VJ.Equals(OJ.V(61735)) || ((VJ)this.A).VJ.Equals(OJ.V(58061)))
+            // The cast throws if A is not a TaxFormProcessor.
+            if (((TaxFormProcessor)this.A).VJ.Equals(OJ.V(61735)) || ((TaxFormProcessor)this.A).VJ.Equals(OJ.V(58061)))
             {
                 global::A.JS.QI();
             }
@@ -483,7 +483,7 @@ namespace A
         protected void IN(object sender, System.EventArgs e)
         {
             bool flag = false;
-            IJ partnerState = null;
+            TaxProcessor partnerState = null;
             try
             {
                 if (LM.KP)
@@ -577,7 +577,7 @@ namespace A
                             {
                                 partner.JP = LM.RP;
                             }
-                            IJ partnerFileState = DP.HP(partner.RP);
+                            TaxProcessor partnerFileState = DP.HP(partner.RP);
                             if (partnerFileState != null && (partnerFileState.PYP || partnerFileState.IYP) && this.VN(partner.RP))
                             {
                                 return;
@@ -788,9 +788,9 @@ namespace A
             }
             catch (System.Exception ex)
             {
-                // The report carries VJ.JOP, VJ.B and the runtime version along with the exception
+                // The report carries TaxFormProcessor.JOP, TaxFormProcessor.B and the runtime version along with the exception
                 // text.
-                CU(this, OJ.V(62581) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(62884) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), TaxEngineSeverity.B);
+                CU(this, OJ.V(62581) + ex.Message + OJ.V(62775) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(62884) + ex.Message + OJ.V(62775) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), TaxEngineSeverity.B);
             }
         }
 
@@ -1200,11 +1200,11 @@ namespace A
                 // of the bare message.
                 if (ex.Message.Contains(OJ.V(48825)))
                 {
-                    CU(this, OJ.V(65550) + file + global::A.KS.M(ex) + OJ.V(65629) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(65672) + file + global::A.KS.M(ex) + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), TaxEngineSeverity.B);
+                    CU(this, OJ.V(65550) + file + global::A.KS.M(ex) + OJ.V(65629) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(65672) + file + global::A.KS.M(ex) + OJ.V(62775) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), TaxEngineSeverity.B);
                 }
                 else
                 {
-                    CU(this, OJ.V(65550) + file + OJ.V(65753) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(65672) + file + OJ.V(65788) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + System.Environment.Version.ToString(), TaxEngineSeverity.B);
+                    CU(this, OJ.V(65550) + file + OJ.V(65753) + ex.Message + OJ.V(62775) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(65672) + file + OJ.V(65788) + ex.Message + OJ.V(62775) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), TaxEngineSeverity.B);
                 }
             }
         }

@@ -361,7 +361,7 @@ namespace A
       }
     }
     /// <summary>
-    /// The launch happens only when the body is longer than 4 characters and contains VJ.FOP.
+    /// The launch happens only when the body is longer than 4 characters and contains TaxFormProcessor.FOP.
     /// </summary>
     private async void LL()
     {
@@ -375,7 +375,7 @@ namespace A
           string text = await httpContent.ReadAsStringAsync();
           if (text != null && text.Length > 4)
           {
-            if (text.Contains(VJ.FOP))
+            if (text.Contains(TaxFormProcessor.FOP))
             {
               System.Threading.Thread thread = new System.Threading.Thread(new ThreadStart(a.IL));
               thread.Start();
@@ -478,7 +478,7 @@ namespace A
         this.HP = null;
       }
     }
-    public void ReturnSelected(int O, IJ P)
+    public void ReturnSelected(int O, TaxProcessor P)
     {
       this.OH(this, O, P);
     }

@@ -166,9 +166,9 @@ namespace A
 			}
 			catch (Exception ex)
 			{
-				// Both CU slots get the same details: file name, exception message, VJ.JOP, VJ.B
+				// Both CU slots get the same details: file name, exception message, TaxFormProcessor.JOP, TaxFormProcessor.B
 				// and the runtime version.
-				CU(this, OJ.V(65807) + shownName + OJ.V(65753) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + Environment.Version.ToString(), OJ.V(65672) + shownName + OJ.V(65788) + ex.Message + OJ.V(62775) + VJ.JOP + OJ.V(62816) + VJ.B + OJ.V(62833) + Environment.Version.ToString(), (TaxEngineSeverity) 2);
+				CU(this, OJ.V(65807) + shownName + OJ.V(65753) + ex.Message + OJ.V(62775) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + Environment.Version.ToString(), OJ.V(65672) + shownName + OJ.V(65788) + ex.Message + OJ.V(62775) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + Environment.Version.ToString(), (TaxEngineSeverity) 2);
 			}
 		}
 
@@ -910,8 +910,8 @@ namespace A
 				this.OY.MZ = true;
 				formList.DA();
 				isOpen = true;
-				// A must be a VJ here, or the cast throws.
-				stringCollection = formList.BA(((VJ)this.A).VJ.Equals(OJ.V(58061)));
+				// A must be a TaxFormProcessor here, or the cast throws.
+				stringCollection = formList.BA(((TaxFormProcessor)this.A).VJ.Equals(OJ.V(58061)));
 				formList.OJ();
 				isOpen = false;
 				this.OY.MZ = false;
@@ -920,7 +920,7 @@ namespace A
 					this.VY(stringCollection, true);
 					return;
 				}
-				stringCollection = ((VJ)this.A).XA();
+				stringCollection = ((TaxFormProcessor)this.A).XA();
 				if (stringCollection.Count != 0)
 				{
 					this.VY(stringCollection, false);

@@ -23,7 +23,7 @@ namespace A
         private static bool C;
         private static string M;
         private int D;
-        private IJ A;
+        private TaxProcessor A;
         private OX[] W;
         private ToolStripMenuItem Q;
         private int OP;
@@ -274,12 +274,12 @@ namespace A
             }
             try
             {
-                // VJ.B must hold day at 0-1, month at 3-4 and year at 6-9. If it is malformed or
+                // TaxFormProcessor.B must hold day at 0-1, month at 3-4 and year at 6-9. If it is malformed or
                 // unparsable, the catch skips the check. A current time earlier than that date
                 // shows the error.
-                string day = VJ.B.Substring(0, 2);
-                string month = VJ.B.Substring(3, 2);
-                string year = VJ.B.Substring(6, 4);
+                string day = TaxFormProcessor.B.Substring(0, 2);
+                string month = TaxFormProcessor.B.Substring(3, 2);
+                string year = TaxFormProcessor.B.Substring(6, 4);
                 if (DateTime.Now < new DateTime(Convert.ToInt32(year), Convert.ToInt32(month), Convert.ToInt32(day)))
                 {
                     if (YFI.B == TaxFormLanguage.L)
@@ -332,7 +332,7 @@ namespace A
             }
             // JU is always false, so only the other three conditions decide whether this message
             // appears.
-            if (ApplicationStorage.IsForCRAEnabled || IJ.RUP || JU || global::A.XH.UP)
+            if (ApplicationStorage.IsForCRAEnabled || TaxProcessor.RUP || JU || global::A.XH.UP)
                 MessageBox.Show(OJ.V(78405), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
   
 
@@ -680,7 +680,7 @@ namespace A
                 else
                     DP.W(returnName, returnId, A);
 
-                if (((VJ)A).RVP == false)
+                if (((TaxFormProcessor)A).RVP == false)
                 {
                     A.DJ(true);
                 }

@@ -270,7 +270,7 @@ namespace A
             {
                 if (I == U)
                 {
-                    IJ F;
+                    TaxProcessor F;
 
                     F = DP.HP(U);
                     F.PYP = true;
@@ -326,7 +326,7 @@ namespace A
                         // raised only around the client type check.
                         A = ZB(true, PCO, true);
                         OY.MZ = true;
-                        string clientType = ((VJ)A).VJ;
+                        string clientType = ((TaxFormProcessor)A).VJ;
                         switch (clientType)
                         {
                             default:
@@ -379,7 +379,7 @@ namespace A
 
             OY.MZ = true;
             string typeClient;
-            typeClient = ((VJ)A).VJ;
+            typeClient = ((TaxFormProcessor)A).VJ;
             switch (typeClient)
             {
                 default:
@@ -991,7 +991,7 @@ namespace A
             // P is the message and O the caption, and the result is not used.
             H = MessageBox.Show(this, P, O, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
-        private void OH(System.Object O, int P, IJ V)
+        private void OH(System.Object O, int P, TaxProcessor V)
         {
             // The cursor is reset before DP.MP, MY and the reselection below, so those run under
             // the default cursor.
@@ -1109,13 +1109,13 @@ namespace A
         /// </summary>
         private void ZH()
         {
-            IJ LAE;
+            TaxProcessor LAE;
             LAE = A;
             int MAE;
             MAE = OY.AU(OJ.V(8146), OJ.V(48511));
             int NAE;
             NAE = OY.AU(OJ.V(8146), OJ.V(48737));
-            IJ OAE;
+            TaxProcessor OAE;
             switch (NAE)
             {
                 default:

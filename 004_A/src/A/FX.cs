@@ -9,7 +9,7 @@ namespace A
     public delegate void AFI(object sender, string target);
 
     /// <summary>
-    /// One netfile prompt (FFI): its text (VP), a yes/no answer written to the prompt's field, and a
+    /// One netfile prompt (NetfilePrompt): its text (VP), a yes/no answer written to the prompt's field, and a
     /// link to its form (N). A number prompt stores its value for yes and 0 for no; a text prompt
     /// stores its yes or no text.
     /// </summary>
@@ -97,7 +97,7 @@ namespace A
         }
     }
 
-    /// <summary>A heading among the netfile prompts (an FFI whose N is FFI.O): its text is VP.</summary>
+    /// <summary>A heading among the netfile prompts (a NetfilePrompt whose N is NetfilePrompt.O): its text is VP.</summary>
     public class JX : Label
     {
         public JX(TaxEngineManager data)

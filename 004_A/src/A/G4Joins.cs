@@ -1,8 +1,5 @@
 // The e-file panel's names for engine classes and members (see Joins.cs for the others).
-global using FFI = ZenleRex.TaxEngine.NetfilePrompt;
-global using XJI = ZenleRex.TaxEngine.ReturnStatus;
 global using RJI = ZenleRex.TaxEngine.ProductVersionType;
-global using WFI = ZenleRex.TaxEngine.CustomXmlTextWriter;
 
 using System.Collections.Specialized;
 using ZenleRex.TaxEngine;

@@ -1,6 +1,5 @@
-// 004_A names the engine's classes and members by other names. Here they are joined: each
-// name is the engine's class, and each member stands for the engine's member of the same job.
-global using JJI = ZenleRex.TaxEngine.NetfileEfileHandlerInterface;
+// 004_A names the engine's members by other names. Here they are joined: each member stands
+// for the engine's member of the same job.
 
 using System.Collections;
 using System.Collections.Generic;

@@ -30,7 +30,7 @@ namespace A
             {
                 list.V((IEnumerable)item.M);
             }
-            if (item.T == XJI.CL)
+            if (item.T == ReturnStatus.CL)
             {
                 list.O += Answered;
             }
@@ -41,7 +41,7 @@ namespace A
         private void Answered(object sender)
         {
             StringCollection warnings = item.D as StringCollection;
-            item.T = warnings != null && warnings.Count != 0 ? XJI.EN : XJI.CA;
+            item.T = warnings != null && warnings.Count != 0 ? ReturnStatus.EN : ReturnStatus.CA;
             item.M = warnings;
         }
     }

@@ -2294,7 +2294,7 @@ namespace A
                     if (!externalPrinted)
                     {
                         string tempPath = TempNetFilePath;
-                        JJI netFile = taxFile.FP;
+                        NetfileEfileHandlerInterface netFile = taxFile.FP;
                         taxFile.MZ = true;
                         bool saved = true;
                         try
@@ -3754,8 +3754,8 @@ namespace A
 
         /// <summary>
         /// Rebuilt on every entry, with controls stacked downward by their heights. Items whose N
-        /// equals FFI.O become headings; the rest become FX entries whose link goes to
-        /// OnDiagnosticLinkClicked. Items that are not FFI are skipped.
+        /// equals NetfilePrompt.O become headings; the rest become FX entries whose link goes to
+        /// OnDiagnosticLinkClicked. Items that are not NetfilePrompt are skipped.
         /// </summary>
         private void DiagnosticsPage_Enter(object sender, EventArgs e)
         {
@@ -3769,10 +3769,10 @@ namespace A
             int left = 8;
             foreach (object item in diagnosticItems)
             {
-                FFI diagnostic = item as FFI;
+                NetfilePrompt diagnostic = item as NetfilePrompt;
                 if ((object)diagnostic != null)
                 {
-                    if (diagnostic.N == FFI.O)
+                    if (diagnostic.N == NetfilePrompt.O)
                     {
                         JX heading = new JX(taxFile);
                         heading.VP = diagnostic.P;

@@ -36,7 +36,7 @@ namespace A
         /// <summary>A ReFILE: the refile is made instead of the netfile.</summary>
         internal bool R;
         private WizardControl.Status SD = WizardControl.Status.Yes;
-        private JJI P;
+        private NetfileEfileHandlerInterface P;
         private StringCollection Z, U, S;
         private ArrayList B;
         private List<UserId> N = new List<UserId>();

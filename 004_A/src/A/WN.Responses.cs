@@ -148,7 +148,7 @@ namespace A
                     for (int I = 0; I < this.N.Count; I++)
                     {
                         UserId C = this.N[I];
-                        if (C.T == XJI.Ld || C.T == XJI.Vb)
+                        if (C.T == ReturnStatus.Ld || C.T == ReturnStatus.Vb)
                         {
                             Po = false;
                         }

@@ -370,7 +370,7 @@ namespace A
 			acknowledgement.Load(new StringReader(OJ.V(485262) + statusNode.InnerXml));
 			XmlSerializer serializer = new XmlSerializer(acknowledgement.GetType());
 			MemoryStream stream = new MemoryStream();
-			WFI writer = new WFI(stream, encoding);
+			CustomXmlTextWriter writer = new CustomXmlTextWriter(stream, encoding);
 			writer.Indentation = 8;
 			writer.Formatting = System.Xml.Formatting.Indented;
 			XmlSerializerNamespaces serializerNamespaces = new XmlSerializerNamespaces();

@@ -340,13 +340,13 @@ namespace A
 
         private static void QX(ArrayList controls, object item)
         {
-            // Only FFI entries produce controls; any other item is skipped. WX and the batch check
+            // Only NetfilePrompt entries produce controls; any other item is skipped. WX and the batch check
             // in IG both use this.
-            FFI entry = item as FFI;
+            NetfilePrompt entry = item as NetfilePrompt;
             if (entry != null)
             {
                 JX checkControl;
-                if (entry.N == FFI.O)
+                if (entry.N == NetfilePrompt.O)
                 {
                     checkControl = new JX(YFI.NV);
                     checkControl.VP = entry.P;
@@ -778,13 +778,13 @@ namespace A
                 TaxEngineManager taxReturn = YFI.MV(returnId);
                 TaxProcessor view = YFI.AV(taxReturn, returnId);
                 taxReturn.JZ(OJ.V(8146));
-                JJI processor = taxReturn.FP;
+                NetfileEfileHandlerInterface processor = taxReturn.FP;
                 StringCollection messages = processor.FA(false);
                 // Status order: FA messages, then BA messages after DA, both DA. Open questions
                 // give CL, XA messages give EN, and none of these give CA.
                 if (messages.Count != 0)
                 {
-                    item.T = XJI.DA;
+                    item.T = ReturnStatus.DA;
                     item.M = messages;
                     if (WN.VG(taxReturn))
                     {
@@ -799,7 +799,7 @@ namespace A
                     messages = processor.BA();
                     if (messages.Count != 0)
                     {
-                        item.T = XJI.DA;
+                        item.T = ReturnStatus.DA;
                         item.M = messages;
                         if (WN.VG(taxReturn))
                         {
@@ -819,7 +819,7 @@ namespace A
                             {
                                 WN.QX(controls, question);
                             }
-                            item.T = XJI.CL;
+                            item.T = ReturnStatus.CL;
                             item.M = controls;
                             item.D = processor.XA();
                             worker.ReportProgress(index);
@@ -829,13 +829,13 @@ namespace A
                             messages = processor.XA();
                             if (messages.Count != 0)
                             {
-                                item.T = XJI.EN;
+                                item.T = ReturnStatus.EN;
                                 item.M = messages;
                                 worker.ReportProgress(index);
                             }
                             else
                             {
-                                item.T = XJI.CA;
+                                item.T = ReturnStatus.CA;
                                 item.M = null;
                                 worker.ReportProgress(index);
                             }
@@ -934,7 +934,7 @@ namespace A
                 TaxEngineManager taxReturn = YFI.DV(item.L);
                 if (taxReturn != null)
                 {
-                    JJI processor = taxReturn.FP;
+                    NetfileEfileHandlerInterface processor = taxReturn.FP;
                     if (processor != null && !WN.O)
                     {
                         // pending is true from just after DA until OJ has run, so the finally
@@ -998,7 +998,7 @@ namespace A
                     item = this.N[i];
                     // Next is enabled only when no return is left at DA or CL. It is never
                     // disabled here.
-                    if (item.T == XJI.DA || item.T == XJI.CL)
+                    if (item.T == ReturnStatus.DA || item.T == ReturnStatus.CL)
                     {
                         allResolved = false;
                     }
@@ -1025,19 +1025,19 @@ namespace A
                         int imageIndex = 0;
                         switch (item.T)
                         {
-                            case XJI.CA:
+                            case ReturnStatus.CA:
                                 dataGridViewButtonCell.Value = OJ.V(112437);
                                 imageIndex = 2;
                                 break;
-                            case XJI.DA:
+                            case ReturnStatus.DA:
                                 dataGridViewButtonCell.Value = OJ.V(24778);
                                 imageIndex = 3;
                                 break;
-                            case XJI.EN:
+                            case ReturnStatus.EN:
                                 dataGridViewButtonCell.Value = OJ.V(472933);
                                 imageIndex = 4;
                                 break;
-                            case XJI.CL:
+                            case ReturnStatus.CL:
                                 dataGridViewButtonCell.Value = OJ.V(472948);
                                 imageIndex = 5;
                                 break;

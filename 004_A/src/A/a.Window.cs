@@ -901,7 +901,7 @@ namespace A
 		private void HE(object O, EventArgs P)
 		{
 			StringCollection stringCollection = new StringCollection();
-			JJI formList = this.OY.FP;
+			NetfileEfileHandlerInterface formList = this.OY.FP;
 			bool isOpen = false;
 			try
 			{

@@ -126,7 +126,7 @@ namespace A
                         return;
                     }
 
-                    JJI B;
+                    NetfileEfileHandlerInterface B;
                     OM V;
                     StringCollection I;
 

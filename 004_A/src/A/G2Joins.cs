@@ -1,6 +1,5 @@
-// The client wizard's names for engine and form-page members. HOS is the form pages' text field
-// class: its static QN is the SIN check (mod 10) that 005's wizard pages make with CheckMod10.
-global using HOS = ZenleRex.Graphics.TaxFormBaseText;
+// The client wizard's names for engine and form-page members. TaxFormBaseText's static QN is the
+// SIN check (mod 10) that 005's wizard pages make with CheckMod10.
 
 using ZenleRex.Graphics;
 using ZenleRex.TaxEngine;

@@ -96,7 +96,7 @@ namespace A {
 				}
 			}
 
-			if(nSSN==0 || HOS.QN(nSSN)==false) {
+			if(nSSN==0 || ZenleRex.Graphics.TaxFormBaseText.QN(nSSN)==false) {
 				ET.EY(TaxEngineSeverity.Error,MSGID.InvalidPin);
 				this.RP.Text=this.AP.Text=this.JP.Text="";
 				this.RP.Focus();
@@ -346,7 +346,7 @@ namespace A {
 				string strPIN=this.RP.Text + this.AP.Text + this.JP.Text;
 				int nSSN=System.Convert.ToInt32(strPIN);
 				// The length is checked on the text because the int drops leading zeros.
-				if(strPIN.Length!=9 || nSSN==0 || HOS.QN(nSSN)==false) {
+				if(strPIN.Length!=9 || nSSN==0 || ZenleRex.Graphics.TaxFormBaseText.QN(nSSN)==false) {
 					ET.EY(TaxEngineSeverity.Error,MSGID.InvalidPin);
 				} else {
 					if(this.OV!=nSSN) {

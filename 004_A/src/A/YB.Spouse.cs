@@ -126,7 +126,7 @@ namespace A
                     // parse iSSN stays 0 and is rejected by the zero check below.
                     bool parsed = Int32.TryParse(MS.Text + GS.Text + CS.Text, out iSSN);
                     bool isBad = false;
-                    if ((iSSN == 0) || (!HOS.QN(iSSN))) {
+                    if ((iSSN == 0) || (!ZenleRex.Graphics.TaxFormBaseText.QN(iSSN))) {
                         ET.EY(TaxEngineSeverity.B, MSGID.F);
                         isBad = true;
                     }
@@ -151,7 +151,7 @@ namespace A
                     int iOldSSN = Convert.ToInt32(ET.JU(OJ.V(8146), OJ.V(48737)));
                     int iNewSSN = Convert.ToInt32(MS.Text + GS.Text + CS.Text);
                     bool isBad = false;
-                    if (iNewSSN == 0 || !HOS.QN(iNewSSN)) {
+                    if (iNewSSN == 0 || !ZenleRex.Graphics.TaxFormBaseText.QN(iNewSSN)) {
                         ET.EY(TaxEngineSeverity.B, MSGID.F);
                         isBad = true;
                     } else if (iNewSSN == ET.RP) {

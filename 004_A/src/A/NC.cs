@@ -1,16 +1,17 @@
 using System;
 using System.Drawing;
+using BarCode;
 using CoreGraphics;
 using PdfSharp.Drawing;
 
 namespace A
 {
     /// <summary>
-    /// The surface a barcode paints on (UZ) over a printer page (Graphics) or a PDF page
+    /// The surface a barcode paints on (GraphicsWrapper) over a printer page (Graphics) or a PDF page
     /// (XGraphics): each bar is a black line as wide as its pen, drawn at once, so Clear has nothing
     /// pending to drop.
     /// </summary>
-    public class NC : UZ
+    public class NC : GraphicsWrapper
     {
         private readonly Graphics graphics;
         private readonly XGraphics pdf;

@@ -1,6 +1,4 @@
-// The print wizard's, the PDF's and the barcode's names for the engine's and the libraries' classes.
-global using UZ = BarCode.GraphicsWrapper;
-global using FH = System.Windows.Forms.PrintPreviewDialog;
+// The print wizard's, the PDF's and the barcode's names for the engine's members and values.
 
 using System;
 using System.Collections.Specialized;

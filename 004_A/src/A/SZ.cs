@@ -30,6 +30,6 @@ namespace A
 
         public void NV() { resetMacroPDF(); }
         public void EV() { prepareMacroPDF(); }
-        public void EI(UZ canvas, bool clear) { paintBarCode(canvas, clear); }
+        public void EI(GraphicsWrapper canvas, bool clear) { paintBarCode(canvas, clear); }
     }
 }

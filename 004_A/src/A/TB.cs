@@ -11,6 +11,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using A;
+using BarCode;
 using Crownwood.Magic.Controls;
 using PdfSharp.Drawing;
 using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
@@ -2190,7 +2191,7 @@ namespace A
                             // later on this page.
                             GraphicsState state = printArgs.Graphics.Save();
                             printArgs.Graphics.ScaleTransform(1.3f, 1.3f);
-                            UZ canvas = new NC(printArgs.Graphics);
+                            GraphicsWrapper canvas = new NC(printArgs.Graphics);
                             barcode.EI(canvas, true);
                             printArgs.Graphics.Restore(state);
                         }
@@ -2198,7 +2199,7 @@ namespace A
                         {
                             pdfArgs.P.Save();
                             pdfArgs.P.ScaleTransform(0.9f, 0.9f);
-                            UZ canvas = new NC(pdfArgs.P);
+                            GraphicsWrapper canvas = new NC(pdfArgs.P);
                             barcode.QV = (int)(barcodeWidth * heightRatio * 1.1);
                             barcode.OI = 360 - page.N;
                             barcode.EI(canvas, true);
@@ -2222,7 +2223,7 @@ namespace A
                         // 70 - page.N is drawn only when AV is 2.
                         barcode.NV();
                         barcode.EV();
-                        UZ canvas = null;
+                        GraphicsWrapper canvas = null;
                         if (printArgs != null)
                         {
                             GraphicsState state = printArgs.Graphics.Save();
@@ -2508,7 +2509,7 @@ namespace A
                                     barcode.QV = (int)(600f * heightRatio);
                                 }
                                 barcode.OI = 380 - page.N;
-                                UZ canvas = null;
+                                GraphicsWrapper canvas = null;
                                 GraphicsState state = null;
                                 if (printArgs != null)
                                 {
@@ -2561,7 +2562,7 @@ namespace A
                                     barcode.QV = (int)(600f * heightRatio);
                                 }
                                 barcode.OI = 100 - page.N;
-                                UZ canvas = null;
+                                GraphicsWrapper canvas = null;
                                 GraphicsState state = null;
                                 if (printArgs != null)
                                 {
@@ -3506,7 +3507,7 @@ namespace A
                 try
                 {
                     Rectangle workingArea = Screen.GetWorkingArea(this);
-                    new FH
+                    new PrintPreviewDialog
                     {
                         Document = printDocument,
                         UseAntiAlias = true,

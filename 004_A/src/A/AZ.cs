@@ -91,7 +91,7 @@ namespace A
                 BV.ImageIndex = 20;
             }
             else
-                CU(this, OJ.V(59223) + pageType + OJ.V(59268), OJ.V(59305) + pageType + OJ.V(59352), TaxEngineSeverity.PU);
+                CU(this, OJ.V(59223) + pageType + OJ.V(59268), OJ.V(59305) + pageType + OJ.V(59352), TaxEngineSeverity.Error);
 
             // FU runs before WZ.
             if (AP != null)
@@ -243,7 +243,7 @@ namespace A
             else if (pageType == OJ.V(59208))
                 page = new NunavutTaxProcessor(this.OY, taxpayerIndex);
             else
-                CU(this, OJ.V(59223) + pageType + OJ.V(59268), OJ.V(59305) + pageType + OJ.V(59352), TaxEngineSeverity.PU);
+                CU(this, OJ.V(59223) + pageType + OJ.V(59268), OJ.V(59305) + pageType + OJ.V(59352), TaxEngineSeverity.Error);
 
             // initialize is false when a page is rebuilt for a taxpayer that already has data, so
             // JJ runs only for pages that ask for it.
@@ -306,7 +306,7 @@ namespace A
                 if( KP >= required || GP && XP.IsTrialActive == false || GP && XP.IsHacked )
                 {
                     string requiredText = Convert.ToString( required );
-                    CU( this, OJ.V( 48311 ) + requiredText + OJ.V( 48388 ), OJ.V( 48413 ) + requiredText + OJ.V( 48484 ), TaxEngineSeverity.PU );
+                    CU( this, OJ.V( 48311 ) + requiredText + OJ.V( 48388 ), OJ.V( 48413 ) + requiredText + OJ.V( 48484 ), TaxEngineSeverity.Error );
                     return;
                 }
             }
@@ -638,7 +638,7 @@ namespace A
                 // Errors are shown only when a report was requested. A failed silent copy is
                 // dropped.
                 if( createReport == true )
-                    CU( this, OJ.V( 59402 ) + ex.Message, OJ.V( 59402 ) + ex.Message, TaxEngineSeverity.PU );
+                    CU( this, OJ.V( 59402 ) + ex.Message, OJ.V( 59402 ) + ex.Message, TaxEngineSeverity.Error );
             }
         }
 
@@ -789,8 +789,8 @@ namespace A
         private void TB()
         {
             string message;
-            // The message text depends on whether YFI.B is TaxFormLanguage.Standard.
-            message = YFI.B == TaxFormLanguage.Standard ? OJ.V( 60338 ) : OJ.V( 59760 );
+            // The message text depends on whether YFI.B is TaxFormLanguage.English.
+            message = YFI.B == TaxFormLanguage.English ? OJ.V( 60338 ) : OJ.V( 59760 );
 
             DialogResult result = MessageBox.Show( this, message, OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
         }
@@ -799,7 +799,7 @@ namespace A
         private void KB()
         {
             string message;
-            if( YFI.B == TaxFormLanguage.Standard )
+            if( YFI.B == TaxFormLanguage.English )
                 message = OJ.V( 60968 );
             else
                 message = OJ.V( 60756 );
@@ -811,7 +811,7 @@ namespace A
         private void RB()
         {
             string message;
-            message = YFI.B == TaxFormLanguage.Standard ? OJ.V( 61374 ) : OJ.V( 61158 );
+            message = YFI.B == TaxFormLanguage.English ? OJ.V( 61374 ) : OJ.V( 61158 );
             DialogResult result = MessageBox.Show( this, message, OJ.V( 23484 ) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
         }
 
@@ -882,8 +882,8 @@ namespace A
         {
             ZL dataForm = new ZL( title );
 
-            // The value shown depends on whether YFI.B is TaxFormLanguage.Standard.
-            if( YFI.B == TaxFormLanguage.Standard )
+            // The value shown depends on whether YFI.B is TaxFormLanguage.English.
+            if( YFI.B == TaxFormLanguage.English )
                 dataForm.U = standardValue;
             else
                 dataForm.U = otherValue;

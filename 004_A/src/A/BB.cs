@@ -324,10 +324,10 @@ namespace A
         }
 
         /// <summary>
-        /// When YFI.B is TaxFormLanguage.None, the captions set in InitializeComponent stay. Otherwise
+        /// When YFI.B is TaxFormLanguage.English, the captions set in InitializeComponent stay. Otherwise
         /// LoadTranslatedText replaces them.
         /// </summary>
-        private void ApplyLanguage() { if (TaxFormLanguage.None == YFI.B) return; this.LoadTranslatedText(); }
+        private void ApplyLanguage() { if (TaxFormLanguage.English == YFI.B) return; this.LoadTranslatedText(); }
 
         /// <summary>
         /// Same pattern as ApplicationTextChanged, under key 374728. Empty text is stored as 0.0,

@@ -35,7 +35,7 @@ namespace A
         {
             if (!File.Exists(fileName))
             {
-                main.ReportError(TaxEngineNLS.C(MSGID.ND, fileName), TaxEngineNLS.C(MSGID.ND, fileName), TaxEngineSeverity.B);
+                main.ReportError(TaxEngineNLS.C(MSGID.ND, fileName), TaxEngineNLS.C(MSGID.ND, fileName), TaxEngineSeverity.Error);
                 return false;
             }
             if (Z == null) Z = new StringCollection();
@@ -75,7 +75,7 @@ namespace A
                 if (taxpayers.Count == 0) throw new InvalidDataException(fileName);
                 if (main.TaxFileExplorer != null && main.TaxFileExplorer.A(taxpayers[0].L))
                 {
-                    YFI.NV.EY(TaxEngineSeverity.B, MSGID.Return_SINAlreadyUsed);
+                    YFI.NV.EY(TaxEngineSeverity.Error, MSGID.Return_SINAlreadyUsed);
                     file.ZP();
                     return false;
                 }
@@ -104,7 +104,7 @@ namespace A
                 int sin = taxReturn.RP;
                 if (main.TaxFileExplorer != null && (main.TaxFileExplorer.A(sin) || taxReturn.WV && main.TaxFileExplorer.A(taxReturn.OI.RP)))
                 {
-                    taxReturn.EY(TaxEngineSeverity.B, MSGID.Return_SINAlreadyUsed);
+                    taxReturn.EY(TaxEngineSeverity.Error, MSGID.Return_SINAlreadyUsed);
                     if (taxReturn.WV) taxReturn.OI.WI();
                     taxReturn.WI();
                     return false;
@@ -135,7 +135,7 @@ namespace A
             }
             catch (Exception error)
             {
-                main.ReportError(TaxEngineNLS.C(MSGID.NN, M(error)), TaxEngineNLS.C(MSGID.NN, M(error)), TaxEngineSeverity.B);
+                main.ReportError(TaxEngineNLS.C(MSGID.NN, M(error)), TaxEngineNLS.C(MSGID.NN, M(error)), TaxEngineSeverity.Error);
                 return false;
             }
             finally

@@ -205,7 +205,7 @@ namespace A
 			{
 				tbFileName.Text = ApplicationStorage.NetFileSaveDir + text3.ToUpper() + text4 + ".pdf";
 			}
-			if (YFI.B == TaxFormLanguage.P)
+			if (YFI.B == TaxFormLanguage.English)
 			{
 				ApplyPreviewTexts();
 			}
@@ -431,7 +431,7 @@ namespace A
 			}
 			else
 			{
-				value = ((YFI.B == TaxFormLanguage.O) ? "This is a true and correct copy of the tax form(s) that is being electronically filed on behalf of the above taxpayer at their request" : "Esta es una copia fiel y correcta de los formularios que se presentan electrónicamente en nombre del contribuyente a petición suya");
+				value = ((YFI.B == TaxFormLanguage.English) ? "This is a true and correct copy of the tax form(s) that is being electronically filed on behalf of the above taxpayer at their request" : "Esta es una copia fiel y correcta de los formularios que se presentan electrónicamente en nombre del contribuyente a petición suya");
 				value2 = nV.RU("CA", "CA10");
 			}
 			nV.QZ("CA3", "CA14", value);
@@ -551,7 +551,7 @@ namespace A
 			// uses 850 × 1100 for the same sheet.
 			int num = 612;
 			int num2 = 792;
-			bool flag = YFI.B == TaxFormLanguage.O;
+			bool flag = YFI.B == TaxFormLanguage.English;
 			PdfDocument pdfDocument = new PdfDocument();
 			XGraphics xGraphics = null;
 			string[] array = formFiles;
@@ -593,7 +593,7 @@ namespace A
 			{
 				return;
 			}
-			bool flag = YFI.B == TaxFormLanguage.O;
+			bool flag = YFI.B == TaxFormLanguage.English;
 			// PrintPage walks formFiles through the static pageIndex, so it must restart at 0 for
 			// every run.
 			pageIndex = 0;
@@ -615,7 +615,7 @@ namespace A
 				}
 				catch (Exception ex)
 				{
-					YFI.NV.XY(TaxEngineSeverity.V, MSGID.N, ex.Message);
+					YFI.NV.XY(TaxEngineSeverity.Warning, MSGID.N, ex.Message);
 				}
 				return;
 			}
@@ -634,7 +634,7 @@ namespace A
 				}
 				catch (Exception ex2)
 				{
-					YFI.NV.XY(TaxEngineSeverity.V, MSGID.N, ex2.Message);
+					YFI.NV.XY(TaxEngineSeverity.Warning, MSGID.N, ex2.Message);
 				}
 			}
 			printDialog.Dispose();
@@ -681,7 +681,7 @@ namespace A
 
 		/// <summary>
 		/// Reads row 0 of the 09C1 table, so at least one row must exist. Messages are English when
-		/// YFI.B equals TaxFormLanguage.O and Spanish otherwise.
+		/// YFI.B equals TaxFormLanguage.English and Spanish otherwise.
 		/// </summary>
 		private StringCollection ValidationErrors
 		{
@@ -689,7 +689,7 @@ namespace A
 			{
 				StringCollection stringCollection = new StringCollection();
 				dynamic mSI = YFI.NV.NZ("09C1").Rows[0];
-				bool flag = YFI.B == TaxFormLanguage.O;
+				bool flag = YFI.B == TaxFormLanguage.English;
 				long result = 0L;
 				string format = "«{0}» is a mandatory field";
 				if (!flag)
@@ -1100,7 +1100,7 @@ namespace A
 			{
 				return true;
 			}
-			bool flag = YFI.B == TaxFormLanguage.O;
+			bool flag = YFI.B == TaxFormLanguage.English;
 			string text = U;
 			text = text + "&nbsp;" + (flag ? "There are form validation errors!!" : "¡Hay errores de validación del formulario!") + "</B>\n</TD>\n</TR>\n<TR>\n<TD>";
 			text += "<UL>";

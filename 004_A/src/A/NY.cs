@@ -90,7 +90,7 @@ namespace A
         /// </summary>
         private bool a_Form
         {
-            get { return YFI.B == TaxFormLanguage.LLC; }
+            get { return YFI.B == TaxFormLanguage.French; }
         }
         #endregion
         #region Private Event Handlers
@@ -1074,14 +1074,14 @@ namespace A
             internal static string GP(string stored)
             {
                 int i = Find(ChoiceList, stored);
-                return i == -1 ? stored : OJ.V(ChoiceList[YFI.B == TaxFormLanguage.LLC ? 1 : 0, i]);
+                return i == -1 ? stored : OJ.V(ChoiceList[YFI.B == TaxFormLanguage.French ? 1 : 0, i]);
             }
 
             /// <summary>A stored position of the three-way list, shown as its text ("" when none).</summary>
             internal static string LP(string stored)
             {
                 int i;
-                return int.TryParse(stored, out i) && i >= 0 && i < 3 ? OJ.V(Choice3[YFI.B == TaxFormLanguage.LLC ? 1 : 0, i]) : "";
+                return int.TryParse(stored, out i) && i >= 0 && i < 3 ? OJ.V(Choice3[YFI.B == TaxFormLanguage.French ? 1 : 0, i]) : "";
             }
 
             /// <summary>The position stored for a text of the three-way list ("" when none).</summary>

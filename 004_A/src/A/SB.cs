@@ -74,7 +74,7 @@ namespace A
 			this.currentBalance -= this.currentFrv.TP;
 			this.partnerBalance = this.partnerFrv.KP;
 			this.partnerBalance -= this.partnerFrv.TP;
-			if (YFI.B == TaxFormLanguage.T)
+			if (YFI.B == TaxFormLanguage.French)
 			{
 				this.LocalizeTexts();
 			}
@@ -105,7 +105,7 @@ namespace A
 			this.trZZD.Value = (int)percent;
 			this.lblIn.Text = this.FormatNumber(percent) + "%";
 			double total = this.CurrentNetAmount + this.PartnerNetAmount;
-			bool localized = YFI.B == TaxFormLanguage.T;
+			bool localized = YFI.B == TaxFormLanguage.French;
 			// The sign only picks the label text; the box always shows the magnitude.
 			if (total < 0.0)
 			{

@@ -4,7 +4,7 @@ namespace A
 {
     /// <summary>
     /// Each property fills the shared format with one of two stored values, picked by comparing
-    /// YFI.B with TaxFormLanguage.JE on every read, not once at load.
+    /// YFI.B with TaxFormLanguage.English on every read, not once at load.
     /// </summary>
     public class WD
     {
@@ -29,28 +29,28 @@ namespace A
 
         public static string A
         {
-            // Any YFI.B other than TaxFormLanguage.JE selects the Other value.
-            get { return (YFI.B == TaxFormLanguage.JE ? string.Format(pathFormat, executableSelected) : string.Format(pathFormat, executableOther)); }
+            // Any YFI.B other than TaxFormLanguage.English selects the Other value.
+            get { return (YFI.B == TaxFormLanguage.English ? string.Format(pathFormat, executableSelected) : string.Format(pathFormat, executableOther)); }
         }
 
         public static string W
         {
-            get { return (YFI.B == TaxFormLanguage.JE ? string.Format(pathFormat, folderSelected) : string.Format(pathFormat, folderOther)); }
+            get { return (YFI.B == TaxFormLanguage.English ? string.Format(pathFormat, folderSelected) : string.Format(pathFormat, folderOther)); }
         }
 
         public static string Q
         {
-            get { return (YFI.B == TaxFormLanguage.JE ? string.Format(pathFormat, dataFolderSelected) : string.Format(pathFormat, dataFolderOther)); }
+            get { return (YFI.B == TaxFormLanguage.English ? string.Format(pathFormat, dataFolderSelected) : string.Format(pathFormat, dataFolderOther)); }
         }
 
         public static string OP
         {
-            get { return (YFI.B == TaxFormLanguage.JE ? string.Format(pathFormat, opValueSelected) : string.Format(pathFormat, opValueOther)); }
+            get { return (YFI.B == TaxFormLanguage.English ? string.Format(pathFormat, opValueSelected) : string.Format(pathFormat, opValueOther)); }
         }
 
         public static string PP
         {
-            get { return (YFI.B == TaxFormLanguage.JE ? string.Format(pathFormat, ppValueSelected) : string.Format(pathFormat, ppValueOther)); }
+            get { return (YFI.B == TaxFormLanguage.English ? string.Format(pathFormat, ppValueSelected) : string.Format(pathFormat, ppValueOther)); }
         }
     }
 }

@@ -148,7 +148,7 @@ namespace A
                     for (int I = 0; I < this.N.Count; I++)
                     {
                         UserId C = this.N[I];
-                        if (C.T == ReturnStatus.Ld || C.T == ReturnStatus.Vb)
+                        if (C.T == ReturnStatus.DA || C.T == ReturnStatus.CL)
                         {
                             Po = false;
                         }
@@ -177,7 +177,7 @@ namespace A
             try
             {
 
-                bool QZ = YFI.B == TaxFormLanguage.L;
+                bool QZ = YFI.B == TaxFormLanguage.English;
 
                 if (!FL())
                 {
@@ -206,7 +206,7 @@ namespace A
         {
             try
             {
-                bool QZ = YFI.B == TaxFormLanguage.L;
+                bool QZ = YFI.B == TaxFormLanguage.English;
                 if (!FL())
                 {
                     DialogResult R = MessageBox.Show(QZ ? OJ.V(473407) : OJ.V(473209), OJ.V(472070), MessageBoxButtons.OK);
@@ -241,7 +241,7 @@ namespace A
 
         private void WG(object sender, EventArgs e)
         {
-            bool QZ = YFI.B == TaxFormLanguage.L;
+            bool QZ = YFI.B == TaxFormLanguage.English;
 
             // preparation 
             if (!FL())
@@ -313,7 +313,7 @@ namespace A
             // on doit le mappper sur FB (le control web qui sert a rendre compte)
 
 
-            bool QZ = YFI.B == TaxFormLanguage.L;
+            bool QZ = YFI.B == TaxFormLanguage.English;
 
             TaxEngineManager VA = YFI.NV;
             if (munNo != null)
@@ -335,7 +335,7 @@ namespace A
             XmlDocument I = new XmlDocument();
             I.XmlResolver = null;
             I.LoadXml(response);
-            bool HE = YFI.B == TaxFormLanguage.L;
+            bool HE = YFI.B == TaxFormLanguage.English;
             XmlNodeList I1N1 = I.GetElementsByTagName(OJ.V(474492));
             if (I1N1 == null || I1N1.Count == 0)
             {
@@ -601,7 +601,7 @@ namespace A
                     }
                 }
                 string UZ = OJ.V(480116);
-                if(YFI.B == TaxFormLanguage.LU)
+                if(YFI.B == TaxFormLanguage.English)
                 {
                     UZ = OJ.V(480177);
                 }
@@ -613,7 +613,7 @@ namespace A
 
         private static string VM(XmlNodeList nodes, string header, TaxEngineManager declaration)
         {
-            bool QZ = YFI.B == TaxFormLanguage.L;
+            bool QZ = YFI.B == TaxFormLanguage.English;
 
             try
             {
@@ -707,7 +707,7 @@ namespace A
 
         private static string IM(XmlNodeList nodes)
         {
-            bool QZ = YFI.B == TaxFormLanguage.L;
+            bool QZ = YFI.B == TaxFormLanguage.English;
             XmlNodeList I = nodes[0].ChildNodes;
             if (I.Count >= 2)
             {
@@ -781,7 +781,7 @@ namespace A
                 bool M = true;
                 try
                 {
-                    string url1 = YFI.B == TaxFormLanguage.LU ? OJ.V(482048) : OJ.V(481963);
+                    string url1 = YFI.B == TaxFormLanguage.English ? OJ.V(482048) : OJ.V(481963);
                     Stream Y = WebRequest.Create(url1).GetResponse().GetResponseStream();
                     string L = string.Empty;
                     using (StreamReader R = new StreamReader(Y))
@@ -801,7 +801,7 @@ namespace A
                 if (M)
                 {
                     string S = OJ.V(482139) + WebUtility.HtmlEncode(ex.Message);
-                    if (YFI.B == TaxFormLanguage.LU)
+                    if (YFI.B == TaxFormLanguage.English)
                     {
                         S = OJ.V(482218) + WebUtility.HtmlEncode(ex.Message);
                     }
@@ -831,7 +831,7 @@ namespace A
                 string O = global::A.AE.DV.U.TrimEnd();
                 string P = global::A.AE.DV.B.TrimEnd();
                 string H = OJ.V(25567);
-                if (YFI.B == TaxFormLanguage.L)
+                if (YFI.B == TaxFormLanguage.English)
                 {
                     H = OJ.V(161033);
                 }
@@ -855,7 +855,7 @@ namespace A
                 else
                 {
                     // il y a un problme
-                    if (YFI.B == TaxFormLanguage.L)
+                    if (YFI.B == TaxFormLanguage.English)
                         this.PN.Text = OJ.V(479992) + RC;
                     else
                         this.PN.Text = OJ.V(479977) + RC;
@@ -868,7 +868,7 @@ namespace A
             catch (Exception L)
             {
                 this.Cursor = Cursors.Default;
-                this.PN.Text = (YFI.B == TaxFormLanguage.L ? OJ.V(479992) : OJ.V(479977)) + L.Message;
+                this.PN.Text = (YFI.B == TaxFormLanguage.English ? OJ.V(479992) : OJ.V(479977)) + L.Message;
                 MessageBox.Show(this, L.Message, OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }

@@ -27,7 +27,7 @@ namespace A
 			if (string.IsNullOrEmpty(password))
 				{
 				string missingLogin = DP;
-				if (YFI.B == TaxFormLanguage.State)
+				if (YFI.B == TaxFormLanguage.English)
 					{
 					missingLogin += OJ.V(482463);
 					}
@@ -84,7 +84,7 @@ namespace A
 			XmlDocument doc = new XmlDocument();
 			doc.XmlResolver = null;
 			doc.LoadXml(returnedData.ToString());
-			bool isState = YFI.B == TaxFormLanguage.State;
+			bool isState = YFI.B == TaxFormLanguage.English;
 			XmlNodeList TagNodeList = doc.GetElementsByTagName(OJ.V(475704));
 			if (TagNodeList != null)
 				{
@@ -487,7 +487,7 @@ namespace A
 
 		private void OnSettingsHelp(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 			{
-			if(YFI.B == TaxFormLanguage.IRS)
+			if(YFI.B == TaxFormLanguage.English)
 				{
 				Help.ShowHelp(this, OJ.V(486186));
 				}
@@ -498,7 +498,7 @@ namespace A
 			}
 		private void OnNetFileHelp(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 			{
-			if(YFI.B == TaxFormLanguage.IRS)
+			if(YFI.B == TaxFormLanguage.English)
 				{
 				Help.ShowHelp(this, OJ.V(486352));
 				}
@@ -676,7 +676,7 @@ namespace A
 		private void OnMyAccountInfo(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 			{
 			GH accountForm = new GH();
-			if(YFI.B == TaxFormLanguage.IRS)
+			if(YFI.B == TaxFormLanguage.English)
 				{
 				accountForm.O = OJ.V(486669);
 				}
@@ -690,7 +690,7 @@ namespace A
 		private void OnNetFileAccountInfo(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 			{
 			GH accountForm = new GH();
-			if(YFI.B == TaxFormLanguage.IRS)
+			if(YFI.B == TaxFormLanguage.English)
 				{
 				accountForm.O = OJ.V(486763);
 				}

@@ -428,7 +428,7 @@ namespace A
         {
             U.Clear();
             S.Clear();
-            bool alternateText = YFI.B == TaxFormLanguage.CWP;
+            bool alternateText = YFI.B == TaxFormLanguage.French;
             if (L)
             {
                 // TrimEnd with an empty array trims white space, so a setting made only of spaces
@@ -657,7 +657,7 @@ namespace A
                 HI.FileName = NI.Text.Replace(OJ.V(472591), OJ.V(472598));
                 HI.Filter = OJ.V(472605);
             }
-            if (YFI.B == TaxFormLanguage.DWP)
+            if (YFI.B == TaxFormLanguage.English)
             {
                 HI.Title = OJ.V(472632);
             }

@@ -28,7 +28,7 @@ Assembly assembly=Assembly.GetExecutingAssembly();
 string
 assemblyName=assembly.GetName().Name;
 System.IO.Stream imageStream;
-if(YFI.B==TaxFormLanguage.Z)
+if(YFI.B==TaxFormLanguage.English)
 imageStream=assembly.GetManifestResourceStream(assemblyName+".Resources.MailICON.GIF");
 else
 {
@@ -96,7 +96,7 @@ string agreementDate=YFI.NV.RU("A24","AGREEMENTDATETIME")
 ),location=phone+", "+zip+", "+efin;
 string message="";
 string caption="";
-if(YFI.B==TaxFormLanguage.A)
+if(YFI.B==TaxFormLanguage.English)
 {
 caption="Valid Filing Agreement Selected";
 message+="Please confirm the information below is correct before proceeding.\n\n   Agreement Date:\n"+agreementDate+"\n\n   ERO Agreement:\n"+accessKey+"\n\n   Firm Location:\n"+location+"\n\nProceed with filing using E-file?";
@@ -151,7 +151,7 @@ static int CountBusinessDays(DateTime start,DateTime end)
 bool ValidateForm()
 {
 if(ConfirmCancelled())return false;
-bool testMode=YFI.B==TaxFormLanguage.Z;
+bool testMode=YFI.B==TaxFormLanguage.English;
 string errors="";
 if(effectiveDateTextBox.Text.Length!=10)errors+=testMode?"Invalid Effective Date formatting.  The correct format is YYYY/MM/DD\n\n":"\nInvalid starting date.  Please enter a valid date in the format of YYYY/MM/DD\n";else{
 int day=Convert.ToInt32(effectiveDateTextBox.Text.Substring(8,2)),month=Convert.ToInt32(effectiveDateTextBox.Text.Substring(5,2)),year=Convert.ToInt32(effectiveDateTextBox.Text.Substring(0,4));
@@ -184,7 +184,7 @@ this.PostRequest(url,request));}
 void ShowResponse(string response)
   {
 bool testMode=YFI.B==TaxFormLanguage.
-Z;XmlDocument document=new XmlDocument();
+English;XmlDocument document=new XmlDocument();
 document.XmlResolver=null;
 document.LoadXml(response);
 string accessKey="",html="";  

@@ -231,7 +231,7 @@ namespace A
             {
                 if (AI.SelectedItem.Equals(global::A.OJ.V(59048)))
                 {
-                    if (YFI.B == TaxFormLanguage.TY)
+                    if (YFI.B == TaxFormLanguage.English)
                     {
                         this.OS.Text = global::A.OJ.V(353498);
                     }
@@ -263,7 +263,7 @@ namespace A
         {
             this.SH.Enabled = true;
             string text = global::A.OJ.V(354228);
-            if (YFI.B == TaxFormLanguage.TY)
+            if (YFI.B == TaxFormLanguage.English)
             {
                 text = global::A.OJ.V(354442);
             }
@@ -745,7 +745,7 @@ namespace A
                 string str = AI.SelectedItem.ToString();
                 if ((str == global::A.OJ.V(59103)) || (str == global::A.OJ.V(59146)))
                 {
-                    if (YFI.B == TaxFormLanguage.US)
+                    if (YFI.B == TaxFormLanguage.English)
                     {
                         this.BY.Text = global::A.OJ.V(338353);
                         this.NY.Text = global::A.OJ.V(354632) + TaxEngineManager.V + global::A.OJ.V(307051);
@@ -771,7 +771,7 @@ namespace A
                 }
                 else if ((str == global::A.OJ.V(58750)) || (str == global::A.OJ.V(58801)))
                 {
-                    if (YFI.B == TaxFormLanguage.US)
+                    if (YFI.B == TaxFormLanguage.English)
                     {
                         this.BY.Text = global::A.OJ.V(355499);
                         this.NY.Text = global::A.OJ.V(355608) + TaxEngineManager.V + global::A.OJ.V(307051);
@@ -797,7 +797,7 @@ namespace A
                 }
                 else if ((str == global::A.OJ.V(58676)) || (str == global::A.OJ.V(58709)))
                 {
-                    if (YFI.B == TaxFormLanguage.US)
+                    if (YFI.B == TaxFormLanguage.English)
                     {
                         this.BY.Text = global::A.OJ.V(356924);
                         this.NY.Text = global::A.OJ.V(356983) + TaxEngineManager.V + global::A.OJ.V(307051);
@@ -829,7 +829,7 @@ namespace A
                     this.FY.Visible = false;
                     this.BY.Visible = false;
                     this.UY.Visible = false;
-                    if (YFI.B == TaxFormLanguage.US)
+                    if (YFI.B == TaxFormLanguage.English)
                     {
                         this.YY.Text = global::A.OJ.V(357753);
                     }
@@ -963,7 +963,7 @@ namespace A
                 {
                     str = global::A.OJ.V(48268);
                 }
-                if (YFI.B == TaxFormLanguage.US)
+                if (YFI.B == TaxFormLanguage.English)
                 {
                     this.Text = this.D.Title = str + TaxEngineManager.V + global::A.OJ.V(358181);
                 }
@@ -977,7 +977,7 @@ namespace A
                 this.NK(ET.RU(global::A.OJ.V(8146), global::A.OJ.V(8163)), ET.RU(global::A.OJ.V(8146), global::A.OJ.V(8185)));
             }
             string installDir = ZenleRex.TaxEngine.ApplicationStorage.InstallDir;
-            if (YFI.B == TaxFormLanguage.US)
+            if (YFI.B == TaxFormLanguage.English)
             {
                 installDir = installDir + global::A.OJ.V(62004);
                 // Backslashes in the help path become the platform's separator.
@@ -1039,13 +1039,13 @@ namespace A
         }
 
         /// <summary>
-        /// This maps a choice to its counterpart for YFI.B. Under TaxFormLanguage.US the second string of each
+        /// This maps a choice to its counterpart for YFI.B. Under TaxFormLanguage.English the second string of each
         /// of six pairs becomes the first; elsewhere the first becomes the second. Unmatched values
         /// come back as O.ToString(), and a null O throws.
         /// </summary>
         private string UF(object O)
         {
-            if (YFI.B == TaxFormLanguage.US)
+            if (YFI.B == TaxFormLanguage.English)
             {
                 string str = O.ToString();
                 if (str != global::A.OJ.V(58709))

@@ -127,12 +127,12 @@ namespace A
                     bool parsed = Int32.TryParse(MS.Text + GS.Text + CS.Text, out iSSN);
                     bool isBad = false;
                     if ((iSSN == 0) || (!ZenleRex.Graphics.TaxFormBaseText.QN(iSSN))) {
-                        ET.EY(TaxEngineSeverity.B, MSGID.F);
+                        ET.EY(TaxEngineSeverity.Error, MSGID.F);
                         isBad = true;
                     }
                     else if (iSSN == ET.RP)
                     {
-                        ET.EY(TaxEngineSeverity.B, MSGID.N);
+                        ET.EY(TaxEngineSeverity.Error, MSGID.N);
                         isBad = true;
                     }
                     if (isBad) {
@@ -152,17 +152,17 @@ namespace A
                     int iNewSSN = Convert.ToInt32(MS.Text + GS.Text + CS.Text);
                     bool isBad = false;
                     if (iNewSSN == 0 || !ZenleRex.Graphics.TaxFormBaseText.QN(iNewSSN)) {
-                        ET.EY(TaxEngineSeverity.B, MSGID.F);
+                        ET.EY(TaxEngineSeverity.Error, MSGID.F);
                         isBad = true;
                     } else if (iNewSSN == ET.RP) {
-                        ET.EY(TaxEngineSeverity.B, MSGID.N);
+                        ET.EY(TaxEngineSeverity.Error, MSGID.N);
                         isBad = true;
                     }
                     // The check against ET.IZ applies only when the number differs from the stored
                     // one, so the number already on file is not flagged again.
                     if (iOldSSN != iNewSSN) { // Changed Primary SSN
                         if (ET.IZ(iNewSSN)) {
-                            ET.EY(TaxEngineSeverity.B, MSGID.IS);
+                            ET.EY(TaxEngineSeverity.Error, MSGID.IS);
                             isBad = true;
                         }
                     }
@@ -331,11 +331,11 @@ namespace A
 
             // A failed DK check only reports; the text is stored anyway.
             if (TS.Text.Length != 0 && !DK(TS.Text)) {
-                ET.XY(TaxEngineSeverity.B, MSGID.JN, TS.Text);
+                ET.XY(TaxEngineSeverity.Error, MSGID.JN, TS.Text);
             }
             ET.QZ(OJ.V(8146), OJ.V(63420), 0, TS.Text);
             if (AS.Text.Length != 0 && !DK(AS.Text)) {
-                ET.XY(TaxEngineSeverity.B, MSGID.JN, AS.Text);
+                ET.XY(TaxEngineSeverity.Error, MSGID.JN, AS.Text);
             }
             ET.QZ(OJ.V(8146), OJ.V(71483), 0, AS.Text);
             string sBD = "";
@@ -361,7 +361,7 @@ namespace A
                 // Fewer than 9 digits reports an error and keeps the previously stored number,
                 // since the store above needs exactly 9.
                 if (sSSN.Length != 9) {
-                    ET.EY(TaxEngineSeverity.B, MSGID.F);
+                    ET.EY(TaxEngineSeverity.Error, MSGID.F);
                     bool focused = MS.Focus();
                 } else if (SH.Checked) {
                     int iDataId = ET.QV;
@@ -502,7 +502,7 @@ namespace A
             try {
                 string fileOpenOK = XB.FileName;
                 if (!System.IO.File.Exists(fileOpenOK)) {
-                    ET.XY(TaxEngineSeverity.B, MSGID.ND, fileOpenOK);
+                    ET.XY(TaxEngineSeverity.Error, MSGID.ND, fileOpenOK);
                     XB.Dispose();
                     return false;
                 }
@@ -510,7 +510,7 @@ namespace A
                 // refused before any import is tried.
                 if (fileOpenOK.Substring(fileOpenOK.Length - 4).ToUpper().Equals(OJ.V(64277))) {
                     if (System.IO.File.OpenText(fileOpenOK).ReadLine().StartsWith(OJ.V(358506))) {
-                        ET.EY(TaxEngineSeverity.B, MSGID.DO);
+                        ET.EY(TaxEngineSeverity.Error, MSGID.DO);
                         XB.Dispose();
                         return false;
                     }
@@ -558,7 +558,7 @@ namespace A
                             // After a wrong password the prompt is shown again with one of two
                             // texts, chosen by YFI.B.
                             if (ex.Message.Equals(OJ.V(210096))) {
-                                if (YFI.B == TaxFormLanguage.D) {
+                                if (YFI.B == TaxFormLanguage.English) {
                                     passwordString = OJ.V(358533);
                                 } else {
                                     passwordString = OJ.V(358620);
@@ -573,7 +573,7 @@ namespace A
             } catch (System.Exception exception2) {
                 // The wait cursor may still be set when an inner attempt throws.
                 Cursor = Cursors.Default;
-                ET.XY(TaxEngineSeverity.B, MSGID.NN, exception2.Message);
+                ET.XY(TaxEngineSeverity.Error, MSGID.NN, exception2.Message);
                 return false;
             }
             // DD marks that an import happened; GF checks it.

@@ -159,7 +159,7 @@ namespace A
                 // character. An entry without the separator makes IndexOf return -1, and Substring
                 // then throws.
                 string caption = entry.Substring(0, entry.IndexOf(OJ.V(49725)));
-                if (YFI.B == TaxFormLanguage.JI)
+                if (YFI.B == TaxFormLanguage.English)
                     caption = caption.Replace(OJ.V(49728), OJ.V(49731));
                 else
                     caption = caption.Replace(OJ.V(49728), OJ.V(49742));
@@ -261,8 +261,8 @@ namespace A
         /// </summary>
         public static void WY(IWin32Window owner)
         {
-            // The message text depends on whether YFI.B equals TaxFormLanguage.JI. OS makes the same test.
-            string message = YFI.B == TaxFormLanguage.JI ? OJ.V(53401) : OJ.V(52581);
+            // The message text depends on whether YFI.B equals TaxFormLanguage.English. OS makes the same test.
+            string message = YFI.B == TaxFormLanguage.English ? OJ.V(53401) : OJ.V(52581);
             MessageBox.Show(owner, message, OJ.V(54081),
                 MessageBoxButtons.OK);
         }
@@ -469,7 +469,7 @@ namespace A
 
         private void OS()
         {
-            bool useFirstText = YFI.B == TaxFormLanguage.JI;
+            bool useFirstText = YFI.B == TaxFormLanguage.English;
 
             MessageBox.Show(this, useFirstText ? OJ.V(54219) : OJ.V(54100), OJ.V(54320), MessageBoxButtons.OK);
         }

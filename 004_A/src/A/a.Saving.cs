@@ -279,7 +279,7 @@ namespace A
 
         public void VU()
         {
-            if (YFI.B == TaxFormLanguage.P)
+            if (YFI.B == TaxFormLanguage.English)
             {
                 System.Windows.Forms.Help.ShowHelp(this, OJ.V(61740));
                 return;
@@ -296,7 +296,7 @@ namespace A
         public void ZU()
         {
             string text = ApplicationStorage.InstallDir;
-            if (YFI.B == TaxFormLanguage.P)
+            if (YFI.B == TaxFormLanguage.English)
             {
                 text += OJ.V(62004);
             }
@@ -341,7 +341,7 @@ namespace A
         }
 
         /// <summary>
-        /// Shows message when YFI.B is TaxFormLanguage.P and alternateMessage otherwise. The title and icon
+        /// Shows message when YFI.B is TaxFormLanguage.English and alternateMessage otherwise. The title and icon
         /// follow severity, defaulting to error.
         /// </summary>
         private void CU(object owner, string message, string alternateMessage, TaxEngineSeverity severity)
@@ -351,18 +351,18 @@ namespace A
             string text2 = OJ.V(62144);
             switch (severity)
             {
-                case TaxEngineSeverity.P:
+                case TaxEngineSeverity.Information:
                     icon = System.Drawing.SystemIcons.Information;
                     text = OJ.V(62159);
                     text2 = OJ.V(62159);
                     break;
-                case TaxEngineSeverity.V:
+                case TaxEngineSeverity.Warning:
                     icon = System.Drawing.SystemIcons.Warning;
                     text = OJ.V(62184);
                     text2 = OJ.V(62201);
                     break;
             }
-            using (SL dialog = (YFI.B != TaxFormLanguage.P) ? (new SL(alternateMessage, OJ.V(23484) + TaxEngineManager.V + text2, icon)) : (new SL(message, OJ.V(23484) + TaxEngineManager.V + text, icon)))
+            using (SL dialog = (YFI.B != TaxFormLanguage.English) ? (new SL(alternateMessage, OJ.V(23484) + TaxEngineManager.V + text2, icon)) : (new SL(message, OJ.V(23484) + TaxEngineManager.V + text, icon)))
             {
                 dialog.ShowDialog(this);
             }
@@ -375,17 +375,17 @@ namespace A
         {
             System.Drawing.Icon icon = System.Drawing.SystemIcons.Error;
             string text = OJ.V(62131);
-            if (YFI.B == TaxFormLanguage.V)
+            if (YFI.B == TaxFormLanguage.French)
             {
                 text = OJ.V(62144);
             }
             switch (severity)
             {
-                case TaxEngineSeverity.P:
+                case TaxEngineSeverity.Information:
                     icon = System.Drawing.SystemIcons.Information;
                     text = OJ.V(62159);
                     break;
-                case TaxEngineSeverity.V:
+                case TaxEngineSeverity.Warning:
                     icon = System.Drawing.SystemIcons.Warning;
                     text = OJ.V(62159);
                     break;
@@ -466,7 +466,7 @@ namespace A
                 {
                     if (enumerator.Current.L == returnId)
                     {
-                        this.OY.XY(TaxEngineSeverity.B, MSGID.U, Convert.ToString(returnId));
+                        this.OY.XY(TaxEngineSeverity.Error, MSGID.U, Convert.ToString(returnId));
                         return true;
                     }
                 }
@@ -497,7 +497,7 @@ namespace A
                     {
                         if (LM.RP == null)
                         {
-                            CU(this, OJ.V(62230), OJ.V(62376), TaxEngineSeverity.B);
+                            CU(this, OJ.V(62230), OJ.V(62376), TaxEngineSeverity.Error);
                             return;
                         }
                         flag2 = true;
@@ -546,15 +546,15 @@ namespace A
                                 this.BH();
                                 string text = TaxEngineNLS.C(MSGID.R, Convert.ToString(num));
                                 string text2 = "";
-                                // CU shows its first text only when YFI.B is TaxFormLanguage.P and its second
-                                // text otherwise, so for TaxFormLanguage.V the text is moved into the second
+                                // CU shows its first text only when YFI.B is TaxFormLanguage.English and its second
+                                // text otherwise, so for TaxFormLanguage.French the text is moved into the second
                                 // slot.
-                                if (YFI.B == TaxFormLanguage.V)
+                                if (YFI.B == TaxFormLanguage.French)
                                 {
                                     text2 = text;
                                     text = "";
                                 }
-                                CU(this, text, text2, TaxEngineSeverity.B);
+                                CU(this, text, text2, TaxEngineSeverity.Error);
                                 return;
                             }
                         }
@@ -651,7 +651,7 @@ namespace A
                         }
                         string text3 = TaxEngineNLS.M(MSGID.S, Convert.ToString(num2), Convert.ToString(num3));
                         string text4 = "";
-                        if (YFI.B == TaxFormLanguage.V)
+                        if (YFI.B == TaxFormLanguage.French)
                         {
                             text4 = text3;
                             text3 = "";
@@ -660,7 +660,7 @@ namespace A
                         {
                             if (num3 < num2)
                             {
-                                CU(this, text3, text4, TaxEngineSeverity.P);
+                                CU(this, text3, text4, TaxEngineSeverity.Information);
                             }
                         }
                     }
@@ -702,12 +702,12 @@ namespace A
                                 {
                                     string text5 = TaxEngineNLS.C(MSGID.L, Convert.ToString(num4));
                                     string text6 = "";
-                                    if (YFI.B == TaxFormLanguage.V)
+                                    if (YFI.B == TaxFormLanguage.French)
                                     {
                                         text6 = text5;
                                         text5 = "";
                                     }
-                                    CU(this, text5, text6, TaxEngineSeverity.B);
+                                    CU(this, text5, text6, TaxEngineSeverity.Error);
                                     return;
                                 }
                             }
@@ -775,12 +775,12 @@ namespace A
                             }
                             string text7 = TaxEngineNLS.C(MSGID.M, Convert.ToString(num6));
                             string text8 = "";
-                            if (YFI.B == TaxFormLanguage.V)
+                            if (YFI.B == TaxFormLanguage.French)
                             {
                                 text8 = text7;
                                 text7 = "";
                             }
-                            CU(this, text7, text8, TaxEngineSeverity.P);
+                            CU(this, text7, text8, TaxEngineSeverity.Information);
                         }
                     }
                     this.BH();
@@ -790,7 +790,7 @@ namespace A
             {
                 // The report carries TaxFormProcessor.JOP, TaxFormProcessor.B and the runtime version along with the exception
                 // text.
-                CU(this, OJ.V(62581) + ex.Message + OJ.V(62775) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(62884) + ex.Message + OJ.V(62775) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), TaxEngineSeverity.B);
+                CU(this, OJ.V(62581) + ex.Message + OJ.V(62775) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(62884) + ex.Message + OJ.V(62775) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), TaxEngineSeverity.Error);
             }
         }
 
@@ -844,7 +844,7 @@ namespace A
             }
             catch (System.Exception ex)
             {
-                CU(this, OJ.V(63460) + ex.Message, OJ.V(63545) + ex.Message, TaxEngineSeverity.B);
+                CU(this, OJ.V(63460) + ex.Message, OJ.V(63545) + ex.Message, TaxEngineSeverity.Error);
             }
         }
 
@@ -889,7 +889,7 @@ namespace A
                 {
                     File.Copy(text, this.HP, true);
                 }
-                CU(this, OJ.V(63625), OJ.V(63839), TaxEngineSeverity.B);
+                CU(this, OJ.V(63625), OJ.V(63839), TaxEngineSeverity.Error);
             }
             finally
             {
@@ -938,18 +938,18 @@ namespace A
             TaxEngineManager partner = YFI.DV(num);
             if (partner == null || partner.AP == -1)
             {
-                CU(this, TaxEngineNLS.L(MSGID.N), TaxEngineSeverity.B);
+                CU(this, TaxEngineNLS.L(MSGID.N), TaxEngineSeverity.Error);
             }
             else if (!this.OY.UI.Equals(partner.UI))
             {
-                CU(this, TaxEngineNLS.L(MSGID.O), TaxEngineSeverity.B);
+                CU(this, TaxEngineNLS.L(MSGID.O), TaxEngineSeverity.Error);
             }
             else
             {
                 int num2 = partner.AU(OJ.V(8146), OJ.V(48737));
                 if (!partner.GV || num2 != this.OY.RP)
                 {
-                    CU(this, TaxEngineNLS.L(MSGID.P), TaxEngineSeverity.B);
+                    CU(this, TaxEngineNLS.L(MSGID.P), TaxEngineSeverity.Error);
                 }
                 else
                 {
@@ -1064,7 +1064,7 @@ namespace A
                         // refused.
                         if (text.Substring(text.Length - 4).ToUpper().Equals(OJ.V(64277)))
                         {
-                            CU(this, OJ.V(64286), OJ.V(64968), TaxEngineSeverity.B);
+                            CU(this, OJ.V(64286), OJ.V(64968), TaxEngineSeverity.Error);
                             this.MV.Dispose();
                         }
                         else
@@ -1101,12 +1101,12 @@ namespace A
                                         this.BH();
                                         string text2 = TaxEngineNLS.C(MSGID.L, Convert.ToString(num));
                                         string text3 = "";
-                                        if (YFI.B == TaxFormLanguage.V)
+                                        if (YFI.B == TaxFormLanguage.French)
                                         {
                                             text3 = text2;
                                             text2 = "";
                                         }
-                                        CU(this, text2, text3, TaxEngineSeverity.B);
+                                        CU(this, text2, text3, TaxEngineSeverity.Error);
                                         this.MV.Dispose();
                                         return;
                                     }
@@ -1179,14 +1179,14 @@ namespace A
                                 }
                                 string text6 = TaxEngineNLS.C(MSGID.M, Convert.ToString(num3));
                                 string text7 = "";
-                                if (YFI.B == TaxFormLanguage.V)
+                                if (YFI.B == TaxFormLanguage.French)
                                 {
                                     text7 = text6;
                                     text6 = "";
                                 }
                                 if (!this.GP || this.XP != null)
                                 {
-                                    CU(this, text6, text7, TaxEngineSeverity.P);
+                                    CU(this, text6, text7, TaxEngineSeverity.Information);
                                 }
                             }
                         }
@@ -1200,11 +1200,11 @@ namespace A
                 // of the bare message.
                 if (ex.Message.Contains(OJ.V(48825)))
                 {
-                    CU(this, OJ.V(65550) + file + global::A.KS.M(ex) + OJ.V(65629) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(65672) + file + global::A.KS.M(ex) + OJ.V(62775) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), TaxEngineSeverity.B);
+                    CU(this, OJ.V(65550) + file + global::A.KS.M(ex) + OJ.V(65629) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(65672) + file + global::A.KS.M(ex) + OJ.V(62775) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), TaxEngineSeverity.Error);
                 }
                 else
                 {
-                    CU(this, OJ.V(65550) + file + OJ.V(65753) + ex.Message + OJ.V(62775) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(65672) + file + OJ.V(65788) + ex.Message + OJ.V(62775) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), TaxEngineSeverity.B);
+                    CU(this, OJ.V(65550) + file + OJ.V(65753) + ex.Message + OJ.V(62775) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), OJ.V(65672) + file + OJ.V(65788) + ex.Message + OJ.V(62775) + TaxFormProcessor.JOP + OJ.V(62816) + TaxFormProcessor.B + OJ.V(62833) + System.Environment.Version.ToString(), TaxEngineSeverity.Error);
                 }
             }
         }

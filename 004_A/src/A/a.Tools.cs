@@ -48,7 +48,7 @@ namespace A
         {
           if (LM.TP)
           {
-            if (YFI.B == TaxFormLanguage.O)
+            if (YFI.B == TaxFormLanguage.English)
             {
               this.ZV.Text = OJ.V(73321);
             }
@@ -68,7 +68,7 @@ namespace A
           {
             num = this.XP.UsageLeft;
           }
-          if (YFI.B == TaxFormLanguage.O)
+          if (YFI.B == TaxFormLanguage.English)
           {
             this.ZV.Text = this.ZV.Text + OJ.V(73379) + num.ToString();
           }
@@ -85,7 +85,7 @@ namespace A
         // already set.
         if (text.Length < 4)
         {
-          if (YFI.B == TaxFormLanguage.O)
+          if (YFI.B == TaxFormLanguage.English)
           {
             text = OJ.V(73517);
             text2 = OJ.V(73552);
@@ -104,7 +104,7 @@ namespace A
           string text4 = this.OY.RU(OJ.V(41551), OJ.V(73608));
           if (text3.Length < 4)
           {
-            if (YFI.B == TaxFormLanguage.O)
+            if (YFI.B == TaxFormLanguage.English)
             {
               text3 = OJ.V(73517);
               text4 = OJ.V(73552);
@@ -115,7 +115,7 @@ namespace A
               text4 = OJ.V(73584);
             }
           }
-          if (YFI.B == TaxFormLanguage.O)
+          if (YFI.B == TaxFormLanguage.English)
           {
             this.ZV.Text += string.Format(OJ.V(73629), new object[]
             {
@@ -136,7 +136,7 @@ namespace A
             });
           }
         }
-        else if (YFI.B == TaxFormLanguage.O)
+        else if (YFI.B == TaxFormLanguage.English)
         {
           this.ZV.Text += string.Format(OJ.V(74021), text, text2);
         }
@@ -150,7 +150,7 @@ namespace A
           // Appended only when longer than one character.
           if (text5.Length > 1)
           {
-            if (YFI.B == TaxFormLanguage.O)
+            if (YFI.B == TaxFormLanguage.English)
             {
               this.ZV.Text = this.ZV.Text + OJ.V(74264) + text5;
             }
@@ -492,7 +492,7 @@ namespace A
         LM.CI();
         if (this.OY.UI.Equals(OJ.V(58061)))
         {
-          if (YFI.B == TaxFormLanguage.O)
+          if (YFI.B == TaxFormLanguage.English)
           {
             this.BP.Text = OJ.V(74460);
             this.Q.Text = OJ.V(74491);
@@ -506,7 +506,7 @@ namespace A
         }
         else
         {
-          if (YFI.B == TaxFormLanguage.O)
+          if (YFI.B == TaxFormLanguage.English)
           {
             this.BP.Text = OJ.V(72356);
             this.Q.Text = OJ.V(52546);

@@ -97,7 +97,7 @@ namespace A
         public a(string[] args)
         {
             // YFI.B is set from FE before anything reads it, because later messages choose their
-            // text by comparing YFI.B with TaxFormLanguage.L.
+            // text by comparing YFI.B with TaxFormLanguage.English.
             YFI.B = FE;
             RP = new CG();
             // PY reads RP.C, so RP must be created first.
@@ -200,7 +200,7 @@ namespace A
             MP = 1f;
             // Any horizontal DPI other than 96 raises the display warning.
             if ((graphics != null) && (96 != (int)graphics.DpiX))
-                CU(this, OJ.V(74815), OJ.V(75217), TaxEngineSeverity.L);
+                CU(this, OJ.V(74815), OJ.V(75217), TaxEngineSeverity.Warning);
 
 
             IP = ApplicationStorage.InstallDir + OJ.V(75701);
@@ -282,7 +282,7 @@ namespace A
                 string year = TaxFormProcessor.B.Substring(6, 4);
                 if (DateTime.Now < new DateTime(Convert.ToInt32(year), Convert.ToInt32(month), Convert.ToInt32(day)))
                 {
-                    if (YFI.B == TaxFormLanguage.L)
+                    if (YFI.B == TaxFormLanguage.English)
                         MessageBox.Show(OJ.V(76604), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     else
                         MessageBox.Show(OJ.V(76890), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -305,7 +305,7 @@ namespace A
             if (O)
                 if (System.DateTime.Now > new System.DateTime(Convert.ToInt32(TaxEngineManager.P + 1), Convert.ToInt32(3), Convert.ToInt32(5)))
                 {
-                    if (YFI.B == TaxFormLanguage.L)
+                    if (YFI.B == TaxFormLanguage.English)
                         MessageBox.Show(OJ.V(77271), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     else
                         MessageBox.Show(OJ.V(77791), OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -438,7 +438,7 @@ namespace A
         /// </summary>
         public void IY()
         {
-            Boolean isDefaultLanguage = YFI.B == TaxFormLanguage.L;
+            Boolean isDefaultLanguage = YFI.B == TaxFormLanguage.English;
             Process[] processes = System.Diagnostics.Process.GetProcesses();
             foreach (var process in processes)
             {
@@ -916,7 +916,7 @@ namespace A
 
             catch (System.Exception error)
             {
-                Boolean isDefaultLanguage = YFI.B == TaxFormLanguage.L;
+                Boolean isDefaultLanguage = YFI.B == TaxFormLanguage.English;
 
                 // Only exceptions whose message contains the OJ.V(48825) text produce a message.
                 // All others are dropped silently.

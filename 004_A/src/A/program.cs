@@ -33,7 +33,7 @@ namespace A
                     }
                     catch (System.Exception E)
                     {
-                        CU(this, OJ.V(70458), OJ.V(70660), TaxEngineSeverity.A);
+                        CU(this, OJ.V(70458), OJ.V(70660), TaxEngineSeverity.Error);
                     }
                     if (OY.WP == false) return;
 
@@ -142,7 +142,7 @@ namespace A
                     }
                     catch (System.Exception E)
                     {
-                        CU(this, OJ.V(70458), OJ.V(70660), TaxEngineSeverity.A);
+                        CU(this, OJ.V(70458), OJ.V(70660), TaxEngineSeverity.Error);
                     }
                     // OY.MZ is raised only around DA, BA and OJ and is lowered before any message
                     // is shown.
@@ -154,14 +154,14 @@ namespace A
                     // A nonempty list from BA stops here and calls HE.
                     if (I.Count != 0)
                     {
-                        CU(this, OJ.V(70873), OJ.V(71005), TaxEngineSeverity.A);
+                        CU(this, OJ.V(70873), OJ.V(71005), TaxEngineSeverity.Error);
                         HE(null, null);
                         return;
                     }
                     // Four or more entries from OY.RU block the dialog.
                     if (OY.RU(OJ.V(8146), OJ.V(71167)).Length >= 4)
                     {
-                        CU(this, OJ.V(71194), OJ.V(71293), TaxEngineSeverity.A);
+                        CU(this, OJ.V(71194), OJ.V(71293), TaxEngineSeverity.Error);
                         return;
                     }
                     XU L = new XU();

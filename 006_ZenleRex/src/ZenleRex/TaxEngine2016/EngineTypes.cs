@@ -6,9 +6,9 @@ namespace ZenleRex.TaxEngine
     /// </summary>
     public enum TaxEngineSeverity
     {
-        Information = 0, Info = Information, INFO = Information, P = Information,
-        Warning = 1, WARNING = Warning, V = Warning, L = Warning,
-        Error = 2, ERROR = Error, A = Error, B = Error, PU = Error
+        Information = 0, Info = Information, INFO = Information,
+        Warning = 1, WARNING = Warning,
+        Error = 2, ERROR = Error
     }
 
     /// <summary>
@@ -18,10 +18,7 @@ namespace ZenleRex.TaxEngine
     public enum TaxFormLanguage
     {
         English = 0, ENGLISH = English, EN = English, en = English, eEnglish = English, eng = English, en_CA = English,
-        O = English, L = English, P = English, None = English, US = English, IRS = English, State = English, DWP = English,
-        JE = English, Standard = English, JI = English, LU = English, Z = English, TY = English, D = English, A = English,
-        French = 1, FRENCH = French, FR = French, eFrench = French, Fran = French, FR_CA = French, Français = French,
-        V = French, T = French, LLC = French, CWP = French,
+        French = 1, FRENCH = French, FR = French, eFrench = French, FR_CA = French, Français = French,
         Both = 2, ubth = Both, Independent = Both, Bilingual = Both, none = Both
     }
 
@@ -43,11 +40,11 @@ namespace ZenleRex.TaxEngine
 
     /// <summary>
     /// A return's state in a batch check before filing: OK not checked yet; DA errors found, CL questions
-    /// to answer, EN warnings only, CA ready to file (Ld, Vb: the spellings of DA, CL some callers use).
+    /// to answer, EN warnings only, CA ready to file.
     /// </summary>
     public enum ReturnStatus
     {
-        OK, DA, CL, EN, CA, Ld = DA, Vb = CL
+        OK, DA, CL, EN, CA
     }
 
     /// <summary>

@@ -52,11 +52,11 @@ namespace A
     /// Territories (OC) the Deline lands question (Tlicho2) and the First Nation question
     /// (FirstNationId); Newfoundland and Labrador (QX) adds none.
     /// </summary>
-    public class G2ProvinceQuestions : UserControl
+    public class ProvinceQuestions : UserControl
     {
         private int top = 8;
 
-        public G2ProvinceQuestions() { Size = new Size(652, 150); }
+        public ProvinceQuestions() { Size = new Size(652, 150); }
 
         private void AddRow(string column, params Control[] answers)
         {
@@ -87,8 +87,8 @@ namespace A
         }
     }
 
-    public class AZ : G2ProvinceQuestions { public void U() { AddText("FirstNationId", 5); AddYesNo("Tlicho2"); } }
-    public class OC : G2ProvinceQuestions { public void U() { AddYesNo("Tlicho2"); AddYesNo("FirstNationId"); } }
+    public class AZ : ProvinceQuestions { public void U() { AddText("FirstNationId", 5); AddYesNo("Tlicho2"); } }
+    public class OC : ProvinceQuestions { public void U() { AddYesNo("Tlicho2"); AddYesNo("FirstNationId"); } }
     public class QX : UserControl { public void V() { } }
 
     /// <summary>

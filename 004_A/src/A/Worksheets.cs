@@ -12,7 +12,7 @@ namespace A
     /// less their expenses, and their total. OK writes the amounts typed (a blank one is left as
     /// it was), then the total into line 104.
     /// </summary>
-    public class FB : G4ReturnDialog
+    public class FB : ReturnDialog
     {
         private const string Table = "UserT1Line104";
         private static readonly string[] Summed = { "Line01", "Line02", "Line03", "Line04", "Line05", "Line06", "Foreign" };
@@ -82,7 +82,7 @@ namespace A
     /// total into line 130; when the recoveries (L6810, L6811) exceed that total it says so and
     /// stays open.
     /// </summary>
-    public class QB : G4ReturnDialog
+    public class QB : ReturnDialog
     {
         private const string Table = "UserT1Line130";
         private readonly Dictionary<string, TextBox> lines;
@@ -156,7 +156,7 @@ namespace A
     /// The worksheet of line 115, other pensions (005's T1Line115): the amounts by source and their
     /// total. OK writes every amount and the total into line 115.
     /// </summary>
-    public class WB : G4ReturnDialog
+    public class WB : ReturnDialog
     {
         private const string Table = "UserT1Line115";
         private readonly Dictionary<string, TextBox> lines;
@@ -210,7 +210,7 @@ namespace A
     /// They show only while the split is elected (LSplit); they are read-only, the last part
     /// excepted, on linked returns or when LSp is not checked. OK writes the seven amounts.
     /// </summary>
-    public class ZN : G4ReturnDialog
+    public class ZN : ReturnDialog
     {
         private const string Table = "T1032";
         private readonly Dictionary<string, TextBox> lines;
@@ -259,7 +259,7 @@ namespace A
     /// it (code "1", 1.0), none (code "2", 0.0) or a fraction typed. With no answer the part is 1.0
     /// and the line is marked unanswered (Line40MBS empty). A fraction out of range is refused.
     /// </summary>
-    public class LX : G4ReturnDialog
+    public class LX : ReturnDialog
     {
         private const string Table = "P479";
         private readonly RadioButton notManitoba = new RadioButton { Text = "1.0", Location = new Point(12, 6), AutoSize = true };
@@ -334,7 +334,7 @@ namespace A
     /// the rest is claimed. OK writes the listed donations, the amounts carried and the spouse's
     /// part, which the spouse's return receives as well.
     /// </summary>
-    public class GG : G4ReturnDialog
+    public class GG : ReturnDialog
     {
         private const string Table = "UserSchedule9";
         private readonly ZL detail = new ZL("S9Details", false);
@@ -422,14 +422,14 @@ namespace A
     /// those the engine computes shown, the others typed, and their total. OK writes the amounts
     /// typed, refusing a negative one where the engine does not allow it, then the total.
     /// </summary>
-    public class G4Lines : G4ReturnDialog
+    public class LinesDialog : ReturnDialog
     {
         private readonly string table, line;
         private readonly List<TextBox> amounts = new List<TextBox>();
         private readonly Dictionary<string, TextBox> typed = new Dictionary<string, TextBox>();
         private readonly TextBox total;
 
-        public G4Lines(TaxEngineManager data, string table, string[] computed, string[] typedColumns, string line) : base(data)
+        public LinesDialog(TaxEngineManager data, string table, string[] computed, string[] typedColumns, string line) : base(data)
         {
             this.table = table;
             this.line = line;
@@ -504,13 +504,13 @@ namespace A
     }
 
     /// <summary>Line 207, the registered pension plan deduction: from the slips and other.</summary>
-    public class PN : G4Lines
+    public class PN : LinesDialog
     {
         public PN(TaxEngineManager data) : base(data, "UserNetIncome", new[] { "Line207_1" }, new[] { "Line207_O" }, "Line207") { }
     }
 
     /// <summary>Line 256, additional deductions: those of the slips and those typed.</summary>
-    public class IN : G4Lines
+    public class IN : LinesDialog
     {
         public IN(TaxEngineManager data) : base(data, "UserTaxableIncome", new[] { "Line256_1", "Line256_2", "Line256_8" },
             new[] { "Line256_7", "Line256_3", "Line256_4", "Line256_5", "Line256_6" }, "Line256") { }
@@ -525,7 +525,7 @@ namespace A
     /// is available or than the limit. OK writes them; when there is neither limit nor transfer
     /// but contributions other than repayments, it warns that the claim may be wrong.
     /// </summary>
-    public class KC : G4ReturnDialog
+    public class KC : ReturnDialog
     {
         private const string Table = "UserSchedule7";
         private readonly CheckBox maximize = new CheckBox { Text = "MaxIt", Dock = DockStyle.Top };
@@ -638,7 +638,7 @@ namespace A
     /// Only Ontario and Québec take provincial transfers of their own, elsewhere they follow the
     /// federal ones. OK writes what is typed.
     /// </summary>
-    public class XX : G4ReturnDialog
+    public class XX : ReturnDialog
     {
         private const string Table = "UserFederalTax";
         private static readonly string[] AmountColumns = { "Line330_A", "Line330_A2", "Line330_V", "Line330_V2", "Line330_M", "Line330_M2", "Line330_O" };

@@ -6,7 +6,7 @@ using ZenleRex.TaxEngine;
 
 namespace A
 {
-    public static class G4Joins
+    public static class EfileJoins
     {
         /// <summary>A netfile prompt (GetNetfilePrompts): the text, the field it sets and what yes and no store.</summary>
         extension(NetfilePrompt)

@@ -11,11 +11,11 @@ namespace A
     /// A dialog of the main window: the program's title and an OK/Cancel bar that closes it with its
     /// result. The dialogs below add what their callers read.
     /// </summary>
-    public class G4Dialog : Form
+    public class ProgramDialog : Form
     {
         protected readonly VC Buttons = new VC { Dock = DockStyle.Bottom, Height = 40, R = true };
 
-        public G4Dialog()
+        public ProgramDialog()
         {
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
@@ -40,12 +40,12 @@ namespace A
     /// A dialog about one return (Data), with its boxes one under the other, each under the name of
     /// the engine column it shows.
     /// </summary>
-    public class G4ReturnDialog : G4Dialog
+    public class ReturnDialog : ProgramDialog
     {
         protected readonly TaxEngineManager Data;
         private TableLayoutPanel fields;
 
-        public G4ReturnDialog(TaxEngineManager data)
+        public ReturnDialog(TaxEngineManager data)
         {
             Data = data;
         }
@@ -125,11 +125,11 @@ namespace A
     /// A dialog about one return that may end by asking for a form to be opened: its result is the
     /// form's name, or OJ.V(61617) for none.
     /// </summary>
-    public class G4FormChoice : G4ReturnDialog
+    public class FormChoiceDialog : ReturnDialog
     {
         protected string Choice = OJ.V(61617);
 
-        public G4FormChoice(TaxEngineManager data) : base(data)
+        public FormChoiceDialog(TaxEngineManager data) : base(data)
         {
         }
 
@@ -146,12 +146,12 @@ namespace A
     /// T777), rental income (YG, T776), farming income (GL, T2042), and for RH the business form
     /// of its kind (0 T2124, 6 T2124C, 12 T2032, 18 T2121; any other kind opens nothing).
     /// </summary>
-    public class VN : G4FormChoice { public VN(TaxEngineManager data) : base(data) { Offer("FT777(1)"); } public string DP { get { return Choice; } } }
-    public class YG : G4FormChoice { public YG(TaxEngineManager data) : base(data) { Offer("FT776(1)"); } public string EV { get { return Choice; } } }
-    public class NG : G4FormChoice { public NG(TaxEngineManager data) : base(data) { } public string EV { get { return Choice; } } }
-    public class GL : G4FormChoice { public GL(TaxEngineManager data) : base(data) { Offer("FT2042(1)"); } public string KV { get { return Choice; } } }
+    public class VN : FormChoiceDialog { public VN(TaxEngineManager data) : base(data) { Offer("FT777(1)"); } public string DP { get { return Choice; } } }
+    public class YG : FormChoiceDialog { public YG(TaxEngineManager data) : base(data) { Offer("FT776(1)"); } public string EV { get { return Choice; } } }
+    public class NG : FormChoiceDialog { public NG(TaxEngineManager data) : base(data) { } public string EV { get { return Choice; } } }
+    public class GL : FormChoiceDialog { public GL(TaxEngineManager data) : base(data) { Offer("FT2042(1)"); } public string KV { get { return Choice; } } }
 
-    public class RH : G4FormChoice
+    public class RH : FormChoiceDialog
     {
         public RH(TaxEngineManager data, int kind) : base(data)
         {
@@ -167,26 +167,26 @@ namespace A
         public string CV { get { return Choice; } }
     }
 
-    public class EG : G4ReturnDialog { public EG(TaxEngineManager data) : base(data) { } }
-    public class WX : G4ReturnDialog { public WX(TaxEngineManager data) : base(data) { } }
+    public class EG : ReturnDialog { public EG(TaxEngineManager data) : base(data) { } }
+    public class WX : ReturnDialog { public WX(TaxEngineManager data) : base(data) { } }
 
-    public class OL : G4Dialog { }
-    public class JE : G4Dialog { }
-    public class HH : G4Dialog { }
-    public class XE : G4Dialog { }
-    public class JU : G4Dialog { }
-    public class JG : G4Dialog { }
-    public class JZ : G4Dialog { }
-    public class WC : G4Dialog { }
+    public class OL : ProgramDialog { }
+    public class JE : ProgramDialog { }
+    public class HH : ProgramDialog { }
+    public class XE : ProgramDialog { }
+    public class JU : ProgramDialog { }
+    public class JG : ProgramDialog { }
+    public class JZ : ProgramDialog { }
+    public class WC : ProgramDialog { }
 
     /// <summary>Shown instead of a message when BV says the tool is there.</summary>
-    public class YN : G4Dialog
+    public class YN : ProgramDialog
     {
         public static bool BV { get; set; }
     }
 
     /// <summary>Opened from the e-file menu when B, asked first, accepts.</summary>
-    public class BU : G4Dialog
+    public class BU : ProgramDialog
     {
         public bool B(IWin32Window owner)
         {
@@ -195,14 +195,14 @@ namespace A
     }
 
     /// <summary>The attachments window (true: the provincial one).</summary>
-    public class JC : G4Dialog { public JC() { } public JC(bool provincial) { } }
+    public class JC : ProgramDialog { public JC() { } public JC(bool provincial) { } }
 
     /// <summary>
     /// The pension split optimizer of linked returns: SB, with the progress of its search. O: opened
     /// from the T1032 election, so the split is on and not offered. OK applies the amount found,
     /// Cancel puts back the amounts the returns had.
     /// </summary>
-    public class EU : G4Dialog
+    public class EU : ProgramDialog
     {
         private readonly SB optimizer = new SB { Dock = DockStyle.Fill };
         private readonly ProgressBar progress = new ProgressBar { Dock = DockStyle.Bottom, Maximum = 100 };
@@ -230,7 +230,7 @@ namespace A
     /// separated or divorced), set before it is shown: the netfile answers (L5522) and, for a
     /// widow, the spouse's date of death.
     /// </summary>
-    public class HX : G4Dialog
+    public class HX : ProgramDialog
     {
         private readonly CheckBox confirm = new CheckBox { Location = new Point(12, 12), AutoSize = true };
         private readonly CheckBox breakdown = new CheckBox { Location = new Point(12, 40), AutoSize = true };
@@ -336,7 +336,7 @@ namespace A
     /// Picks a dependant of the return (those with a child entry): L is the position chosen in the
     /// list, the first one until another is chosen.
     /// </summary>
-    public class OB : G4Dialog
+    public class OB : ProgramDialog
     {
         private readonly ListBox list = new ListBox { Dock = DockStyle.Fill };
 
@@ -362,13 +362,13 @@ namespace A
     }
 
     /// <summary>A choice from a list for a field (P the table, V the column, Z the row).</summary>
-    public class YU : G4Dialog { public YU(string table, string column, int row) { } }
+    public class YU : ProgramDialog { public YU(string table, string column, int row) { } }
 
     /// <summary>As YU, for the other kinds of list (O).</summary>
-    public class EX : G4Dialog { public EX(LS kind, string table, string column, int row) { } }
+    public class EX : ProgramDialog { public EX(LS kind, string table, string column, int row) { } }
 
     /// <summary>Asks for the name of a form to open (C).</summary>
-    public class DM : G4Dialog
+    public class DM : ProgramDialog
     {
         private readonly TextBox name = new TextBox { Location = new Point(12, 20), Width = 300 };
 
@@ -382,7 +382,7 @@ namespace A
     }
 
     /// <summary>A message with its title and icon.</summary>
-    public class SL : G4Dialog
+    public class SL : ProgramDialog
     {
         public SL(string message, string title, Icon icon)
         {
@@ -394,17 +394,17 @@ namespace A
     }
 
     /// <summary>A text in a window: messages (YY, KU), a help text (ZL with U), a text with its title (XN), the error that ended the program (XG).</summary>
-    public class YY : G4Dialog { public YY(string text) { AddText(text); } }
-    public class KU : G4Dialog { public KU(string text) { AddText(text); } }
-    public class XG : G4Dialog { public XG(string text) { AddText(text); } }
-    public class XN : G4Dialog { public XN(string text, string title) { Text = title; AddText(text); } }
+    public class YY : ProgramDialog { public YY(string text) { AddText(text); } }
+    public class KU : ProgramDialog { public KU(string text) { AddText(text); } }
+    public class XG : ProgramDialog { public XG(string text) { AddText(text); } }
+    public class XN : ProgramDialog { public XN(string text, string title) { Text = title; AddText(text); } }
 
     /// <summary>
     /// The detailed amounts of a line: the descriptions and amounts of the table's rows, edited in a
     /// grid under their total; OK writes them back in order, or the caller does later through
     /// Commit. U is the window's title.
     /// </summary>
-    public class ZL : G4Dialog
+    public class ZL : ProgramDialog
     {
         private readonly string table;
 
@@ -498,13 +498,13 @@ namespace A
     }
 
     /// <summary>Two texts, one under the other.</summary>
-    public class ML : G4Dialog
+    public class ML : ProgramDialog
     {
         public ML(string first, string second) { AddText(first + Environment.NewLine + Environment.NewLine + second); }
     }
 
     /// <summary>The rows of a table (string[row, column]), the one at the index selected.</summary>
-    public class IG : G4Dialog
+    public class IG : ProgramDialog
     {
         private readonly ListView list = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true };
 
@@ -532,7 +532,7 @@ namespace A
     }
 
     /// <summary>A date no later than M, starting at C; L is set when a date was chosen (OK).</summary>
-    public class HQY : G4Dialog
+    public class HQY : ProgramDialog
     {
         private readonly DateTimePicker picker = new DateTimePicker { Location = new Point(12, 20) };
 
@@ -549,10 +549,10 @@ namespace A
     }
 
     /// <summary>Asked on exit while the program is not registered; Cancel keeps it open.</summary>
-    public class KB : G4Dialog { }
+    public class KB : ProgramDialog { }
 
     /// <summary>About the program: its name, version and build date.</summary>
-    public class UX : G4Dialog
+    public class UX : ProgramDialog
     {
         public UX()
         {
@@ -561,7 +561,7 @@ namespace A
     }
 
     /// <summary>The file's password: A removes it, R is the new one.</summary>
-    public class RL : G4Dialog
+    public class RL : ProgramDialog
     {
         private readonly CheckBox remove = new CheckBox { Text = "Remove the password", Location = new Point(12, 50), AutoSize = true };
         private readonly TextBox password = new TextBox { Location = new Point(12, 20), Width = 300, UseSystemPasswordChar = true };
@@ -580,7 +580,7 @@ namespace A
     /// Registration: the serial typed is checked by the licence (BP); a good one is stored where the
     /// main window reads it.
     /// </summary>
-    public class SH : G4Dialog
+    public class SH : ProgramDialog
     {
         private static readonly int[] SerialKeys = { 74679, 74692, 74705, 74718, 74731 };
         private readonly TextBox serial = new TextBox { Location = new Point(12, 20), Width = 400 };
@@ -615,7 +615,7 @@ namespace A
     /// Adds and removes forms of the return: every form of the federal (JP) and provincial (AP)
     /// catalogs, checked when open; on OK the forms whose check changed are marked (K).
     /// </summary>
-    public class SG : G4Dialog
+    public class SG : ProgramDialog
     {
         private readonly CheckedListBox list = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true };
         private readonly System.Collections.Generic.List<T> forms = new System.Collections.Generic.List<T>();
@@ -642,7 +642,7 @@ namespace A
     }
 
     /// <summary>The window of a schedule's details (N), in gross-adjust mode or not.</summary>
-    public class SY : G4Dialog
+    public class SY : ProgramDialog
     {
         public SY(bool grossAdjust) { }
         public string N { get; set; }
@@ -652,7 +652,7 @@ namespace A
     /// ReFILE: the return's last filing (its confirmation GP), to be confirmed before it is sent
     /// again; OK is enabled once both boxes are ticked.
     /// </summary>
-    public class XU : G4Dialog
+    public class XU : ProgramDialog
     {
         private readonly CheckBox first = new CheckBox { Location = new Point(12, 60), AutoSize = true };
         private readonly CheckBox second = new CheckBox { Location = new Point(12, 84), AutoSize = true };

@@ -6,7 +6,7 @@ using ZenleRex.TaxEngine;
 
 namespace A
 {
-    public static class G2Joins
+    public static class WizardJoins
     {
         extension(TaxFormBaseText)
         {

@@ -6,7 +6,7 @@ namespace A
     /// <summary>
     /// The names 004_A gives the members of the engine's return object (TaxEngineManager).
     /// </summary>
-    public static class DFIMembers
+    public static class TaxEngineManagerJoins
     {
         extension(TaxEngineManager)
         {

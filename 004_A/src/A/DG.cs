@@ -9,8 +9,6 @@ using ZenleRex.TaxEngine;
 
 using PdfSharp.Pdf;
 using PdfSharp.Drawing;
-using PointF = PdfSharp.Drawing.XPoint;
-using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 
 namespace A
 {
@@ -140,14 +138,14 @@ namespace A
 			XPen thickPen = new XPen(XColors.Black,2);
 			XSolidBrush brush = new XSolidBrush(XColors.Black);
 
-			XFont regularFont = new XFont(OJ.V(10286),9,XFontStyle.Regular,new XPdfFontOptions(PdfFontEncoding.WinAnsi));
-			XFont boldFont = new XFont(OJ.V(10286),9,XFontStyle.Bold,new XPdfFontOptions(PdfFontEncoding.WinAnsi));
-			XFont titleFont = new XFont(OJ.V(10286),11,XFontStyle.Bold,new XPdfFontOptions(PdfFontEncoding.WinAnsi));
+			XFont regularFont = new XFont(OJ.V(10286),9,XFontStyleEx.Regular,new XPdfFontOptions(PdfFontEncoding.WinAnsi));
+			XFont boldFont = new XFont(OJ.V(10286),9,XFontStyleEx.Bold,new XPdfFontOptions(PdfFontEncoding.WinAnsi));
+			XFont titleFont = new XFont(OJ.V(10286),11,XFontStyleEx.Bold,new XPdfFontOptions(PdfFontEncoding.WinAnsi));
 
-			PointF position = new PointF(200, 50);
+			XPoint position = new XPoint(200, 50);
 			gfx.DrawString(OJ.V(627254), titleFont, brush, position);
 
-			position = new PointF(500, 40);
+			position = new XPoint(500, 40);
 			gfx.DrawString(DateTime.Now.ToString(OJ.V(113151)), regularFont, brush, position);
 
 			float left = 40;
@@ -156,7 +154,7 @@ namespace A
 			float infoTop = 100;
 			float labelWidth = 200;
 			// top box
-			position = new PointF(40, 80);
+			position = new XPoint(40, 80);
 			gfx.DrawString(OJ.V(38024), titleFont, brush, position);
 			// The info box spans y 90 to 210 (infoTop − 10 to infoTop + 5 × 20 + 10) for six
 			// 20-point rows. It spans x 40 to 560, the width of four 130-point columns, and the
@@ -165,48 +163,48 @@ namespace A
 			gfx.DrawRectangle(new XSolidBrush(XColors.LightGray), rectangle);
 
 			// box borders
-			gfx.DrawLine(thickPen, new PointF(left, infoTop - 10), new PointF(left + 4f * columnWidth, infoTop - 10));
-			gfx.DrawLine(thickPen, new PointF(left, infoTop + 5 * rowHeight + 10), new PointF(left + 4f * columnWidth, infoTop + 5 * rowHeight + 10));
-			gfx.DrawLine(thickPen, new PointF(left, infoTop - 11), new PointF(left, infoTop + 5 * rowHeight + 11));
-			gfx.DrawLine(thickPen, new PointF(left + 4f * columnWidth, infoTop - 11), new PointF(left + 4f * columnWidth, infoTop + 5 * rowHeight + 11));
-			gfx.DrawLine(thinPen, new PointF(left + labelWidth - 5, infoTop - 10), new PointF(left + labelWidth - 5, infoTop + 5 * rowHeight + 10));
+			gfx.DrawLine(thickPen, new XPoint(left, infoTop - 10), new XPoint(left + 4f * columnWidth, infoTop - 10));
+			gfx.DrawLine(thickPen, new XPoint(left, infoTop + 5 * rowHeight + 10), new XPoint(left + 4f * columnWidth, infoTop + 5 * rowHeight + 10));
+			gfx.DrawLine(thickPen, new XPoint(left, infoTop - 11), new XPoint(left, infoTop + 5 * rowHeight + 11));
+			gfx.DrawLine(thickPen, new XPoint(left + 4f * columnWidth, infoTop - 11), new XPoint(left + 4f * columnWidth, infoTop + 5 * rowHeight + 11));
+			gfx.DrawLine(thinPen, new XPoint(left + labelWidth - 5, infoTop - 10), new XPoint(left + labelWidth - 5, infoTop + 5 * rowHeight + 10));
 
-			position = new PointF(left + 5, infoTop + 2.5f);
+			position = new XPoint(left + 5, infoTop + 2.5f);
 			gfx.DrawString(OJ.V(627299), boldFont, brush, position);
-			position = new PointF(left + labelWidth, infoTop + 2.5f);
+			position = new XPoint(left + labelWidth, infoTop + 2.5f);
 			gfx.DrawString(filePath, regularFont, brush, position);
 
-			gfx.DrawLine(thinPen, new PointF(left, infoTop + rowHeight - 10), new PointF(left + 4f * columnWidth, infoTop + rowHeight - 10));
-			position = new PointF(left + 5, infoTop + rowHeight + 2.5f);
+			gfx.DrawLine(thinPen, new XPoint(left, infoTop + rowHeight - 10), new XPoint(left + 4f * columnWidth, infoTop + rowHeight - 10));
+			position = new XPoint(left + 5, infoTop + rowHeight + 2.5f);
 			gfx.DrawString(OJ.V(627338), boldFont, brush, position);
-			position = new PointF(left + labelWidth, infoTop + rowHeight + 2.5f);
+			position = new XPoint(left + labelWidth, infoTop + rowHeight + 2.5f);
 			gfx.DrawString(secondInfo, regularFont, brush, position);
 
-			gfx.DrawLine(thinPen, new PointF(left, infoTop + 2.0f * rowHeight - 10), new PointF(left + 4f * columnWidth, infoTop + 2.0f * rowHeight - 10));
-			position = new PointF(left + 5, infoTop + 2.0f * rowHeight + 2.5f);
+			gfx.DrawLine(thinPen, new XPoint(left, infoTop + 2.0f * rowHeight - 10), new XPoint(left + 4f * columnWidth, infoTop + 2.0f * rowHeight - 10));
+			position = new XPoint(left + 5, infoTop + 2.0f * rowHeight + 2.5f);
 			gfx.DrawString(OJ.V(627391), boldFont, brush, position);
-			position = new PointF(left + labelWidth, infoTop + 2.0f * rowHeight + 2.5f);
+			position = new XPoint(left + labelWidth, infoTop + 2.0f * rowHeight + 2.5f);
 			gfx.DrawString(thirdInfo, regularFont, brush, position);
 
-			gfx.DrawLine(thinPen, new PointF(left, infoTop + 3 * rowHeight - 10), new PointF(left + 4f * columnWidth, infoTop + 3 * rowHeight - 10));
-			position = new PointF(left + 5, infoTop + 3 * rowHeight + 2.5f);
+			gfx.DrawLine(thinPen, new XPoint(left, infoTop + 3 * rowHeight - 10), new XPoint(left + 4f * columnWidth, infoTop + 3 * rowHeight - 10));
+			position = new XPoint(left + 5, infoTop + 3 * rowHeight + 2.5f);
 			gfx.DrawString(OJ.V(627440), boldFont, brush, position);
-			position = new PointF(left + labelWidth, infoTop + 3 * rowHeight + 2.5f);
+			position = new XPoint(left + labelWidth, infoTop + 3 * rowHeight + 2.5f);
 			gfx.DrawString(fourthInfo, regularFont, brush, position);
 
-			gfx.DrawLine(thinPen, new PointF(left, infoTop + 4 * rowHeight - 10), new PointF(left + 4f * columnWidth, infoTop + 4 * rowHeight - 10));
-			position = new PointF(left + 5, infoTop + 4 * rowHeight + 2.5f);
+			gfx.DrawLine(thinPen, new XPoint(left, infoTop + 4 * rowHeight - 10), new XPoint(left + 4f * columnWidth, infoTop + 4 * rowHeight - 10));
+			position = new XPoint(left + 5, infoTop + 4 * rowHeight + 2.5f);
 			gfx.DrawString(OJ.V(627477), boldFont, brush, position);
-			position = new PointF(left + labelWidth, infoTop + 4 * rowHeight + 2.5f);
+			position = new XPoint(left + labelWidth, infoTop + 4 * rowHeight + 2.5f);
 			gfx.DrawString(fifthInfo, regularFont, brush, position);
 
-			gfx.DrawLine(thinPen, new PointF(left, infoTop + 5 * rowHeight - 10), new PointF(left + 4f * columnWidth, infoTop + 5 * rowHeight - 10));
-			position = new PointF(left + 5, infoTop + 5 * rowHeight + 2.5f);
+			gfx.DrawLine(thinPen, new XPoint(left, infoTop + 5 * rowHeight - 10), new XPoint(left + 4f * columnWidth, infoTop + 5 * rowHeight - 10));
+			position = new XPoint(left + 5, infoTop + 5 * rowHeight + 2.5f);
 			gfx.DrawString(OJ.V(627508), boldFont, brush, position);
-			position = new PointF(left + labelWidth, infoTop + 5 * rowHeight + 2.5f);
+			position = new XPoint(left + labelWidth, infoTop + 5 * rowHeight + 2.5f);
 			gfx.DrawString(sixthInfo, regularFont, brush, position);
 
-			position = new PointF(40, 230);
+			position = new XPoint(40, 230);
 			gfx.DrawString(OJ.V(627561), titleFont, brush, position);
 			float tableStart = 250;
 
@@ -217,26 +215,26 @@ namespace A
 			float textX = left + 5;
 
 			float rowBottom = tableStart;
-			PointF headerTopLeft = new PointF(left, rowBottom - 10);
+			XPoint headerTopLeft = new XPoint(left, rowBottom - 10);
 			// The header band is 30 points high, from tableStart − 10 to tableStart + 20. The
 			// first row's text lands at tableStart + 35.
 			rowBottom += rowHeight + 10;
-			PointF headerBottomRight = new PointF(left + 4f * columnWidth, rowBottom - 10);
+			XPoint headerBottomRight = new XPoint(left + 4f * columnWidth, rowBottom - 10);
 			rectangle = new XRect(headerTopLeft.X, headerTopLeft.Y, headerBottomRight.X - headerTopLeft.X, headerBottomRight.Y - headerTopLeft.Y);
 			gfx.DrawRectangle(new XSolidBrush(XColors.LightGray), rectangle);
-			gfx.DrawLine(thickPen, headerTopLeft, new PointF(left + 4f * columnWidth, tableStart - 10));
-			gfx.DrawLine(thickPen, new PointF(left, rowBottom - 10), headerBottomRight);
+			gfx.DrawLine(thickPen, headerTopLeft, new XPoint(left + 4f * columnWidth, tableStart - 10));
+			gfx.DrawLine(thickPen, new XPoint(left, rowBottom - 10), headerBottomRight);
 
-			position = new PointF(textX, textY);
+			position = new XPoint(textX, textY);
 			gfx.DrawString(OJ.V(627594), boldFont, brush, position);
 			textX += columnWidth;
-			position = new PointF(textX, textY);
+			position = new XPoint(textX, textY);
 			gfx.DrawString(OJ.V(500859), boldFont, brush, position);
 			textX += columnWidth;
-			position = new PointF(textX, textY);
+			position = new XPoint(textX, textY);
 			gfx.DrawString(OJ.V(500880), boldFont, brush, position);
 			textX += columnWidth;
-			position = new PointF(textX, textY);
+			position = new XPoint(textX, textY);
 			if (useOwnDetailHeader)
 			{
 				gfx.DrawString(OJ.V(627641), boldFont, brush, position);
@@ -263,15 +261,15 @@ namespace A
 				if (rowBottom > 740)
 				{
 					//Draw the final line
-					gfx.DrawLine(thickPen, new PointF(left, rowBottom - 10), new PointF(left + 4f * columnWidth, rowBottom - 10));
+					gfx.DrawLine(thickPen, new XPoint(left, rowBottom - 10), new XPoint(left + 4f * columnWidth, rowBottom - 10));
 					// The vertical borders run from tableTop to the current bottom, so each page's
 					// part of the table is closed before the page changes. The thick lines reach 1
 					// point past the horizontals so the 2-point corners meet.
-					gfx.DrawLine(thickPen, new PointF(left, tableTop - 11), new PointF(left, rowBottom - 9));
-					gfx.DrawLine(thinPen, new PointF(left + columnWidth, tableTop - 10), new PointF(left + columnWidth, rowBottom - 10));
-					gfx.DrawLine(thinPen, new PointF(left + 2f * columnWidth, tableTop - 10), new PointF(left + 2f * columnWidth, rowBottom - 10));
-					gfx.DrawLine(thinPen, new PointF(left + 3f * columnWidth, tableTop - 10), new PointF(left + 3f * columnWidth, rowBottom - 10));
-					gfx.DrawLine(thickPen, new PointF(left + 4f * columnWidth, tableTop - 11), new PointF(left + 4f * columnWidth, rowBottom - 9));
+					gfx.DrawLine(thickPen, new XPoint(left, tableTop - 11), new XPoint(left, rowBottom - 9));
+					gfx.DrawLine(thinPen, new XPoint(left + columnWidth, tableTop - 10), new XPoint(left + columnWidth, rowBottom - 10));
+					gfx.DrawLine(thinPen, new XPoint(left + 2f * columnWidth, tableTop - 10), new XPoint(left + 2f * columnWidth, rowBottom - 10));
+					gfx.DrawLine(thinPen, new XPoint(left + 3f * columnWidth, tableTop - 10), new XPoint(left + 3f * columnWidth, rowBottom - 10));
+					gfx.DrawLine(thickPen, new XPoint(left + 4f * columnWidth, tableTop - 11), new XPoint(left + 4f * columnWidth, rowBottom - 9));
 
 					// The old page's XGraphics is disposed before the next page's is opened. The
 					// new page starts at y = 40 with its top border at 30, and the header row is
@@ -285,19 +283,19 @@ namespace A
 					textY = 40;
 					rowBottom = textY;
 					tableTop = textY;
-					gfx.DrawLine(thickPen, new PointF(left, rowBottom - 10), new PointF(left + 4f * columnWidth, rowBottom - 10));
+					gfx.DrawLine(thickPen, new XPoint(left, rowBottom - 10), new XPoint(left + 4f * columnWidth, rowBottom - 10));
 				}
 
 				textX = left + 5;
-				position = new PointF(textX, textY);
+				position = new XPoint(textX, textY);
 				gfx.DrawString(row.Cells[0].Value.ToString(), regularFont, brush, position);
 
 				textX += columnWidth;
-				position = new PointF(textX, textY);
+				position = new XPoint(textX, textY);
 				gfx.DrawString(TruncateText(row.Cells[1].Value.ToString()), regularFont, brush, position);
 
 				textX += columnWidth;
-				position = new PointF(textX, textY);
+				position = new XPoint(textX, textY);
 				gfx.DrawString(TruncateText(row.Cells[2].Value.ToString()), regularFont, brush, position);
 
 				if (row.Cells[3].Value != null)
@@ -310,7 +308,7 @@ namespace A
 					string[] words = TruncateText(row.Cells[3].Value.ToString()).Split(new char[] { ' ' });
 					foreach (string word in words)
 					{
-						position = new PointF(textX, textY);
+						position = new XPoint(textX, textY);
 						gfx.DrawString(word, regularFont, brush, position);
 
 						textY += rowHeight;
@@ -324,15 +322,15 @@ namespace A
 
 				textY += rowHeight;
 				rowBottom += rowHeight;
-				gfx.DrawLine(thinPen, new PointF(left, rowBottom - 10), new PointF(left + 4f * columnWidth, rowBottom - 10));
+				gfx.DrawLine(thinPen, new XPoint(left, rowBottom - 10), new XPoint(left + 4f * columnWidth, rowBottom - 10));
 			}
 
-			gfx.DrawLine(thickPen, new PointF(left, rowBottom - 10), new PointF(left + 4f * columnWidth, rowBottom - 10));
-			gfx.DrawLine(thickPen, new PointF(left, tableTop - 11), new PointF(left, rowBottom - 9));
-			gfx.DrawLine(thinPen, new PointF(left + columnWidth, tableTop - 10), new PointF(left + columnWidth, rowBottom - 10));
-			gfx.DrawLine(thinPen, new PointF(left + 2f * columnWidth, tableTop - 10), new PointF(left + 2f * columnWidth, rowBottom - 10));
-			gfx.DrawLine(thinPen, new PointF(left + 3f * columnWidth, tableTop - 10), new PointF(left + 3f * columnWidth, rowBottom - 10));
-			gfx.DrawLine(thickPen, new PointF(left + 4f * columnWidth, tableTop - 11), new PointF(left + 4f * columnWidth, rowBottom - 9));
+			gfx.DrawLine(thickPen, new XPoint(left, rowBottom - 10), new XPoint(left + 4f * columnWidth, rowBottom - 10));
+			gfx.DrawLine(thickPen, new XPoint(left, tableTop - 11), new XPoint(left, rowBottom - 9));
+			gfx.DrawLine(thinPen, new XPoint(left + columnWidth, tableTop - 10), new XPoint(left + columnWidth, rowBottom - 10));
+			gfx.DrawLine(thinPen, new XPoint(left + 2f * columnWidth, tableTop - 10), new XPoint(left + 2f * columnWidth, rowBottom - 10));
+			gfx.DrawLine(thinPen, new XPoint(left + 3f * columnWidth, tableTop - 10), new XPoint(left + 3f * columnWidth, rowBottom - 10));
+			gfx.DrawLine(thickPen, new XPoint(left + 4f * columnWidth, tableTop - 11), new XPoint(left + 4f * columnWidth, rowBottom - 9));
 
 
 			// If the upper table ends below 720, the lower table starts a new page. There
@@ -348,11 +346,11 @@ namespace A
 
 				rowBottom = 60;
 
-				position = new PointF(left, 40);
+				position = new XPoint(left, 40);
 			}
 			else
 			{
-				position = new PointF(left, rowBottom + 20);
+				position = new XPoint(left, rowBottom + 20);
 			}
 			gfx.DrawString(OJ.V(627719), titleFont, brush, position);
 
@@ -362,25 +360,25 @@ namespace A
 			textX = left + 5;
 
 			rowBottom = tableStart;
-			headerTopLeft = new PointF(left, rowBottom - 10);
+			headerTopLeft = new XPoint(left, rowBottom - 10);
 			rowBottom += rowHeight + 10;
-			headerBottomRight = new PointF(left + 4f * columnWidth, rowBottom - 10);
+			headerBottomRight = new XPoint(left + 4f * columnWidth, rowBottom - 10);
 			rectangle = new XRect(headerTopLeft.X, headerTopLeft.Y, headerBottomRight.X - headerTopLeft.X, headerBottomRight.Y - headerTopLeft.Y);
 			gfx.DrawRectangle(new XSolidBrush(XColors.LightGray), rectangle);
-			gfx.DrawLine(thickPen, headerTopLeft, new PointF(left + 4f * columnWidth, tableStart - 10));
-			gfx.DrawLine(thickPen, new PointF(left, rowBottom - 10), headerBottomRight);
+			gfx.DrawLine(thickPen, headerTopLeft, new XPoint(left + 4f * columnWidth, tableStart - 10));
+			gfx.DrawLine(thickPen, new XPoint(left, rowBottom - 10), headerBottomRight);
 
 			// table header
-			position = new PointF(textX, textY);
+			position = new XPoint(textX, textY);
 			gfx.DrawString(OJ.V(627594), boldFont, brush, position);
 			textX += columnWidth;
-			position = new PointF(textX, textY);
+			position = new XPoint(textX, textY);
 			gfx.DrawString(OJ.V(500859), boldFont, brush, position);
 			textX += columnWidth;
-			position = new PointF(textX, textY);
+			position = new XPoint(textX, textY);
 			gfx.DrawString(OJ.V(500880), boldFont, brush, position);
 			textX += columnWidth;
-			position = new PointF(textX, textY);
+			position = new XPoint(textX, textY);
 			// The lower table always uses this detail header; KP affects only the upper table.
 			gfx.DrawString(OJ.V(627696), boldFont, brush, position);
 			textY += rowHeight + 5;
@@ -394,12 +392,12 @@ namespace A
 				if (rowBottom > 740)
 				{
 					//Draw the final line
-					gfx.DrawLine(thickPen, new PointF(left, rowBottom - 10), new PointF(left + 4f * columnWidth, rowBottom - 10));
-					gfx.DrawLine(thickPen, new PointF(left, tableTop - 11), new PointF(left, rowBottom - 9));
-					gfx.DrawLine(thinPen, new PointF(left + columnWidth, tableTop - 10), new PointF(left + columnWidth, rowBottom - 10));
-					gfx.DrawLine(thinPen, new PointF(left + 2f * columnWidth, tableTop - 10), new PointF(left + 2f * columnWidth, rowBottom - 10));
-					gfx.DrawLine(thinPen, new PointF(left + 3f * columnWidth, tableTop - 10), new PointF(left + 3f * columnWidth, rowBottom - 10));
-					gfx.DrawLine(thickPen, new PointF(left + 4f * columnWidth, tableTop - 11), new PointF(left + 4f * columnWidth, rowBottom - 9));
+					gfx.DrawLine(thickPen, new XPoint(left, rowBottom - 10), new XPoint(left + 4f * columnWidth, rowBottom - 10));
+					gfx.DrawLine(thickPen, new XPoint(left, tableTop - 11), new XPoint(left, rowBottom - 9));
+					gfx.DrawLine(thinPen, new XPoint(left + columnWidth, tableTop - 10), new XPoint(left + columnWidth, rowBottom - 10));
+					gfx.DrawLine(thinPen, new XPoint(left + 2f * columnWidth, tableTop - 10), new XPoint(left + 2f * columnWidth, rowBottom - 10));
+					gfx.DrawLine(thinPen, new XPoint(left + 3f * columnWidth, tableTop - 10), new XPoint(left + 3f * columnWidth, rowBottom - 10));
+					gfx.DrawLine(thickPen, new XPoint(left + 4f * columnWidth, tableTop - 11), new XPoint(left + 4f * columnWidth, rowBottom - 9));
 
 					gfx.Dispose();
 
@@ -411,19 +409,19 @@ namespace A
 					rowBottom = textY;
 					tableTop = textY;
 
-					gfx.DrawLine(thickPen, new PointF(left, rowBottom - 10), new PointF(left + 4f * columnWidth, rowBottom - 10));
+					gfx.DrawLine(thickPen, new XPoint(left, rowBottom - 10), new XPoint(left + 4f * columnWidth, rowBottom - 10));
 				}
 
 				textX = left + 5;
-				position = new PointF(textX, textY);
+				position = new XPoint(textX, textY);
 				gfx.DrawString(row.Cells[0].Value.ToString(), regularFont, brush, position);
 
 				textX += columnWidth;
-				position = new PointF(textX, textY);
+				position = new XPoint(textX, textY);
 				gfx.DrawString(TruncateText(row.Cells[1].Value.ToString()), regularFont, brush, position);
 
 				textX += columnWidth;
-				position = new PointF(textX, textY);
+				position = new XPoint(textX, textY);
 				gfx.DrawString(TruncateText(row.Cells[2].Value.ToString()), regularFont, brush, position);
 
 				if (row.Cells[3].Value != null)
@@ -432,7 +430,7 @@ namespace A
 					string[] words = TruncateText(row.Cells[3].Value.ToString()).Split(new char[] { ' ' });
 					foreach (string word in words)
 					{
-						position = new PointF(textX, textY);
+						position = new XPoint(textX, textY);
 						gfx.DrawString(word, regularFont, brush, position);
 
 						textY += rowHeight;
@@ -444,15 +442,15 @@ namespace A
 
 				textY += rowHeight;
 				rowBottom += rowHeight;
-				gfx.DrawLine(thinPen, new PointF(left, rowBottom - 10), new PointF(left + 4f * columnWidth, rowBottom - 10));
+				gfx.DrawLine(thinPen, new XPoint(left, rowBottom - 10), new XPoint(left + 4f * columnWidth, rowBottom - 10));
 			}
 
-			gfx.DrawLine(thickPen, new PointF(left, rowBottom - 10), new PointF(left + 4f * columnWidth, rowBottom - 10));
-			gfx.DrawLine(thickPen, new PointF(left, tableTop - 11), new PointF(left, rowBottom - 9));
-			gfx.DrawLine(thinPen, new PointF(left + columnWidth, tableTop - 10), new PointF(left + columnWidth, rowBottom - 10));
-			gfx.DrawLine(thinPen, new PointF(left + 2f * columnWidth, tableTop - 10), new PointF(left + 2f * columnWidth, rowBottom - 10));
-			gfx.DrawLine(thinPen, new PointF(left + 3f * columnWidth, tableTop - 10), new PointF(left + 3f * columnWidth, rowBottom - 10));
-			gfx.DrawLine(thickPen, new PointF(left + 4f * columnWidth, tableTop - 11), new PointF(left + 4f * columnWidth, rowBottom - 9));
+			gfx.DrawLine(thickPen, new XPoint(left, rowBottom - 10), new XPoint(left + 4f * columnWidth, rowBottom - 10));
+			gfx.DrawLine(thickPen, new XPoint(left, tableTop - 11), new XPoint(left, rowBottom - 9));
+			gfx.DrawLine(thinPen, new XPoint(left + columnWidth, tableTop - 10), new XPoint(left + columnWidth, rowBottom - 10));
+			gfx.DrawLine(thinPen, new XPoint(left + 2f * columnWidth, tableTop - 10), new XPoint(left + 2f * columnWidth, rowBottom - 10));
+			gfx.DrawLine(thinPen, new XPoint(left + 3f * columnWidth, tableTop - 10), new XPoint(left + 3f * columnWidth, rowBottom - 10));
+			gfx.DrawLine(thickPen, new XPoint(left + 4f * columnWidth, tableTop - 11), new XPoint(left + 4f * columnWidth, rowBottom - 9));
 
 			gfx.Dispose();
 
@@ -496,9 +494,9 @@ namespace A
 
 				//Write the page number on each page
 				XSolidBrush brush = new XSolidBrush(XColors.Black);
-				XFont font = new XFont(OJ.V(10286), 9, XFontStyle.Regular, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
+				XFont font = new XFont(OJ.V(10286), 9, XFontStyleEx.Regular, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
 				// Places the page number above the date, which is drawn at y = 40.
-				PointF position = new PointF(490, 25);
+				XPoint position = new XPoint(490, 25);
 				int pageNumber = 1;
 				int pageCount = pages.Count;
 				foreach (PdfPage page in pages)

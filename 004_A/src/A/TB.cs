@@ -14,7 +14,6 @@ using A;
 using BarCode;
 using Crownwood.Magic.Controls;
 using PdfSharp.Drawing;
-using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 using PdfSharp.Pdf;
 using ZenleRex;
 using ZenleRex.TaxEngine;
@@ -566,7 +565,7 @@ namespace A
                     graphics.TranslateTransform(-85d, 650d);
                 }
                 graphics.RotateTransform(-50d);
-                XFont font = new XFont(OJ.V(10286), 35d, XFontStyle.Bold, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
+                XFont font = new XFont(OJ.V(10286), 35d, XFontStyleEx.Bold, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
                 XSolidBrush brush = new XSolidBrush(XColors.LightGray);
                 if (YFI.B == TaxFormLanguage.English)
                 {
@@ -2000,7 +1999,7 @@ namespace A
         private void DrawText(SC page, string text, float size, PointF location, bool bold)
         {
             XSolidBrush brush = new XSolidBrush(XColors.Black);
-            XFont font = new XFont(OJ.V(10286), size, bold ? XFontStyle.Bold : XFontStyle.Regular, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
+            XFont font = new XFont(OJ.V(10286), size, bold ? XFontStyleEx.Bold : XFontStyleEx.Regular, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
             page.P.DrawString(text, font, brush, new XPoint(location.X, location.Y));
         }
 

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using PdfSharp.Pdf;
 using PdfSharp.Drawing;
-using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 
 using ZenleRex.TaxEngine;
 using DataSet = ZenleRex.TaxEngine.TaxEngineManager;
@@ -150,7 +149,7 @@ namespace A
         private static void DrawPageNumber(XGraphics graphics, string text, float size, PointF location)
         {
             XSolidBrush xSolidBrush = new XSolidBrush(XColors.Black);
-            XFont xFont = new XFont("Microsoft Sans Serif", size, XFontStyle.Regular, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
+            XFont xFont = new XFont("Microsoft Sans Serif", size, XFontStyleEx.Regular, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
 
             graphics.DrawString(text, xFont, xSolidBrush, new XPoint(location.X, location.Y));
         }
@@ -463,7 +462,7 @@ namespace A
 
             string FilerPIN = YFI.NV.getKeyFormSchedule(DataSet.PREPARER, DataSet.FILER_DATE);
 
-            XFont xFont = new XFont("Microsoft Sans Serif", 35.0, XFontStyle.Bold, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
+            XFont xFont = new XFont("Microsoft Sans Serif", 35.0, XFontStyleEx.Bold, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
             XSolidBrush xSolidBrush = new XSolidBrush(XColors.LightGray);
 
             if (YFI.B == ApplicationID.PersonalTax)
@@ -480,7 +479,7 @@ namespace A
                 }
                 else if (DRAFT_type == "Not Approved by IRS")
                 {
-                    xFont = new XFont("Microsoft Sans Serif", 30.0, XFontStyle.Bold, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
+                    xFont = new XFont("Microsoft Sans Serif", 30.0, XFontStyleEx.Bold, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
                     pointF = new PointF(0f, 60f);
                     graphics.DrawString("Not Approved", xFont, xSolidBrush, new XPoint(pointF.X, pointF.Y));
                     pointF = new PointF(0f, 110f);
@@ -502,7 +501,7 @@ namespace A
                 }
                 else if (DRAFT_type == "Not Approved by IRS")
                 {
-                    xFont = new XFont("Microsoft Sans Serif", 30.0, XFontStyle.Bold, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
+                    xFont = new XFont("Microsoft Sans Serif", 30.0, XFontStyleEx.Bold, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
                     pointF = new PointF(30f, 90f);
                     graphics.DrawString("No Aprobado", xFont, xSolidBrush, new XPoint(pointF.X, pointF.Y));
                     pointF = new PointF(30f, 140f);

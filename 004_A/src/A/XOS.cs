@@ -3,7 +3,6 @@ using PdfSharp.Drawing;
 using PdfSharp.Pdf;
 using ZenleRex.Graphics;
 using ZenleRex.TaxEngine;
-using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 
 namespace A
 {
@@ -112,7 +111,7 @@ namespace A
             }
             else
             {
-                XFontStyle style = (bold ? XFontStyle.Bold : XFontStyle.Regular) | (italic ? XFontStyle.Italic : XFontStyle.Regular);
+                XFontStyleEx style = (bold ? XFontStyleEx.Bold : XFontStyleEx.Regular) | (italic ? XFontStyleEx.Italic : XFontStyleEx.Regular);
                 XFont font = new XFont("Arial", height, style, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
                 XBrush brush = new XSolidBrush(XColor.FromArgb(color.A, color.R, color.G, color.B));
                 double at = right < 0 ? X(x) : X(right) - D.MeasureString(text, font).Width;

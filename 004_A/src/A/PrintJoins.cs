@@ -24,7 +24,7 @@ namespace A
             public void showLog(TaxEngineSeverity priority, MSGID area, string message) { m.ReportError1(priority, area, message); }
         }
 
-        /// <summary>VU's key names for the return's data (DataSet is its name for the return).</summary>
+        /// <summary>VU's key names for the return's data.</summary>
         extension(TaxEngineManager)
         {
             public static string TAXPAYER { get { return "UserInfo"; } }

@@ -8,7 +8,6 @@ using PdfSharp.Pdf;
 using PdfSharp.Drawing;
 
 using ZenleRex.TaxEngine;
-using DataSet = ZenleRex.TaxEngine.TaxEngineManager;
 
 namespace A
 {
@@ -69,8 +68,8 @@ namespace A
             // before spaces and hyphens are stripped, so the name can be shorter than sixteen. For
             // "AB-1" and "Van Der Berg", "AB-1" + "Van Der " becomes AB1VANDER.pdf. NetFileSaveDir
             // is prepended with no separator added.
-            string s1 = YFI.NV.getKeyForm(DataSet.TAXPAYER, XOS.KEY_FOR_3_LETTER_ID).ToString();
-            string s2 = YFI.NV.getKeyForm(DataSet.TAXPAYER, XOS.KEY_FOR_NAME_LAST).ToString();
+            string s1 = YFI.NV.getKeyForm(TaxEngineManager.TAXPAYER, XOS.KEY_FOR_3_LETTER_ID).ToString();
+            string s2 = YFI.NV.getKeyForm(TaxEngineManager.TAXPAYER, XOS.KEY_FOR_NAME_LAST).ToString();
             int i1 = (s1.Length > 8 ? 8 : s1.Length);
             int i2 = (s2.Length > 8 ? 8 : s2.Length);
             string res = s1.Substring(0, i1) + s2.Substring(0, i2);
@@ -93,8 +92,8 @@ namespace A
         private void showFiledOn()
         {
             bool isBusinessTax = (YFI.B == ApplicationID.BusinessTax);
-            string sPreparerEmail = YFI.NV.getKeyFormSchedule(DataSet.PREPARER, DataSet.EMAIL);
-            string filedDate = YFI.NV.getKeyFormSchedule(DataSet.PREPARER, DataSet.FILER_DATE);
+            string sPreparerEmail = YFI.NV.getKeyFormSchedule(TaxEngineManager.PREPARER, TaxEngineManager.EMAIL);
+            string filedDate = YFI.NV.getKeyFormSchedule(TaxEngineManager.PREPARER, TaxEngineManager.FILER_DATE);
 
             // A stored email shorter than four characters counts as not filed. UserDeclinedRefile
             // uses the same test.
@@ -222,7 +221,7 @@ namespace A
         /// </summary>
         private void AddAttachmentPages(ref int i, string formSuffix)
         {
-            if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F" + formSuffix + "") == 1)
+            if (YFI.NV.getNumAttachment(TaxEngineManager.PREPARER, "F" + formSuffix + "") == 1)
             {
                 int n = GetPageCount("F" + formSuffix);
 
@@ -260,46 +259,46 @@ namespace A
 
             // The watermark is drawn whenever any preparer email is stored. DrawWatermark reads
             // this static flag.
-            watermarkEnabled = YFI.NV.getKeyFormSchedule(DataSet.PREPARER, DataSet.EMAIL).Length!=0;
+            watermarkEnabled = YFI.NV.getKeyFormSchedule(TaxEngineManager.PREPARER, TaxEngineManager.EMAIL).Length!=0;
 
             // Three fixed 8879 pages, or six when the electronic signature pages are added.
             // Attachment page counts are added below, before the arrays are sized.
             int i = (electronicSignatureCheckBox.Checked ? 6 : 3);
 
-            if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F01120") == 1)
+            if (YFI.NV.getNumAttachment(TaxEngineManager.PREPARER, "F01120") == 1)
                 i += GetPageCount("F01120");
 
-            if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F01139A") == 1)
+            if (YFI.NV.getNumAttachment(TaxEngineManager.PREPARER, "F01139A") == 1)
                 i += GetPageCount("F01139A");
 
-            if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F01139B") == 1)
+            if (YFI.NV.getNumAttachment(TaxEngineManager.PREPARER, "F01139B") == 1)
                 i += GetPageCount("F01139B");
 
-            if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F01139C") == 1)
+            if (YFI.NV.getNumAttachment(TaxEngineManager.PREPARER, "F01139C") == 1)
                 i += GetPageCount("F01139C");
 
-            if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F01139D") == 1)
+            if (YFI.NV.getNumAttachment(TaxEngineManager.PREPARER, "F01139D") == 1)
                 i += GetPageCount("F01139D");
 
-            if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F01139E") == 1)
+            if (YFI.NV.getNumAttachment(TaxEngineManager.PREPARER, "F01139E") == 1)
                 i += GetPageCount("F01139E");
 
-            if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F01139F") == 1)
+            if (YFI.NV.getNumAttachment(TaxEngineManager.PREPARER, "F01139F") == 1)
                 i += GetPageCount("F01139F");
 
-            if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F01139M") == 1)
+            if (YFI.NV.getNumAttachment(TaxEngineManager.PREPARER, "F01139M") == 1)
                 i += GetPageCount("F01139M");
 
-            if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F8821") == 1)
+            if (YFI.NV.getNumAttachment(TaxEngineManager.PREPARER, "F8821") == 1)
                 i += GetPageCount("F8821");
 
-            if (YFI.NV.getNumAttachment(DataSet.PREPARER, DataSet.FORM_CA_POWER_OF_ATTORNEY) == 1)
-                i += GetPageCount(DataSet.FORM_CA_POWER_OF_ATTORNEY);
+            if (YFI.NV.getNumAttachment(TaxEngineManager.PREPARER, TaxEngineManager.FORM_CA_POWER_OF_ATTORNEY) == 1)
+                i += GetPageCount(TaxEngineManager.FORM_CA_POWER_OF_ATTORNEY);
 
-            if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F198855") == 1)
+            if (YFI.NV.getNumAttachment(TaxEngineManager.PREPARER, "F198855") == 1)
                 i += GetPageCount("F198855");
 
-            if (YFI.NV.getNumAttachment(DataSet.PREPARER, "F199140") == 1)
+            if (YFI.NV.getNumAttachment(TaxEngineManager.PREPARER, "F199140") == 1)
                 i += GetPageCount("F199140");
 
             // Reallocated on every click, so a previous job's page list never carries over.
@@ -335,12 +334,12 @@ namespace A
             AddAttachmentPages(ref j, "01139M");
             AddAttachmentPages(ref j, "8821");
 
-            if (YFI.NV.getNumAttachment(DataSet.PREPARER, DataSet.FORM_CA_POWER_OF_ATTORNEY) == 1)
+            if (YFI.NV.getNumAttachment(TaxEngineManager.PREPARER, TaxEngineManager.FORM_CA_POWER_OF_ATTORNEY) == 1)
             {
-                int n = GetPageCount(DataSet.FORM_CA_POWER_OF_ATTORNEY);
+                int n = GetPageCount(TaxEngineManager.FORM_CA_POWER_OF_ATTORNEY);
                 for (int k = 0; k < n; k++)
                 {
-                    pageFiles[j] = "8879/Form" + DataSet.FORM_CA_POWER_OF_ATTORNEY + ".xml";
+                    pageFiles[j] = "8879/Form" + TaxEngineManager.FORM_CA_POWER_OF_ATTORNEY + ".xml";
                     pageLineOffsets[j] = k * 47;
                     j++;
                 }
@@ -444,9 +443,9 @@ namespace A
 
             // A FilerProdFlag attachment takes precedence over the filer type. Without either, the
             // PDRAFT text is used.
-            bool prodFlagExist = (YFI.NV.getNumAttachment(DataSet.PREPARER, "FilerProdFlag") == 1);
+            bool prodFlagExist = (YFI.NV.getNumAttachment(TaxEngineManager.PREPARER, "FilerProdFlag") == 1);
 
-            string FilerType = YFI.NV.getKeyFormSchedule(DataSet.PREPARER, DataSet.FILER_TYPE);
+            string FilerType = YFI.NV.getKeyFormSchedule(TaxEngineManager.PREPARER, TaxEngineManager.FILER_TYPE);
             
             // A filer type longer than five characters selects the test watermark, but only when
             // no production flag exists.
@@ -460,7 +459,7 @@ namespace A
                 DRAFT_type = "Not Approved by IRS";
             }
 
-            string FilerPIN = YFI.NV.getKeyFormSchedule(DataSet.PREPARER, DataSet.FILER_DATE);
+            string FilerPIN = YFI.NV.getKeyFormSchedule(TaxEngineManager.PREPARER, TaxEngineManager.FILER_DATE);
 
             XFont xFont = new XFont("Microsoft Sans Serif", 35.0, XFontStyleEx.Bold, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
             XSolidBrush xSolidBrush = new XSolidBrush(XColors.LightGray);
@@ -567,9 +566,9 @@ namespace A
         /// </summary>
         private bool UserDeclinedRefile()
         {
-            string sPreparerEmail = YFI.NV.getKeyFormSchedule(DataSet.PREPARER, DataSet.EMAIL);
-            string filedDate = YFI.NV.getKeyFormSchedule(DataSet.PREPARER, DataSet.FILER_DATE);
-            string prepareEmail = YFI.NV.getKeyFormSchedule(DataSet.PREPARER, DataSet.PREPARER_EMAIL);
+            string sPreparerEmail = YFI.NV.getKeyFormSchedule(TaxEngineManager.PREPARER, TaxEngineManager.EMAIL);
+            string filedDate = YFI.NV.getKeyFormSchedule(TaxEngineManager.PREPARER, TaxEngineManager.FILER_DATE);
+            string prepareEmail = YFI.NV.getKeyFormSchedule(TaxEngineManager.PREPARER, TaxEngineManager.PREPARER_EMAIL);
 
             if (sPreparerEmail.Length < 4 || prepareEmail.Equals("NON_PLANILLERO"))
                 return false;
@@ -608,7 +607,7 @@ If yes, please select ""YES""";
             // changes the browser.
             if (UserDeclinedRefile()) return;
 
-            DataSet dataSet = YFI.NV;
+            TaxEngineManager dataSet = YFI.NV;
 
             // When forms are missing, the browser shows the list instead of the preview.
             if (!CheckMissingForms()) return;

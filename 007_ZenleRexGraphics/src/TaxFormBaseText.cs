@@ -8,7 +8,7 @@ namespace ZenleRex.Graphics
         public const  int LEFT_JUSTIFIED = 2;
         public const  int MIDL_JUSTIFIED = 3;
         public const  int RIGH_JUSTIFIED = 4;
-        protected const  int IS_BOLD = 1;
+        protected const  int IS_BOLD = 8;
 
         protected bool isBold;
         protected bool isItalic;
@@ -62,8 +62,9 @@ namespace ZenleRex.Graphics
         }
 
         /// <summary>
-        /// attr1 carries the bold flag together with the justification value, and attr2 the italic
-        /// and language-aware flags. Fields go out in the order Read takes them back.
+        /// attr1 carries the bold flag, in a bit above the justification values, together with the
+        /// justification value, and attr2 the italic and language-aware flags. Fields go out in the
+        /// order Read takes them back.
         /// </summary>
         public override void Write(TaxFormWriterReader outFile)
         {

@@ -55,6 +55,30 @@ namespace Tests.Graphics
             Assert.Equal("Total income", read.OfType<TaxFormLabel>().Single().Label);
         }
 
+        /// <summary>A text as a layout file holds it: with its font family and name.</summary>
+        class LayoutText : TaxFormText
+        {
+            public LayoutText(bool bold, int justification) : base(new STPoint(100, 90), new STPoint(300, 102), "City", false)
+            {
+                fontFamilyName = "Arial";
+                name = "City";
+                IsBold = bold;
+                Justification = justification;
+            }
+        }
+
+        /// <summary>Saves one text to a layout file and reads it back.</summary>
+        static TaxFormText SaveAndReadText(TaxFormText text) =>
+            SaveAndRead(new TaxComponentWinCollection(true, 850, 1100) { text }, TaxApplication.NewReturn(true)).OfType<TaxFormText>().Single();
+
+        [Fact]
+        public void SavedPlainCentredText_ReadsBackPlain()
+        {
+            var read = SaveAndReadText(new LayoutText(false, TaxFormBaseText.MIDL_JUSTIFIED));
+
+            Assert.Equal((false, TaxFormBaseText.MIDL_JUSTIFIED, NSTextAlignment.Center), (read.IsBold, read.Justification, ((NSTextField)read.WinForm).Alignment));
+        }
+
         [Fact]
         public void ReadingAPage_DropsTheBoxesMeantOnlyForLinkedReturns()
         {

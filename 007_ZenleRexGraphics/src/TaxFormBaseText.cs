@@ -94,10 +94,10 @@ namespace ZenleRex.Graphics
         public override void Read(TaxFormWriterReader inFile)
         {
             fontFamilyName = inFile.ReadString("FontFamily");
-            // The whole attr1 word is kept in justification, and bold is taken from its IS_BOLD
-            // bit.
+            // Bold is taken from attr1's IS_BOLD bit, and justification keeps the rest of the word.
             justification = inFile.ReadInt("TextAttr1");
             isBold = ((justification & IS_BOLD) == IS_BOLD);
+            justification &= ~IS_BOLD;
             int atr2 = inFile.ReadInt("TextAttr2");
             isItalic = ((atr2 & IS_ITALIC) == IS_ITALIC);
             _isLanguageAware = ((atr2 & IS_LANG_AWARE) == IS_LANG_AWARE);

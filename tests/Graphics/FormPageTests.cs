@@ -72,6 +72,14 @@ namespace Tests.Graphics
             SaveAndRead(new TaxComponentWinCollection(true, 850, 1100) { text }, TaxApplication.NewReturn(true)).OfType<TaxFormText>().Single();
 
         [Fact]
+        public void SavedBoldLeftText_ReadsBackLeftJustified()
+        {
+            var read = SaveAndReadText(new LayoutText(true, TaxFormBaseText.LEFT_JUSTIFIED));
+
+            Assert.Equal((true, TaxFormBaseText.LEFT_JUSTIFIED, NSTextAlignment.Left), (read.IsBold, read.Justification, ((NSTextField)read.WinForm).Alignment));
+        }
+
+        [Fact]
         public void SavedPlainCentredText_ReadsBackPlain()
         {
             var read = SaveAndReadText(new LayoutText(false, TaxFormBaseText.MIDL_JUSTIFIED));

@@ -72,7 +72,7 @@ namespace ZenleRex.Graphics
 
         /// <summary>
         /// Header int layout: bit 0 means binding fields follow, bit 1 means a row id is stored,
-        /// and bit 2 means the spouse's value is read. Bits 4–11 hold the row id and bits 16–27 the
+        /// and bit 2 means the spouse's value is read. Bits 4–11 hold the row id and bits 12–27 the
         /// help id. Read and Write must agree on this.
         /// </summary>
         private static int HAS_CALLBACK_MASK = 0x1;
@@ -80,7 +80,7 @@ namespace ZenleRex.Graphics
         private static int GET_SP_VAL_MASK = 0x4;
 
         private static int ROWID_MASK = 0xFF0;
-        private static int HELPID_MASK = 0xFFF0000;
+        private static int HELPID_MASK = 0xFFFF000;
 
         public static System.Collections.Hashtable InputFields = new System.Collections.Hashtable();
         public static System.Collections.Hashtable OutputFields = new System.Collections.Hashtable();

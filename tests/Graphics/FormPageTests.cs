@@ -88,6 +88,17 @@ namespace Tests.Graphics
         }
 
         [Fact]
+        public void SavedField_ReadsBackItsHelpId()
+        {
+            var box = CheckBox(90, "Citizen", FieldType.InputOnly);
+            box.HelpId = 1001;
+
+            var read = SaveAndRead(new TaxComponentWinCollection(true, 850, 1100) { box }, TaxApplication.NewReturn(true));
+
+            Assert.Equal(1001, read.OfType<TaxFormCheckBoxNoPrint>().Single().HelpId);
+        }
+
+        [Fact]
         public void ReadingAPage_DropsTheBoxesMeantOnlyForLinkedReturns()
         {
             var engine = TaxApplication.NewReturn(true);

@@ -400,7 +400,7 @@ namespace ZenleRex.Graphics
                     break;
 
                 case 2:
-                    if ((chArray[1] == '0') && (cc > '1'))
+                    if ((chArray[1] == '0') && (cc > '9'))
                     {
                         return false;
                     }
@@ -411,7 +411,7 @@ namespace ZenleRex.Graphics
                     {
                         return false;
                     }
-                    if ((chArray[2] == '1') && (cc > '3'))
+                    if ((chArray[2] == '1') && (cc > '9'))
                     {
                         return false;
                     }

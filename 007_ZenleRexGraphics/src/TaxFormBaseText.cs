@@ -268,9 +268,9 @@ namespace ZenleRex.Graphics
                     if ((txtArr[0] == '1' && cc != '9') || (txtArr[0] == '2' && cc != '0'))
                         return false;
                     break;
-                // After 20, the third digit must be 0.
+                // After 20, any third digit is taken.
                 case 2:
-                    if (txtArr[1] == '0' && cc != '0')
+                    if (txtArr[1] == '0' && cc > '9')
                         return false;
                     break;
                 case 3:

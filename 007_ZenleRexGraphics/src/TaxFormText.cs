@@ -793,7 +793,7 @@ namespace ZenleRex.Graphics
 
 		    switch (pos)
 		    {
-				// The year must begin 19 or 20, and with 20 the third digit must be 0.
+				// The year must begin 19 or 20.
 				case 0:
 					if(cArr.Length == 0 && cc != '1' && cc != '2')
 						return false;
@@ -808,7 +808,7 @@ namespace ZenleRex.Graphics
 						return false;
 					break;
 				case 2:
-					if(cArr[1] == '0' && cc != '0')
+					if(cArr[1] == '0' && cc > '9')
 						return false;
 					break;
 				case 3:

@@ -46,8 +46,8 @@ namespace ZenleRex.Forms
         }
 
         /// <summary>
-        /// PrintAll adds MB428A, PS2 and PS11, and then returns early. After that return, the
-        /// credit forms are added only when their values are non-zero.
+        /// PrintAll adds MB428A, PS2 and PS11. The credit forms are added only when their values
+        /// are non-zero.
         /// </summary>
         public override StringCollection PrintForms
         {
@@ -72,11 +72,6 @@ namespace ZenleRex.Forms
                                 GetValue("PS11", "Line3") != 0 || GetValue("PS11", "Line4") != 0 ||
                                 GetValue("PS11", "Line21") != 0 || GetValue("PS11", "Line20") != 0)
                     NotCondensedForms.Add("PS11");
-
-                // When PrintAll is set, the credit forms that follow are never added, so every one
-                // of them can be condensed.
-                if (PrintAll)
-                    return NotCondensedForms;
 
                 if (GetValue("MBT1241", "Line8") != 0 || GetValue("MBT1241", "Line15") != 0)
                     NotCondensedForms.Add("MBT1241");

@@ -56,17 +56,13 @@ namespace ZenleRex.Forms
                                 GetValue("PS11", "Line21") != 0 || GetValue("PS11", "Line20") != 0)
                     NotCondensedForms.Add("PS11");
 
-                // S12 is checked before the early PrintAll return, so Schedule 12 and its
-                // attachment still depend on their values when PrintAll is set.
+                // Schedule 12 and its attachment depend on their values even when PrintAll is set.
                 if (Nzero(GetValue("PS12", "Line5")))
                 {
                     NotCondensedForms.Add("S12");
                     if (Nzero(taxEngine.GetValue("PS12", "LineT")))
                         NotCondensedForms.Add("S12Att");
                 }
-
-                if (PrintAll)
-                    return NotCondensedForms;
 
                 // This checks the key "NBT1258", while the form list registers "NB1258".
                 if (GetValue("NBT1258", "Line6") != 0 || GetValue("NBT1258", "Line12") != 0 || GetValue("NBT1258", "Line13") != 0)

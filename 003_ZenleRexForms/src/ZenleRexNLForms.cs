@@ -82,8 +82,8 @@ namespace ZenleRex.Forms
             }
         }
         /// <summary>
-        /// PF428 is always listed. PS2 and PS11 follow the PrintAll or non-zero rule. Then PrintAll
-        /// returns early, before the three credit forms are checked.
+        /// PF428 is always listed. PS2 and PS11 follow the PrintAll or non-zero rule, and the three
+        /// credit forms are listed when their lines are non-zero.
         /// </summary>
         public override StringCollection PrintForms
         {
@@ -100,9 +100,6 @@ namespace ZenleRex.Forms
                                 GetValue("PS11", "Line3") != 0 || GetValue("PS11", "Line4") != 0 ||
                                 GetValue("PS11", "Line21") != 0 || GetValue("PS11", "Line20") != 0)
                     NotCondensedForms.Add("PS11");
-
-                if (PrintAll)
-                    return NotCondensedForms;
 
                 // T1272 prints in full if any one of these six lines is non-zero.
                 if (GetValue("NLT1272", "Line6") != 0 || GetValue("NLT1272", "Line14") != 0 ||

@@ -86,6 +86,20 @@ namespace Tests.Mac
         }
 
         /// <summary>
+        /// A form's print link prints that form's own pages: each page's footer is read from its
+        /// own page, so none of them runs past the form and fails into an error report.
+        /// </summary>
+        [Fact]
+        public void PrintLink_PrintsEachPageOfTheSummary()
+        {
+            TaxEngineManager eng = NewReturn();
+            DateTime start = DateTime.Now.AddSeconds(-1);
+            eng.GotoForm(new ZenleRex.Graphics.TaxFormButton { TableName = "Summery", ColumnName = "" }, "PRNT");
+
+            Assert.Empty(Directory.GetFiles(TaxApplication.UserDocumentsFilePath, "ZenleRexPrintReport*").Where(f => File.GetLastWriteTime(f) >= start));
+        }
+
+        /// <summary>
         /// NETFILE writes the return's file where chosen and sends it to the CRA's server of the
         /// settings, the stand-in on this machine, whose confirmation number the return keeps; a
         /// ReFILE, once its changes are confirmed, sends the amended return, which gets a number of its own.

@@ -477,9 +477,9 @@ namespace ElbeNor
 				}
 				// In a full federal return without condensed forms, the tmpPrintNextIdx == 1 case
 				// is moved to 3, or 3 is moved to 4 when the barcode touch-up is active, so the
-				// text below reads a later list entry. The page index itself is assigned again on
-				// every RectForPage call.
-				if (!PartialReturn && !PrintProvOnly && _condensedForms == null)
+				// text below reads a later list entry. A single form keeps its own index. The page
+				// index itself is assigned again on every RectForPage call.
+				if (!PartialReturn && !PrintProvOnly && !SingleForm && _condensedForms == null)
 				{
 					if (_needsTouchUp)
 					{

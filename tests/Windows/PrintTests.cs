@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
 using Crownwood.Magic.Controls;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
@@ -16,6 +17,9 @@ namespace Tests.Windows
     {
         static object Call(object target, string method, params object[] args) =>
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+
+        static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 
         /// <summary>
         /// The print wizard over the current (Manitoba) return, PDF chosen: the page list its summary
@@ -60,6 +64,23 @@ namespace Tests.Windows
             }
             Assert.True(PdfReader.Open(file, PdfDocumentOpenMode.Import).PageCount >= 2);
             File.Delete(file);
+        }
+
+        /// <summary>A scale mistyped on the output page leaves the printed pages at full size.</summary>
+        [Fact]
+        public void MistypedScalePrintsAtFullSize()
+        {
+            ReturnTests.CloseReturns();
+            TaxEngineManager ret = ReturnTests.ManitobaReturnWithT4(50000, 8000);
+            foreach (var (column, value) in new[] { ("SIN", "527000145"), ("Language", "English"), ("StreetNumb", "12"), ("StreetName", "Main St"), ("City", "Winnipeg"), ("ProvTerr", "MB"), ("PostalCode", "R3C1A1") })
+                ret.SetData("UserInfo", column, value);
+            var tabs = new TL(new TabGroupLeaf());
+            using (var wizard = new TB(ret, (TaxProcessor)ret.NetfileEfileHandler, new global::A.A(ret, tabs, 850, 1100), new OP(ret, tabs, 850, 1100), false, true))
+            {
+                Field<TextBox>(wizard, "scaleXTextBox").Text = "9o";
+                Call(wizard, "OutputPage_Leave", null, EventArgs.Empty);
+                Assert.Equal(1f, Field<float>(wizard, "scaleX"));
+            }
         }
     }
 }

@@ -4010,7 +4010,7 @@ namespace A
         /// <summary>
         /// Values are typed as percentages: scale "98" gives 0.98 and offset "2" gives 0.02. Empty
         /// text stores an empty setting and keeps 1 or 0. Non-empty text is stored even when it
-        /// does not parse; TryParse then leaves 0 in the field. Parsing uses the current culture.
+        /// does not parse; a scale then stays 1 and an offset 0. Parsing uses the current culture.
         /// </summary>
         private void OutputPage_Leave(object sender, EventArgs e)
         {
@@ -4021,6 +4021,10 @@ namespace A
                 if (float.TryParse(scaleXTextBox.Text, out scaleX))
                 {
                     scaleX /= 100f;
+                }
+                else
+                {
+                    scaleX = 1f;
                 }
             }
             else
@@ -4034,6 +4038,10 @@ namespace A
                 if (float.TryParse(scaleYTextBox.Text, out scaleY))
                 {
                     scaleY /= 100f;
+                }
+                else
+                {
+                    scaleY = 1f;
                 }
             }
             else

@@ -2092,11 +2092,12 @@ namespace A
             {
                 return;
             }
-            // A new job starts with barcodeDrawn cleared, so a value left from the previous job
-            // has no effect.
+            // A new job starts with barcodeDrawn and externalPrinted cleared, so a value left from
+            // the previous job has no effect.
             if (printStarting)
             {
                 barcodeDrawn = false;
+                externalPrinted = false;
             }
             // The summary is printed only on the printer path and only as the first page of a job.
             // It takes the whole call, so the forms start on the next page with pageIndex still 0.

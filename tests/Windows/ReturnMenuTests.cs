@@ -123,5 +123,23 @@ namespace Tests.Windows
             string[] dialogs = program.Seen.Skip(seen).Select(s => s.Substring(0, s.IndexOf(':'))).Where(s => s != "MessageBoxForm").ToArray();
             Assert.Equal(new[] { "KC", "EY", "XX", "GG" }, dialogs);
         }
+
+        /// <summary>The copy-and-print dialog closed with its close box no longer draws on the pages rendered after it.</summary>
+        [Fact]
+        public void CopyAndPrintClosedWithItsCloseBoxLetsGoOfThePages()
+        {
+            program.OpenFromStartPage(222222226);
+            program.Answer = form =>
+            {
+                if (!(form is A.VU)) return false;
+                form.Close();
+                return true;
+            };
+
+            program.Handler("OL");
+
+            Delegate rendered = (Delegate)typeof(A.EQY).GetField("O", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            Assert.DoesNotContain(rendered?.GetInvocationList() ?? new Delegate[0], handler => handler.Target is A.VU);
+        }
     }
 }

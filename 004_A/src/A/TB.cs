@@ -382,8 +382,8 @@ namespace A
                 preparerId = YFI.NV.RU(OJ.V(41551), OJ.V(12600));
             }
             // Preparer ids longer than 4 characters turn the watermark on. It hooks the static
-            // EQY.O event, so Finish, Cancel and the diagnostic link each unsubscribe. A static
-            // subscription otherwise keeps drawing into later output and keeps this form
+            // EQY.O event, so Finish, Cancel, the diagnostic link and closing each unsubscribe. A
+            // static subscription otherwise keeps drawing into later output and keeps this form
             // referenced.
             watermarkEnabled = preparerId.Length > 4;
             if (watermarkEnabled)
@@ -3673,6 +3673,10 @@ namespace A
 
         private void TB_Closing(object sender, CancelEventArgs e)
         {
+            if (watermarkEnabled)
+            {
+                EQY.O -= new EQY.NQY(DrawWatermark);
+            }
             taxFile.PY();
         }
 

@@ -84,9 +84,10 @@ namespace A
                 translate();
             }
 
-            // The handler is removed only in OkClicked and CancelClicked. Both hide the dialog
-            // rather than close it.
+            // The handler is removed in OkClicked and CancelClicked, which hide the dialog rather
+            // than close it, and when the dialog is closed with its close box.
             EQY.O += OnFormRendered;
+            FormClosed += (sender, e) => EQY.O -= OnFormRendered;
         }
 
         private void showFiledOn()

@@ -1,4 +1,6 @@
+using System.Collections.Specialized;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using ZenleRex.TaxEngine;
@@ -42,6 +44,27 @@ namespace Tests.Windows
             Assert.True(netfile.V());
             Assert.Null(netfile.B);
             TaxApplication.RemoveReturnById(eng.ID);
+        }
+
+        /// <summary>
+        /// Two returns of one e-file batch get a file each, though their names, read under hidden
+        /// names here, start alike: the file name of the first, as the batch keeps it, is not
+        /// given to the second.
+        /// </summary>
+        [Fact]
+        public void BatchGivesEachReturnAFileOfItsOwn()
+        {
+            Engine.ReturnTests.CloseReturns();
+            A.WN batch = new A.WN();
+            StringDictionary files = new StringDictionary();
+            typeof(A.WN).GetField("YP", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(batch, files);
+            MethodInfo fileName = typeof(A.WN).GetMethod("NG", BindingFlags.Instance | BindingFlags.NonPublic);
+            object[] first = { TaxApplication.NewReturn(true), null };
+            object[] second = { TaxApplication.NewReturn(true), null };
+
+            files.Add("first", (string)fileName.Invoke(batch, first));
+
+            Assert.NotEqual(files["first"], (string)fileName.Invoke(batch, second));
         }
     }
 }

@@ -903,7 +903,7 @@ namespace A
             int secondLength = (secondPart.Length > 10) ? 10 : secondPart.Length;
             // Only the first 10 characters of each part are kept. For example, parts of 14 and 6
             // characters give a 16-character base name, so returns whose parts share those leading
-            // characters map to the same path.
+            // characters share a base name; the number added below keeps their paths apart.
             string baseName = firstPart.Substring(0, firstLength) + secondPart.Substring(0, secondLength);
             baseName = baseName.Replace(OJ.V(8182), OJ.V(18423));
             baseName = baseName.Replace(OJ.V(18426), OJ.V(18423));
@@ -917,7 +917,14 @@ namespace A
             {
                 folder += OJ.V(62578);
             }
-            return folder + baseName.ToUpper() + OJ.V(472914);
+            // A path that an earlier return of this run already took gets a number, so each
+            // return keeps a file of its own.
+            string uniqueName = baseName;
+            for (int copy = 2; this.YP.ContainsValue(folder + uniqueName.ToUpper() + OJ.V(472914)); copy++)
+            {
+                uniqueName = baseName + copy;
+            }
+            return folder + uniqueName.ToUpper() + OJ.V(472914);
         }
 
         private void EG(BackgroundWorker worker)

@@ -147,6 +147,18 @@ namespace Tests.Windows
             Assert.Equal(400, eng.GetValue("UserSchedule9", "ToNextY"));
         }
 
+        /// <summary>Without the pension split elected, line 6802's boxes are blank and OK keeps the stored parts.</summary>
+        [Fact]
+        public void Line6802WithoutTheSplitKeepsTheStoredParts()
+        {
+            eng.SetData("T1032", "L6802_6", 0, 1500.0);
+            using (A.ZN dialog = new A.ZN(eng))
+            {
+                Answer(dialog, () => { });
+            }
+            Assert.Equal(1500, eng.GetValue("T1032", "L6802_6"));
+        }
+
         [Fact]
         public void Line207AddsTheAmountTypedToTheSlips()
         {

@@ -208,7 +208,8 @@ namespace A
     /// <summary>
     /// Line 6802 of the pension split (T1032, 005's T1Lin6802): the amount and its parts by slip.
     /// They show only while the split is elected (LSplit); they are read-only, the last part
-    /// excepted, on linked returns or when LSp is not checked. OK writes the seven amounts.
+    /// excepted, on linked returns or when LSp is not checked. OK writes the seven amounts while the
+    /// split is elected.
     /// </summary>
     public class ZN : ReturnDialog
     {
@@ -237,6 +238,8 @@ namespace A
 
         private void Save()
         {
+            if (!Data.IsChecked(Table, "LSplit"))
+                return;
             try
             {
                 Data.SuspendProcessing(true);

@@ -32,8 +32,8 @@ namespace ElbeNor
 		}
 		private void Init ()
 		{
-			// When the split box is not checked the dialog shows its nib defaults, and OK will
-			// still write them back.
+			// When the split box is not checked the dialog shows its nib defaults, and OK writes
+			// nothing back.
 			if (!TaxApplication.CurrentEngineManager.IsChecked ("T1032", "LSplit")) return;
 			bool IsNotePad = !TaxApplication.CurrentEngineManager.IsChecked ("T1032", "LSp");
 			// The single | evaluates both sides. Linked returns or an unchecked LSp box each make
@@ -64,7 +64,10 @@ namespace ElbeNor
 		}
 		partial void okClicked (Foundation.NSObject sender)
 		{
-			
+			if (!TaxApplication.CurrentEngineManager.IsChecked ("T1032", "LSplit")) {
+				cancelCliked (sender);
+				return;
+			}
 			try
 			{
 				// Processing is suspended so the seven writes don't each trigger a recalculation.

@@ -152,6 +152,19 @@ namespace Tests.Mac
             Assert.Equal(0, eng.GetValue("Dependant", "med", 1), 2);
         }
 
+        /// <summary>A page's dependant pick (PKDEP) that is cancelled names no dependant on the line.</summary>
+        [Fact]
+        public void DependantPick_CancelledLeavesTheLineEmpty()
+        {
+            TaxEngineManager eng = NewReturn();
+            eng.SetData("Dependant", "fname", 0, "Kid");
+            eng.SetData("Dependant", "lname", 0, "Doe");
+            eng.SetData("Dependant", "child", 0, "Kid Doe");
+            On<DependantPicker>("cancelClicked:", d => { });
+            eng.GotoForm(new TaxFormButton { TableName = "UserFedWorkSheet", ColumnName = "Line318_FN", RowId = 0 }, "PKDEP");
+            Assert.Equal("", eng.GetString("UserFedWorkSheet", "Line318_FN"));
+        }
+
         /// <summary>A page's relation link (TPS) stores the relation chosen in its list.</summary>
         [Fact]
         public void Relation_ChosenInTheListIsStored()

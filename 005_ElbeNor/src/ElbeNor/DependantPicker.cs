@@ -12,7 +12,7 @@ namespace ElbeNor
 {
     /// <summary>
     /// Modal sheet that lists the dependants marked as children and reports the selected row in
-    /// T778Index. When there are no entries, T778Index stays -1.
+    /// T778Index. When there are no entries, T778Index stays -1, and Cancel sets it back to -1.
     /// </summary>
     [Register("DependantPicker")]
     public class DependantPicker : NSWindowController
@@ -104,6 +104,7 @@ namespace ElbeNor
         [Action("cancelClicked:")]
         private void cancelClicked(NSObject sender)
         {
+            T778Index = -1;
             NSApplication.SharedApplication.StopModal();
             NSApplication.SharedApplication.EndSheet(Window);
             this.Window.OrderOut(sender);

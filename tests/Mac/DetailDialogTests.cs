@@ -1,3 +1,4 @@
+using System.Linq;
 using AppKit;
 using ElbeNor;
 using Xunit;
@@ -250,6 +251,17 @@ namespace Tests.Mac
             On<RRSPWindow>("OkClick:", d => { });
             Act(Window, "ToolBarRRSP:");
             Assert.Equal(3000, eng.GetValue("UserSchedule7", "Line10"), 2);
+        }
+
+        /// <summary>A box of an additional-information sheet (FS10 line 379), ticked and then cancelled, stays as stored.</summary>
+        [Fact]
+        public void AdditionalInfo_CancelKeepsTheBoxAsStored()
+        {
+            TaxEngineManager eng = NewReturn();
+            string stored = eng.GetString("FS10", "L379Nil");
+            On<AdditionInfo>("CancelBntClick:", d => Member<NSBox>(d, "_topView").Subviews.OfType<NSButton>().Single(b => b.Tag == 3).PerformClick(null));
+            Link("FS10_379");
+            Assert.Equal(stored, eng.GetString("FS10", "L379Nil"));
         }
 
         [Fact]

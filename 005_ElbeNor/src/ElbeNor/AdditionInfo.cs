@@ -27,6 +27,9 @@ namespace ElbeNor
 		private int _row;
 		private String[,] _infoList;
 		private NSTextField[] _textFields;
+		// A checkbox writes to the engine as it is clicked; Cancel runs this to put back the values
+		// read at open.
+		private Action _cancelChecks;
 
 		private const int WinWidth = 700;
 
@@ -159,6 +162,11 @@ namespace ElbeNor
 					};
 					// Carga el campo del checkbox
 					String check = taxEngine.GetData (_infoList [i, 2], _infoList [i, 3]).ToString();
+					_cancelChecks += () => {
+						int idx = (int)checkBox.Tag;
+						if (!taxEngine.GetData (_infoList [idx, 2], _infoList [idx, 3]).ToString ().Equals (check))
+							taxEngine.SetData (_infoList [idx, 2], _infoList [idx, 3], Convert.ToInt32 (_infoList [idx, 5]), check);
+					};
 					if (check.StartsWith ("Y"))
 						checkBox.State = NSCellStateValue.On;
 					else
@@ -311,6 +319,8 @@ namespace ElbeNor
 		void CancelBntClick (NSObject sender)
 		{
 			_dialogReturn = false;
+			if (_cancelChecks != null)
+				_cancelChecks ();
 			NSApplication.SharedApplication.StopModal ();
 			NSApplication.SharedApplication.EndSheet (Window);
 			Window.OrderOut (sender);

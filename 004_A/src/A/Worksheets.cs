@@ -347,6 +347,7 @@ namespace A
         public GG() : base(YFI.NV)
         {
             ClientSize = new Size(480, 400);
+            Buttons.R = false;
             AddField("T4.Line46 + UserT4A.Line46 + T5013.Line103", string.Format("{0:#.##}", Data.GetMultiValue("T4", "Line46") + Data.GetMultiValue("UserT4A", "Line46") + Data.GetMultiValue("T5013", "Line103")), false);
             bool linked = Data.IsLinkedReturns;
             fromSpouse = linked ? AddField("FromSp", string.Format("{0:#.##}", Data.GetValue(Table, "FromSp"))) : new TextBox { Text = "0.0" };
@@ -370,6 +371,7 @@ namespace A
             }
             Calculate();
             Buttons.A += (s, e) => Save();
+            Buttons.W += (s, e) => DialogResult = DialogResult.Cancel;
         }
 
         /// <summary>The spouse's part and the part carried forward are cut to what is available.</summary>
@@ -410,13 +412,16 @@ namespace A
                 Data.SetData(Table, "ToSp", Amount(toSpouse));
                 Data.SetData(Table, "ToNextY", Amount(toNextYear));
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(this, ex.Message, OJ.V(23484) + TaxEngineManager.V, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return;
             }
             finally
             {
                 Data.CommitTransaction();
             }
+            DialogResult = DialogResult.OK;
         }
     }
 

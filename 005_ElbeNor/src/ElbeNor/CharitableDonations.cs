@@ -130,8 +130,8 @@ namespace ElbeNor
 		partial void okClicked (Foundation.NSObject sender)
 		{
 			try {
-				// The finally block commits even when a write throws. That exception is swallowed,
-				// and the sheet still closes.
+				// The finally block commits even when a write throws. That exception is shown, and
+				// the sheet stays open.
 				engMgr.StartTransaction ();
 				double val1 = 0;
 
@@ -158,7 +158,9 @@ namespace ElbeNor
 					engMgr.SetData ("UserSchedule9", "ToNextY", val1);
 				else
 					engMgr.SetData ("UserSchedule9", "ToNextY", 0.0);
-			} catch (Exception) {
+			} catch (Exception ex) {
+				Utilities.ShowMessage (this.Window, ex.Message, "ZenleRex " + TaxEngineManager.TAX_YEARST, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
 			} finally {
 				engMgr.CommitTransaction ();
 			}

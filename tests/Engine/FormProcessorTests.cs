@@ -162,6 +162,17 @@ namespace Tests.Engine
         }
 
         [Fact]
+        public void T1229Line34TakesTheEnteredRateOfLine33()
+        {
+            TaxEngineManager eng = Return();
+            eng.SetData("T4", "Line14", 50000.0);
+            // 10,000 at an entered rate of 40%, then 25%: 1,000 on line 34 and line 224.
+            Set(eng, "T1229", "L33", 10000.0, "L33_1", 40.0);
+            Assert.Equal(1000, eng.GetValue("T1229", "L34"), 2);
+            Assert.Equal(1000, eng.GetValue("UserNetIncome", "Line224"), 2);
+        }
+
+        [Fact]
         public void T1AShowsTheNonCapitalAndNetCapitalLosses()
         {
             TaxEngineManager eng = Return();

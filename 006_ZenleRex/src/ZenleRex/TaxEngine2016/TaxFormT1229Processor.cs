@@ -22,8 +22,6 @@ namespace ZenleRex.TaxEngine
             }
 
             double value = 0;
-            // L33_1 is always reset to 0, so L34 below always comes out as 0 whatever L33 holds.
-            row.L33_1 = 0;
             // Each pool total adds three entries read by name, e.g. "cce11", "cce12" and "cce13"
             // make cce1t. ToDbl reads each value as a double.
             for (int i = 1; i <= 3; i++)

@@ -150,5 +150,14 @@ namespace Tests.Engine
             Assert.Equal(3000, eng.GetValue("UserFederalTax", "Line330"), 2);
             Assert.Equal(5173.94, eng.GetValue("UserNetFederalTax", "Line420"), 2);
         }
+
+        [Fact]
+        public void EducatorSchoolSupplyCreditCountsAtMost1000OfExpenses()
+        {
+            // 2,000 of supplies: 15% of the 1,000 maximum.
+            TaxEngineManager eng = Return(50000, 2300, 800);
+            eng.SetData("UserTaxResult", "Line468", 2000.0);
+            Assert.Equal(150, eng.GetValue("UserTaxResult", "Line469"), 2);
+        }
     }
 }

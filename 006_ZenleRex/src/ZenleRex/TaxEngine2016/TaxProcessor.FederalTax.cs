@@ -566,10 +566,9 @@ namespace ZenleRex.TaxEngine
 
             userTaxResult.Line476 = GetDetailedAmount(engMgr.DataCache.L476Details);
 
-            // The cap is applied before Line469 is recomputed from Line468. The recomputed value
-            // is therefore never capped.
-            if (userTaxResult.Line469 > 1000)
-                userTaxResult.Line469 = 1000;
+            // The expenses on Line468 are capped at 1000 before Line469, 15% of them, is computed.
+            if (userTaxResult.Line468 > 1000)
+                userTaxResult.Line468 = 1000;
 
             userTaxResult.Line469 = DolMultiply(userTaxResult.Line468, 0.15);
 

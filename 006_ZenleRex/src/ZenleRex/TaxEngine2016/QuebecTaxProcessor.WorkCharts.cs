@@ -156,9 +156,8 @@ namespace ZenleRex.TaxEngine
             // from a previous run remains at other ages.
             if (age == 64) //Aged 64 years old
             {
-                // L391_5 is read here before it is recomputed a few lines below, so L3911 receives
-                // the value left from the previous pass.
-                TP_GR.L3911 = TP_GR.L391_5;
+                // L3911 takes line 5 as it is computed a few lines below, L391_3 less L391_4.
+                TP_GR.L3911 = Sub(TP_GR.L391_3, TP_GR.L391_4);
             }
 
             TP_GR.L391_6 = L391_6;

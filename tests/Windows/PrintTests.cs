@@ -21,6 +21,16 @@ namespace Tests.Windows
         static T Field<T>(object owner, string name) =>
             (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 
+        /// <summary>A Manitoba return, the only one open, with the identity and address its print needs.</summary>
+        static TaxEngineManager ManitobaReturnToPrint()
+        {
+            ReturnTests.CloseReturns();
+            TaxEngineManager ret = ReturnTests.ManitobaReturnWithT4(50000, 8000);
+            foreach (var (column, value) in new[] { ("SIN", "527000145"), ("Language", "English"), ("StreetNumb", "12"), ("StreetName", "Main St"), ("City", "Winnipeg"), ("ProvTerr", "MB"), ("PostalCode", "R3C1A1") })
+                ret.SetData("UserInfo", column, value);
+            return ret;
+        }
+
         /// <summary>
         /// The print wizard over the current (Manitoba) return, PDF chosen: the page list its summary
         /// page builds is rendered one Letter page per call, as DoOutput's PDF loop does, into a file
@@ -30,10 +40,7 @@ namespace Tests.Windows
         [Fact]
         public void PdfOfTheCurrentReturn_HasItsPages()
         {
-            ReturnTests.CloseReturns();
-            TaxEngineManager ret = ReturnTests.ManitobaReturnWithT4(50000, 8000);
-            foreach (var (column, value) in new[] { ("SIN", "527000145"), ("Language", "English"), ("StreetNumb", "12"), ("StreetName", "Main St"), ("City", "Winnipeg"), ("ProvTerr", "MB"), ("PostalCode", "R3C1A1") })
-                ret.SetData("UserInfo", column, value);
+            TaxEngineManager ret = ManitobaReturnToPrint();
             ret.SetData("UserIncome", "ForeignProperty", "ForeignPropNo");
             var processor = (TaxProcessor)ret.NetfileEfileHandler;
             var tabs = new TL(new TabGroupLeaf());
@@ -70,10 +77,7 @@ namespace Tests.Windows
         [Fact]
         public void MistypedScalePrintsAtFullSize()
         {
-            ReturnTests.CloseReturns();
-            TaxEngineManager ret = ReturnTests.ManitobaReturnWithT4(50000, 8000);
-            foreach (var (column, value) in new[] { ("SIN", "527000145"), ("Language", "English"), ("StreetNumb", "12"), ("StreetName", "Main St"), ("City", "Winnipeg"), ("ProvTerr", "MB"), ("PostalCode", "R3C1A1") })
-                ret.SetData("UserInfo", column, value);
+            TaxEngineManager ret = ManitobaReturnToPrint();
             var tabs = new TL(new TabGroupLeaf());
             using (var wizard = new TB(ret, (TaxProcessor)ret.NetfileEfileHandler, new global::A.A(ret, tabs, 850, 1100), new OP(ret, tabs, 850, 1100), false, true))
             {

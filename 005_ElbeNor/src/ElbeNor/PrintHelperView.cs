@@ -558,10 +558,10 @@ namespace ElbeNor
 						}
 						CGSize size = new CGSize(1200, 9);
 						// Text width is estimated at 4.5 points per character so the line can be
-						// right-aligned to x = 820. For example, 40 characters gives x = 820 - 180
-						// = 640.
+						// right-aligned to the page's right edge, x = HardRight (554). For example,
+						// 40 characters gives x = 554 - 180 = 374.
 						CGSize size1 = new CGSize(nameStr.Length * 4.5f, 9);
-						pt1 = new CGPoint(820 - size1.Width, topLeftY);
+						pt1 = new CGPoint(HardRight - size1.Width, topLeftY);
 					}
 					DrawString(nameStr, 9, pt1);
 				}

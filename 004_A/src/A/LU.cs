@@ -843,7 +843,7 @@ namespace A
 					}
 				}
 				// From here on, many fields count as set only when their text starts with "8".
-				if (!mSI.ZS() && mSI.KP.StartsWith("8") && !mSI.SS() && mSI.RP.StartsWith("8"))
+				if ((mSI.ZS() || !mSI.KP.StartsWith("8")) && !mSI.SS() && mSI.RP.StartsWith("8"))
 				{
 					stringCollection.Add(flag ? "If «Employee's Social Security» field is missing, then «Social Security's Withheld amount» must be missing as well" : "Si el campo «Seguro social del empleado» está ausente, entonces, la «Cantidad retenida del Seguro social» debe de estar ausente también.");
 				}
@@ -851,7 +851,7 @@ namespace A
 				{
 					stringCollection.Add(flag ? "If «Employee's Social Security» field is present, then the at least one of the fields starting with «Social Security'» must be present as well" : "Si el campo «Seguro social del empleado» está presente, entonces, por lo menos uno de los campos que empiezan con «Seguro social» también deben de estar presentes");
 				}
-				if (!mSI.SS() && mSI.RP.StartsWith("8") && !mSI.ES() && mSI.AP.StartsWith("8") && !mSI.AS() && mSI.OV.StartsWith("8"))
+				if ((mSI.SS() || !mSI.RP.StartsWith("8")) && !mSI.ES() && mSI.AP.StartsWith("8") && !mSI.AS() && mSI.OV.StartsWith("8"))
 				{
 					stringCollection.Add(flag ? "If «Social Security's Withheld amount» field is missing, then the «Social Security's amounts for Medicine» must be missing as well" : "Si el campo «Cantidad retenida del Seguro social» está ausente, entonces, la «Cantidad retenida del Seguro social para los servicios médicos» debe de estar ausente también.");
 				}
